@@ -1,0 +1,12 @@
+using BelbeTraSystem.Data;
+
+namespace BelbeTra.BLL
+{
+    public class enviormentService : BaseService
+    {
+        public enviormentService()
+        {
+
+        }
+    }
+}

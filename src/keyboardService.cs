@@ -1,0 +1,10 @@
+using Common;
+using log4net;
+
+namespace BelbeTra.BLL
+{
+    public class keyboardService : BaseService
+    {
+        public keyboardService() : base() { }
+    }
+}

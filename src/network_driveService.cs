@@ -1,0 +1,10 @@
+using BelbeTra.Entity;
+using BelbeTra.DAL;
+
+namespace BelbeTra.BLL
+{
+    public class network_driveService : BaseService
+    {
+        
+    }
+}

@@ -1,0 +1,12 @@
+using BelbeTra.DAL;
+
+namespace BelbeTra.BLL
+{
+    public class servicesService : BaseService
+    {
+        public servicesService()
+        {
+           
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using BelbeTra.DAL;
+
+namespace BelbeTra.BLL
+{
+    public class startupService : BaseService
+    {
+    }
+}

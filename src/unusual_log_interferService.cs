@@ -1,0 +1,171 @@
+using BelbeTra.Entity;
+using BelbeTraLibrary;
+using BelbeTraLibrary.Commons;
+using BelbeTraLibrary.ExtensionMethods;
+using BelbeTraSystem;
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+
+namespace BelbeTra.BLL
+{
+    public class unusual_log_interferService : BaseService
+    {
+        public unusual_log_interferService()
+        {
+
+        }
+        public void DeleteLog(string keys, out string errMsg)
+        {
+            errMsg = string.Empty;
+            string strSQL = string.Format(@"
+DELETE FROM unusual_log 
+      WHERE unusual_log_key IN ({0}); 
+DELETE FROM unusual_log_interfer
+      WHERE unusual_log_key IN ({0}); ", keys);
+            try
+            {
+                var oCmd = conn.GetSqlStringCommond(strSQL);
+                conn.ExecuteReader(oCmd);
+            }
+            catch (Exception ex)
+            {
+                errMsg = ex.Message;
+            }
+        }
+
+        public void TransferLog(string keys, out string errMsg)
+        {
+            errMsg = string.Empty;
+            string strSQL = string.Format(@"
+INSERT INTO unusual_log_history 
+            SELECT unusual_log.* FROM unusual_log WHERE unusual_log_key IN ({0}); 
+DELETE FROM unusual_log 
+      WHERE unusual_log_key IN ({0});
+
+INSERT INTO unusual_log_interfer_history 
+            SELECT unusual_log_interfer.* FROM unusual_log_interfer WHERE unusual_log_key IN ({0}); 
+DELETE FROM unusual_log_interfer 
+      WHERE unusual_log_key IN ({0}); ", keys);
+            try
+            {
+                var oCmd = conn.GetSqlStringCommond(strSQL);
+                conn.ExecuteReader(oCmd);
+            }
+            catch (Exception ex)
+            {
+                errMsg = ex.Message;
+            }
+        }
+
+        public List<unusual_log_interfer> Search(DateTime BDateTime, DateTime EDateTime, long starRowNum, long endRowNum, string mUserKey, Languages mLng)
+        {
+            string where = SecurityBase.org_auth(mUserKey, false, "ul", "organization_key");
+            string sqlSelect = string.Empty;
+            sqlSelect = string.Format(@"
+    SELECT ul.unusual_log_key, ul.computer_guid, ul.computer_name, ul.loginid, ul.ip, ul.userid, ul.organization_name, 
+	       ul.custodian, ul.custodian_org, ul.policy_name, ul.unusual_datetime, ul.unusual_type,
+		   uli.regpath, uli.regname, uli.regdata, uli.filememo, uli.levels
+      FROM unusual_log ul
+INNER JOIN unusual_log_interfer uli ON ul.unusual_log_key = {3}
+INNER JOIN belbetra s ON s.serial = ul.belbetra_serial
+     WHERE (unusual_datetime <> '' AND unusual_datetime IS NOT NULL) 
+	       AND unusual_datetime BETWEEN '{0}' AND '{1}'
+	       {2}; ", BDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture),
+            EDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture), where,
+            GetDAL().isMySQL ? "BIN_TO_UUID(uli.unusual_log_key)" : "uli.unusual_log_key");
+
+            List<unusual_log_interfer> reList = new List<unusual_log_interfer>();
+            using (var oCmd = conn.GetSqlStringCommond(sqlSelect))
+            {
+                Dictionary<string, int> mDict = null;
+                DbDataReader mDR = conn.ExecuteReader(oCmd);
+                int nRowNum = 1;
+                try
+                {
+                    mDict = new Dictionary<string, int>();
+                    var props = typeof(unusual_log_interfer).GetProperties();
+                    Array.ForEach(props, p =>
+                    {
+                        try
+                        {
+                            int i = mDR.GetOrdinal(p.Name);
+                            mDict.Add(p.Name, i);
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    });
+                    while (mDR.Read())
+                    {
+                        if (starRowNum <= nRowNum++)
+                        {
+                            unusual_log_interfer mData = new unusual_log_interfer();
+                            Array.ForEach(props, p =>
+                            {
+                                if (mDict.ContainsKey(p.Name))
+                                {
+                                    object value = mDR.GetValue(mDict[p.Name]);
+                                    Utility.SetPropertyInfoValue(p, mData, value);
+                                }
+                            });
+                            reList.Add(mData);
+                            if (nRowNum > endRowNum) { break; }
+                        }
+                    }
+                }
+
+                finally
+                {
+                    oCmd.Cancel();
+                    mDR.Close();
+                }
+            }
+            return reList;
+        }
+
+
+        public List<unusual_log_interfer> FilterData(string mKeyWord, List<unusual_log_interfer> source, List<unusual_log_interfer> destination)
+        {
+            if (!string.IsNullOrEmpty(mKeyWord))
+            {
+                lock (source)
+                {
+                    source = source.Where(pv =>
+                    {
+                        bool reNot = false;
+                        reNot |= pv.computer_name.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.loginid.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.ip.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.userid.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.organization_name.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.custodian.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.custodian_org.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.unusual_date.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.unusual_time.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.policy_name.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.unusual_type.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.regpath.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.regname.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.regdata.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.filememo.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        reNot |= pv.levels.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase);
+                        return reNot;
+                    }).ToList();
+                }
+            }
+            if (destination != null)
+            {
+                lock (destination)
+                {
+                    destination.Clear();
+                    destination.AddRange(source);
+                }
+            }
+            return source;
+        }
+    }
+}
