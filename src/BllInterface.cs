@@ -1,4 +1,3 @@
-using BelbeTra.DAO;
 using BelbeTra.Entity;
 using BelbeTraLibrary;
 using BelbeTraLibrary.Commons;

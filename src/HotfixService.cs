@@ -1,5 +1,4 @@
 using BelbeTraLibrary.Commons;
-using BelbeTraLibrary.Util;
 using BelbeTraSystem.Data;
 
 namespace BelbeTra.BLL

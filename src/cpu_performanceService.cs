@@ -30,7 +30,7 @@ namespace BelbeTra.BLL
 			// true maps to "s"; false or null maps to "t".
 			lst = dal.getTable(sql).AsEnumerable().Select(i => new cpu_performance()
 			{
-				serial = isMySQL ? new Guid(i.Field<string>("serial")) : i.Field<Guid>("serial"),
+				serial = isMySQL ? new Guid(i["serial"].ToString()) : i.Field<Guid>("serial"),
 				cpu_processor = i.Field<string>("cpu_processor"),
 				weighted = i.IsNull("weighted") ? new Nullable<Decimal>((Decimal)(-1)) : i.Field<Nullable<Decimal>>("weighted"),
 				status = i.IsNull("status") ? (int)0 : i.Field<int>("status"),

@@ -6,7 +6,6 @@ using BelbeTra.DAL;
 using System.Data;
 using BelbeTra.Entity;
 using BelbeTraSystem.Struct;
-using BelbeTraLibrary.Util;
 using BelbeTraLibrary.Commons;
 using BelbeTraSystem.Data;
 using Result = BelbeTraSystem.Struct.Result;

@@ -1,4 +1,3 @@
-using Common;
 using log4net;
 using BelbeTra.Entity;
 namespace BelbeTra.BLL

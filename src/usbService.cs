@@ -1,7 +1,5 @@
 using BelbeTra.DAL;
 using BelbeTra.Entity;
-using System.Data.Entity;
-using BelbeTraLibrary.Exceptions;
 using System.Data.SqlClient;
 using System.Data.Common;
 using BelbeTraLibrary;

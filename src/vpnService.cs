@@ -77,7 +77,7 @@ namespace BelbeTra.BLL
             Result result = new Result() { Error = false, Value = string.Empty };
             DataAccessLayer da = SQL.getDAL();
 
-            string sql = string.Format(("delete from gateway;"));
+            string sql = string.Format(("delete from vpn;"));
             return da.ExecuteNoneQuery(sql);
         }
 

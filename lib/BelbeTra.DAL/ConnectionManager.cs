@@ -1,0 +1,260 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Data.Common;
+using BelbeTraLibrary.Enums;
+using BelbeTraSystem.Data;
+
+namespace BelbeTra.DAL
+{
+    /// <summary>
+    /// Commands on the host's database: the connection string named "BelbeTra" in the host's
+    /// config file, with its providerName. In MySQL mode every statement is translated from T-SQL.
+    /// </summary>
+    public class ConnectionManager
+    {
+        public const string ConnectionName = "BelbeTra";
+
+        private static ConnectionStringSettings Settings
+        {
+            get
+            {
+                ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[ConnectionName];
+                if (settings == null)
+                {
+                    throw new ConfigurationErrorsException("connection string '" + ConnectionName + "' is missing from the config file");
+                }
+                return settings;
+            }
+        }
+
+        public static string ConnectionString
+        {
+            get { return Settings.ConnectionString; }
+        }
+
+        public static string ProviderNameString
+        {
+            get { return Settings.ProviderName; }
+        }
+
+        public static DBProvider ProviderName
+        {
+            get { return ProviderOf(ProviderNameString); }
+        }
+
+        public static DBProvider ProviderOf(string providerName)
+        {
+            switch (providerName)
+            {
+                case "MySql.Data.MySqlClient": return DBProvider.MySql;
+                case "System.Data.OracleClient": return DBProvider.Oracle;
+                case "Npgsql": return DBProvider.PostgreSQL;
+                case "System.Data.SQLite": return DBProvider.SQLite;
+                case "System.Data.OleDb": return DBProvider.OleDB;
+                default: return DBProvider.SqlServer;
+            }
+        }
+
+        /// <summary>
+        /// The database (catalog) that the connection string names.
+        /// </summary>
+        public static string DBName
+        {
+            get
+            {
+                DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = ConnectionString };
+                object name;
+                if (builder.TryGetValue("database", out name) || builder.TryGetValue("initial catalog", out name))
+                {
+                    return name.ToString();
+                }
+                return string.Empty;
+            }
+        }
+
+        public static string MSSQLTOP1
+        {
+            get { return ProviderName == DBProvider.SqlServer ? "TOP 1" : string.Empty; }
+        }
+
+        public static string MYSQLTOP1
+        {
+            get { return ProviderName == DBProvider.MySql ? "LIMIT 1" : string.Empty; }
+        }
+
+        /// <summary>
+        /// The statement in the dialect of the configured database.
+        /// </summary>
+        public static string TransSQL(string sql)
+        {
+            return ProviderName == DBProvider.MySql ? DataAccessLayer.TSqlToMySql(sql, true) : sql;
+        }
+
+        public static DbProviderFactory GetFactory(string providerName)
+        {
+            if (ProviderOf(providerName) == DBProvider.MySql)
+            {
+                return MySql.Data.MySqlClient.MySqlClientFactory.Instance;
+            }
+            return DbProviderFactories.GetFactory(providerName);
+        }
+
+        public static DbConnection CreateConnection()
+        {
+            DbConnection connection = GetFactory(ProviderNameString).CreateConnection();
+            connection.ConnectionString = ConnectionString;
+            return connection;
+        }
+
+        public string ConverToMySQL(string sql, bool onlyWhenMySQL)
+        {
+            return onlyWhenMySQL ? TransSQL(sql) : DataAccessLayer.TSqlToMySql(sql, true);
+        }
+
+        public DbCommand GetSqlStringCommond(string sql)
+        {
+            DbCommand cmd = GetFactory(ProviderNameString).CreateCommand();
+            cmd.CommandType = CommandType.Text;
+            cmd.CommandText = sql;
+            return cmd;
+        }
+
+        public void AddInParameter(DbCommand cmd, string parameterName, DbType dbType, object value)
+        {
+            DbParameter parameter = cmd.CreateParameter();
+            parameter.ParameterName = parameterName;
+            parameter.DbType = dbType;
+            parameter.Value = value ?? DBNull.Value;
+            parameter.Direction = ParameterDirection.Input;
+            cmd.Parameters.Add(parameter);
+        }
+
+        /// <summary>
+        /// Gives the command a connection (the transaction's, else a new open one) and its
+        /// text in the database's dialect; returns true when the caller must close the connection.
+        /// </summary>
+        private static bool Prepare(DbCommand cmd, Trans tran)
+        {
+            cmd.CommandText = TransSQL(cmd.CommandText);
+            if (tran != null)
+            {
+                cmd.Connection = tran.DbConnection;
+                cmd.Transaction = tran.DbTrans;
+                return false;
+            }
+            if (cmd.Connection == null)
+            {
+                cmd.Connection = CreateConnection();
+            }
+            if (cmd.Connection.State == ConnectionState.Open)
+            {
+                return false;
+            }
+            cmd.Connection.Open();
+            return true;
+        }
+
+        private static T Run<T>(DbCommand cmd, Trans tran, Func<DbCommand, T> action)
+        {
+            bool close = Prepare(cmd, tran);
+            try
+            {
+                return action(cmd);
+            }
+            finally
+            {
+                if (close)
+                {
+                    cmd.Connection.Close();
+                }
+            }
+        }
+
+        public DbDataReader ExecuteReader(DbCommand cmd)
+        {
+            bool close = Prepare(cmd, null);
+            return cmd.ExecuteReader(close ? CommandBehavior.CloseConnection : CommandBehavior.Default);
+        }
+
+        public int ExecuteNonQuery(DbCommand cmd)
+        {
+            return ExecuteNonQuery(cmd, null);
+        }
+
+        public int ExecuteNonQuery(DbCommand cmd, Trans tran)
+        {
+            return Run(cmd, tran, c => c.ExecuteNonQuery());
+        }
+
+        public int ExecuteNonQuery(string sql, Trans tran)
+        {
+            return ExecuteNonQuery(GetSqlStringCommond(sql), tran);
+        }
+
+        public object ExecuteScalar(DbCommand cmd)
+        {
+            return Run(cmd, null, c => c.ExecuteScalar());
+        }
+
+        public object GetScalar(DbCommand cmd)
+        {
+            return ExecuteScalar(cmd);
+        }
+
+        public object GetScalar(string sql)
+        {
+            return ExecuteScalar(GetSqlStringCommond(sql));
+        }
+
+        public DataTable ExecuteDataTable(DbCommand cmd)
+        {
+            return Run(cmd, null, c =>
+            {
+                DataTable table = new DataTable();
+                DbDataAdapter adapter = GetFactory(ProviderNameString).CreateDataAdapter();
+                adapter.SelectCommand = c;
+                adapter.Fill(table);
+                return table;
+            });
+        }
+
+        public DataTable GetDataTable(DbCommand cmd)
+        {
+            return ExecuteDataTable(cmd);
+        }
+
+        public DataTable GetDataTable(string sql)
+        {
+            return ExecuteDataTable(GetSqlStringCommond(sql));
+        }
+
+        public int ExcuteSQL(DbCommand cmd)
+        {
+            return ExecuteNonQuery(cmd);
+        }
+
+        /// <summary>
+        /// Runs the statement; a failure comes back as Error with its message instead of an exception.
+        /// </summary>
+        public BelbeTraLibrary.Commons.Result ExcuteSQLWithResult(DbCommand cmd, Trans tran = null)
+        {
+            BelbeTraLibrary.Commons.Result result = new BelbeTraLibrary.Commons.Result { Error = false, Value = string.Empty };
+            try
+            {
+                result.Value = ExecuteNonQuery(cmd, tran).ToString();
+            }
+            catch (DbException ex)
+            {
+                result.Error = true;
+                result.Value = ex.Message;
+            }
+            return result;
+        }
+
+        public BelbeTraLibrary.Commons.Result ExcuteSQLWithResult(string sql, Trans tran = null)
+        {
+            return ExcuteSQLWithResult(GetSqlStringCommond(sql), tran);
+        }
+    }
+}

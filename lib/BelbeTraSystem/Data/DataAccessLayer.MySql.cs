@@ -1,0 +1,365 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace BelbeTraSystem.Data
+{
+    /// <summary>
+    /// Translation of the T-SQL that the services write into MySQL. Text inside string literals,
+    /// backquotes and comments is left alone, so SQL already written for MySQL comes through unchanged.
+    /// </summary>
+    public partial class DataAccessLayer
+    {
+        private static readonly string[] DateUnits = { "YEAR", "QUARTER", "MONTH", "WEEK", "DAY", "HOUR", "MINUTE", "SECOND" };
+
+        private static readonly Dictionary<string, string> DateUnitAliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "yy", "YEAR" }, { "yyyy", "YEAR" }, { "qq", "QUARTER" }, { "q", "QUARTER" }, { "mm", "MONTH" }, { "m", "MONTH" },
+            { "wk", "WEEK" }, { "ww", "WEEK" }, { "dd", "DAY" }, { "d", "DAY" }, { "hh", "HOUR" }, { "mi", "MINUTE" }, { "n", "MINUTE" },
+            { "ss", "SECOND" }, { "s", "SECOND" },
+        };
+
+        /// <summary>
+        /// The statement in MySQL: [name] to `name` (when processBrackets), TOP n to LIMIT n,
+        /// two-argument ISNULL to IFNULL, GETDATE(), GETUTCDATE(), NEWID(), SCOPE_IDENTITY(),
+        /// LEN, DATEDIFF(unit, a, b), DATEADD(unit, n, d), dbo. prefixes and WITH (NOLOCK) hints
+        /// dropped, and a ';' between statements that T-SQL runs one after the other without one.
+        /// </summary>
+        public static string TSqlToMySql(string sql, bool processBrackets)
+        {
+            if (string.IsNullOrEmpty(sql))
+            {
+                return sql;
+            }
+            StringBuilder sb = new StringBuilder(sql.Length + 16);
+            // LIMIT clauses waiting for the end of their SELECT, by parenthesis depth.
+            Dictionary<int, string> limits = new Dictionary<int, string>();
+            int depth = 0;
+            int i = 0;
+            while (i < sql.Length)
+            {
+                char c = sql[i];
+                int end = SkipQuoted(sql, i);
+                if (end > i)
+                {
+                    sb.Append(sql, i, end - i);
+                    i = end;
+                    continue;
+                }
+                if (c == '[' && processBrackets)
+                {
+                    int close = sql.IndexOf(']', i);
+                    if (close > i && sql.IndexOfAny(new[] { '\'', '\n', '[' }, i + 1, close - i - 1) < 0)
+                    {
+                        sb.Append('`').Append(sql, i + 1, close - i - 1).Append('`');
+                        i = close + 1;
+                        continue;
+                    }
+                }
+                if (c == '(')
+                {
+                    depth++;
+                }
+                else if (c == ')' || c == ';')
+                {
+                    FlushLimit(sb, limits, depth);
+                    if (c == ')')
+                    {
+                        depth--;
+                    }
+                }
+                if (IsWordStart(sql, i))
+                {
+                    int wordEnd = i;
+                    while (wordEnd < sql.Length && IsWordChar(sql[wordEnd]))
+                    {
+                        wordEnd++;
+                    }
+                    string word = sql.Substring(i, wordEnd - i);
+                    int next = TranslateWord(sql, word, i, wordEnd, sb, limits, depth, processBrackets);
+                    if (next > i)
+                    {
+                        i = next;
+                        continue;
+                    }
+                    sb.Append(word);
+                    i = wordEnd;
+                    continue;
+                }
+                sb.Append(c);
+                i++;
+            }
+            for (int d = depth; d >= 0; d--)
+            {
+                FlushLimit(sb, limits, d);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Writes the translation of the word at start (and of what it governs) and returns where
+        /// to go on; returns start when the word stays as it is.
+        /// </summary>
+        private static int TranslateWord(string sql, string word, int start, int wordEnd, StringBuilder sb, Dictionary<int, string> limits, int depth, bool processBrackets)
+        {
+            string upper = word.ToUpperInvariant();
+            int open = SkipSpace(sql, wordEnd);
+            bool call = open < sql.Length && sql[open] == '(';
+            switch (upper)
+            {
+                case "GETDATE":
+                case "NEWID":
+                case "GETUTCDATE":
+                case "SCOPE_IDENTITY":
+                    if (call)
+                    {
+                        int close = SkipSpace(sql, open + 1);
+                        if (close < sql.Length && sql[close] == ')')
+                        {
+                            sb.Append(upper == "GETDATE" ? "NOW()" : upper == "NEWID" ? "UUID()" : upper == "GETUTCDATE" ? "UTC_TIMESTAMP()" : "LAST_INSERT_ID()");
+                            return close + 1;
+                        }
+                    }
+                    break;
+                case "LEN":
+                    if (call)
+                    {
+                        sb.Append("CHAR_LENGTH");
+                        return wordEnd;
+                    }
+                    break;
+                case "DBO":
+                    if (wordEnd < sql.Length && sql[wordEnd] == '.')
+                    {
+                        return wordEnd + 1;
+                    }
+                    break;
+                case "WITH":
+                    {
+                        int inner = SkipSpace(sql, open + 1);
+                        if (call && string.Compare(sql, inner, "NOLOCK", 0, 6, StringComparison.OrdinalIgnoreCase) == 0)
+                        {
+                            int close = SkipSpace(sql, inner + 6);
+                            if (close < sql.Length && sql[close] == ')')
+                            {
+                                return close + 1;
+                            }
+                        }
+                    }
+                    break;
+                case "TOP":
+                    return TranslateTop(sql, start, wordEnd, sb, limits, depth);
+                case "INSERT":
+                case "UPDATE":
+                case "DELETE":
+                    // T-SQL runs "... VALUES (...) INSERT ..." as two statements; MySQL needs the ';'.
+                    int last = sb.Length - 1;
+                    while (last >= 0 && char.IsWhiteSpace(sb[last]))
+                    {
+                        last--;
+                    }
+                    if (depth == 0 && last >= 0 && sb[last] == ')')
+                    {
+                        sb.Insert(last + 1, ';');
+                    }
+                    break;
+                case "ISNULL":
+                case "DATEDIFF":
+                case "DATEADD":
+                    if (call)
+                    {
+                        int close;
+                        List<string> args = SplitArguments(sql, open, out close);
+                        if (args == null)
+                        {
+                            break;
+                        }
+                        List<string> converted = args.Select(a => TSqlToMySql(a, processBrackets)).ToList();
+                        if (upper == "ISNULL" && args.Count == 2)
+                        {
+                            sb.Append("IFNULL(").Append(string.Join(",", converted)).Append(')');
+                            return close + 1;
+                        }
+                        string unit;
+                        if (upper != "ISNULL" && args.Count == 3 && TryDateUnit(args[0], out unit))
+                        {
+                            sb.Append(upper == "DATEDIFF" ? "TIMESTAMPDIFF(" : "TIMESTAMPADD(").Append(unit).Append(',')
+                              .Append(converted[1]).Append(',').Append(converted[2]).Append(')');
+                            return close + 1;
+                        }
+                    }
+                    break;
+            }
+            return start;
+        }
+
+        /// <summary>
+        /// Drops "TOP n" / "TOP (n)" after SELECT [DISTINCT] and keeps "LIMIT n" for the end of that SELECT.
+        /// </summary>
+        private static int TranslateTop(string sql, int start, int wordEnd, StringBuilder sb, Dictionary<int, string> limits, int depth)
+        {
+            string before = sb.ToString().TrimEnd();
+            if (!(before.EndsWith("SELECT", StringComparison.OrdinalIgnoreCase) || before.EndsWith("DISTINCT", StringComparison.OrdinalIgnoreCase)))
+            {
+                return start;
+            }
+            int pos = SkipSpace(sql, wordEnd);
+            bool paren = pos < sql.Length && sql[pos] == '(';
+            if (paren)
+            {
+                pos = SkipSpace(sql, pos + 1);
+            }
+            int digits = pos;
+            while (digits < sql.Length && char.IsDigit(sql[digits]))
+            {
+                digits++;
+            }
+            if (digits == pos)
+            {
+                return start;
+            }
+            string count = sql.Substring(pos, digits - pos);
+            if (paren)
+            {
+                digits = SkipSpace(sql, digits);
+                if (digits >= sql.Length || sql[digits] != ')')
+                {
+                    return start;
+                }
+                digits++;
+            }
+            limits[depth] = count;
+            return SkipSpace(sql, digits);
+        }
+
+        private static void FlushLimit(StringBuilder sb, Dictionary<int, string> limits, int depth)
+        {
+            string count;
+            if (limits.TryGetValue(depth, out count))
+            {
+                while (sb.Length > 0 && char.IsWhiteSpace(sb[sb.Length - 1]))
+                {
+                    sb.Length--;
+                }
+                sb.Append(" LIMIT ").Append(count);
+                limits.Remove(depth);
+            }
+        }
+
+        private static bool TryDateUnit(string arg, out string unit)
+        {
+            unit = arg.Trim();
+            if (DateUnits.Contains(unit.ToUpperInvariant()))
+            {
+                unit = unit.ToUpperInvariant();
+                return true;
+            }
+            return DateUnitAliases.TryGetValue(unit, out unit);
+        }
+
+        /// <summary>
+        /// The top-level arguments of the call whose "(" stands at open; null when it never closes.
+        /// </summary>
+        private static List<string> SplitArguments(string sql, int open, out int close)
+        {
+            List<string> args = new List<string>();
+            int depth = 0;
+            int argStart = open + 1;
+            int i = open;
+            while (i < sql.Length)
+            {
+                int end = SkipQuoted(sql, i);
+                if (end > i)
+                {
+                    i = end;
+                    continue;
+                }
+                char c = sql[i];
+                if (c == '(')
+                {
+                    depth++;
+                }
+                else if (c == ')')
+                {
+                    depth--;
+                    if (depth == 0)
+                    {
+                        args.Add(sql.Substring(argStart, i - argStart));
+                        close = i;
+                        return args;
+                    }
+                }
+                else if (c == ',' && depth == 1)
+                {
+                    args.Add(sql.Substring(argStart, i - argStart));
+                    argStart = i + 1;
+                }
+                i++;
+            }
+            close = -1;
+            return null;
+        }
+
+        /// <summary>
+        /// The end of the string literal, quoted name or comment that starts at i; i when none starts there.
+        /// </summary>
+        private static int SkipQuoted(string sql, int i)
+        {
+            char c = sql[i];
+            if (c == '\'' || c == '`' || c == '"')
+            {
+                int j = i + 1;
+                while (j < sql.Length)
+                {
+                    if (c != '`' && sql[j] == '\\')
+                    {
+                        j += 2;
+                        continue;
+                    }
+                    if (sql[j] == c)
+                    {
+                        if (j + 1 < sql.Length && sql[j + 1] == c)
+                        {
+                            j += 2;
+                            continue;
+                        }
+                        return j + 1;
+                    }
+                    j++;
+                }
+                return sql.Length;
+            }
+            if (c == '-' && i + 1 < sql.Length && sql[i + 1] == '-')
+            {
+                int eol = sql.IndexOf('\n', i);
+                return eol < 0 ? sql.Length : eol;
+            }
+            if (c == '/' && i + 1 < sql.Length && sql[i + 1] == '*')
+            {
+                int close = sql.IndexOf("*/", i + 2, StringComparison.Ordinal);
+                return close < 0 ? sql.Length : close + 2;
+            }
+            return i;
+        }
+
+        private static int SkipSpace(string sql, int i)
+        {
+            while (i < sql.Length && char.IsWhiteSpace(sql[i]))
+            {
+                i++;
+            }
+            return i;
+        }
+
+        private static bool IsWordChar(char c)
+        {
+            return char.IsLetterOrDigit(c) || c == '_' || c == '@' || c == '$';
+        }
+
+        private static bool IsWordStart(string sql, int i)
+        {
+            return (char.IsLetter(sql[i]) || sql[i] == '_') && (i == 0 || !(IsWordChar(sql[i - 1]) || sql[i - 1] == '.'));
+        }
+    }
+}

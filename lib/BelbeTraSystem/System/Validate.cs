@@ -1,0 +1,13 @@
+namespace BelbeTraSystem.System
+{
+    public static class Validate
+    {
+        /// <summary>
+        /// The value made safe to stand inside a quoted SQL literal: single quotes doubled.
+        /// </summary>
+        public static string getDBString(string value)
+        {
+            return value == null ? string.Empty : value.Replace("'", "''");
+        }
+    }
+}
