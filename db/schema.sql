@@ -17,26 +17,6 @@ CREATE VIEW syscolumns AS
   SELECT table_name AS id, column_name AS name
   FROM information_schema.columns WHERE table_schema = DATABASE();
 
--- Computers reported by the agents.
-CREATE TABLE belbetra (
-  serial CHAR(36) NOT NULL PRIMARY KEY,
-  computer_name VARCHAR(255),
-  os VARCHAR(255),
-  os_servicepack VARCHAR(255),
-  cpu_processor VARCHAR(255),
-  isdelete INT,
-  recorddisable VARCHAR(1)
-) DEFAULT CHARSET = utf8mb4;
-
--- Software installed on the computers.
-CREATE TABLE software (
-  serial VARCHAR(50) NOT NULL,
-  computer_guid VARCHAR(50),
-  software VARCHAR(255),
-  version VARCHAR(255),
-  is_antivirus VARCHAR(1)
-) DEFAULT CHARSET = utf8mb4;
-
 CREATE TABLE ssid (
   serial CHAR(36) NOT NULL PRIMARY KEY,
   ssid VARCHAR(255),
@@ -121,4 +101,548 @@ CREATE TABLE manage_change (
   org_key VARCHAR(50),
   user_desc TEXT,
   source_ip VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Tables of the gateways of src/DAO: columns from each gateway's NewTable() and its SQL.
+
+CREATE TABLE asset_check_detail (
+  asset_check_detail_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  asset_check_main_key TEXT,
+  purchase_type INT,
+  item_key TEXT,
+  physical_type INT,
+  physical_key TEXT,
+  product_type_name TEXT,
+  product_name TEXT,
+  asset_type_name TEXT,
+  asset_number TEXT,
+  organization_name TEXT,
+  org_key TEXT,
+  org_full_name TEXT,
+  userid TEXT,
+  instock_date TEXT,
+  check_user TEXT,
+  check_date TEXT,
+  memo TEXT,
+  isaudit TEXT,
+  audit_user TEXT,
+  audit_date TEXT,
+  audit_user_key TEXT,
+  product_model TEXT,
+  product_serial TEXT,
+  product_status TEXT,
+  ip_address TEXT,
+  `location` TEXT,
+  user_field1 TEXT,
+  user_field2 TEXT,
+  user_field3 TEXT,
+  user_field4 TEXT,
+  user_field5 TEXT,
+  user_field6 TEXT,
+  user_field7 TEXT,
+  user_field8 TEXT,
+  user_field9 TEXT,
+  user_field10 TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE asset_check_main (
+  asset_check_main_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  asset_check_name VARCHAR(255),
+  asset_check_date VARCHAR(255),
+  asset_total_quantity INT,
+  asset_check_quantity INT,
+  asset_finish_date VARCHAR(255),
+  asset_checked VARCHAR(255),
+  isdelete INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE belbetra (
+  computer_guid VARCHAR(50) NOT NULL PRIMARY KEY,
+  lsid TEXT,
+  computername TEXT,
+  organization_key TEXT,
+  userkey TEXT,
+  userid TEXT,
+  cpu_count INT,
+  cpu_processor TEXT,
+  cpu_speed INT,
+  cpu_vendor TEXT,
+  cpu_family TEXT,
+  cpu_model TEXT,
+  cpu_stepping TEXT,
+  cpu_id TEXT,
+  machine_id TEXT,
+  hdd INT,
+  hdd_free INT,
+  os TEXT,
+  os_version TEXT,
+  os_servicepack TEXT,
+  os_build TEXT,
+  os_product_id TEXT,
+  os_product_key TEXT,
+  os_reg_user TEXT,
+  os_reg_org TEXT,
+  ip TEXT,
+  nt_domain TEXT,
+  lan_card TEXT,
+  mac TEXT,
+  defaultbrowser TEXT,
+  defaultmailclient TEXT,
+  proxyserver TEXT,
+  memory_physical_total INT,
+  memory_physical_free INT,
+  memory_pagefile_total INT,
+  memory_pagefile_free INT,
+  memory_virtual_total INT,
+  memory_virtual_free INT,
+  bios_name TEXT,
+  bios_copyright TEXT,
+  bios_date TEXT,
+  bios_extendinfo TEXT,
+  winsock_desc TEXT,
+  winsock_version TEXT,
+  video_adapter TEXT,
+  video_chipset TEXT,
+  video_dac TEXT,
+  video_memory TEXT,
+  video_bios TEXT,
+  video_resolution TEXT,
+  video_driverdate TEXT,
+  video_driverversion TEXT,
+  engine_odbc TEXT,
+  engine_bde TEXT,
+  engine_dao TEXT,
+  engine_ado TEXT,
+  engine_aspi TEXT,
+  engine_directx TEXT,
+  smbios_version TEXT,
+  smbios_model TEXT,
+  smbios_manufacturer TEXT,
+  system_board_manufacturer TEXT,
+  system_board_model TEXT,
+  system_board_version TEXT,
+  system_board_serial TEXT,
+  system_enclosure_manufacturer TEXT,
+  system_enclosure_version TEXT,
+  system_enclosure_serial TEXT,
+  computer_description TEXT,
+  have_floppy TEXT,
+  have_cdrom TEXT,
+  office TEXT,
+  department TEXT,
+  asset TEXT,
+  `location` TEXT,
+  etc TEXT,
+  `version` TEXT,
+  audit_date TEXT,
+  finance_serial TEXT,
+  user_field1 TEXT,
+  user_field2 TEXT,
+  user_field3 TEXT,
+  user_field4 TEXT,
+  user_field5 TEXT,
+  user_field6 TEXT,
+  user_field7 TEXT,
+  user_field8 TEXT,
+  user_field9 TEXT,
+  user_field10 TEXT,
+  user_field11 TEXT,
+  user_field12 TEXT,
+  command1 TEXT,
+  command1_text TEXT,
+  command2 TEXT,
+  command2_text TEXT,
+  command3 TEXT,
+  command3_text TEXT,
+  command4 TEXT,
+  command4_text TEXT,
+  command5 TEXT,
+  command5_text TEXT,
+  command6 TEXT,
+  command6_text TEXT,
+  command7 TEXT,
+  command7_text TEXT,
+  command8 TEXT,
+  command8_text TEXT,
+  command9 TEXT,
+  command9_text TEXT,
+  command10 TEXT,
+  command10_text TEXT,
+  recorddisable TEXT,
+  recorddisable_type TEXT,
+  systemuptime INT,
+  isdelete INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE cdrom (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  cdrom_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE deny_setting (
+  deny_setting_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  deny_setting_type INT,
+  deny_rule_type INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE enviorment (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  enviorment_name VARCHAR(255),
+  enviorment_value VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE ignorelist (
+  computername VARCHAR(255),
+  ignore_memo TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE ip (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  ip_address VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE key_word (
+  autono VARCHAR(50) NOT NULL PRIMARY KEY,
+  key_word VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE keyboard (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  keyboard_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE logical_disk (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  disk_type VARCHAR(255),
+  mapping_drive VARCHAR(255),
+  total_space INT,
+  free_space INT,
+  file_system VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE media (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  media_type VARCHAR(255),
+  media_device VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE memorybank (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  memory_bank TEXT,
+  memory_type TEXT,
+  memory_size TEXT,
+  memory_speed TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE modem (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  modem_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE monitor (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  monitor_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE mouse (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  mouse_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE network_drive (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  mapping_drive VARCHAR(255),
+  network_path TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE network_interface_card (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  network_interface_card_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE organization_group (
+  org_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  up_org_key VARCHAR(255),
+  org_name VARCHAR(255),
+  org_desc TEXT,
+  org_serial VARCHAR(255),
+  company_name VARCHAR(255),
+  department_name VARCHAR(255),
+  company_address VARCHAR(255),
+  company_tel VARCHAR(255),
+  company_fax VARCHAR(255),
+  serial_name VARCHAR(255),
+  isdelete INT,
+  org_pathkey TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE patch_log (
+  patch_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  os_type INT,
+  organization VARCHAR(255),
+  user_name VARCHAR(255),
+  unpatch_qty INT,
+  audit_date VARCHAR(255),
+  audit_time VARCHAR(255),
+  org_key VARCHAR(255),
+  computername VARCHAR(255),
+  belbetra_serial VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE patch_log_detail (
+  patch_log_detail_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  patch_log_key VARCHAR(255),
+  patch_name VARCHAR(255),
+  patch_title TEXT,
+  patch_information TEXT,
+  patch_download_address VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE portable (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  `name` VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE print_log (
+  print_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  computer_name VARCHAR(255),
+  printer_name VARCHAR(255),
+  `owner` VARCHAR(255),
+  doc_title TEXT,
+  total_pages INT,
+  print_time VARCHAR(255),
+  org_key VARCHAR(255),
+  organization_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE print_log_history (
+  print_log_history_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  computer_name VARCHAR(255),
+  printer_name VARCHAR(255),
+  `owner` VARCHAR(255),
+  doc_title TEXT,
+  total_pages INT,
+  print_time VARCHAR(255),
+  org_key VARCHAR(255),
+  organization_name VARCHAR(255),
+  belbetra_serial VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE product_type (
+  product_type_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  product_type_name VARCHAR(255),
+  `description` TEXT,
+  isdelete INT,
+  private_impact_assessment VARCHAR(255),
+  risk_assessment VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE protocols (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  protocols_type VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE regional_settings (
+  computer_guid VARCHAR(255),
+  abbreviate_country_code VARCHAR(255),
+  abbreviate_language_code VARCHAR(255),
+  currency_decimal_digits VARCHAR(255),
+  full_localize_language_name VARCHAR(255),
+  intl_monetary_symbol VARCHAR(255),
+  local_monetary_symbol VARCHAR(255),
+  negative_currency_mode VARCHAR(255),
+  currency_decimal_separator VARCHAR(255),
+  currency_thousand_separator VARCHAR(255),
+  decimal_separator VARCHAR(255),
+  list_separator VARCHAR(255),
+  date_separator VARCHAR(255),
+  short_date_format VARCHAR(255),
+  time_format VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE reports (
+  reports_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  reports_file VARCHAR(255),
+  reports_category VARCHAR(255),
+  reports_description TEXT,
+  is_hot VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE scsi (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  scsi_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE services (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  services_type VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE software (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  software VARCHAR(255),
+  `version` VARCHAR(255),
+  publisher VARCHAR(255),
+  productid VARCHAR(255),
+  helplink VARCHAR(255),
+  helptelephone VARCHAR(255),
+  installdate VARCHAR(255),
+  installlocation VARCHAR(255),
+  regcompany VARCHAR(255),
+  regowner VARCHAR(255),
+  uninstall TEXT,
+  software_type VARCHAR(255),
+  is_antivirus VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE software_change (
+  software_change_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  userid VARCHAR(255),
+  computer_name VARCHAR(255),
+  loginid VARCHAR(255),
+  organization_name VARCHAR(255),
+  change_type VARCHAR(255),
+  software_name VARCHAR(255),
+  change_date VARCHAR(255),
+  change_time VARCHAR(255),
+  org_key VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE startup (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  startup_type VARCHAR(255),
+  startup_name VARCHAR(255),
+  startup_command TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE system_change (
+  system_change_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  userid VARCHAR(255),
+  computer_name VARCHAR(255),
+  loginid VARCHAR(255),
+  organization_name VARCHAR(255),
+  change_type VARCHAR(255),
+  old_resource TEXT,
+  new_resource TEXT,
+  audit_date VARCHAR(255),
+  audit_time VARCHAR(255),
+  is_sent VARCHAR(255),
+  org_key VARCHAR(255),
+  belbetra_serial VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE tcpips (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  nic VARCHAR(255),
+  ip VARCHAR(255),
+  mac VARCHAR(255),
+  submask VARCHAR(255),
+  gateway VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE usb (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  usb_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE users (
+  users_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  first_name TEXT,
+  last_name TEXT,
+  disaplay_name TEXT,
+  employee_id TEXT,
+  `title` TEXT,
+  domain_login_id TEXT,
+  system_login_id TEXT,
+  `status` TEXT,
+  vip_checked TEXT,
+  manager_checked TEXT,
+  `description` TEXT,
+  login_password TEXT,
+  org_key TEXT,
+  company_name TEXT,
+  department_name TEXT,
+  company_address TEXT,
+  fax TEXT,
+  email TEXT,
+  telephone TEXT,
+  mobile_phone TEXT,
+  msn_account TEXT,
+  icq_account TEXT,
+  manager TEXT,
+  technician_checked TEXT,
+  agent_org_key TEXT,
+  agent_user_key TEXT,
+  ldap TEXT,
+  user_field1 TEXT,
+  user_field2 TEXT,
+  user_field3 TEXT,
+  user_field4 TEXT,
+  user_field5 TEXT,
+  unsend_monday_checked TEXT,
+  monday_start_time TEXT,
+  monday_end_time TEXT,
+  unsend_tuesday_checked TEXT,
+  tuesday_start_time TEXT,
+  tuesday_end_time TEXT,
+  unsend_wednesday_checked TEXT,
+  wednesday_start_time TEXT,
+  wednesday_end_time TEXT,
+  unsend_thursday_checked TEXT,
+  thursday_start_time TEXT,
+  thursday_end_time TEXT,
+  unsend_friday_checked TEXT,
+  friday_start_time TEXT,
+  friday_end_time TEXT,
+  unsend_saturday_checked TEXT,
+  saturday_start_time TEXT,
+  saturday_end_time TEXT,
+  unsend_sunday_checked TEXT,
+  sunday_start_time TEXT,
+  sunday_end_time TEXT,
+  isdelete INT,
+  line_token TEXT,
+  domain_name TEXT,
+  belbetra_technician_checked TEXT,
+  manager_key TEXT,
+  modify_date TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE mac (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  mac_address VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE printer (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(255),
+  printer_name VARCHAR(255),
+  printer_port VARCHAR(255),
+  default_printer VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;

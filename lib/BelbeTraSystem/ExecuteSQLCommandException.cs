@@ -1,26 +1,12 @@
-using System;
-
 namespace BelbeTraSystem
 {
     /// <summary>
-    /// A failed SQL command of a table gateway; LogTextError writes it to the log.
+    /// A failed SQL command of a table gateway.
     /// </summary>
-    public class ExecuteSQLCommandException : Exception
+    public class ExecuteSQLCommandException : BaseException
     {
-        private static readonly log4net.ILog log = log4net.LogManager.GetLogger("RollingFile");
-
         public ExecuteSQLCommandException(string message) : base(message)
         {
-        }
-
-        public void LogTextError()
-        {
-            log.Error(Message);
-        }
-
-        public void LogTextError(Exception cause)
-        {
-            log.Error(Message, cause);
         }
     }
 }

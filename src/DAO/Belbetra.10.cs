@@ -1,13 +1,11 @@
 using System;
 using System.Data;
 using BelbeTraSystem;
-using BelbeTraSystem.Area;
 using BelbeTraSystem.Enum;
 using BelbeTraLibrary;
 using System.Data.SqlClient;
 using BelbeTra.Entity;
 using BelbeTraSystem.Data;
-using DAL;
 namespace BelbeTra.BLL.DAO
 {
 	public partial class Belbetra : IData

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using BelbeTraSystem;
-using BelbeTraSystem.BLL;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Enum;
 using Newtonsoft.Json;

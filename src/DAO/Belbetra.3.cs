@@ -1,10 +1,8 @@
 using System;
 using BelbeTraSystem.Data;
 using BelbeTraSystem;
-using BelbeTraSystem.BOJ;
 using BelbeTraSystem.Enum;
 using BelbeTra.DBDAL.IDAO;
-using BelbeTra.DBDAL.DTO;
 namespace  BelbeTra.BLL.DAO 
 {
 	#region Belbetra Class 小写必须和数据库表名称一致 否则出错

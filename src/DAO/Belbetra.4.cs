@@ -1,5 +1,4 @@
 using System;
-using Utilities;
 namespace BelbeTra.BLL.DAO {
 public partial class Belbetra : IData {
 	/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Data.OleDb;
 using BelbeTraSystem;
-using BelbeTraSystem.Common;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Enum;
 

@@ -2,13 +2,8 @@ using System;
 using System.Data.SqlClient;
 using BelbeTraSystem;
 using BelbeTraSystem.Data;
-using BelbeTraSystem.Func;
-using EntityBase = BelbeTra.Entity.Base;
-using BLLBase = BelbeTra.BLL.Base;
 using BelbeTra.DAL;
-using BelbeTra.BLL.Common;
 using BelbeTra.Entity;
-using System.Data.Entity;
 using System.Linq;
 
 namespace BelbeTra.BLL.DAO

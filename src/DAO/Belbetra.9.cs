@@ -1,15 +1,9 @@
-using DAL;
-using DAL.Data;
 using System;
 
 namespace BelbeTra.BLL.DAO
 {
     public partial class Belbetra : IData
     {
-        private static string SqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         public virtual int Update(string Where)
         {

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using BelbeTra.BLL;
-using BelbeTra.BLL.Interface;
+using BelbeTraSystem.Data;
 
 namespace BelbeTra.BLL.DAO
 {
@@ -23,7 +23,7 @@ namespace BelbeTra.BLL.DAO
         /// <summary>
         /// 数据操作结果
         /// </summary>
-        public BelbeTra.BLL.Result _result;
+        public Result _result;
         /// <summary>
         /// sql语法
         /// </summary>

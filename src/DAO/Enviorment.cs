@@ -4,10 +4,7 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using BelbeTraSystem;
 using BelbeTraSystem.Data;
-using BelbeTraSystem.Language;
 using System.Data.Common;
-using Common;
-using DAL;
 using BelbeTraSystem.Utility;
 namespace BelbeTra.BLL.DAO 
 {

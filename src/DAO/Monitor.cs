@@ -4,10 +4,8 @@ using Microsoft.Win32;
 using System.Text;
 using Newtonsoft.Json;
 
-using BelbeTraSystem.Entity;
 using System.Transactions;
 using BelbeTraSystem;
-using DAL;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Enum;
 using BelbeTra.BLL.DAO;

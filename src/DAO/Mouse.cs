@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Data;
 using BelbeTraSystem.Data;
-using BelbeTraSystem.Exception;
 using BelbeTraSystem.Enum;
 using System.Data.SqlClient;
 namespace BelbeTra.BLL.DAO

@@ -1378,7 +1378,7 @@ namespace BelbeTra.BLL.DAO
 		/// <param name="columnName">欄位名稱</param>
 		/// <param name="iRow">搜尋後的記錄索引</param>
 		/// <returns>執行成功與否的代碼</returns>
-		public virtual BelbeTraSystem.Result ResultCount(string columnName, int iRow)
+		public virtual Result ResultCount(string columnName, int iRow)
 		{
 			_result= new Result(); 
 			_result.Key= null;

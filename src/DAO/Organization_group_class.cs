@@ -7,7 +7,7 @@ namespace BelbeTra.BLL.DAO
 	/// <summary>
     /// 資產組織
 	/// </summary>
-    public class Organization_group_class:IData
+    public class Organization_group_class:BelbeTraLibrary.Data.IData
 	{
         /// <summary>
         /// The public fields bypass the property setters, so anything written straight to a field

@@ -3,7 +3,6 @@ using System.Data;
 using BelbeTraSystem.Data;
 namespace BelbeTra.BLL.DAO
 {
-    using Data;
     ///<summary>
     ///显示便携设备信息数据类
     ///</summary>

@@ -6,7 +6,6 @@ using BelbeTraSystem.Data;
 using BelbeTraSystem.Enum;
 using System.Data;
 
-using DAL;
 
 namespace BelbeTra.BLL.DAO
 {   

@@ -4,7 +4,6 @@ using System.Data;
 
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Enum;
-using BelbeTraSystem.BaseLibrary;
 using BelbeTraSystem;
 
 namespace BelbeTra.BLL.DAO{

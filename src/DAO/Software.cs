@@ -1,4 +1,3 @@
-using DAL;
 using System;
 using System.Data;
 using System.Linq;

@@ -9,7 +9,7 @@ namespace BelbeTra.BLL.DAO
 	public class Mac:IData
 	{
 
-		private BelbeTra.BelbeTraSystem.Data.DBAdapter DB;
+		private BelbeTraSystem.Data.DBAdapter DB;
 
 		public int Count = 3;
 
@@ -21,7 +21,7 @@ namespace BelbeTra.BLL.DAO
 		public string Condition = string.Empty;
 
 		private System.Data.DataTable sdt;
-		public BelbeTra.BelbeTraSystem.Data.Result _result;
+		public Result _result;
 		
 		private string _serial;
 		private string _computer_guid;
@@ -30,7 +30,7 @@ namespace BelbeTra.BLL.DAO
 		private Utility utt = new Utility();
 
 
-		public Mac(BelbeTra.BelbeTraSystem.Data.DBAdapter db)
+		public Mac(BelbeTraSystem.Data.DBAdapter db)
 		{
 			DB = db;
 			sdt = NewTable();
@@ -140,7 +140,7 @@ namespace BelbeTra.BLL.DAO
         /// <summary>
         /// get member baseDb
         /// </summary>
-        virtual public BelbeTra.BelbeTraSystem.Data.DBAdapter DBAdapter
+        virtual public BelbeTraSystem.Data.DBAdapter DBAdapter
         {
             get
             {
@@ -151,7 +151,7 @@ namespace BelbeTra.BLL.DAO
         /// <summary>
         /// get _result
         /// </summary>
-        virtual public BelbeTra.BelbeTraSystem.Data.Result result
+        virtual public Result result
         {
             get
             {
@@ -168,7 +168,7 @@ namespace BelbeTra.BLL.DAO
 			if (_serial == null || _serial == "")
 				_serial = Guid.NewGuid().ToString();
 			//Initialize _result
-			_result = new BelbeTra.BelbeTraSystem.Data.Result();
+			_result = new Result();
 			_result.Key =  _serial;
 			sql = "insert into mac (serial,computer_guid,mac_address) " +
 					"values (N'" + _serial + "'," +
@@ -184,8 +184,8 @@ namespace BelbeTra.BLL.DAO
 			}
 			catch (System.Exception ex)
 			{
-                if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-					new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Insert Mac failed ").LogTextError(ex);
+                if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+					new BelbeTraSystem.ExecuteSQLCommandException(" Insert Mac failed ").LogTextError(ex);
                 _result.Execute = -1;
                 return _result.Execute;
 			}
@@ -200,7 +200,7 @@ namespace BelbeTra.BLL.DAO
 			if (_serial == null)
 				_serial = Guid.NewGuid().ToString();
 			//Initialize _result
-			_result = new BelbeTra.BelbeTraSystem.Data.Result();
+			_result = new Result();
 			_result.Key = _serial;
 			sql = "insert into mac (serial,computer_guid,mac_address) " +
 					"values (N'" + _serial + "'," +
@@ -253,16 +253,16 @@ namespace BelbeTra.BLL.DAO
 				}
 				else
 				{
-                    if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-						new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError();
+                    if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+						new BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError();
 					return -1;
 				}
 			}
 
 			catch (System.Exception ex)
 			{
-                if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-					new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError(ex);
+                if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+					new BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError(ex);
 				return -1;
 			}
 		}
@@ -346,16 +346,16 @@ namespace BelbeTra.BLL.DAO
 				}
 				else
 				{
-                    if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-						new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Delete Mac failed ").LogTextError();
+                    if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+						new BelbeTraSystem.ExecuteSQLCommandException(" Delete Mac failed ").LogTextError();
 					return -1;
 				}
 			}
 
 			catch (System.Exception ex)
 			{
-                if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-					new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Delete Mac failed ").LogTextError(ex);
+                if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+					new BelbeTraSystem.ExecuteSQLCommandException(" Delete Mac failed ").LogTextError(ex);
 				return -1;
 			}
 		}
@@ -457,8 +457,8 @@ namespace BelbeTra.BLL.DAO
 			}
 			catch (System.Exception ex)
 			{
-                if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-					new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Search Mac failed ").LogTextError(ex);
+                if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+					new BelbeTraSystem.ExecuteSQLCommandException(" Search Mac failed ").LogTextError(ex);
 			}
 			return sdt;
 		}
@@ -664,16 +664,16 @@ namespace BelbeTra.BLL.DAO
 				}
 				else
 				{
-                    if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-						new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError();
+                    if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+						new BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError();
 					return -1;
 				}
 			}
 
 			catch (System.Exception ex)
 			{
-                if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-					new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError(ex);
+                if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+					new BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError(ex);
 				return -1;
 			}
 		}
@@ -682,9 +682,9 @@ namespace BelbeTra.BLL.DAO
         ///Get row by new condition,
         ///Return cell value and count.
         /// </summary>
-		virtual public BelbeTra.BelbeTraSystem.Data.Result ResultCount(string columnName,int iRow)
+		virtual public Result ResultCount(string columnName,int iRow)
 		{
-			_result = new BelbeTra.BelbeTraSystem.Data.Result();
+			_result = new Result();
 			_result.Key = null;
 			_result.Execute = 0;
 			
@@ -739,8 +739,8 @@ namespace BelbeTra.BLL.DAO
 			}
 			catch (System.Exception ex)
 			{
-                if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-					new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Count Mac failed ").LogTextError(ex);
+                if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+					new BelbeTraSystem.ExecuteSQLCommandException(" Count Mac failed ").LogTextError(ex);
 			}
 			return _result;
 		}
@@ -819,8 +819,8 @@ namespace BelbeTra.BLL.DAO
 			}
 			catch(System.Exception ex)
 			{
-                if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-					new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError(ex);
+                if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+					new BelbeTraSystem.ExecuteSQLCommandException(" Update Mac failed ").LogTextError(ex);
 				i = -1;
 			}
 			return i;
@@ -860,8 +860,8 @@ namespace BelbeTra.BLL.DAO
 			}
 			catch (System.Exception ex)
 			{
-                if (DB.DebugMode && DB.SmartProductDBType != BelbeTra.BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
-					new BelbeTra.BelbeTraSystem.ExecuteSQLCommandException(" Search Mac failed ").LogTextError(ex);
+                if (DB.DebugMode && DB.SmartProductDBType != BelbeTraSystem.Enum.SmartProductDBType.SystemManager)
+					new BelbeTraSystem.ExecuteSQLCommandException(" Search Mac failed ").LogTextError(ex);
 			}
 			return sdt;
 		}

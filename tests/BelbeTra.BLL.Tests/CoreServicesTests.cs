@@ -116,8 +116,8 @@ namespace BelbeTra.BLL.Tests
             Icpu_performanceService service = cpu_performanceService.create();
             service.Delete();
             string model = "Intel(R) Core(TM) i5 CPU 650 " + Guid.NewGuid().ToString("N").Substring(0, 6);
-            Db.Insert("belbetra", ("serial", Db.NewKey()), ("cpu_processor", model), ("os", "Windows 10"), ("isdelete", 0), ("recorddisable", "N"));
-            Db.Insert("belbetra", ("serial", Db.NewKey()), ("cpu_processor", "Retired CPU"), ("isdelete", 1));
+            Db.Computer(model, "Windows 10", "SP1", 0);
+            Db.Computer("Retired CPU", "Windows 10", "SP1", 1);
 
             Assert.False(service.ReloadCpuFromBelbetra().Error);
             Assert.False(service.ReloadCpuFromBelbetra().Error);
@@ -147,7 +147,7 @@ namespace BelbeTra.BLL.Tests
         {
             Isoftware_version_control service = software_version_control.create();
             string os = "Windows " + Guid.NewGuid().ToString("N").Substring(0, 6);
-            Db.Insert("belbetra", ("serial", Db.NewKey()), ("os", os), ("os_servicepack", "SP1"), ("isdelete", 0), ("recorddisable", "N"));
+            Db.Computer("Intel Core i3", os, "SP1", 0);
             string av = "Antivirus " + Guid.NewGuid().ToString("N").Substring(0, 6);
             Db.Insert("software", ("serial", Db.NewKey()), ("software", av), ("version", "9.1"), ("is_antivirus", "Y"));
 

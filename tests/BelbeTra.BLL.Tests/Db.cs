@@ -31,6 +31,25 @@ namespace BelbeTra.BLL.Tests
             Assert.False(result.Error, result.Value);
         }
 
+        /// <summary>
+        /// A computer as the agents report it, through the belbetra gateway.
+        /// </summary>
+        public static string Computer(string cpu, string os, string servicePack, int isdelete)
+        {
+            var computer = new BelbeTra.BLL.DAO.Belbetra(Adapter())
+            {
+                computername = "PC-" + NewKey().Substring(0, 8), cpu_processor = cpu, os = os, os_servicepack = servicePack,
+                isdelete = isdelete, recorddisable = "N", cpu_count = 1, cpu_speed = 2400,
+            };
+            Assert.Equal(1, computer.Insert());
+            return computer.result.Key;
+        }
+
+        public static DBAdapter Adapter()
+        {
+            return new DBAdapter(BelbeTra.DAL.ConnectionManager.ProviderNameString, BelbeTra.DAL.ConnectionManager.ConnectionString);
+        }
+
         public static void Run(string sql)
         {
             var result = SQL.getDAL().ExecuteNoneQuery(sql);

@@ -60,6 +60,29 @@ namespace BelbeTraSystem.Data
         }
 
         /// <summary>
+        /// The first column of the first row as text; no row or NULL gives an empty string.
+        /// </summary>
+        public string ExecuteScalar_String(string sql)
+        {
+            return BelbeTraLibrary.Commons.Convert.ConvertObjToString(ExecuteScalar(sql));
+        }
+
+        public DataTable GetDataTable(string sql)
+        {
+            DataTable table = new DataTable();
+            GetDataTable("Table", sql, table);
+            return table;
+        }
+
+        /// <summary>
+        /// The rows of the query; closing the reader closes its connection.
+        /// </summary>
+        public DbDataReader ExecuteReader(string sql)
+        {
+            return Command(Open(), sql).ExecuteReader(CommandBehavior.CloseConnection);
+        }
+
+        /// <summary>
         /// Fills the table with the rows of the query.
         /// </summary>
         public void GetDataTable(string tableName, string sql, DataTable table)

@@ -1,4 +1,3 @@
-using DAL;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Utility;
 using System;
