@@ -73,14 +73,20 @@ namespace BelbeTra.DAL
             }
         }
 
+        /// <summary>
+        /// " TOP 1 " on SQL Server, for right after SELECT; empty elsewhere.
+        /// </summary>
         public static string MSSQLTOP1
         {
-            get { return ProviderName == DBProvider.SqlServer ? "TOP 1" : string.Empty; }
+            get { return ProviderName == DBProvider.SqlServer ? " TOP 1 " : string.Empty; }
         }
 
+        /// <summary>
+        /// " LIMIT 1 " on MySQL, for the end of the statement; empty elsewhere.
+        /// </summary>
         public static string MYSQLTOP1
         {
-            get { return ProviderName == DBProvider.MySql ? "LIMIT 1" : string.Empty; }
+            get { return ProviderName == DBProvider.MySql ? " LIMIT 1 " : string.Empty; }
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace BelbeTra.BLL.DAO
         public virtual DataTable SoftWareInstallList(string userKey, security_group_organizationService sgo)
         {
             //增加數據權限條件--區域條件
-            string sOrgKey = SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "null", "organization_key", sgo);//檢查權限欄位是NULL時，需要取出數據
+            string sOrgKey = BelbeTra.BLL.SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "null", "organization_key", sgo);//檢查權限欄位是NULL時，需要取出數據
             //执行 SQL 語句取出數據
             DataTable QueryTable = new DataTable();
             string SQLCommandString = "";
@@ -104,7 +104,7 @@ ORDER BY  software", sOrgKey);
             softWareName = BelbeTraSystem.Utility.Functions.ReplaceInputedString(softWareName);
             DataTable QueryTable = new DataTable();
             string SQLCommandString = "";
-            string sOrgKey = SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "null", "organization_key", sgo);//檢查權限欄位是NULL時，需要取出數據
+            string sOrgKey = BelbeTra.BLL.SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "null", "organization_key", sgo);//檢查權限欄位是NULL時，需要取出數據
             string str_lg = mLng.getString(@"SOFTWARESTATISTICS__LBSOFTWAREINSTALLDETAIL_GRIDCONTROL1_GCMEMO_MESSAGE1");
             switch (DB.ProviderName)
             {

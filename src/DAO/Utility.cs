@@ -5,7 +5,7 @@ namespace BelbeTra.BLL.DAO
     ///<summary>
     ///处理类
     ///</summary>
-    public class Utility
+    public partial class Utility
     {
         public Utility()
         { }

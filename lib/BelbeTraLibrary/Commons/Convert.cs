@@ -12,5 +12,14 @@ namespace BelbeTraLibrary.Commons
         {
             return value == null || value == System.DBNull.Value ? string.Empty : value.ToString();
         }
+
+        /// <summary>
+        /// The value as a number; null, DBNull or text that is no number give the default.
+        /// </summary>
+        public static long ConvertObjTolong(object value, long defaultValue)
+        {
+            long result;
+            return long.TryParse(ConvertObjToString(value), out result) ? result : defaultValue;
+        }
     }
 }

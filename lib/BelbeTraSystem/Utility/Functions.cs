@@ -1,7 +1,18 @@
+using BelbeTraSystem.Enum;
+
 namespace BelbeTraSystem.Utility
 {
     public static class Functions
     {
+        /// <summary>
+        /// The status type that a stored number stands for; text that is no number gives 0.
+        /// </summary>
+        public static AssignStatusType ConvertToAssignStatusType(string value)
+        {
+            int number;
+            return (AssignStatusType)(int.TryParse(value, out number) ? number : 0);
+        }
+
         /// <summary>
         /// The text made safe to stand inside a quoted SQL literal, as the gateways' Utility makes it.
         /// </summary>
