@@ -271,7 +271,10 @@ CREATE TABLE belbetra (
   recorddisable TEXT,
   recorddisable_type TEXT,
   systemuptime INT,
-  isdelete INT
+  isdelete INT,
+  `serial` VARCHAR(50) DEFAULT (UUID()),
+  memory_total INT,
+  memory_free INT
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE cdrom (
@@ -411,12 +414,6 @@ CREATE TABLE patch_log_detail (
   patch_download_address VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
 
-CREATE TABLE portable (
-  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
-  computer_guid VARCHAR(255),
-  `name` VARCHAR(255)
-) DEFAULT CHARSET = utf8mb4;
-
 CREATE TABLE print_log (
   print_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
   computer_guid VARCHAR(255),
@@ -427,7 +424,9 @@ CREATE TABLE print_log (
   total_pages INT,
   print_time VARCHAR(255),
   org_key VARCHAR(255),
-  organization_name VARCHAR(255)
+  organization_name VARCHAR(255),
+  belbetra_serial VARCHAR(255),
+  userid VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE print_log_history (
@@ -441,7 +440,8 @@ CREATE TABLE print_log_history (
   print_time VARCHAR(255),
   org_key VARCHAR(255),
   organization_name VARCHAR(255),
-  belbetra_serial VARCHAR(255)
+  belbetra_serial VARCHAR(255),
+  userid VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE product_type (
@@ -512,6 +512,9 @@ CREATE TABLE software (
   regowner VARCHAR(255),
   uninstall TEXT,
   software_type VARCHAR(255),
+  belbetra_serial VARCHAR(255),
+  productkey VARCHAR(255),
+  memo TEXT,
   is_antivirus VARCHAR(1)
 ) DEFAULT CHARSET = utf8mb4;
 
@@ -526,7 +529,8 @@ CREATE TABLE software_change (
   software_name VARCHAR(255),
   change_date VARCHAR(255),
   change_time VARCHAR(255),
-  org_key VARCHAR(255)
+  org_key VARCHAR(255),
+  belbetra_serial VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE startup (
@@ -551,7 +555,11 @@ CREATE TABLE system_change (
   audit_time VARCHAR(255),
   is_sent VARCHAR(255),
   org_key VARCHAR(255),
-  belbetra_serial VARCHAR(255)
+  belbetra_serial VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  devicename VARCHAR(255),
+  usbid VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE tcpips (
