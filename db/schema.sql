@@ -654,3 +654,181 @@ CREATE TABLE printer (
   printer_port VARCHAR(255),
   default_printer VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
+
+-- Rights: the organizations that the members of a security group may see.
+CREATE TABLE security_groups (
+  security_group_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  security_group_name VARCHAR(255),
+  isdelete INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE security_group_member (
+  security_group_key VARCHAR(50),
+  users_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE security_group_organization (
+  security_group_key VARCHAR(50),
+  organization_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Organizations with their full path name, and users with the full name of their organization.
+CREATE VIEW vorg AS
+  SELECT org_key, up_org_key, org_name, serial_name, org_pathkey, IFNULL(isdelete, 0) AS isdelete,
+         CASE WHEN IFNULL(up_org_key, '') = '' THEN org_name ELSE CONCAT(serial_name, '\\', org_name) END AS fullname
+  FROM organization_group;
+
+CREATE VIEW vusers_data AS
+  SELECT u.users_key, u.disaplay_name, u.employee_id, u.org_key, u.isdelete, o.fullname
+  FROM users u LEFT OUTER JOIN vorg o ON o.org_key = u.org_key;
+
+-- Asset management: products, assets, their assignment to organizations and users, and the
+-- assignment status (loan, return, repair) with its history.
+CREATE TABLE product (
+  product_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  product_name VARCHAR(255),
+  product_type_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE VIEW stocks AS SELECT product_key, product_name, product_type_key FROM product;
+
+CREATE VIEW vstocks AS
+  SELECT p.product_key, p.product_name, p.product_type_key, t.product_type_name
+  FROM product p LEFT OUTER JOIN product_type t ON t.product_type_key = p.product_type_key;
+
+CREATE TABLE asset (
+  asset_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  assetnumber VARCHAR(255),
+  product_key VARCHAR(50),
+  assign_key VARCHAR(50),
+  purchase_orders_key VARCHAR(50),
+  isscrap VARCHAR(1),
+  is_back_to_factory VARCHAR(1),
+  isdelete INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE purchase_orders (
+  purchase_orders_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  product_key VARCHAR(50),
+  software_assetnumber VARCHAR(255),
+  software_isscrap VARCHAR(1),
+  is_back_to_factory VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE assign (
+  assign_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  asset_key VARCHAR(50),
+  purchase_orders_key VARCHAR(50),
+  assign_type VARCHAR(50),
+  organization_key VARCHAR(50),
+  users_key VARCHAR(50),
+  owner_key VARCHAR(50),
+  computer_guid VARCHAR(50),
+  assign_status_key VARCHAR(50),
+  creator_key VARCHAR(50),
+  creation_date VARCHAR(14)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE assign_history (
+  assign_history_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  assign_key VARCHAR(50),
+  asset_key VARCHAR(50),
+  purchase_orders_key VARCHAR(50),
+  assign_type VARCHAR(50),
+  organization_key VARCHAR(50),
+  users_key VARCHAR(50),
+  owner_key VARCHAR(50),
+  computer_guid VARCHAR(50),
+  assign_status_history_key VARCHAR(50),
+  creator_key VARCHAR(50),
+  creation_date VARCHAR(14),
+  last_update VARCHAR(8),
+  last_update_time VARCHAR(6)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE assign_status (
+  assign_status_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  assign_status_type INT,
+  item_key VARCHAR(50),
+  assign_to_org_key VARCHAR(50),
+  assign_to_user_key VARCHAR(50),
+  loan_organization VARCHAR(255),
+  loan_user VARCHAR(255),
+  loan_phone VARCHAR(255),
+  loan_date VARCHAR(14),
+  loan_back_perhaps VARCHAR(14),
+  loan_back_date VARCHAR(14),
+  loan_memo TEXT,
+  return_date VARCHAR(14),
+  return_rec_writer_key VARCHAR(50),
+  fix_date VARCHAR(14),
+  fix_ok_date VARCHAR(14),
+  fix_sender_key VARCHAR(50),
+  fix_factory_key VARCHAR(50),
+  fix_contact_user VARCHAR(255),
+  fix_contact_phone VARCHAR(255),
+  creator VARCHAR(50),
+  update_by VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE assign_status_history (
+  assign_status_history_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  assign_status_key VARCHAR(50),
+  assign_status_type INT,
+  loan_organization VARCHAR(255),
+  loan_user VARCHAR(255),
+  loan_phone VARCHAR(255),
+  loan_date VARCHAR(14),
+  loan_back_perhaps VARCHAR(14),
+  loan_back_date VARCHAR(14),
+  loan_memo TEXT,
+  return_date VARCHAR(14),
+  return_rec_writer_key VARCHAR(50),
+  fix_date VARCHAR(14),
+  fix_ok_date VARCHAR(14),
+  fix_sender_key VARCHAR(50),
+  fix_factory_key VARCHAR(50),
+  fix_contact_user VARCHAR(255),
+  fix_contact_phone VARCHAR(255),
+  creator VARCHAR(50),
+  update_by VARCHAR(50),
+  last_update_date VARCHAR(8),
+  last_update_time VARCHAR(6),
+  assign_key VARCHAR(50),
+  asset_key VARCHAR(50),
+  product_name VARCHAR(255),
+  org_key VARCHAR(50),
+  users_key VARCHAR(50),
+  computer_guid VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The number of assets held in each organization.
+CREATE VIEW vorg_product_count AS
+  SELECT organization_key AS org_key, COUNT(*) AS product_count FROM assign GROUP BY organization_key;
+
+-- Assets of the asset register and the computers they are linked to.
+CREATE TABLE assets (
+  asset_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  asset_id VARCHAR(255),
+  equipment_name VARCHAR(255),
+  equipment_type_key VARCHAR(50),
+  custodian_orgkey VARCHAR(50),
+  custodian_userkey VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE computer_relation (
+  asset_key VARCHAR(50),
+  belbetra_serial VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Software grouped under one licensed name.
+CREATE TABLE virtual_software (
+  virtual_software_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  virtual_software_name VARCHAR(255),
+  isdelete INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE virtual_software_mapping (
+  virtual_software_key VARCHAR(50),
+  software_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;

@@ -55,6 +55,7 @@ namespace BelbeTra.BLL.DAO
 
             switch (dba.ProviderName)
             {
+                case "MySql.Data.MySqlClient":
                 case "System.Data.SqlClient": sql = "SELECT TOP 1 organization_key FROM security_group_organization WHERE " +
                                     "(security_group_key IN " +
                                     " (SELECT a.security_group_key " +
@@ -89,6 +90,7 @@ namespace BelbeTra.BLL.DAO
 
             switch (dba.ProviderName)
             {
+                case "MySql.Data.MySqlClient":
                 case "System.Data.SqlClient": sql1 = "SELECT TOP 1 security_group_key, organization_key FROM " +
                                   "security_group_organization WHERE " +
                                   "(security_group_key IN " +
@@ -209,6 +211,7 @@ namespace BelbeTra.BLL.DAO
 
             switch (dba.ProviderName)
             {
+                case "MySql.Data.MySqlClient":
                 case "System.Data.SqlClient": sql = "SELECT TOP 1 organization_key FROM security_group_organization WHERE " +
                                     "(security_group_key IN " +
                                     " (SELECT a.security_group_key " +
@@ -247,6 +250,7 @@ namespace BelbeTra.BLL.DAO
 
             switch (dba.ProviderName)
             {
+                case "MySql.Data.MySqlClient":
                 case "System.Data.SqlClient": sql1 = "SELECT TOP 1 security_group_key, organization_key FROM " +
                                   "security_group_organization WHERE " +
                                   "(security_group_key IN " +

@@ -30,7 +30,8 @@ namespace BelbeTra.BLL.Tests
             using (var connection = new MySql.Data.MySqlClient.MySqlConnection(ConnectionManager.ConnectionString))
             {
                 connection.Open();
-                Assert.False(BaseService.IsSmartProductDBType(DBProvider.MySql, connection, new List<ProductType> { ProductType.BelbeTraC }));
+                Assert.True(BaseService.IsSmartProductDBType(DBProvider.MySql, connection, new List<ProductType> { ProductType.BelbeTraC }));
+                Assert.False(BaseService.IsSmartProductDBType(DBProvider.MySql, connection, new List<ProductType> { ProductType.BelbeTraC, ProductType.SmartHelpdesk }));
                 Assert.False(BaseService.IsSmartProductDBType(DBProvider.Oracle, connection, new List<ProductType> { ProductType.BelbeTraC }));
             }
         }

@@ -45,6 +45,45 @@ namespace BelbeTra.BLL.Tests
             return computer.result.Key;
         }
 
+        /// <summary>
+        /// An organization through the organization_group gateway; its key.
+        /// </summary>
+        public static string Org(string name, string parentKey = "", string parentPath = "")
+        {
+            string key = NewKey();
+            var org = new BelbeTra.BLL.DAO.Organization_group(Adapter())
+            {
+                org_key = key, org_name = name, up_org_key = parentKey, serial_name = parentPath, org_pathkey = parentKey, isdelete = 0,
+            };
+            Assert.Equal(1, org.Insert());
+            return key;
+        }
+
+        /// <summary>
+        /// A user of an organization through the users gateway; its key.
+        /// </summary>
+        public static string User(string name, string orgKey)
+        {
+            string key = NewKey();
+            var user = new BelbeTra.BLL.DAO.Users(Adapter()) { users_key = key, disaplay_name = name, employee_id = "E-" + name, org_key = orgKey, isdelete = 0 };
+            Assert.Equal(1, user.Insert());
+            return key;
+        }
+
+        /// <summary>
+        /// Puts the user in a new security group that sees the organizations ("" for the unassigned ones).
+        /// </summary>
+        public static void Grant(string userKey, params string[] orgKeys)
+        {
+            string group = NewKey();
+            Run(string.Format("insert into security_groups(security_group_key,security_group_name,isdelete) values('{0}','g',0)", group));
+            Run(string.Format("insert into security_group_member(security_group_key,users_key) values('{0}','{1}')", group, userKey));
+            foreach (string org in orgKeys)
+            {
+                Run(string.Format("insert into security_group_organization(security_group_key,organization_key) values('{0}','{1}')", group, org));
+            }
+        }
+
         public static DBAdapter Adapter()
         {
             return new DBAdapter(BelbeTra.DAL.ConnectionManager.ProviderNameString, BelbeTra.DAL.ConnectionManager.ConnectionString);
