@@ -14,7 +14,7 @@ using BelbeTraLibrary.Enums;
 
 namespace BelbeTra.BLL
 {
-    public class BaseService
+    public partial class BaseService
     {
         #region protected readonly - ITService 基类内部构成
         protected log4net.ILog log;

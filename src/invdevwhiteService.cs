@@ -4,7 +4,6 @@ using System.Linq;
 using BelbeTraSystem.Struct;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Log;
-using DAL;
 using System.Data.SqlClient;
 
 namespace BelbeTra.BLL

@@ -1,4 +1,3 @@
-using Common;
 using log4net;
 using BelbeTra.Common;
 using System;

@@ -7,9 +7,6 @@ using BelbeTra.DAL;
 using System.Data.SqlClient;
 using System.Data;
 using BelbeTra.Entity;
-using BelbeTra.Entity.AssetAdminEntities.MA160601Entities;
-using BelbeTra.Entity.AssetAdminEntities.AD150301Entities;
-using BelbeTra.Entity.AssetAdminEntities.AD150501Entities;
 using BelbeTraLibrary;
 using BelbeTraLibrary.Commons;
 using BelbeTraLibrary.ExtensionMethods;
@@ -22,7 +19,6 @@ using BelbeTraSystem.Enum;
 using BelbeTraSystem.Struct;
 using BelbeTra.Entity.PolicyEntities.PolicyApply;
 
-using BelbeTra.Entity.RightManagementEntities.RM190501Entities;
 
 namespace BelbeTra.BLL
 {

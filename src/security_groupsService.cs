@@ -9,6 +9,7 @@ using System.Data.SqlClient;
 using BelbeTraSystem;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;
+using Result = BelbeTraSystem.Struct.Result;
 using System.Text;
 using System.Linq;
 namespace BelbeTra.BLL

@@ -6,12 +6,10 @@ using BelbeTraLibrary;
 using System.Linq;
 using BelbeTraLibrary.Commons;
 using BelbeTraLibrary.ExtensionMethods;
-using BelbeTra.DAL.Base.SecurityHelper;
 using System.Data.SqlClient;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Data.Common;
-using System.Data.Entity;
 namespace BelbeTra.BLL
 {
     public class system_alertService : BaseService

@@ -1,5 +1,4 @@
 using BelbeTra.Entity;
-using BelbeTraLibrary.MultiLanguages;
 using System;
 using System.Collections.Generic;
 using System.Data;

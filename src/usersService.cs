@@ -2,8 +2,6 @@ using log4net;
 using BelbeTraLibrary.ExtensionMethods;
 using BelbeTraSystem;
 using BelbeTraSystem.Data;
-using BelbeTraSystem.Data.Linq;
-using BelbeTraSystem.DbProvider.MySql;
 using BelbeTraSystem.Struct;
 using System;
 using System.Collections;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Data.Common;
@@ -137,6 +138,30 @@ namespace BelbeTra.DAL
         }
 
         /// <summary>
+        /// The command as the configured provider's command: one made for another provider (such
+        /// as a SqlCommand on MySQL) is copied with its text and parameter values.
+        /// </summary>
+        private static DbCommand ForProvider(DbCommand cmd)
+        {
+            DbProviderFactory factory = GetFactory(ProviderNameString);
+            DbCommand run = factory.CreateCommand();
+            if (cmd.GetType() == run.GetType())
+            {
+                return cmd;
+            }
+            run.CommandText = cmd.CommandText;
+            run.CommandType = cmd.CommandType;
+            foreach (DbParameter parameter in cmd.Parameters)
+            {
+                DbParameter copy = run.CreateParameter();
+                copy.ParameterName = parameter.ParameterName;
+                copy.Value = parameter.Value ?? DBNull.Value;
+                run.Parameters.Add(copy);
+            }
+            return run;
+        }
+
+        /// <summary>
         /// Gives the command a connection (the transaction's, else a new open one) and its
         /// text in the database's dialect; returns true when the caller must close the connection.
         /// </summary>
@@ -161,8 +186,9 @@ namespace BelbeTra.DAL
             return true;
         }
 
-        private static T Run<T>(DbCommand cmd, Trans tran, Func<DbCommand, T> action)
+        private static T Run<T>(DbCommand command, Trans tran, Func<DbCommand, T> action)
         {
+            DbCommand cmd = ForProvider(command);
             bool close = Prepare(cmd, tran);
             try
             {
@@ -177,8 +203,9 @@ namespace BelbeTra.DAL
             }
         }
 
-        public DbDataReader ExecuteReader(DbCommand cmd)
+        public DbDataReader ExecuteReader(DbCommand command)
         {
+            DbCommand cmd = ForProvider(command);
             bool close = Prepare(cmd, null);
             return cmd.ExecuteReader(close ? CommandBehavior.CloseConnection : CommandBehavior.Default);
         }
@@ -193,14 +220,24 @@ namespace BelbeTra.DAL
             return Run(cmd, tran, c => c.ExecuteNonQuery());
         }
 
+        public int ExecuteNonQuery(string sql)
+        {
+            return ExecuteNonQuery(GetSqlStringCommond(sql), null);
+        }
+
         public int ExecuteNonQuery(string sql, Trans tran)
         {
             return ExecuteNonQuery(GetSqlStringCommond(sql), tran);
         }
 
+        /// <summary>
+        /// The first column of the first row; a whole number that MySQL gives as BIGINT (a count)
+        /// comes back as an int when it fits, as SQL Server gives it.
+        /// </summary>
         public object ExecuteScalar(DbCommand cmd)
         {
-            return Run(cmd, null, c => c.ExecuteScalar());
+            object value = Run(cmd, null, c => c.ExecuteScalar());
+            return value is long && (long)value >= int.MinValue && (long)value <= int.MaxValue ? (object)(int)(long)value : value;
         }
 
         public object GetScalar(DbCommand cmd)
@@ -235,20 +272,30 @@ namespace BelbeTra.DAL
             return ExecuteDataTable(GetSqlStringCommond(sql));
         }
 
+        /// <summary>
+        /// The rows of the query as items whose public properties take the columns of the same name.
+        /// </summary>
+        public List<T> GetDataReader<T>(string sql) where T : new()
+        {
+            return new DataAccessLayer(ProviderNameString, ConnectionString).getItems<T>(sql);
+        }
+
         public int ExcuteSQL(DbCommand cmd)
         {
             return ExecuteNonQuery(cmd);
         }
 
         /// <summary>
-        /// Runs the statement; a failure comes back as Error with its message instead of an exception.
+        /// Runs the statement: iValue is the count of rows changed; a failure comes back as Error
+        /// with its message instead of an exception.
         /// </summary>
         public BelbeTraLibrary.Commons.Result ExcuteSQLWithResult(DbCommand cmd, Trans tran = null)
         {
             BelbeTraLibrary.Commons.Result result = new BelbeTraLibrary.Commons.Result { Error = false, Value = string.Empty };
             try
             {
-                result.Value = ExecuteNonQuery(cmd, tran).ToString();
+                result.iValue = ExecuteNonQuery(cmd, tran);
+                result.Value = result.iValue.ToString();
             }
             catch (DbException ex)
             {

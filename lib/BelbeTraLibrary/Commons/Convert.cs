@@ -14,6 +14,24 @@ namespace BelbeTraLibrary.Commons
         }
 
         /// <summary>
+        /// The row's value of the column as text; DBNull or a missing column give the default.
+        /// </summary>
+        public static string FieldValueToString(System.Data.DataRow row, string column, string defaultValue)
+        {
+            return row.Table.Columns.Contains(column) && !row.IsNull(column) ? row[column].ToString() : defaultValue;
+        }
+
+        /// <summary>
+        /// The row's value of the column as a number; DBNull, a missing column or text that is no
+        /// number give the default.
+        /// </summary>
+        public static int FieldValueToInt(System.Data.DataRow row, string column, int defaultValue)
+        {
+            int result;
+            return int.TryParse(FieldValueToString(row, column, null), out result) ? result : defaultValue;
+        }
+
+        /// <summary>
         /// The value as a number; null, DBNull or text that is no number give the default.
         /// </summary>
         public static long ConvertObjTolong(object value, long defaultValue)

@@ -7,10 +7,18 @@ namespace BelbeTraLibrary.Commons
     {
         public bool Error;
         public string Value;
+        /// <summary>
+        /// A number the call computed, such as the count of rows changed.
+        /// </summary>
+        public int iValue;
+        /// <summary>
+        /// An object the call computed.
+        /// </summary>
+        public object obj;
 
         public static Result ResultCopy(BelbeTraSystem.Struct.Result source)
         {
-            return new Result { Error = source.Error, Value = source.Value };
+            return new Result { Error = source.Error, Value = source.Value, iValue = source.iValue };
         }
 
         public static implicit operator Result(BelbeTraSystem.Struct.Result source)

@@ -1,4 +1,5 @@
 using System.Configuration;
+using System.Reflection;
 
 namespace BelbeTraLibrary.Commons
 {
@@ -12,6 +13,17 @@ namespace BelbeTraLibrary.Commons
         {
             string value = section == "AppSettings" ? ConfigurationManager.AppSettings[key] : null;
             return value ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Sets the property of the item to the value, converted to the property's type; DBNull sets nothing.
+        /// </summary>
+        public static void SetPropertyInfoValue(PropertyInfo property, object item, object value)
+        {
+            if (value != null && value != System.DBNull.Value && property.CanWrite)
+            {
+                property.SetValue(item, BelbeTraSystem.Data.DataAccessLayer.ToType(value, property.PropertyType), null);
+            }
         }
     }
 }

@@ -108,6 +108,10 @@ namespace BelbeTraSystem.Data
             DbCommand cmd = connection.CreateCommand();
             cmd.CommandType = CommandType.Text;
             cmd.CommandText = Dialect(sql);
+            if (CommandTimeout > 0)
+            {
+                cmd.CommandTimeout = CommandTimeout;
+            }
             if (parameters != null)
             {
                 foreach (DbParameter parameter in parameters)
@@ -180,7 +184,10 @@ namespace BelbeTraSystem.Data
             return items;
         }
 
-        private static object ToType(object value, Type type)
+        /// <summary>
+        /// The value converted to the type (or the type a nullable type wraps).
+        /// </summary>
+        public static object ToType(object value, Type type)
         {
             Type target = Nullable.GetUnderlyingType(type) ?? type;
             if (target.IsInstanceOfType(value))
@@ -204,6 +211,33 @@ namespace BelbeTraSystem.Data
                 return global::System.Enum.ToObject(target, Convert.ToInt32(value));
             }
             return Convert.ChangeType(value, target);
+        }
+
+        /// <summary>
+        /// The seconds a statement may run; 0 keeps the provider's default.
+        /// </summary>
+        public int CommandTimeout { get; set; }
+
+        /// <summary>
+        /// The first column of the first row as text in Value; a failure comes back as Error with its message.
+        /// </summary>
+        public Result ExecuteResultScalar_String(string sql)
+        {
+            Result result = new Result { Error = false, Value = string.Empty };
+            try
+            {
+                using (DbConnection connection = OpenConnection())
+                using (DbCommand cmd = NewCommand(connection, sql, null))
+                {
+                    result.Value = BelbeTraLibrary.Commons.Convert.ConvertObjToString(cmd.ExecuteScalar());
+                }
+            }
+            catch (DbException ex)
+            {
+                result.Error = true;
+                result.Value = ex.Message;
+            }
+            return result;
         }
 
         public int ExecuteScalar_Int(string sql)

@@ -21,6 +21,17 @@ namespace BelbeTraSystem.Security
             return aes;
         }
 
+        /// <summary>
+        /// The one-way hash of a password: SHA-256 of its UTF-8 bytes, as hexadecimal text.
+        /// </summary>
+        public static string Hash(string source)
+        {
+            using (SHA256 sha = SHA256.Create())
+            {
+                return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(source ?? string.Empty))).Replace("-", string.Empty);
+            }
+        }
+
         public static string VCtomEncrypt(string source, string key, bool urlSafe)
         {
             if (source == null)

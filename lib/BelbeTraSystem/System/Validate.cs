@@ -2,6 +2,14 @@ namespace BelbeTraSystem.System
 {
     public static class Validate
     {
+        /// <summary>
+        /// The text, or an empty string for null.
+        /// </summary>
+        public static string getString(string value)
+        {
+            return value ?? string.Empty;
+        }
+
         public static bool isNullOrEmpty(string value)
         {
             return string.IsNullOrEmpty(value);

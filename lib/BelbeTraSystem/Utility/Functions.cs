@@ -5,6 +5,14 @@ namespace BelbeTraSystem.Utility
     public static class Functions
     {
         /// <summary>
+        /// The parts of the text between the separators.
+        /// </summary>
+        public static global::System.Collections.ArrayList Split(string separator, string text)
+        {
+            return new global::System.Collections.ArrayList((text ?? string.Empty).Split(new[] { separator }, global::System.StringSplitOptions.None));
+        }
+
+        /// <summary>
         /// The status type that a stored number stands for; text that is no number gives 0.
         /// </summary>
         public static AssignStatusType ConvertToAssignStatusType(string value)

@@ -1,0 +1,23 @@
+using BelbeTraSystem.Data;
+
+namespace BelbeTra.BLL
+{
+    public partial class BaseService
+    {
+        /// <summary>
+        /// The services' name for BelbeTraSystem.Data.SQL, which hands out the data access layer.
+        /// </summary>
+        public static class SQL
+        {
+            public static DataAccessLayer getDAL()
+            {
+                return BelbeTraSystem.Data.SQL.getDAL();
+            }
+
+            public static DataAccessLayer create(string providerName)
+            {
+                return BelbeTraSystem.Data.SQL.create(providerName);
+            }
+        }
+    }
+}
