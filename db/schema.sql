@@ -89,7 +89,7 @@ CREATE TABLE software_version_control (
   version VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
 
--- Log of the console's actions.
+-- Log of the console's actions, and the history it is moved to.
 CREATE TABLE manage_change (
   manage_change_key VARCHAR(50) NOT NULL PRIMARY KEY,
   computer_guid VARCHAR(50),
@@ -101,6 +101,108 @@ CREATE TABLE manage_change (
   org_key VARCHAR(50),
   user_desc TEXT,
   source_ip VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE manage_change_log_history (
+  manage_change_log_history_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(50),
+  login_id VARCHAR(255),
+  change_type VARCHAR(255),
+  inventory_change_date VARCHAR(8),
+  manage_change_time VARCHAR(6),
+  operate VARCHAR(255),
+  org_key VARCHAR(50),
+  user_desc TEXT,
+  source_ip VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Branch IDs under control.
+CREATE TABLE branch_controled (
+  `serial` VARCHAR(50) NOT NULL DEFAULT (UUID()) PRIMARY KEY,
+  branchid VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Scheduled events: their settings, audit criteria, computers and queue.
+CREATE TABLE event_setting (
+  event_setting_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  event_name VARCHAR(255),
+  enable VARCHAR(1),
+  event_type INT,
+  enent_cmmand_execut TEXT,
+  file_trans_backup_file TEXT,
+  file_trans_backup_toclient VARCHAR(255),
+  file_trans_backup_type INT,
+  file_trans_backup_topath TEXT,
+  file_trans_backup_scan_type INT,
+  event_frequency_type INT,
+  command_type INT,
+  command_id VARCHAR(255),
+  command_pwd VARCHAR(255),
+  command_domain VARCHAR(255),
+  monday VARCHAR(1),
+  tuesday VARCHAR(1),
+  wednesday VARCHAR(1),
+  thursday VARCHAR(1),
+  friday VARCHAR(1),
+  saturday VARCHAR(1),
+  sunday VARCHAR(1),
+  time1 VARCHAR(10),
+  time2 VARCHAR(10),
+  time3 VARCHAR(10),
+  time4 VARCHAR(10),
+  time5 VARCHAR(10),
+  time6 VARCHAR(10),
+  time7 VARCHAR(10),
+  time8 VARCHAR(10),
+  time9 VARCHAR(10),
+  time10 VARCHAR(10),
+  time11 VARCHAR(10),
+  time12 VARCHAR(10),
+  power_on VARCHAR(1),
+  shut_down VARCHAR(1),
+  run_command VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE event_audit_criteria (
+  event_setting_key VARCHAR(50),
+  type INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE event_computer (
+  event_setting_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE event_queue (
+  event_setting_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Folders and URLs excepted from auditing, and devices allowed in the inventory.
+CREATE TABLE exception_folder (
+  exception_folder_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  exception_type INT,
+  exception_item_type INT,
+  folder_path TEXT,
+  action_create VARCHAR(1),
+  action_delete VARCHAR(1),
+  action_rename VARCHAR(1),
+  action_modify VARCHAR(1),
+  action_read VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE exception_url (
+  exception_url_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  url TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE invdevwhite (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  name VARCHAR(255),
+  invdevdesc TEXT,
+  hardwareid VARCHAR(255),
+  classguid VARCHAR(255),
+  mfg VARCHAR(255),
+  memo TEXT,
+  belbetra_serial VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
 
 -- Tables of the gateways of src/DAO: columns from each gateway's NewTable() and its SQL.
@@ -655,11 +757,32 @@ CREATE TABLE printer (
   default_printer VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
 
--- Rights: the organizations that the members of a security group may see.
+-- Rights: security groups, their members, the organizations they may see and the console
+-- programs (functions) they may use.
 CREATE TABLE security_groups (
   security_group_key VARCHAR(50) NOT NULL PRIMARY KEY,
   security_group_name VARCHAR(255),
+  security_description TEXT,
+  group_enable VARCHAR(1),
+  new_org_assigned VARCHAR(1),
   isdelete INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE security_program (
+  security_program_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  program_name VARCHAR(255),
+  group_name VARCHAR(255),
+  sequenc INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE security_controls (
+  security_group_key VARCHAR(50),
+  security_program_key VARCHAR(50),
+  security_add VARCHAR(1),
+  security_del VARCHAR(1),
+  security_edit VARCHAR(1),
+  security_view VARCHAR(1),
+  security_execute VARCHAR(1)
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE security_group_member (

@@ -24,6 +24,7 @@ namespace BelbeTra.BLL.Tests
         [InlineData("select DATEADD(mm, -1, d), DATEDIFF(a, b) from t", "select TIMESTAMPADD(MONTH, -1, d), DATEDIFF(a, b) from t")]
         [InlineData("insert into t values(1) insert into t values(2)", "insert into t values(1); insert into t values(2)")]
         [InlineData("select SCOPE_IDENTITY()", "select LAST_INSERT_ID()")]
+        [InlineData("delete exception_url where k=1; DELETE t", "delete FROM exception_url where k=1; DELETE FROM t")]
         public void Translates_tsql(string tsql, string mysql)
         {
             Assert.Equal(mysql, My(tsql));
@@ -34,6 +35,7 @@ namespace BelbeTra.BLL.Tests
         [InlineData("select a from t where b = 'it''s [x]' and c = 'a\\'s [y]' limit 1")]
         [InlineData("/* NEWID() */ select IFNULL(a,0) from t on duplicate key update a=1")]
         [InlineData("update t set a=(b) where c in (1)")]
+        [InlineData("DELETE FROM t WHERE a=1; delete a from t a join u on u.k=a.k")]
         public void Leaves_mysql_and_literals_alone(string sql)
         {
             Assert.Equal(sql, My(sql));

@@ -24,7 +24,8 @@ namespace BelbeTraSystem.Data
         /// The statement in MySQL: [name] to `name` (when processBrackets), TOP n to LIMIT n,
         /// two-argument ISNULL to IFNULL, GETDATE(), GETUTCDATE(), NEWID(), SCOPE_IDENTITY(),
         /// LEN, DATEDIFF(unit, a, b), DATEADD(unit, n, d), dbo. prefixes and WITH (NOLOCK) hints
-        /// dropped, and a ';' between statements that T-SQL runs one after the other without one.
+        /// dropped, FROM after a DELETE that lacks it, and a ';' between statements that T-SQL runs
+        /// one after the other without one.
         /// </summary>
         public static string TSqlToMySql(string sql, bool processBrackets)
         {
@@ -163,6 +164,12 @@ namespace BelbeTraSystem.Data
                     {
                         sb.Insert(last + 1, ';');
                     }
+                    if (upper == "DELETE" && DeleteWithoutFrom(sql, wordEnd))
+                    {
+                        // T-SQL's "DELETE table WHERE ..." is "DELETE FROM table WHERE ..." in MySQL.
+                        sb.Append(word).Append(" FROM");
+                        return wordEnd;
+                    }
                     break;
                 case "ISNULL":
                 case "DATEDIFF":
@@ -231,6 +238,26 @@ namespace BelbeTraSystem.Data
             }
             limits[depth] = count;
             return SkipSpace(sql, digits);
+        }
+
+        /// <summary>
+        /// Whether the DELETE ending at wordEnd names its table without FROM: "DELETE t WHERE ...",
+        /// "DELETE t;" or "DELETE t" at the end.
+        /// </summary>
+        private static bool DeleteWithoutFrom(string sql, int wordEnd)
+        {
+            int start = SkipSpace(sql, wordEnd);
+            int end = start;
+            while (end < sql.Length && (IsWordChar(sql[end]) || sql[end] == '.' || sql[end] == '`' || sql[end] == '[' || sql[end] == ']'))
+            {
+                end++;
+            }
+            if (end == start || sql.Substring(start, end - start).Equals("FROM", StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+            int next = SkipSpace(sql, end);
+            return next >= sql.Length || sql[next] == ';' || string.Compare(sql, next, "WHERE", 0, 5, StringComparison.OrdinalIgnoreCase) == 0;
         }
 
         private static void FlushLimit(StringBuilder sb, Dictionary<int, string> limits, int depth)
