@@ -184,6 +184,8 @@ namespace BelbeTra.BLL.Tests
             Assert.Equal("Head\\Branch", b.getOrganizationFullName(org));
             Assert.Equal("Owner", b.getUserOrg(user).userName);
             Assert.Equal("E-Owner", b.getUserOrg(user).employee_id);
+            Assert.Equal("Head\\Branch", b.getUserOrg(user).organizationFullName);
+            Assert.Equal("2024/01/31 12:30:45", b.getDataTable("select " + b.getSQLDateString("'20240131'") + " as d, " + b.getSQLTimeString("'123045'") + " as t").Rows.Cast<DataRow>().Select(r => r["d"] + " " + r["t"]).Single());
             Assert.Equal("Owner", b.getUserFullName(user));
             Assert.Equal("Head\\Branch", b.getDataTable("select fullname from vorg where org_key='" + org + "'").Rows[0][0]);
             Assert.Contains(b.getUsersData().Rows.Cast<DataRow>(), r => r["users_key"].ToString() == user && r["org_full_name"].ToString() == "Head\\Branch");

@@ -24,8 +24,8 @@ namespace BelbeTraSystem.Data
         /// The statement in MySQL: [name] to `name` (when processBrackets), TOP n to LIMIT n,
         /// two-argument ISNULL to IFNULL, GETDATE(), GETUTCDATE(), NEWID(), SCOPE_IDENTITY(),
         /// LEN, DATEDIFF(unit, a, b), DATEADD(unit, n, d), dbo. prefixes and WITH (NOLOCK) hints
-        /// dropped, FROM after a DELETE that lacks it, and a ';' between statements that T-SQL runs
-        /// one after the other without one.
+        /// dropped, FROM after a DELETE that lacks it, a ';' between statements that T-SQL runs
+        /// one after the other without one, and text joined with '+' to CONCAT.
         /// </summary>
         public static string TSqlToMySql(string sql, bool processBrackets)
         {
@@ -94,6 +94,130 @@ namespace BelbeTraSystem.Data
             for (int d = depth; d >= 0; d--)
             {
                 FlushLimit(sb, limits, d);
+            }
+            return ConcatStrings(sb.ToString());
+        }
+
+        private static readonly HashSet<string> Keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "SELECT", "FROM", "WHERE", "AND", "OR", "NOT", "CASE", "WHEN", "THEN", "ELSE", "END", "AS", "ON", "IN",
+            "IS", "NULL", "LIKE", "SET", "VALUES", "BY", "ORDER", "GROUP", "HAVING", "JOIN", "UNION", "DISTINCT",
+        };
+
+        /// <summary>
+        /// T-SQL joins text with '+'; in MySQL '+' only adds numbers. A chain of operands joined by
+        /// '+' in which a string literal stands becomes CONCAT(...), at every parenthesis level.
+        /// </summary>
+        private static string ConcatStrings(string sql)
+        {
+            // Tokens: text, and whether it is an operand (name, literal, number, call or group) or a string literal.
+            List<string> tokens = new List<string>();
+            List<int> kinds = new List<int>(); // 0 other, 1 operand, 2 string literal, 3 '+', 4 space
+            int i = 0;
+            while (i < sql.Length)
+            {
+                char c = sql[i];
+                int end = SkipQuoted(sql, i);
+                if (end > i)
+                {
+                    tokens.Add(sql.Substring(i, end - i));
+                    kinds.Add(c == '\'' ? 2 : c == '`' ? 1 : 0);
+                    i = end;
+                    continue;
+                }
+                if ((c == 'N' || c == 'n') && i + 1 < sql.Length && sql[i + 1] == '\'' && (i == 0 || !IsWordChar(sql[i - 1])))
+                {
+                    end = SkipQuoted(sql, i + 1);
+                    tokens.Add(sql.Substring(i, end - i));
+                    kinds.Add(2);
+                    i = end;
+                    continue;
+                }
+                if (char.IsWhiteSpace(c))
+                {
+                    end = SkipSpace(sql, i);
+                    tokens.Add(sql.Substring(i, end - i));
+                    kinds.Add(4);
+                    i = end;
+                    continue;
+                }
+                if (c == '(')
+                {
+                    int close;
+                    List<string> args = SplitArguments(sql, i, out close);
+                    if (args == null)
+                    {
+                        tokens.Add(sql.Substring(i));
+                        kinds.Add(0);
+                        break;
+                    }
+                    string group = "(" + ConcatStrings(sql.Substring(i + 1, close - i - 1)) + ")";
+                    // A call is the name before it and the group together.
+                    if (kinds.Count > 0 && kinds[kinds.Count - 1] == 1 && !Keywords.Contains(tokens[tokens.Count - 1]))
+                    {
+                        tokens[tokens.Count - 1] += group;
+                    }
+                    else
+                    {
+                        tokens.Add(group);
+                        kinds.Add(1);
+                    }
+                    i = close + 1;
+                    continue;
+                }
+                if (IsWordChar(c) || c == '.')
+                {
+                    end = i;
+                    while (end < sql.Length && (IsWordChar(sql[end]) || sql[end] == '.' || (sql[end] == '`' && end > i)))
+                    {
+                        end = sql[end] == '`' ? SkipQuoted(sql, end) : end + 1;
+                    }
+                    string word = sql.Substring(i, end - i);
+                    tokens.Add(word);
+                    kinds.Add(Keywords.Contains(word) ? 0 : 1);
+                    i = end;
+                    continue;
+                }
+                tokens.Add(c.ToString());
+                kinds.Add(c == '+' ? 3 : 0);
+                i++;
+            }
+
+            StringBuilder sb = new StringBuilder();
+            int t = 0;
+            while (t < tokens.Count)
+            {
+                if (kinds[t] == 1 || kinds[t] == 2)
+                {
+                    // Gather operand ('+' operand)* with the spaces between them.
+                    List<string> operands = new List<string> { tokens[t] };
+                    bool text = kinds[t] == 2;
+                    int next = t + 1;
+                    while (true)
+                    {
+                        int plus = next;
+                        while (plus < tokens.Count && kinds[plus] == 4) plus++;
+                        if (plus >= tokens.Count || kinds[plus] != 3) break;
+                        int operand = plus + 1;
+                        while (operand < tokens.Count && kinds[operand] == 4) operand++;
+                        if (operand >= tokens.Count || (kinds[operand] != 1 && kinds[operand] != 2)) break;
+                        operands.Add(tokens[operand]);
+                        text |= kinds[operand] == 2;
+                        next = operand + 1;
+                    }
+                    if (operands.Count > 1 && text)
+                    {
+                        sb.Append("CONCAT(").Append(string.Join(", ", operands)).Append(')');
+                    }
+                    else
+                    {
+                        for (int k = t; k < next; k++) sb.Append(tokens[k]);
+                    }
+                    t = next;
+                    continue;
+                }
+                sb.Append(tokens[t]);
+                t++;
             }
             return sb.ToString();
         }
