@@ -26,6 +26,8 @@ namespace BelbeTra.BLL.Tests
         [InlineData("select SCOPE_IDENTITY()", "select LAST_INSERT_ID()")]
         [InlineData("select domain_name +''+login+'('+f(a, b)+')' d, n like '%'+@k+'%' from t", "select CONCAT(domain_name, '', login, '(', f(a, b), ')') d, n like CONCAT('%', @k, '%') from t")]
         [InlineData("select (a.date + N'-' + ISNULL(b,'')) x", "select (CONCAT(a.date, N'-', IFNULL(b,''))) x")]
+        [InlineData("select convert(datetime,d) as f ,* from manage_change where 1=1", "select CAST(d AS DATETIME) as f ,manage_change.* from manage_change where 1=1")]
+        [InlineData("select a, CONVERT(nvarchar(36), k) k, * from (select 1) t inner join u on 1=1", "select a, CAST(k AS CHAR(36)) k, t.* from (select 1) t inner join u on 1=1")]
         [InlineData("delete exception_url where k=1; DELETE t", "delete FROM exception_url where k=1; DELETE FROM t")]
         public void Translates_tsql(string tsql, string mysql)
         {
@@ -37,6 +39,7 @@ namespace BelbeTra.BLL.Tests
         [InlineData("select a from t where b = 'it''s [x]' and c = 'a\\'s [y]' limit 1")]
         [InlineData("/* NEWID() */ select IFNULL(a,0) from t on duplicate key update a=1")]
         [InlineData("update t set a=(b) where c in (1)")]
+        [InlineData("select * from t where CONVERT(a, CHAR) = '1' and b * 2 > 1")]
         [InlineData("select a + 1, case when x then 'a' end + 'b', (a + b) from t")]
         [InlineData("DELETE FROM t WHERE a=1; delete a from t a join u on u.k=a.k")]
         public void Leaves_mysql_and_literals_alone(string sql)

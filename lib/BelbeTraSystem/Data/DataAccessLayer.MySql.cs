@@ -25,7 +25,8 @@ namespace BelbeTraSystem.Data
         /// two-argument ISNULL to IFNULL, GETDATE(), GETUTCDATE(), NEWID(), SCOPE_IDENTITY(),
         /// LEN, DATEDIFF(unit, a, b), DATEADD(unit, n, d), dbo. prefixes and WITH (NOLOCK) hints
         /// dropped, FROM after a DELETE that lacks it, a ';' between statements that T-SQL runs
-        /// one after the other without one, and text joined with '+' to CONCAT.
+        /// one after the other without one, text joined with '+' to CONCAT, CONVERT(type, x) to
+        /// CAST(x AS type), and a bare * after other select items to table.*.
         /// </summary>
         public static string TSqlToMySql(string sql, bool processBrackets)
         {
@@ -55,6 +56,17 @@ namespace BelbeTraSystem.Data
                     {
                         sb.Append('`').Append(sql, i + 1, close - i - 1).Append('`');
                         i = close + 1;
+                        continue;
+                    }
+                }
+                if (c == '*' && sb.ToString().TrimEnd().EndsWith(","))
+                {
+                    // "SELECT a, * FROM t": MySQL takes the bare * only first in the list.
+                    string table = FromTable(sql, i + 1);
+                    if (table != null)
+                    {
+                        sb.Append(table).Append(".*");
+                        i++;
                         continue;
                     }
                 }
@@ -295,6 +307,19 @@ namespace BelbeTraSystem.Data
                         return wordEnd;
                     }
                     break;
+                case "CONVERT":
+                    if (call)
+                    {
+                        int close;
+                        List<string> args = SplitArguments(sql, open, out close);
+                        string type = args != null && args.Count >= 2 ? MySqlType(args[0]) : null;
+                        if (type != null)
+                        {
+                            sb.Append("CAST(").Append(TSqlToMySql(args[1], processBrackets).Trim()).Append(" AS ").Append(type).Append(')');
+                            return close + 1;
+                        }
+                    }
+                    break;
                 case "ISNULL":
                 case "DATEDIFF":
                 case "DATEADD":
@@ -383,6 +408,86 @@ namespace BelbeTraSystem.Data
             int next = SkipSpace(sql, end);
             return next >= sql.Length || sql[next] == ';' || string.Compare(sql, next, "WHERE", 0, 5, StringComparison.OrdinalIgnoreCase) == 0;
         }
+
+        /// <summary>
+        /// The MySQL CAST type for a T-SQL type name given to CONVERT; null for anything else.
+        /// </summary>
+        private static string MySqlType(string tsqlType)
+        {
+            string type = tsqlType.Trim().ToLowerInvariant();
+            string size = type.Contains("(") ? type.Substring(type.IndexOf('(')) : string.Empty;
+            string name = type.Contains("(") ? type.Substring(0, type.IndexOf('(')).Trim() : type;
+            switch (name)
+            {
+                case "datetime":
+                case "datetime2":
+                case "smalldatetime": return "DATETIME";
+                case "date": return "DATE";
+                case "int":
+                case "bigint":
+                case "smallint":
+                case "tinyint": return "SIGNED";
+                case "decimal":
+                case "numeric": return "DECIMAL" + size;
+                case "float":
+                case "real": return "DOUBLE";
+                case "varchar":
+                case "nvarchar":
+                case "char":
+                case "nchar": return size.Contains("max") ? "CHAR" : "CHAR" + size;
+                default: return null;
+            }
+        }
+
+        /// <summary>
+        /// The table (or its alias) that the FROM after position names; null when none follows.
+        /// </summary>
+        private static string FromTable(string sql, int position)
+        {
+            int depth = 0;
+            for (int i = position; i < sql.Length; i++)
+            {
+                int end = SkipQuoted(sql, i);
+                if (end > i)
+                {
+                    i = end - 1;
+                    continue;
+                }
+                if (sql[i] == '(') depth++;
+                else if (sql[i] == ')') depth--;
+                if (depth < 0) return null;
+                if (depth == 0 && IsWordStart(sql, i) && string.Compare(sql, i, "FROM", 0, 4, StringComparison.OrdinalIgnoreCase) == 0 && (i + 4 >= sql.Length || !IsWordChar(sql[i + 4])))
+                {
+                    List<string> words = new List<string>();
+                    int j = SkipSpace(sql, i + 4);
+                    if (j < sql.Length && sql[j] == '(')
+                    {
+                        // A derived table: the name is its alias.
+                        int close;
+                        if (SplitArguments(sql, j, out close) == null) return null;
+                        words.Add("(...)");
+                        j = close + 1;
+                    }
+                    while (words.Count < 3)
+                    {
+                        j = SkipSpace(sql, j);
+                        int w = j;
+                        while (j < sql.Length && (IsWordChar(sql[j]) || sql[j] == '.' || sql[j] == '`')) j++;
+                        if (j == w) break;
+                        words.Add(sql.Substring(w, j - w));
+                    }
+                    if (words.Count == 0) return null;
+                    if (words.Count > 1 && words[1].Equals("AS", StringComparison.OrdinalIgnoreCase) && words.Count > 2) return words[2];
+                    return words.Count > 1 && !Keywords.Contains(words[1]) && !JoinWords.Contains(words[1]) ? words[1] : words[0];
+                }
+            }
+            return null;
+        }
+
+        private static readonly HashSet<string> JoinWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "INNER", "LEFT", "RIGHT", "OUTER", "CROSS", "FULL", "LIMIT", "WITH",
+        };
 
         private static void FlushLimit(StringBuilder sb, Dictionary<int, string> limits, int depth)
         {
