@@ -343,7 +343,7 @@ namespace BelbeTra.BLL.DAO
             }
             else if (DB.ProviderName == EnumDescription.GetEnumDescription(DataBaseProviderType.MySql))
             {
-                strSQL = "SELECT         org_key, org_name, CONCAT(CONCAT(substr(organization_group.serial_name, 1, length(organization_group.serial_name)), '\\\\'), organization_group.org_name)" +
+                strSQL = "SELECT         org_key, org_name, CONCAT(CONCAT(substr(organization_group.serial_name, 1, length(organization_group.serial_name)), '\\'), organization_group.org_name)" +
                        " FROM organization_group  where org_key = '" + EscapeSqlValue(org_key) + "' ";
             }
             ArrayList ar  = getSingleRowValue(strSQL);
@@ -532,7 +532,7 @@ users a left outer JOIN  organization_group b ON a.org_key = b.org_key WHERE
             }
             else if (DB.ProviderName == EnumDescription.GetEnumDescription(DataBaseProviderType.MySql))
             {
-                strSQL = "SELECT CASE WHEN up_org_key is not null THEN CONCAT(CONCAT(substr(organization_group.serial_name, 1, length(organization_group.serial_name)), '\\\\'), organization_group.org_name) " +
+                strSQL = "SELECT CASE WHEN up_org_key is not null THEN CONCAT(CONCAT(substr(organization_group.serial_name, 1, length(organization_group.serial_name)), '\\'), organization_group.org_name) " +
                         " ELSE org_name END AS org_full_name FROM organization_group WHERE (org_key = '" + EscapeSqlValue(org_key) +"')";
             }
             try
@@ -574,7 +574,7 @@ users a left outer JOIN  organization_group b ON a.org_key = b.org_key WHERE
             {
                 sql = "SELECT  org_key, up_org_key, org_name, isdelete, " +
                 "CASE WHEN up_org_key is null THEN  org_name " +
-                 "  ELSE CONCAT(CONCAT(substr(organization_group.serial_name, 1, length(organization_group.serial_name)), '\\\\'), organization_group.org_name) " +
+                 "  ELSE CONCAT(CONCAT(substr(organization_group.serial_name, 1, length(organization_group.serial_name)), '\\'), organization_group.org_name) " +
                  "  END AS fullname FROM organization_group WHERE (isdelete IS NULL OR isdelete = 0)" +
                  " ORDER BY length(org_pathkey)";
             }

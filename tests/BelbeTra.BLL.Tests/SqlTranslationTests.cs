@@ -28,6 +28,7 @@ namespace BelbeTra.BLL.Tests
         [InlineData("select (a.date + N'-' + ISNULL(b,'')) x", "select (CONCAT(a.date, N'-', IFNULL(b,''))) x")]
         [InlineData("select convert(datetime,d) as f ,* from manage_change where 1=1", "select CAST(d AS DATETIME) as f ,manage_change.* from manage_change where 1=1")]
         [InlineData("select a, CONVERT(nvarchar(36), k) k, * from (select 1) t inner join u on 1=1", "select a, CAST(k AS CHAR(36)) k, t.* from (select 1) t inner join u on 1=1")]
+        [InlineData(@"select CAST(s AS NVARCHAR) + '\' + o, CAST(k AS nvarchar(max)), substring(s, 1, DATALENGTH(s)) from t", @"select CONCAT(CAST(s AS CHAR), '\\', o), CAST(k AS CHAR), substring(s, 1, LENGTH(s)) from t")]
         [InlineData("delete exception_url where k=1; DELETE t", "delete FROM exception_url where k=1; DELETE FROM t")]
         public void Translates_tsql(string tsql, string mysql)
         {
@@ -40,6 +41,7 @@ namespace BelbeTra.BLL.Tests
         [InlineData("/* NEWID() */ select IFNULL(a,0) from t on duplicate key update a=1")]
         [InlineData("update t set a=(b) where c in (1)")]
         [InlineData("select * from t where CONVERT(a, CHAR) = '1' and b * 2 > 1")]
+        [InlineData(@"select 'a\'s', '\\', CONCAT(x, '\\', y) from t where p like 'C:\\%'")]
         [InlineData("select a + 1, case when x then 'a' end + 'b', (a + b) from t")]
         [InlineData("DELETE FROM t WHERE a=1; delete a from t a join u on u.k=a.k")]
         public void Leaves_mysql_and_literals_alone(string sql)

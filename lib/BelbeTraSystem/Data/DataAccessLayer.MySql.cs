@@ -26,7 +26,8 @@ namespace BelbeTraSystem.Data
         /// LEN, DATEDIFF(unit, a, b), DATEADD(unit, n, d), dbo. prefixes and WITH (NOLOCK) hints
         /// dropped, FROM after a DELETE that lacks it, a ';' between statements that T-SQL runs
         /// one after the other without one, text joined with '+' to CONCAT, CONVERT(type, x) to
-        /// CAST(x AS type), and a bare * after other select items to table.*.
+        /// CAST(x AS type), CAST to NVARCHAR/VARCHAR as CAST to CHAR, DATALENGTH to LENGTH, the
+        /// literal '\' (one backslash in T-SQL) to '\\', and a bare * after other select items to table.*.
         /// </summary>
         public static string TSqlToMySql(string sql, bool processBrackets)
         {
@@ -42,6 +43,13 @@ namespace BelbeTraSystem.Data
             while (i < sql.Length)
             {
                 char c = sql[i];
+                if (LoneBackslash(sql, i))
+                {
+                    // T-SQL's '\' is one backslash; MySQL writes it '\\'.
+                    sb.Append(@"'\\'");
+                    i += 3;
+                    continue;
+                }
                 int end = SkipQuoted(sql, i);
                 if (end > i)
                 {
@@ -260,10 +268,30 @@ namespace BelbeTraSystem.Data
                     }
                     break;
                 case "LEN":
+                case "DATALENGTH":
                     if (call)
                     {
-                        sb.Append("CHAR_LENGTH");
+                        sb.Append(upper == "LEN" ? "CHAR_LENGTH" : "LENGTH");
                         return wordEnd;
+                    }
+                    break;
+                case "AS":
+                    {
+                        // CAST(x AS NVARCHAR(n)) and the like: MySQL casts to CHAR.
+                        int type = SkipSpace(sql, wordEnd);
+                        int typeEnd = type;
+                        while (typeEnd < sql.Length && char.IsLetter(sql[typeEnd])) typeEnd++;
+                        string name = sql.Substring(type, typeEnd - type).ToUpperInvariant();
+                        int after = SkipSpace(sql, typeEnd);
+                        if ((name == "NVARCHAR" || name == "VARCHAR" || name == "NCHAR") && after < sql.Length && (sql[after] == '(' || sql[after] == ')'))
+                        {
+                            sb.Append(word).Append(" CHAR");
+                            if (sql[after] == '(' && string.Compare(sql, SkipSpace(sql, after + 1), "MAX", 0, 3, StringComparison.OrdinalIgnoreCase) == 0)
+                            {
+                                return sql.IndexOf(')', after) + 1;
+                            }
+                            return typeEnd;
+                        }
                     }
                     break;
                 case "DBO":
@@ -488,6 +516,16 @@ namespace BelbeTraSystem.Data
         {
             "INNER", "LEFT", "RIGHT", "OUTER", "CROSS", "FULL", "LIMIT", "WITH",
         };
+
+        /// <summary>
+        /// Whether the literal '\' (a lone backslash, as T-SQL writes it) starts at i.
+        /// </summary>
+        private static bool LoneBackslash(string sql, int i)
+        {
+            return i + 2 < sql.Length && sql[i] == '\'' && sql[i + 1] == '\\' && sql[i + 2] == '\''
+                && (i + 3 >= sql.Length || !(IsWordChar(sql[i + 3]) || sql[i + 3] == '\''))
+                && (i == 0 || sql[i - 1] != '\\');
+        }
 
         private static void FlushLimit(StringBuilder sb, Dictionary<int, string> limits, int depth)
         {
