@@ -765,7 +765,7 @@ CREATE TABLE security_groups (
   security_description TEXT,
   group_enable VARCHAR(1),
   new_org_assigned VARCHAR(1),
-  isdelete INT
+  isdelete INT DEFAULT 0
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE security_program (
@@ -954,4 +954,38 @@ CREATE TABLE virtual_software (
 CREATE TABLE virtual_software_mapping (
   virtual_software_key VARCHAR(50),
   software_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Alert rules, how they are sent, and who receives them for which organizations.
+CREATE TABLE system_alert (
+  system_alert_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  alert_type VARCHAR(50),
+  alert_item VARCHAR(255),
+  freespace VARCHAR(50),
+  keywords TEXT,
+  other_recipient TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE system_send_alert_config (
+  system_alert_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  email_enable VARCHAR(1),
+  email_type VARCHAR(50),
+  email_subject TEXT,
+  email_time VARCHAR(50),
+  msn_enable VARCHAR(1),
+  msn_type VARCHAR(50),
+  msn_time VARCHAR(50),
+  sms_enable VARCHAR(1),
+  sms_log_enable VARCHAR(1),
+  sms_analysis_only VARCHAR(1),
+  sms_type VARCHAR(50),
+  sms_time VARCHAR(50),
+  line_enable VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE system_alert_recevers (
+  system_alert_recevers_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  system_alert_key VARCHAR(50),
+  org_key VARCHAR(50),
+  users_key VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;

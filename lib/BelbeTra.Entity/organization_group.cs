@@ -1,5 +1,8 @@
 namespace BelbeTra.Entity
 {
+    /// <summary>
+    /// An organization of the tree (organization_group table).
+    /// </summary>
     public class organization_group
     {
         public string org_key { get; set; }
@@ -15,6 +18,13 @@ namespace BelbeTra.Entity
         public string org_serial { get; set; }
         public string serial_name { get; set; }
         public string up_org_key { get; set; }
-        public string fullname { get; set; }
+        /// <summary>
+        /// The full path name, as the view vorg gives it: the name alone at the top of the tree,
+        /// else serial_name\org_name.
+        /// </summary>
+        public string fullname
+        {
+            get { return string.IsNullOrEmpty(up_org_key) ? org_name : serial_name + "\\" + org_name; }
+        }
     }
 }
