@@ -969,16 +969,16 @@ CREATE TABLE system_alert (
 CREATE TABLE system_send_alert_config (
   system_alert_key VARCHAR(50) NOT NULL PRIMARY KEY,
   email_enable VARCHAR(1),
-  email_type VARCHAR(50),
+  email_type INT,
   email_subject TEXT,
   email_time VARCHAR(50),
   msn_enable VARCHAR(1),
-  msn_type VARCHAR(50),
+  msn_type INT,
   msn_time VARCHAR(50),
   sms_enable VARCHAR(1),
   sms_log_enable VARCHAR(1),
   sms_analysis_only VARCHAR(1),
-  sms_type VARCHAR(50),
+  sms_type INT,
   sms_time VARCHAR(50),
   line_enable VARCHAR(1)
 ) DEFAULT CHARSET = utf8mb4;

@@ -257,7 +257,7 @@ where 1=1
                 strwhere = strwhere + "and login_id=@login_id";
                 if (!string.IsNullOrEmpty(mParams2))
                 {
-                    strwhere = strwhere + "and change_type IN ('" + SqlEscapeList(mParams2) + "')";
+                    strwhere = strwhere + " and change_type IN ('" + SqlEscapeList(mParams2) + "')";
                 }
             }
             SqlCommand _mCMD = new SqlCommand(strwhere);
