@@ -36,9 +36,9 @@ namespace BelbeTra.BLL
             var Objs = from i in da.getTable(q).AsEnumerable()
                        select new BelbeTra.Entity.application_inheritance_detail
                        {
-                           serial = da.isMySQL ? BelbeTraSystem.Data.DataAccessLayer.MySQLByteArray2Guid(i.Field<byte[]>("serial")) : i.Field<Guid>("serial"),
-                           group_key = i.IsNull("group_key") ? Guid.Empty : da.isMySQL ? BelbeTraSystem.Data.DataAccessLayer.MySQLByteArray2Guid(i.Field<byte[]>("group_key")) : i.Field<Guid>("group_key"),
-                           app_key = i.IsNull("app_key") ? Guid.Empty : da.isMySQL ? BelbeTraSystem.Data.DataAccessLayer.MySQLByteArray2Guid(i.Field<byte[]>("app_key")) : i.Field<Guid>("app_key"),
+                           serial = da.isMySQL ? i.Field<Guid>("serial") : i.Field<Guid>("serial"),
+                           group_key = i.IsNull("group_key") ? Guid.Empty : da.isMySQL ? i.Field<Guid>("group_key") : i.Field<Guid>("group_key"),
+                           app_key = i.IsNull("app_key") ? Guid.Empty : da.isMySQL ? i.Field<Guid>("app_key") : i.Field<Guid>("app_key"),
                        };
 
             result = Objs.ToList();

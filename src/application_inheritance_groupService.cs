@@ -63,10 +63,9 @@ namespace BelbeTra.BLL
       ,parent_key
   FROM application_inheritance_group
 ;");
-            // On MySQL the keys come back as byte arrays and on the other server as Guid, so every
-            // key column needs this branch. A null parent_key becomes Guid.Empty, and a null name
-            // or description becomes an empty string.
-            return da.getTable(sql).AsEnumerable().Select(i => { var tmp = new application_inheritance_group1(); tmp.serial = da.isMySQL ? DataAccessLayer.MySQLByteArray2Guid((byte[])i.Field<byte[]>(@"serial")) : (Guid)i.Field<Guid>(@"serial"); tmp.name = !(i.IsNull(@"name")) ? (string)i.Field<string>(@"name") : string.Empty; tmp.description = !(i.IsNull(@"description")) ? (string)i.Field<string>(@"description") : string.Empty; tmp.parent_key = !(i.IsNull(@"parent_key")) ? (da.isMySQL ? DataAccessLayer.MySQLByteArray2Guid((byte[])i.Field<byte[]>(@"parent_key")) : (Guid)i.Field<Guid>(@"parent_key")) : Guid.Empty; return tmp; }).ToList();
+            // The keys come back as Guid on both servers. A null parent_key becomes Guid.Empty,
+            // and a null name or description becomes an empty string.
+            return da.getTable(sql).AsEnumerable().Select(i => { var tmp = new application_inheritance_group1(); tmp.serial = da.isMySQL ? i.Field<Guid>(@"serial") : (Guid)i.Field<Guid>(@"serial"); tmp.name = !(i.IsNull(@"name")) ? (string)i.Field<string>(@"name") : string.Empty; tmp.description = !(i.IsNull(@"description")) ? (string)i.Field<string>(@"description") : string.Empty; tmp.parent_key = !(i.IsNull(@"parent_key")) ? (da.isMySQL ? i.Field<Guid>(@"parent_key") : (Guid)i.Field<Guid>(@"parent_key")) : Guid.Empty; return tmp; }).ToList();
         }
 
         /// <summary>
@@ -88,7 +87,7 @@ namespace BelbeTra.BLL
   FROM application_inheritance_group
 WHERE {0} in ('{1}')
 ;",strCol, string.Join(@"','", lstGrpKeys.Select(k => (k ?? string.Empty).Replace("'", "''"))));
-            return da.getTable(sql).AsEnumerable().Select(i => { var tmp = new application_inheritance_group1(); tmp.serial = da.isMySQL ? DataAccessLayer.MySQLByteArray2Guid((byte[])i.Field<byte[]>(@"serial")) : (Guid)i.Field<Guid>(@"serial"); tmp.name = !(i.IsNull(@"name")) ? (string)i.Field<string>(@"name") : string.Empty; tmp.description = !(i.IsNull(@"description")) ? (string)i.Field<string>(@"description") : string.Empty; tmp.parent_key = !(i.IsNull(@"parent_key")) ? (da.isMySQL ? DataAccessLayer.MySQLByteArray2Guid((byte[])i.Field<byte[]>(@"parent_key")) : (Guid)i.Field<Guid>(@"parent_key")) : Guid.Empty; return tmp; }).ToList();
+            return da.getTable(sql).AsEnumerable().Select(i => { var tmp = new application_inheritance_group1(); tmp.serial = da.isMySQL ? i.Field<Guid>(@"serial") : (Guid)i.Field<Guid>(@"serial"); tmp.name = !(i.IsNull(@"name")) ? (string)i.Field<string>(@"name") : string.Empty; tmp.description = !(i.IsNull(@"description")) ? (string)i.Field<string>(@"description") : string.Empty; tmp.parent_key = !(i.IsNull(@"parent_key")) ? (da.isMySQL ? i.Field<Guid>(@"parent_key") : (Guid)i.Field<Guid>(@"parent_key")) : Guid.Empty; return tmp; }).ToList();
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 using BelbeTra.Common;
 using BelbeTraLibrary.Commons;
+using Convert = System.Convert;
 using BelbeTra.DAL;
 
 

@@ -3,16 +3,12 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using BelbeTra;
-using BelbeTra.Application;
-using BelbeTra.Method;
 
 using BelbeTra.Common;
 using BelbeTra.Entity;
 using BelbeTra.DAL;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;
-using BelbeTraWebApi.Common;
-using BelbeTra.DLL;
 namespace BelbeTra.BLL
 {
     public class usb_deviceService : BaseService

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using BelbeTraLibrary;
-using BelbeTraLibrary.SqlTools;
 using BelbeTra.Entity;
 using BelbeTraLibrary.Commons;
 using BelbeTra.DAL;
 using BelbeTra.BLL;
 using BelbeTraSystem.Struct;
+using Result = BelbeTraSystem.Struct.Result;
 using BelbeTraSystem.Data;
 using System.Data.Common;
 

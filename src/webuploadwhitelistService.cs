@@ -8,10 +8,12 @@ namespace BelbeTra.BLL
     using System.Data;
     using System.Data.Common;
     using BelbeTraSystem.Struct;
+    using Result = BelbeTraSystem.Struct.Result;
     using BelbeTraSystem.Data;
     using BelbeTraSystem;
     using BelbeTraSystem.Utility;
     using BelbeTraLibrary.Commons;
+    using Convert = System.Convert;
     using BelbeTraSystem.Log;
 
     public class webuploadwhitelistService : BaseService

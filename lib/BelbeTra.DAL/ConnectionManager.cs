@@ -305,6 +305,31 @@ namespace BelbeTra.DAL
             return result;
         }
 
+        /// <summary>
+        /// As ExcuteSQLWithResult(cmd); with inTransaction the statement runs in a transaction of
+        /// its own, rolled back when it fails.
+        /// </summary>
+        public BelbeTraLibrary.Commons.Result ExcuteSQLWithResult(DbCommand cmd, bool inTransaction)
+        {
+            if (!inTransaction)
+            {
+                return ExcuteSQLWithResult(cmd);
+            }
+            using (Trans tran = new Trans())
+            {
+                BelbeTraLibrary.Commons.Result result = ExcuteSQLWithResult(cmd, tran);
+                if (result.Error)
+                {
+                    tran.RollBack();
+                }
+                else
+                {
+                    tran.Commit();
+                }
+                return result;
+            }
+        }
+
         public BelbeTraLibrary.Commons.Result ExcuteSQLWithResult(string sql, Trans tran = null)
         {
             return ExcuteSQLWithResult(GetSqlStringCommond(sql), tran);

@@ -51,5 +51,13 @@ namespace BelbeTraLibrary
         {
             return getString(key);
         }
+
+        /// <summary>
+        /// The text of the key, or the given text where the strings file lacks the key.
+        /// </summary>
+        public string getUserString(string key, string defaultText)
+        {
+            return Contains(key) ? getString(key) : defaultText;
+        }
     }
 }

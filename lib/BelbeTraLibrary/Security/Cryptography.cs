@@ -3,11 +3,16 @@ namespace BelbeTraLibrary.Security
     /// <summary>
     /// The library's name for BelbeTraSystem.Security.Cryptography.
     /// </summary>
-    public static class Cryptography
+    public class Cryptography
     {
         public static string Hash(string source)
         {
             return BelbeTraSystem.Security.Cryptography.Hash(source);
+        }
+
+        public string VCtomDecrypt(string encrypted, string key)
+        {
+            return BelbeTraSystem.Security.Cryptography.VCtomDecrypt(encrypted, key, false);
         }
     }
 }

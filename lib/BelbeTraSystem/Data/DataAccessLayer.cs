@@ -22,7 +22,7 @@ namespace BelbeTraSystem.Data
 
         public static DataAccessLayer create(string providerName)
         {
-            return new DataAccessLayer(providerName, ConnectionManager.ConnectionString);
+            return DataAccessLayer.create(providerName);
         }
     }
 
@@ -43,6 +43,11 @@ namespace BelbeTraSystem.Data
             public List<DbParameter> ParametersWithTypeAndSize;
             public List<List<object>> ParametersRows;
             public List<List<DbParameter>> ParametersWithAll;
+
+            /// <summary>
+            /// Whether a Guid.Empty value of a row is sent as NULL.
+            /// </summary>
+            public bool bEmptyGuidParameter2DBNull = true;
         }
 
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger("RollingFile");
@@ -56,6 +61,14 @@ namespace BelbeTraSystem.Data
         /// Anything that starts like a placeholder: a name and a comma inside angle brackets.
         /// </summary>
         private static readonly Regex PlaceholderLike = new Regex(@"<\s*[A-Za-z_][A-Za-z0-9_]*\s*,[^<>]*>");
+
+        /// <summary>
+        /// The data access layer of the host's database, with the given provider.
+        /// </summary>
+        public static DataAccessLayer create(string providerName)
+        {
+            return new DataAccessLayer(providerName, ConnectionManager.ConnectionString);
+        }
 
         public DataAccessLayer(string providerName, string connectionString)
         {
@@ -321,7 +334,7 @@ namespace BelbeTraSystem.Data
                     {
                         throw new ArgumentException(string.Format("{0} values given for {1} parameters", row.Count, templates.Count));
                     }
-                    yield return templates.Select((t, i) => WithValue(t, row[i])).ToList();
+                    yield return templates.Select((t, i) => WithValue(t, row[i], item.bEmptyGuidParameter2DBNull)).ToList();
                 }
             }
             else if (item.ParametersWithAll != null && item.ParametersWithAll.Count > 0)
@@ -337,8 +350,12 @@ namespace BelbeTraSystem.Data
             }
         }
 
-        private DbParameter WithValue(DbParameter template, object value)
+        private DbParameter WithValue(DbParameter template, object value, bool emptyGuidToNull)
         {
+            if (emptyGuidToNull && value is Guid && (Guid)value == Guid.Empty)
+            {
+                value = null;
+            }
             DbParameter parameter = Factory.CreateParameter();
             parameter.ParameterName = template.ParameterName;
             parameter.DbType = template.DbType;
@@ -364,6 +381,16 @@ namespace BelbeTraSystem.Data
         /// One parameter (name, type and size, no value) for each distinct placeholder name, in the
         /// order of first appearance.
         /// </summary>
+        /// <summary>
+        /// As getParameterInfoFromSQLCmd(template); keyParameters marks the uniqueidentifier
+        /// placeholders as keys, which this schema keeps as text on MySQL as on SQL Server, so they
+        /// take their values as Guids either way.
+        /// </summary>
+        public List<DbParameter> getParameterInfoFromSQLCmd(string template, bool keyParameters)
+        {
+            return getParameterInfoFromSQLCmd(template);
+        }
+
         public List<DbParameter> getParameterInfoFromSQLCmd(string template)
         {
             CheckPlaceholders(template);
@@ -460,6 +487,23 @@ namespace BelbeTraSystem.Data
             return parameter;
         }
 
+        /// <summary>
+        /// As CreateParameter(name, dbType, size, value); key marks a key parameter, whose Guid
+        /// value the schema keeps as text on MySQL as on SQL Server.
+        /// </summary>
+        public DbParameter CreateParameter(string name, DbType dbType, int size, object value, bool key)
+        {
+            return CreateParameter(name, dbType, size, value);
+        }
+
+        /// <summary>
+        /// The first column of every row as text.
+        /// </summary>
+        public List<string> GetRecord(string sql)
+        {
+            return getTable(sql).AsEnumerable().Select(r => BelbeTraLibrary.Commons.Convert.ConvertObjToString(r[0])).ToList();
+        }
+
         #region key expressions for SQL Server (uniqueidentifier) and MySQL (UUID_TO_BIN / BIN_TO_UUID)
         /// <summary>
         /// The expression of a new key.
@@ -481,6 +525,22 @@ namespace BelbeTraSystem.Data
         public static List<string> StrToGuidList(bool isMySQL, List<string> keys)
         {
             return keys.Select(k => StrToGuid(isMySQL, k)).ToList();
+        }
+
+        /// <summary>
+        /// The literals of the keys of a comma separated list; an empty list gives none.
+        /// </summary>
+        public static List<string> StrToGuidList(bool isMySQL, string keys)
+        {
+            return StrToGuidList(isMySQL, (keys ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList());
+        }
+
+        /// <summary>
+        /// The key as the MySQL key columns hold it: its text.
+        /// </summary>
+        public static string Guid2MySQLGuid(Guid key)
+        {
+            return key.ToString();
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace BelbeTraSystem.Utility
         /// <summary>
         /// The text made safe to stand inside a quoted SQL literal, as the gateways' Utility makes it.
         /// </summary>
-        public static string ReplaceInputedString(string inputedString)
+        public static string ReplaceInputedString(this string inputedString)
         {
             return new BelbeTra.BLL.DAO.Utility().ReplaceInputedString(inputedString);
         }

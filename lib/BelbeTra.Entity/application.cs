@@ -1,0 +1,15 @@
+namespace BelbeTra.Entity
+{
+    public class application
+    {
+        public string application_key { get; set; }
+        public string application_name { get; set; }
+        public string execute_file_name { get; set; }
+        public string window_title { get; set; }
+        public string description { get; set; }
+        public string alert_message { get; set; }
+        public string publisher { get; set; }
+        public string versionfilter { get; set; }
+        public string version_criteria { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BelbeTra.Entity
+{
+    public class application1
+    {
+        public string application_key { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BelbeTra.Entity
+{
+    public class web_upload_backup_whitelist
+    {
+        public string selected { get; set; }
+        public string serial { get; set; }
+        public string title { get; set; }
+        public string url { get; set; }
+        public string memo { get; set; }
+    }
+}
