@@ -989,3 +989,182 @@ CREATE TABLE system_alert_recevers (
   org_key VARCHAR(50),
   users_key VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
+
+-- Items that policies refer to: applications, URLs, devices, watermark and upload white lists.
+CREATE TABLE application (
+  application_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  application_name VARCHAR(255),
+  execute_file_name VARCHAR(255),
+  window_title VARCHAR(255),
+  description TEXT,
+  alert_message INT,
+  publisher VARCHAR(255),
+  versionfilter VARCHAR(255),
+  version_criteria VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE application_extension (
+  application_extension_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  key_word VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE application_inheritance_group (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  name VARCHAR(255),
+  description TEXT,
+  parent_key CHAR(36)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE application_inheritance_detail (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  group_key CHAR(36),
+  app_key CHAR(36)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE url (
+  url_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  web_site_name VARCHAR(255),
+  url TEXT,
+  url_title VARCHAR(255),
+  url_description TEXT,
+  is_exception VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE usb_device (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  name VARCHAR(255),
+  usbid VARCHAR(255),
+  description TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE nic_white_list (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  type INT,
+  name VARCHAR(255),
+  id VARCHAR(255),
+  mac VARCHAR(255),
+  description TEXT,
+  belbetra_serial VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE scr_watermark_app (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  category VARCHAR(255),
+  process VARCHAR(255),
+  memo TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE water_mark_exception (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  exception_type INT,
+  process_name VARCHAR(255),
+  printer_name VARCHAR(255),
+  printer_model VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE web_upload_whitelist (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  title VARCHAR(255),
+  url TEXT,
+  memo TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE web_upload_backup_whitelist (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  title VARCHAR(255),
+  url TEXT,
+  memo TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+-- The app store: apps, groups of apps, shelves of groups and whom a shelf is given to.
+CREATE TABLE app_store_lists (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  category VARCHAR(255),
+  app VARCHAR(255),
+  app_version VARCHAR(50),
+  app_size BIGINT,
+  company VARCHAR(255),
+  description TEXT,
+  source_fullpath TEXT,
+  account VARCHAR(255),
+  pwd VARCHAR(255),
+  domain VARCHAR(255),
+  permission_type INT,
+  md5 VARCHAR(255),
+  is_company_customize VARCHAR(1),
+  is_description_customize VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE app_store_group (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  name VARCHAR(255),
+  memo TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE app_store_group_detail (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  app_store_group_key CHAR(36),
+  app_store_lists_key CHAR(36)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE app_store_on_shelf (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  name VARCHAR(255),
+  memo TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE app_store_on_shelf_group (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  app_store_on_shelf_key CHAR(36),
+  app_store_group_key CHAR(36)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE app_store_on_shelf_apply (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  app_store_on_shelf_key CHAR(36),
+  deny_setting_type INT,
+  item_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Intel ME provisioning profiles and their sending to computers.
+CREATE TABLE intel_me_provision (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  profile_base64 LONGTEXT,
+  pwd_encoded TEXT,
+  md5 VARCHAR(255),
+  profile_fullname TEXT,
+  userid VARCHAR(255),
+  modify_date DATETIME
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE intel_me_provision_detail (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  provision_key CHAR(36),
+  belbetra_serial VARCHAR(50),
+  send_status INT,
+  send_msg TEXT,
+  provision_status INT
+) DEFAULT CHARSET = utf8mb4;
+
+-- Items whose policy application changed and must be sent again.
+CREATE TABLE policy_apply_change (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  item_type INT,
+  item_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Passwords of encrypted files, recorded by the agents.
+CREATE TABLE file_encrypt_pwd (
+  file_encrypt_pwd_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  deny_rule_type INT,
+  org_key VARCHAR(50),
+  organization_name VARCHAR(255),
+  main_key VARCHAR(255),
+  computer_name VARCHAR(255),
+  encrypt_type INT,
+  pwd TEXT,
+  create_date VARCHAR(8),
+  create_time VARCHAR(6),
+  writer_key VARCHAR(50),
+  loginid VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;

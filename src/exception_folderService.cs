@@ -72,7 +72,7 @@ namespace BelbeTra.BLL
         {
             DataAccessLayer dal = SQL.getDAL();
             bool isEsic = false;
-            string strsql = String.Format(@"select exception_folder.* from exception_folder where (folder_path=N'{0}'); ", EscapeSqlValue(folder_path));
+            string strsql = String.Format(@"select exception_folder.* from exception_folder where (folder_path=N'{0}'); ", folder_path == null ? null : folder_path.Replace("'", "''"));
             if (dal.getTable(strsql).Rows.Count > 0)
             {
                 isEsic = true;
@@ -124,7 +124,7 @@ namespace BelbeTra.BLL
 VALUES(N'{0}',{1},{2},N'{3}','{4}','{5}','{6}','{7}','{8}'); ", dtexception_folder.Rows[i]["exception_folder_key"].ToString(),
                         dtexception_folder.Rows[i]["exception_type"].ToString(),
                         dtexception_folder.Rows[i]["exception_item_type"].ToString(),
-                        EscapeSqlValue(dtexception_folder.Rows[i]["folder_path"].ToString()),
+                        dtexception_folder.Rows[i]["folder_path"].ToString().Replace("'","''"),
                         dtexception_folder.Rows[i]["action_create"].ToString(),
                         dtexception_folder.Rows[i]["action_delete"].ToString(),
                         dtexception_folder.Rows[i]["action_rename"].ToString(),
@@ -139,7 +139,7 @@ VALUES(N'{0}',{1},{2},N'{3}','{4}','{5}','{6}','{7}','{8}'); ", dtexception_fold
 WHERE exception_folder_key=N'{0}'; ", dtexception_folder.Rows[i]["exception_folder_key"].ToString(),
                         dtexception_folder.Rows[i]["exception_type"].ToString(),
                         dtexception_folder.Rows[i]["exception_item_type"].ToString(),
-                        EscapeSqlValue(dtexception_folder.Rows[i]["folder_path"].ToString()),
+                        dtexception_folder.Rows[i]["folder_path"].ToString().Replace("'", "''"),
                         dtexception_folder.Rows[i]["action_create"].ToString(),
                         dtexception_folder.Rows[i]["action_delete"].ToString(),
                         dtexception_folder.Rows[i]["action_rename"].ToString(),

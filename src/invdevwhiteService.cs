@@ -131,9 +131,9 @@ WHERE idw.serial NOT IN ({1}); ", checkedstr, excludestr);
             return dal.ExecuteNoneQuery(strsql, true, true);
         }
 
-        private string EscapeSql(string value)
+        private static string EscapeSql(string value)
         {
-            return EscapeSqlValue(value);
+            return value == null ? null : value.Replace("'", "''");
         }
 
         /// <summary>

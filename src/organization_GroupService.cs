@@ -480,9 +480,8 @@ namespace BelbeTra.BLL
         private static string SqlEscape(string value)
         {
             // Doubles single quotes so the value can sit inside N'...'. For example, O'Neil
-            // becomes O''Neil; on MySQL, where a backslash escapes, backslashes are doubled too.
-            // A null value becomes an empty string.
-            return value == null ? string.Empty : (ConnectionManager.ProviderNameString == "MySql.Data.MySqlClient" ? value.Replace("\\", "\\\\") : value).Replace("'", "''");
+            // becomes O''Neil. A null value becomes an empty string.
+            return value == null ? string.Empty : value.Replace("'", "''");
         }
 
 

@@ -29,6 +29,7 @@ namespace BelbeTra.BLL.Tests
         [InlineData("select convert(datetime,d) as f ,* from manage_change where 1=1", "select CAST(d AS DATETIME) as f ,manage_change.* from manage_change where 1=1")]
         [InlineData("select a, CONVERT(nvarchar(36), k) k, * from (select 1) t inner join u on 1=1", "select a, CAST(k AS CHAR(36)) k, t.* from (select 1) t inner join u on 1=1")]
         [InlineData(@"select CAST(s AS NVARCHAR) + '\' + o, CAST(k AS nvarchar(max)), substring(s, 1, DATALENGTH(s)) from t", @"select CONCAT(CAST(s AS CHAR), '\\', o), CAST(k AS CHAR), substring(s, 1, LENGTH(s)) from t")]
+        [InlineData(@"select 'C:\Temp\new', N'USB\VID', 'C:\\Escaped', '\' from t", @"select 'C:\\Temp\\new', N'USB\\VID', 'C:\\Escaped', '\\' from t")]
         [InlineData("delete exception_url where k=1; DELETE t", "delete FROM exception_url where k=1; DELETE FROM t")]
         public void Translates_tsql(string tsql, string mysql)
         {
@@ -37,11 +38,11 @@ namespace BelbeTra.BLL.Tests
 
         [Theory]
         [InlineData("select 'top 1 [x] ISNULL(a,b)', `top` from t -- GETDATE()\n")]
-        [InlineData("select a from t where b = 'it''s [x]' and c = 'a\\'s [y]' limit 1")]
+        [InlineData(@"select a from t where b = 'it''s [x]' and c = 'a\\''s [y]' limit 1")]
         [InlineData("/* NEWID() */ select IFNULL(a,0) from t on duplicate key update a=1")]
         [InlineData("update t set a=(b) where c in (1)")]
         [InlineData("select * from t where CONVERT(a, CHAR) = '1' and b * 2 > 1")]
-        [InlineData(@"select 'a\'s', '\\', CONCAT(x, '\\', y) from t where p like 'C:\\%'")]
+        [InlineData(@"select 'a''s', '\\', CONCAT(x, '\\', y) from t where p like 'C:\\%'")]
         [InlineData("select a + 1, case when x then 'a' end + 'b', (a + b) from t")]
         [InlineData("DELETE FROM t WHERE a=1; delete a from t a join u on u.k=a.k")]
         public void Leaves_mysql_and_literals_alone(string sql)

@@ -26,8 +26,9 @@ namespace BelbeTraSystem.Data
         /// LEN, DATEDIFF(unit, a, b), DATEADD(unit, n, d), dbo. prefixes and WITH (NOLOCK) hints
         /// dropped, FROM after a DELETE that lacks it, a ';' between statements that T-SQL runs
         /// one after the other without one, text joined with '+' to CONCAT, CONVERT(type, x) to
-        /// CAST(x AS type), CAST to NVARCHAR/VARCHAR as CAST to CHAR, DATALENGTH to LENGTH, the
-        /// literal '\' (one backslash in T-SQL) to '\\', and a bare * after other select items to table.*.
+        /// CAST(x AS type), CAST to NVARCHAR/VARCHAR as CAST to CHAR, DATALENGTH to LENGTH, a single
+        /// backslash in a string literal (an ordinary character in T-SQL) doubled, and a bare *
+        /// after other select items to table.*.
         /// </summary>
         public static string TSqlToMySql(string sql, bool processBrackets)
         {
@@ -43,11 +44,9 @@ namespace BelbeTraSystem.Data
             while (i < sql.Length)
             {
                 char c = sql[i];
-                if (LoneBackslash(sql, i))
+                if (c == '\'')
                 {
-                    // T-SQL's '\' is one backslash; MySQL writes it '\\'.
-                    sb.Append(@"'\\'");
-                    i += 3;
+                    i = CopyLiteral(sql, i, sb);
                     continue;
                 }
                 int end = SkipQuoted(sql, i);
@@ -517,16 +516,6 @@ namespace BelbeTraSystem.Data
             "INNER", "LEFT", "RIGHT", "OUTER", "CROSS", "FULL", "LIMIT", "WITH",
         };
 
-        /// <summary>
-        /// Whether the literal '\' (a lone backslash, as T-SQL writes it) starts at i.
-        /// </summary>
-        private static bool LoneBackslash(string sql, int i)
-        {
-            return i + 2 < sql.Length && sql[i] == '\'' && sql[i + 1] == '\\' && sql[i + 2] == '\''
-                && (i + 3 >= sql.Length || !(IsWordChar(sql[i + 3]) || sql[i + 3] == '\''))
-                && (i == 0 || sql[i - 1] != '\\');
-        }
-
         private static void FlushLimit(StringBuilder sb, Dictionary<int, string> limits, int depth)
         {
             string count;
@@ -596,6 +585,29 @@ namespace BelbeTraSystem.Data
         }
 
         /// <summary>
+        /// Copies the string literal that starts at i and returns its end. In T-SQL a backslash is
+        /// an ordinary character, in MySQL it escapes: a single backslash is doubled, while a pair
+        /// (a backslash already escaped for MySQL) stays as it is.
+        /// </summary>
+        private static int CopyLiteral(string sql, int i, StringBuilder sb)
+        {
+            int end = SkipQuoted(sql, i);
+            for (int j = i; j < end; j++)
+            {
+                sb.Append(sql[j]);
+                if (sql[j] == '\\')
+                {
+                    if (j + 1 < end && sql[j + 1] == '\\')
+                    {
+                        j++;
+                    }
+                    sb.Append('\\');
+                }
+            }
+            return end;
+        }
+
+        /// <summary>
         /// The end of the string literal, quoted name or comment that starts at i; i when none starts there.
         /// </summary>
         private static int SkipQuoted(string sql, int i)
@@ -608,7 +620,8 @@ namespace BelbeTraSystem.Data
                 {
                     if (c != '`' && sql[j] == '\\')
                     {
-                        j += 2;
+                        // A backslash pair is one backslash in MySQL; a single one stands for itself (T-SQL).
+                        j += j + 1 < sql.Length && sql[j + 1] == '\\' ? 2 : 1;
                         continue;
                     }
                     if (sql[j] == c)
