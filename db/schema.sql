@@ -179,7 +179,7 @@ CREATE TABLE event_queue (
 -- Folders and URLs excepted from auditing, and devices allowed in the inventory.
 CREATE TABLE exception_folder (
   exception_folder_key VARCHAR(50) NOT NULL PRIMARY KEY,
-  exception_type INT,
+  exception_type VARCHAR(10),
   exception_item_type INT,
   folder_path TEXT,
   action_create VARCHAR(1),
@@ -1034,7 +1034,8 @@ CREATE TABLE usb_device (
   `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
   name VARCHAR(255),
   usbid VARCHAR(255),
-  description TEXT
+  description TEXT,
+  belbetra_serial VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE nic_white_list (
@@ -1056,7 +1057,7 @@ CREATE TABLE scr_watermark_app (
 
 CREATE TABLE water_mark_exception (
   `serial` CHAR(36) NOT NULL PRIMARY KEY,
-  exception_type INT,
+  exception_type VARCHAR(10),
   process_name VARCHAR(255),
   printer_name VARCHAR(255),
   printer_model VARCHAR(255)
