@@ -997,7 +997,7 @@ CREATE TABLE application (
   execute_file_name VARCHAR(255),
   window_title VARCHAR(255),
   description TEXT,
-  alert_message INT,
+  alert_message TEXT,
   publisher VARCHAR(255),
   versionfilter VARCHAR(255),
   version_criteria VARCHAR(50)
@@ -1168,4 +1168,18 @@ CREATE TABLE file_encrypt_pwd (
   create_time VARCHAR(6),
   writer_key VARCHAR(50),
   loginid VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Dashboard settings, kept by key.
+CREATE TABLE dashboard_setting (
+  dashboard_setting_key VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+
+-- Applications that a policy denies or always denies (type 0 computers, 1 users).
+CREATE TABLE policy_deny_app (
+  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  app_key VARCHAR(50),
+  type INT,
+  always_deny VARCHAR(1)
 ) DEFAULT CHARSET = utf8mb4;

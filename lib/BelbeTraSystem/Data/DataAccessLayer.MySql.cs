@@ -27,8 +27,8 @@ namespace BelbeTraSystem.Data
         /// dropped, FROM after a DELETE that lacks it, a ';' between statements that T-SQL runs
         /// one after the other without one, text joined with '+' to CONCAT, CONVERT(type, x) to
         /// CAST(x AS type), CAST to NVARCHAR/VARCHAR as CAST to CHAR, DATALENGTH to LENGTH, a single
-        /// backslash in a string literal (an ordinary character in T-SQL) doubled, and a bare *
-        /// after other select items to table.*.
+        /// backslash in a string literal (an ordinary character in T-SQL) doubled, SUBSTRING(x, 0, n)
+        /// as T-SQL counts it, and a bare * after other select items to table.*.
         /// </summary>
         public static string TSqlToMySql(string sql, bool processBrackets)
         {
@@ -343,6 +343,21 @@ namespace BelbeTraSystem.Data
                         if (type != null)
                         {
                             sb.Append("CAST(").Append(TSqlToMySql(args[1], processBrackets).Trim()).Append(" AS ").Append(type).Append(')');
+                            return close + 1;
+                        }
+                    }
+                    break;
+                case "SUBSTRING":
+                    if (call)
+                    {
+                        // T-SQL counts a start of 0 as the place before the first character, so
+                        // SUBSTRING(x, 0, n) gives n - 1 characters; MySQL gives none.
+                        int close;
+                        List<string> args = SplitArguments(sql, open, out close);
+                        if (args != null && args.Count == 3 && args[1].Trim() == "0")
+                        {
+                            sb.Append("SUBSTRING(").Append(TSqlToMySql(args[0], processBrackets)).Append(", 1, (")
+                              .Append(TSqlToMySql(args[2], processBrackets).Trim()).Append(") - 1)");
                             return close + 1;
                         }
                     }
