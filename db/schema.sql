@@ -376,7 +376,8 @@ CREATE TABLE belbetra (
   isdelete INT,
   `serial` VARCHAR(50) DEFAULT (UUID()),
   memory_total INT,
-  memory_free INT
+  memory_free INT,
+  default_execute_path TEXT
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE cdrom (
@@ -1083,7 +1084,7 @@ CREATE TABLE app_store_lists (
   category VARCHAR(255),
   app VARCHAR(255),
   app_version VARCHAR(50),
-  app_size BIGINT,
+  app_size INT,
   company VARCHAR(255),
   description TEXT,
   source_fullpath TEXT,
@@ -1142,9 +1143,9 @@ CREATE TABLE intel_me_provision_detail (
   `serial` CHAR(36) NOT NULL PRIMARY KEY,
   provision_key CHAR(36),
   belbetra_serial VARCHAR(50),
-  send_status INT,
+  send_status VARCHAR(50),
   send_msg TEXT,
-  provision_status INT
+  provision_status VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
 
 -- Items whose policy application changed and must be sent again.
@@ -1167,7 +1168,17 @@ CREATE TABLE file_encrypt_pwd (
   create_date VARCHAR(8),
   create_time VARCHAR(6),
   writer_key VARCHAR(50),
-  loginid VARCHAR(255)
+  loginid VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Intel vPro (AMT) logins of the computers.
+CREATE TABLE intel_vpro_config (
+  belbetra_serial VARCHAR(50),
+  login_id VARCHAR(255),
+  login_password VARCHAR(255),
+  wired_activeip VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
 
 -- Dashboard settings, kept by key.

@@ -29,7 +29,7 @@ namespace BelbeTra.BLL.Tests
         [InlineData("select convert(datetime,d) as f ,* from manage_change where 1=1", "select CAST(d AS DATETIME) as f ,manage_change.* from manage_change where 1=1")]
         [InlineData("select a, CONVERT(nvarchar(36), k) k, * from (select 1) t inner join u on 1=1", "select a, CAST(k AS CHAR(36)) k, t.* from (select 1) t inner join u on 1=1")]
         [InlineData(@"select CAST(s AS NVARCHAR) + '\' + o, CAST(k AS nvarchar(max)), substring(s, 1, DATALENGTH(s)) from t", @"select CONCAT(CAST(s AS CHAR), '\\', o), CAST(k AS CHAR), substring(s, 1, LENGTH(s)) from t")]
-        [InlineData(@"select 'C:\Temp\new', N'USB\VID', 'C:\\Escaped', '\' from t", @"select 'C:\\Temp\\new', N'USB\\VID', 'C:\\Escaped', '\\' from t")]
+        [InlineData(@"select 'C:\Temp\new', N'USB\VID', 'C:\\Escaped', '\', '\\srv\a' from t", @"select 'C:\\Temp\\new', N'USB\\VID', 'C:\\Escaped', '\\', '\\\\srv\\a' from t")]
         [InlineData("select substring (url, 0, 50) + '...', SUBSTRING(a, 2, 3) from url", "select CONCAT(SUBSTRING(url, 1, (50) - 1), '...'), SUBSTRING(a, 2, 3) from url")]
         [InlineData("delete exception_url where k=1; DELETE t", "delete FROM exception_url where k=1; DELETE FROM t")]
         public void Translates_tsql(string tsql, string mysql)

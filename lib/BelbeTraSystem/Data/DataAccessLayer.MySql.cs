@@ -601,21 +601,26 @@ namespace BelbeTraSystem.Data
 
         /// <summary>
         /// Copies the string literal that starts at i and returns its end. In T-SQL a backslash is
-        /// an ordinary character, in MySQL it escapes: a single backslash is doubled, while a pair
-        /// (a backslash already escaped for MySQL) stays as it is.
+        /// an ordinary character, in MySQL it escapes. A literal already escaped for MySQL holds
+        /// its backslashes in pairs and stays as it is; in any other every backslash is doubled.
         /// </summary>
         private static int CopyLiteral(string sql, int i, StringBuilder sb)
         {
             int end = SkipQuoted(sql, i);
+            bool single = false;
+            for (int j = i; j < end; j++)
+            {
+                if (sql[j] == '\\')
+                {
+                    single |= j + 1 >= end || sql[j + 1] != '\\';
+                    j++;
+                }
+            }
             for (int j = i; j < end; j++)
             {
                 sb.Append(sql[j]);
-                if (sql[j] == '\\')
+                if (single && sql[j] == '\\')
                 {
-                    if (j + 1 < end && sql[j + 1] == '\\')
-                    {
-                        j++;
-                    }
                     sb.Append('\\');
                 }
             }
