@@ -120,7 +120,7 @@ WHERE users_key = @users_key
         /// <param name="sgo">security_group_organizationService</param>
         /// <returns>string</returns>
         public static String getBindOrganizationSQLCondition1(String mUserKey, Boolean mStartWithWhereAnd,
-            String mPrefixOrg, String mOrgColumnName, security_group_organizationService sgo)
+            String mPrefixOrg, String mOrgColumnName, security_group_organizationService sgo = null)
         {
             DBAdapter dba = new DBAdapter(ConnectionManager.ProviderNameString, ConnectionManager.ConnectionString);
             return getBindOrganizationSQLCondition1(mUserKey, mStartWithWhereAnd, mPrefixOrg, mOrgColumnName, dba);

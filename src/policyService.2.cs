@@ -4,19 +4,16 @@ using BelbeTra.DAL;
 using System.Data;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;
+using Result = BelbeTraSystem.Struct.Result;
 using BelbeTra.BLL.Business;
 using System.Text;
 using BelbeTra.Entity;
-using BelbeTra.Entity.Form;
 using System.Linq;
 using System.Data.Common;
 using BelbeTra.Entity.Pclist;
-using BelbeTra.Entity.Policy;
-using BelbeTra.Entity.Procedures;
 using BelbeTraLibrary.ExtensionMethods;
 using BelbeTraLibrary.Commons;
-using BelbeTra.Entity.Enum;
-using BelbeTra.BLL.Business.policy_customize_block;
+using static BelbeTra.BLL.Business.policy_customize_block;
 using BelbeTraLibrary.Enums;
 
 namespace BelbeTra.BLL

@@ -7,17 +7,13 @@ using System.Data.Common;
 using System.Globalization;
 
 using BelbeTraSystem.Data;
-using BelbeTraSystem.Transfers;
-using BelbeTraSystem.Common;
 
 using BelbeTra.DAL;
 using BelbeTra.Entity.Model;
 using System.Transactions;
 using BelbeTra.BLL.Business;
-using BelbeTra.DAL.Info;
 using BelbeTra.Entity;
 using BelbeTra.Entity.Pclist;
-using BelbeTra.BLL.Service;
 using BelbeTraLibrary;
 using BelbeTraLibrary.Enums;
 
@@ -390,7 +386,7 @@ INSERT INTO policy_web_upload_whitelist SELECT {3}, '{0}', whitelist_key FROM po
  , isMySQL ? "UUID_TO_BIN(UUID())" : "NEWID()"
  , isMySQL ? "UUID()" : "NEWID()");
 
-                            string str_NewPolicyKey = BelbeTraSystem.Data.DataAccessLayer.StrToGuid(isMySQL, new_policy_key);
+                            str_NewPolicyKey = BelbeTraSystem.Data.DataAccessLayer.StrToGuid(isMySQL, new_policy_key);
                             string str_ori_policy_key = BelbeTraSystem.Data.DataAccessLayer.StrToGuid(isMySQL, ori_policy_key);
 
                             sb.AppendFormat(@"

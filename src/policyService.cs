@@ -12,6 +12,7 @@ using System.Linq;
 using BelbeTra.Entity.Pclist;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;
+using Result = BelbeTraSystem.Struct.Result;
 using System.Text;
 
 #region BLL
@@ -730,14 +731,6 @@ AND ISNULL(is_default,'N')='Y' ; ", SqlText(is_offline_policy));
 
 
         #region 建立共用強制政策功能[PolicyController-SetCopyPolicy]
-        public class belbetraInfo
-        {
-            public string computername { get; set; }
-            public string userid { get; set; }
-            public string org_name { get; set; }
-            public string org_key { get; set; }
-        }
-
         public belbetraInfo GetBelbetraInfo(List<pclist> lst_tmp_belbetra,string item_key, string deny_type)
         {
             belbetraInfo rtn = new belbetraInfo();

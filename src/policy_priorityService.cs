@@ -2,7 +2,6 @@ using BelbeTra.Entity;
 using BelbeTraLibrary;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;
-using BelbeTraSystem.Utils;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Text;
 using BelbeTraLibrary;
-using BelbeTraLibrary.SqlTools;
 using BelbeTraLibrary.Commons;
 using BelbeTra.Entity;
 using BelbeTra.DAL;
@@ -15,6 +14,8 @@ namespace BelbeTra.BLL
 {
     public class policy_src_watermarkService : BaseService
     {
+        public enum SrcWaterMarkEnableStatus { Y, N }
+
         public static policy_src_watermarkService create()
         {
             return new policy_src_watermarkService();

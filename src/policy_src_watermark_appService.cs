@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Text;
 using BelbeTraLibrary;
-using BelbeTraLibrary.SqlTools;
 using BelbeTraLibrary.Commons;
 using BelbeTra.Entity;
 using BelbeTra.DAL;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using System.Data.Common;
 using BelbeTraLibrary;
-using BelbeTraLibrary.SqlTools;
 using BelbeTra.Entity;
 using BelbeTraLibrary.Commons;
 using BelbeTra.DAL;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Linq;
 using BelbeTra.Entity;
-using BelbeTra.Entity.EntityJson;
 using BelbeTraSystem.System;
 using BelbeTra.DAL;
 using System.Diagnostics;
@@ -18,6 +17,8 @@ namespace BelbeTra.BLL
     /// </summary>
     public class policy_web_upload_backupService : BaseService
     {
+        public enum WebUploadBackupEnableStatus { Y, N }
+
         public static policy_web_upload_backupService create()
         {
             return new policy_web_upload_backupService();

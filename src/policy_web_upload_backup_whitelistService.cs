@@ -5,7 +5,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Linq;
 using BelbeTra.Entity;
-using BelbeTra.Entity.EntityJson;
 using BelbeTraSystem.System;
 using BelbeTra.DAL;
 using System.Diagnostics;

@@ -4,6 +4,16 @@ namespace BelbeTra.BLL
 {
     public partial class BaseService
     {
+        private readonly BelbeTraEntitiesBILLContext entitiesContext = new BelbeTraEntitiesBILLContext();
+
+        /// <summary>
+        /// The entity context that the services run their store queries on.
+        /// </summary>
+        protected BelbeTraEntitiesBILLContext BelbeTraEntitiesBILLContext
+        {
+            get { return entitiesContext; }
+        }
+
         /// <summary>
         /// The services' name for BelbeTraSystem.Data.SQL, which hands out the data access layer.
         /// </summary>

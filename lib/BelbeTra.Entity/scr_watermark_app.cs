@@ -7,5 +7,6 @@ namespace BelbeTra.Entity
         public string category { get; set; }
         public string process { get; set; }
         public string memo { get; set; }
+        public string policy_key { get; set; }
     }
 }

@@ -8,5 +8,6 @@ namespace BelbeTra.Entity
         public string serial { get; set; }
         public string adapter { get; set; }
         public string desc { get; set; }
+        public string selected { get; set; }
     }
 }

@@ -7,5 +7,6 @@ namespace BelbeTra.Entity
         public string title { get; set; }
         public string url { get; set; }
         public string memo { get; set; }
+        public string policy_key { get; set; }
     }
 }

@@ -1,13 +1,8 @@
 using BelbeTra.Common;
-using BelbeTra.DAO;
 using BelbeTra.Entity;
-using BelbeTra.Entity.Common;
 using BelbeTra.Entity.Model;
-using BelbeTra.Utility.AES;
 using BelbeTraLibrary;
 using BelbeTraLibrary.Commons;
-using BelbeTraLibrary.Logger;
-using BelbeTraLibrary.Utility;
 using BelbeTraSystem;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;

@@ -1,16 +1,8 @@
 using BelbeTra.BLL.DAO;
-using BelbeTra.CEMSysConfigDat;
-using BelbeTra.Class.Utility.PutOnceCS;
 using BelbeTra.Common;
-using BelbeTra.DAO;
 using BelbeTra.Entity;
-using BelbeTra.Entity.Common;
 using BelbeTra.Entity.Model;
-using BelbeTra.Utility.CSVRW;
 using BelbeTraLibrary;
-using BelbeTraLibrary.AD;
-using BelbeTraLibrary.Logger;
-using BelbeTraLibrary.Utility;
 using BelbeTraSystem;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;

@@ -1,16 +1,12 @@
 using BelbeTra.Common;
-using BelbeTra.DAO;
 using BelbeTra.Entity;
-using BelbeTra.Entity.Common;
 using BelbeTra.Entity.Model;
-using BelbeTra.Utility.AES;
 using BelbeTraLibrary;
 using BelbeTraLibrary.Commons;
-using BelbeTraLibrary.Logger;
-using BelbeTraLibrary.Utility;
 using BelbeTraSystem;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;
+using Result = BelbeTraSystem.Struct.Result;
 using System;
 using System.Collections.Generic;
 using System.Transactions;

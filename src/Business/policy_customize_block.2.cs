@@ -3,7 +3,6 @@ using BelbeTra.Entity.PolicyEntities;
 using BelbeTra.Entity.Model;
 using BelbeTra.Entity;
 using System.Transactions;
-using BelbeTra.Core;
 using System.Data.SqlClient;
 namespace BelbeTra.BLL.Business
 {

@@ -37,14 +37,14 @@ namespace BelbeTra.BLL.Business
             // When saving a policy, the dictionary keys are the policy serials. When applying
             // policies, the values are the serials. Any other saveFrom leaves the list empty, so
             // the IN clause becomes IN ('') and matches nothing.
-            switch (base.saveFrom)
+            switch (this.saveFrom)
             {
                 case SaveFrom.policy:
-                    lstSerial = base.item_keyVSPolicyKeys.Keys.ToList<string>();
+                    lstSerial = this.item_keyVSPolicyKeys.Keys.ToList<string>();
                     break;
 
                 case SaveFrom.policy_apply:
-                    lstSerial = base.item_keyVSPolicyKeys.Values.ToList<string>();
+                    lstSerial = this.item_keyVSPolicyKeys.Values.ToList<string>();
                     break;
             }
             // The projected total is AllCnt plus the added keys not already present, minus

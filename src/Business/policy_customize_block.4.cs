@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using BelbeTra.BLL.Interface;
 using BelbeTra.Entity;
 using BelbeTra.Entity.Model;
 using BelbeTra.Entity.Pclist;
@@ -10,7 +9,6 @@ using BelbeTraSystem.Data;
 using BelbeTra.DAL;
 using System.Data;
 using System.Data.Common;
-using BelbeTra.Entity.SearchModel;
 
 namespace BelbeTra.BLL.Business
 {
@@ -145,7 +143,7 @@ namespace BelbeTra.BLL.Business
             string policy_apply_memo;
             switch (saveFrom)
             {
-                case SaveFrom.policy_detail:
+                case SaveFrom.policy:
                     {
                         new_policy_key = _np.serial;
                         _np.is_customize_policy = "N";

@@ -1,7 +1,6 @@
 using BelbeTra.Entity;
 using BelbeTra.Entity.Model;
 using BelbeTra.Entity.PolicyEntities;
-using BelbeTraSystem.Data.MySql;
 using System;
 using System.Collections.Generic;
 using System.Data;

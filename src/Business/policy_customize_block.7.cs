@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using BelbeTra.BLL.Model;
-using BelbeTra.DAL.Model;
 using BelbeTra.DAL;
 using System.Data.SqlClient;
 using BelbeTra.Common;
-using BelbeTra.Common.DataAccess;
-using BelbeTra.Common.Exceptions;
 using BelbeTra.Entity.Model;
 using BelbeTra.Entity;
 

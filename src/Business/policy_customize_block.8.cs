@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BelbeTra.DAL.Common;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;
+using Result = BelbeTraSystem.Struct.Result;
 using BelbeTra.Entity;
-using BelbeTra.Entity.Enums;
-using BelbeTra.Entity.DBUtility;
-using BelbeTra.Entity.Logic;
 using BelbeTra.Entity.Model;
 using System.Data;
 using BelbeTra.Entity.Pclist;

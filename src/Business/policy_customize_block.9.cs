@@ -9,12 +9,10 @@ using BelbeTra.DAL;
 using BelbeTraSystem.Data;
 using BelbeTraLibrary.Commons;
 using BelbeTraSystem.Struct;
-using BelbeTra.BLL.Contract;
+using Result = BelbeTraSystem.Struct.Result;
 using BelbeTraLibrary.Enums;
-using BelbeTraLibrary.Extends;
 using System.Transactions;
 using Newtonsoft.Json;
-using System.Data.Entity;
 using ParameterPrepareSql = BelbeTraSystem.Data.DataAccessLayer.ParameterPrepareSql;
 
 namespace BelbeTra.BLL.Business

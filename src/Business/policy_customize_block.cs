@@ -1,12 +1,9 @@
 using System.Collections.Generic;
-using BelbeTra.DAL.MSSql;
 using BelbeTra.Entity.Model;
 using BelbeTra.Entity;
 using BelbeTraLibrary;
-using BelbeTraLibrary.XMLHelper;
 using System.Runtime.Serialization.Json;
 using System.Resources;
-using BelbeTraLibrary.Common;
 using System.Xml.Serialization;
 
 using BelbeTra.Entity.Pclist;
@@ -95,11 +92,6 @@ namespace BelbeTra.BLL.Business
            ,<password, nvarchar(255),>
            ,<domain_name, nvarchar(255),>)";
 
-        /// <summary>
-        /// This stays null until it is assigned inside this class. Readers of item_keyVSPolicyKeys
-        /// must expect null.
-        /// </summary>
-        private Dictionary<string, string> _item_keyVSPolicyKeys = null;
 
         public string userKey { get; set; }
         public string userID { get; set; }
@@ -110,7 +102,6 @@ namespace BelbeTra.BLL.Business
         /// </summary>
         private CustomizeBlockType _customizeBlockType { get; set; }
 
-        private string _is_offline_policy = null;
         /// <summary>
         /// This is read-only from outside. The value is null until the class sets it.
         /// </summary>
@@ -128,7 +119,6 @@ namespace BelbeTra.BLL.Business
             get { return _item_keyVSPolicyKeys; }
         }
 
-        private string _DenyType = null;
         /// <summary>
         /// This is read-only from outside and starts as null.
         /// </summary>

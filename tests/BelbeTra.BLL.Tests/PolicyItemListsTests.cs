@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using BelbeTra.DAL;
 using BelbeTra.Entity;
+using BelbeTra.Entity.PolicyEntities;
 using Xunit;
 
 namespace BelbeTra.BLL.Tests

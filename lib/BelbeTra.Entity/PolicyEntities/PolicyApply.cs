@@ -10,5 +10,7 @@ namespace BelbeTra.Entity.PolicyEntities.PolicyApply
         public string item_name { get; set; }
         public string policy_key { get; set; }
         public string policy_name { get; set; }
+        public string deny_external { get; set; }
+        public string org_pathkey { get; set; }
     }
 }

@@ -14,6 +14,23 @@ namespace BelbeTraLibrary.Commons
         }
 
         /// <summary>
+        /// The value's text; null and DBNull give the default.
+        /// </summary>
+        public static string ConvertObjToString(this object value, string defaultValue)
+        {
+            return value == null || value == System.DBNull.Value ? defaultValue : value.ToString();
+        }
+
+        /// <summary>
+        /// The value as a number; null, DBNull or text that is no number give the default.
+        /// </summary>
+        public static int ConvertObjToInt(object value, int defaultValue)
+        {
+            int result;
+            return int.TryParse(ConvertObjToString(value), out result) ? result : defaultValue;
+        }
+
+        /// <summary>
         /// The row's value of the column as text; DBNull or a missing column give the default.
         /// </summary>
         public static string FieldValueToString(System.Data.DataRow row, string column, string defaultValue)

@@ -6,6 +6,18 @@ namespace BelbeTraLibrary.Commons
     public static class Utility
     {
         /// <summary>
+        /// The customer build in force, from the CustomID setting; none when it is missing.
+        /// </summary>
+        public static Enums.CustomID CustomID
+        {
+            get
+            {
+                Enums.CustomID id;
+                return System.Enum.TryParse(ReadConfig("AppSettings", "CustomID"), out id) ? id : default(Enums.CustomID);
+            }
+        }
+
+        /// <summary>
         /// A setting of the host's config file: section "AppSettings" is its appSettings. A missing
         /// setting gives an empty string.
         /// </summary>

@@ -10,6 +10,22 @@ namespace BelbeTraLibrary.ExtensionMethods
     public static class ExtensionMethods
     {
         /// <summary>
+        /// A copy of the item that shares nothing with it (made through JSON).
+        /// </summary>
+        public static T DeepClone<T>(this T item)
+        {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(Newtonsoft.Json.JsonConvert.SerializeObject(item));
+        }
+
+        /// <summary>
+        /// The text as it stands inside a quoted SQL literal (quotes doubled); null gives an empty string.
+        /// </summary>
+        public static string ToDBValue(this string value)
+        {
+            return (value ?? string.Empty).Replace("'", "''");
+        }
+
+        /// <summary>
         /// Whether every public property of the two items holds an equal value.
         /// </summary>
         public static bool EqualClass<T>(this T item, T other)

@@ -137,7 +137,12 @@ namespace BelbeTraSystem.Data
 
         public DataTable getTable(string sql)
         {
-            return getTable(sql, null);
+            return getTable(sql, (List<DbParameter>)null);
+        }
+
+        public DataTable getTable(string sql, params object[] parameters)
+        {
+            return getTable(sql, parameters.Cast<DbParameter>().ToList());
         }
 
         public DataTable getTable(string sql, List<DbParameter> parameters)
@@ -234,6 +239,18 @@ namespace BelbeTraSystem.Data
         /// <summary>
         /// The first column of the first row as text in Value; a failure comes back as Error with its message.
         /// </summary>
+        /// <summary>
+        /// The first column of the first row as text; no row gives an empty string.
+        /// </summary>
+        public string ExecuteScalar_String(string sql)
+        {
+            using (DbConnection connection = OpenConnection())
+            using (DbCommand cmd = NewCommand(connection, sql, null))
+            {
+                return BelbeTraLibrary.Commons.Convert.ConvertObjToString(cmd.ExecuteScalar());
+            }
+        }
+
         public Result ExecuteResultScalar_String(string sql)
         {
             Result result = new Result { Error = false, Value = string.Empty };
@@ -546,7 +563,7 @@ namespace BelbeTraSystem.Data
         /// <summary>
         /// The key column read as text, under the alias when one is given.
         /// </summary>
-        public static string GuidToStr(bool isMySQL, string field, string alias)
+        public static string GuidToStr(bool isMySQL, string field, string alias = null)
         {
             string expression = isMySQL ? string.Format("BIN_TO_UUID({0})", field) : string.Format("CONVERT(nvarchar(36), {0})", field);
             return string.IsNullOrEmpty(alias) ? expression : expression + " as " + alias;

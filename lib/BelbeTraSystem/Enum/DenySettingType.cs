@@ -36,3 +36,24 @@ namespace BelbeTraSystem.Enum
         time,
     }
 }
+
+namespace BelbeTraSystem.Enum
+{
+    /// <summary>
+    /// A computer's recorddisable flag while its settings wait to be confirmed: N (not waiting) or Y.
+    /// </summary>
+    public enum WaitConfirmStatus
+    {
+        N,
+        Y,
+    }
+
+    /// <summary>
+    /// Which policy a re-apply hands the computers: the default policy or a new one.
+    /// </summary>
+    public enum Policy_Setting_Type
+    {
+        default_policy,
+        new_policy,
+    }
+}

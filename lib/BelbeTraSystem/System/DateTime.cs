@@ -22,5 +22,21 @@ namespace BelbeTraSystem.System
             }
             return value;
         }
+
+        /// <summary>
+        /// The present moment as yyyyMMddHHmmss.
+        /// </summary>
+        public static string NowToString()
+        {
+            return global::System.DateTime.Now.ToString("yyyyMMddHHmmss", global::System.Globalization.DateTimeFormatInfo.InvariantInfo);
+        }
+
+        /// <summary>
+        /// yyyyMMddHHmmss split into its date (yyyyMMdd) and time (HHmmss) parts.
+        /// </summary>
+        public static Struct.CustomDateTime getCustDateTimeString(string value)
+        {
+            return new Struct.CustomDateTime { Date = value.Substring(0, 8), Time = value.Substring(8, 6) };
+        }
     }
 }

@@ -1,4 +1,4 @@
-namespace BelbeTra.Entity
+namespace BelbeTra.Entity.PolicyEntities
 {
     public class UrlForSelect
     {

@@ -2,12 +2,14 @@ using System;
 
 namespace BelbeTra.Entity
 {
-    public class application_inheritance_group1
+    /// <summary>
+    /// A program inheritance group (application_inheritance_group table).
+    /// </summary>
+    public class application_inheritance_group
     {
         public Guid serial { get; set; }
         public string name { get; set; }
         public string description { get; set; }
         public Guid parent_key { get; set; }
-        public System.Collections.Generic.List<application1> lstApp { get; set; }
     }
 }

@@ -1,0 +1,6 @@
+namespace BelbeTra.Entity.PolicyEntities
+{
+    public class AgentQuarantineClass
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BelbeTra.Entity
+{
+    public class invdevwhite
+    {
+        public string serial { get; set; }
+    }
+}
