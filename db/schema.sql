@@ -27,6 +27,8 @@ CREATE TABLE ssid (
 CREATE TABLE policy_ssid (
   serial CHAR(36) NOT NULL PRIMARY KEY,
   policy_key CHAR(36),
+  ssid VARCHAR(255),
+  mac VARCHAR(255),
   ssid_key CHAR(36)
 ) DEFAULT CHARSET = utf8mb4;
 
@@ -39,6 +41,8 @@ CREATE TABLE gateway (
 CREATE TABLE policy_gateway (
   serial CHAR(36) NOT NULL PRIMARY KEY,
   policy_key CHAR(36),
+  mac VARCHAR(255),
+  `desc` TEXT,
   gateway_key CHAR(36)
 ) DEFAULT CHARSET = utf8mb4;
 
@@ -260,6 +264,7 @@ CREATE TABLE asset_check_main (
 
 CREATE TABLE belbetra (
   computer_guid VARCHAR(50) NOT NULL PRIMARY KEY,
+  ever_policy_apply VARCHAR(1),
   lsid TEXT,
   computername TEXT,
   organization_key TEXT,
@@ -1194,3 +1199,303 @@ CREATE TABLE policy_deny_app (
   type INT,
   always_deny VARCHAR(1)
 ) DEFAULT CHARSET = utf8mb4;
+
+-- Policies: what each denies, audits and captures; is_default marks the default policy.
+CREATE TABLE policy (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  is_offline_policy VARCHAR(1),
+  is_customize_policy VARCHAR(1),
+  is_default VARCHAR(1),
+  policy_name VARCHAR(255),
+  apply_by INT,
+  gateways VARCHAR(8000),
+  ssid_key VARCHAR(50),
+  memo TEXT,
+  deny_cd VARCHAR(1),
+  deny_floppy VARCHAR(1),
+  deny_external VARCHAR(1),
+  deny_network_hd VARCHAR(1),
+  deny_cd_attribute VARCHAR(10),
+  deny_floppy_attribute VARCHAR(10),
+  deny_external_attribute VARCHAR(10),
+  deny_network_hd_attribute VARCHAR(10),
+  deny_communicate_com VARCHAR(1),
+  deny_communicate_lpt VARCHAR(1),
+  deny_communicate_ultrared_rays VARCHAR(1),
+  deny_communicate_usb VARCHAR(1),
+  deny_ommunicate_blue_tooth VARCHAR(1),
+  deny_communicate_ms_activesync VARCHAR(1),
+  deny_modem VARCHAR(1),
+  deny_wirless VARCHAR(1),
+  deny_external_nic VARCHAR(1),
+  storage_allow_time VARCHAR(255),
+  storage_deny_mode INT,
+  deny_usb_devices TEXT,
+  software_deny_mode INT,
+  application_key TEXT,
+  software_allow_time VARCHAR(255),
+  url_key TEXT,
+  url_key_always_deny TEXT,
+  url_allow_time VARCHAR(255),
+  url_deny_mode INT,
+  enable_files_audit VARCHAR(1),
+  audit_action_add VARCHAR(1),
+  audit_action_delete VARCHAR(1),
+  audit_action_modify VARCHAR(1),
+  audit_action_rename VARCHAR(1),
+  enable_data_backup VARCHAR(1),
+  save_file_path VARCHAR(255),
+  account VARCHAR(255),
+  `password` VARCHAR(255),
+  domain_name VARCHAR(255),
+  enable_capture VARCHAR(1),
+  capture_range_time INT,
+  capture_time INT,
+  capture_type INT,
+  capture_max_save_space INT,
+  capture_space_type INT,
+  captuer_application_key TEXT,
+  enable_energy_saving VARCHAR(1),
+  enable_screen_saving VARCHAR(1),
+  screen_saving_idle_time INT,
+  enable_power_saving VARCHAR(1),
+  power_saving_mode VARCHAR(255),
+  power_saving_idle_time INT,
+  enable_alart_message VARCHAR(1),
+  alart_message_left_time INT,
+  audit_setting_app_usage VARCHAR(1),
+  audit_setting_url VARCHAR(1),
+  audit_setting_printer VARCHAR(1),
+  audit_setting_im VARCHAR(1),
+  deny_msn_transfer VARCHAR(1),
+  enable_file_encrypt VARCHAR(1),
+  file_encrypt_expire VARCHAR(1),
+  file_encrypt_days INT,
+  enable_device_deny VARCHAR(1),
+  enable_appdeny VARCHAR(1),
+  enable_urldeny VARCHAR(1),
+  enable_prtscr_deny VARCHAR(1),
+  water_print_enable VARCHAR(1),
+  water_print_txtrule VARCHAR(255),
+  water_print_position VARCHAR(255),
+  deny_upload_file VARCHAR(1),
+  deny_camera VARCHAR(1),
+  deny_portable_device VARCHAR(1),
+  water_mark_alpha INT,
+  is_storagedeny_hddlow VARCHAR(1),
+  storagedeny_hddlow_size INT,
+  storagedeny_hddlow_type INT,
+  is_auditlog_hddlow VARCHAR(1),
+  auditlog_hddlow_size INT,
+  auditlog_hddlow_type INT,
+  is_gateway_enable VARCHAR(1),
+  enable_network_flow VARCHAR(1),
+  enable_recently VARCHAR(1),
+  water_mark_fontname VARCHAR(255),
+  water_mark_fonsize INT,
+  skype_deny_screen_share VARCHAR(1),
+  capture_image_quality INT,
+  enable_green_software VARCHAR(1),
+  netshare_deny VARCHAR(1),
+  deny_camera_limited VARCHAR(1),
+  deny_wirless_limited VARCHAR(1),
+  deny_communicate_ultrared_rays_limited VARCHAR(1),
+  deny_portable_device_limited VARCHAR(1),
+  deny_modem_limited VARCHAR(1),
+  deny_communicate_usb_limited VARCHAR(1),
+  deny_ommunicate_blue_tooth_limited VARCHAR(1),
+  deny_external_nic_limited VARCHAR(1),
+  deny_communicate_lpt_limited VARCHAR(1),
+  deny_cd_limited VARCHAR(1),
+  deny_network_hd_limited VARCHAR(1),
+  deny_floppy_limited VARCHAR(1),
+  deny_external_limited VARCHAR(1),
+  limited_start_time VARCHAR(14),
+  limited_end_time VARCHAR(14),
+  is_firewall_enable VARCHAR(1),
+  deny_line_screen_capture VARCHAR(1),
+  enable_violation_app VARCHAR(1),
+  enable_violation_url VARCHAR(1),
+  enable_violation_usb VARCHAR(1),
+  enable_violation_portable VARCHAR(1),
+  deny_qq_screen_capture VARCHAR(1),
+  deny_wechat_screen_capture VARCHAR(1),
+  qq_deny_screen_share VARCHAR(1),
+  deny_upload_file_whitelist VARCHAR(1),
+  wifi_location_control VARCHAR(1),
+  item_key VARCHAR(50),
+  deny_communicate_com_limited VARCHAR(1),
+  whitelist_key VARCHAR(255),
+  deny_msn_transfer_mode VARCHAR(255),
+  deny_print_to_software VARCHAR(255),
+  modify_history TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+-- The policy applied to each computer, user or organization.
+CREATE TABLE policy_apply (
+  policy_apply_key CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  deny_setting_type INT,
+  item_key VARCHAR(50),
+  is_offline_policy VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Each item's policy apply memo, newest first (one row an item).
+CREATE TABLE policy_apply_history (
+  policy_apply_history_key CHAR(36) NOT NULL PRIMARY KEY,
+  item_key VARCHAR(50) UNIQUE,
+  deny_setting_type INT,
+  policy_apply_memo TEXT,
+  is_offline_policy VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Which item's policy wins for a computer or user.
+CREATE TABLE policy_priority (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  item_key VARCHAR(50),
+  deny_setting_type INT,
+  priority_item_key VARCHAR(50),
+  is_offline_policy VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The folders a policy audits.
+CREATE TABLE policy_audit_files_detail (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  scan_path VARCHAR(255),
+  include_sub_folder VARCHAR(1),
+  scan_conditions VARCHAR(255),
+  audit_action_add VARCHAR(1),
+  audit_action_delete VARCHAR(1),
+  audit_action_modify VARCHAR(1),
+  audit_action_rename VARCHAR(1),
+  enable_data_backup VARCHAR(1),
+  save_file_path VARCHAR(255),
+  account VARCHAR(255),
+  `password` VARCHAR(255),
+  domain_name VARCHAR(255),
+  audit_action_read VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The programs whose screens a policy captures.
+CREATE TABLE policy_screencapture_app (
+  policy_key VARCHAR(50),
+  app_key VARCHAR(50),
+  serial CHAR(36) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+
+-- The URLs a policy denies.
+CREATE TABLE policy_url (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  url_key VARCHAR(50),
+  always_deny VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The USB devices a policy allows, read-only or not.
+CREATE TABLE policy_usb_devices (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  usb_key VARCHAR(50),
+  read_only VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The portable devices a policy allows.
+CREATE TABLE policy_portable_devices (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  portable_devices_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The network cards a policy allows.
+CREATE TABLE policy_nic_white_list (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  whitelist_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The programs a policy keeps from printing.
+CREATE TABLE policy_deny_print_app (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  app_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The firewall rules of a policy.
+CREATE TABLE policy_firewall_rules (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  firewall_rules_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The web upload white list of a policy.
+CREATE TABLE policy_web_upload_whitelist (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  whitelist_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The watermark exceptions of a policy.
+CREATE TABLE policy_water_mark_exception (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  water_mark_exception_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The screen watermark settings of a policy.
+CREATE TABLE policy_src_watermark (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  `enable` VARCHAR(1),
+  fullscreen VARCHAR(1),
+  pic_start_x INT,
+  pic_start_y INT,
+  watermark_text VARCHAR(255),
+  font VARCHAR(255),
+  font_size INT,
+  text_start_x INT,
+  text_start_y INT,
+  text_rotation INT,
+  transparency INT,
+  horizontal_spacing INT,
+  vertical_spacing INT,
+  text_color VARCHAR(255),
+  fullfill VARCHAR(1),
+  `type` INT
+) DEFAULT CHARSET = utf8mb4;
+
+-- The programs that show the screen watermark.
+CREATE TABLE policy_src_watermark_app (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  app_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The web upload backup settings of a policy.
+CREATE TABLE policy_web_upload_backup (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  `enable` VARCHAR(1),
+  backup_path VARCHAR(255),
+  available_space_limit INT,
+  account VARCHAR(255),
+  `password` VARCHAR(255),
+  domain_name VARCHAR(255),
+  whitelist_enable VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The web upload backup white list of a policy.
+CREATE TABLE policy_web_upload_backup_whitelist (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  whitelist_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The instant messengers whose file transfer a policy denies.
+CREATE TABLE policy_deny_im_transfer (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  policy_key VARCHAR(50),
+  im_name VARCHAR(255),
+  deny_mode VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
