@@ -265,6 +265,8 @@ CREATE TABLE asset_check_main (
 CREATE TABLE belbetra (
   computer_guid VARCHAR(50) NOT NULL PRIMARY KEY,
   ever_policy_apply VARCHAR(1),
+  hosttype VARCHAR(50),
+  login_domain VARCHAR(255),
   lsid TEXT,
   computername TEXT,
   organization_key TEXT,
@@ -1461,7 +1463,7 @@ CREATE TABLE policy_src_watermark (
   vertical_spacing INT,
   text_color VARCHAR(255),
   fullfill VARCHAR(1),
-  `type` INT
+  `type` VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
 
 -- The programs that show the screen watermark.

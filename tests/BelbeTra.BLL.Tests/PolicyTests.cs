@@ -22,9 +22,17 @@ namespace BelbeTra.BLL.Tests
             p.is_customize_policy = "N";
             p.deny_external = "Y";
             p.enable_device_deny = "Y";
-            var result = SQL.getDAL().ExecuteNoneQuery(policyService.create().GetInsertPSQL(p));
+            var watermark = new BelbeTra.Entity.policy_src_watermark { policy_key = p.serial, enable = "N" };
+            var backup = new BelbeTra.Entity.policy_web_upload_backup { policy_key = p.serial, enable = "N" };
+            var result = SQL.getDAL().ExecuteNoneQuery(policyService.create().GetInsertUpdatePSql(p, watermark, backup));
             Assert.False(result.Error, result.Value);
             return p.serial;
+        }
+
+        internal static string ComputerSerial()
+        {
+            string guid = Db.Computer("cpu", "os", "sp", 0);
+            return SQL.getDAL().GetRecord(string.Format("select serial from belbetra where computer_guid='{0}'", guid)).Single();
         }
 
         [Fact]
@@ -71,7 +79,7 @@ namespace BelbeTra.BLL.Tests
         public void PolicyAppliedToComputerIsStoredWithItsHistory()
         {
             string key = NewPolicy("Apply " + Db.NewKey().Substring(0, 6));
-            string computer = Db.Computer("cpu", "os", "sp", 0);
+            string computer = ComputerSerial();
             var service = policy_applyService.create();
             service.lng = new BelbeTraLibrary.Languages();
             var data = new Dictionary<string, BelbeTra.Entity.PolicyEntities.PolicyApply.PolicyApplyInfo>
@@ -83,6 +91,44 @@ namespace BelbeTra.BLL.Tests
             Assert.False(result.Error, result.Value);
             Assert.Equal(new List<string> { key }, SQL.getDAL().GetRecord(string.Format("select policy_key from policy_apply where item_key='{0}'", computer)));
             Assert.Contains("Apply", SQL.getDAL().GetRecord(string.Format("select policy_apply_memo from policy_apply_history where item_key='{0}'", computer)).Single());
+        }
+    
+        [Fact]
+        public void BlockDefaultsAreReadFromThePolicy()
+        {
+            string key = NewPolicy("Blocks " + Db.NewKey().Substring(0, 6));
+            var multi = PolicyApplyMulti.create();
+            Assert.Equal("Y", multi.getDefaultMonitorControl(key).enable_device_deny);
+            Assert.Equal("N", multi.getDefaultMonitorControl(key).enable_appdeny);
+            Assert.Equal("Y", multi.getDefaultDeviceDeny(key).deny_external);
+            Assert.Empty(multi.getDefaultDeviceDeny(key).deny_usb_devicesLst);
+            Assert.Equal(string.Empty, multi.getDefaultUrlDeny(key).url_key);
+        }
+
+        [Fact]
+        public void PriorityIsReplacedPerItemAndDeleted()
+        {
+            string computer = ComputerSerial(), first = Db.NewKey(), second = Db.NewKey();
+            var service = policy_priorityService.create();
+            Assert.False(service.Insert("0", "N", new List<string> { computer }, new List<string> { first }).Error);
+            Assert.False(service.Insert("0", "N", new List<string> { computer }, new List<string> { second }).Error);
+            Assert.Equal(second, service.GetPloicyFKDataBySerialForEntity(computer, "N", "0").Single().priority_item_key);
+            Assert.False(service.Delete("0", "N", new List<string> { computer }).Error);
+            Assert.Empty(service.GetPloicyFKDataBySerialForEntity(computer, "N", "0"));
+        }
+
+        [Fact]
+        public void ComputersForPolicyApplyShowTheirPolicy()
+        {
+            string org = Db.Org("Apply org"), user = Db.User("applier", org);
+            Db.Grant(user, org, "");
+            string computer = ComputerSerial();
+            string key = NewPolicy("Shown " + Db.NewKey().Substring(0, 6));
+            var apply = policy_applyService.create();
+            apply.lng = new BelbeTraLibrary.Languages();
+            Assert.False(apply.CustomizePolicyApply(key, computer, 0, "N").Error);
+            var computers = belbetraService.create(new BelbeTraLibrary.Languages()).getComputerListForPolicyApply("N", user);
+            Assert.Equal(key, computers.Single(c => c.item_key == computer).policy_key);
         }
     }
 }
