@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Linq;
+using BelbeTra.BLL.Business;
+using BelbeTraSystem.Data;
+using Xunit;
+
+namespace BelbeTra.BLL.Tests
+{
+    /// <summary>
+    /// Saving one customized block of a policy, for the policy itself or for chosen computers.
+    /// </summary>
+    public class PolicyBlockTests
+    {
+        private static policy_customize_block Block(string itemKey, string policyKey, policy_customize_block.SaveFrom from,
+            policy_customize_block.CustomizeBlockType type)
+        {
+            var block = new policy_customize_block("0", "N", new Dictionary<string, string> { { itemKey, policyKey } }, type, "admin")
+            {
+                userKey = Db.NewKey(), lng = new BelbeTraLibrary.Languages(), saveFrom = from,
+            };
+            return block;
+        }
+
+        [Fact]
+        public void MonitorControlBlockIsSavedOnThePolicy()
+        {
+            string key = PolicyTests.NewPolicy("Block " + Db.NewKey().Substring(0, 6));
+            var block = Block(key, key, policy_customize_block.SaveFrom.policy, policy_customize_block.CustomizeBlockType.MonitorControl);
+            block.pset.ModifyItems["enable_appdeny"] = "Y";
+            var result = block.SaveCustomizeBlock();
+            Assert.False(result.Error, result.Value);
+            Assert.Equal("Y", policyService.create().GetPloicyBySerialForEntity(key).Single().enable_appdeny);
+        }
+
+        [Fact]
+        public void CustomizedBlockForAComputerMakesItsOwnPolicy()
+        {
+            string key = PolicyTests.NewPolicy("Base " + Db.NewKey().Substring(0, 6));
+            string computer = PolicyTests.ComputerSerial();
+            var block = Block(computer, key, policy_customize_block.SaveFrom.policy_apply, policy_customize_block.CustomizeBlockType.MonitorControl);
+            block.pset.ModifyItems["enable_capture"] = "Y";
+            var result = block.SaveCustomizeBlock();
+            Assert.False(result.Error, result.Value);
+            string applied = SQL.getDAL().GetRecord(string.Format("select policy_key from policy_apply where item_key='{0}'", computer)).Single();
+            Assert.NotEqual(key, applied);
+            var own = policyService.create().GetPloicyBySerialForEntity(applied).Single();
+            Assert.Equal("Y", own.is_customize_policy);
+            Assert.Equal("Y", own.enable_capture);
+            Assert.Equal("Y", own.enable_device_deny);
+        }
+    }
+}
