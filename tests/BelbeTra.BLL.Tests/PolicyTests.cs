@@ -130,5 +130,69 @@ namespace BelbeTra.BLL.Tests
             var computers = belbetraService.create(new BelbeTraLibrary.Languages()).getComputerListForPolicyApply("N", user);
             Assert.Equal(key, computers.Single(c => c.item_key == computer).policy_key);
         }
+    
+        [Fact]
+        public void SavedPolicyKeepsItsDevicesUrlsAndDefaultFlag()
+        {
+            Db.Run("update policy set is_default='N'");
+            string other = NewPolicy("Old default " + Db.NewKey().Substring(0, 6), "Y");
+            string key = NewPolicy("Saved " + Db.NewKey().Substring(0, 6));
+            policyService service = policyService.create();
+            policy stored = service.GetPloicyBySerialForEntity(key).Single();
+            policy changed = service.GetPloicyBySerialForEntity(key).Single();
+            string usb1 = Db.NewKey(), usb2 = Db.NewKey(), url = Db.NewKey();
+            changed.deny_usb_devices = usb1 + "," + usb2;
+            changed.url_key = url;
+            changed.is_default = "Y";
+            var usb = new List<BelbeTra.Entity.PolicyEntities.UsbDevicesClass> { new BelbeTra.Entity.PolicyEntities.UsbDevicesClass { serial = usb2, read_only = "Y" } };
+            var watermark = new BelbeTra.Entity.PolicyEntities.PolicyScrWaterMarkSettings { psw = new BelbeTra.Entity.policy_src_watermark { policy_key = key }, LstPolicyScrWaterMarkApp = new List<BelbeTra.Entity.scr_watermark_app>() };
+            var backup = new BelbeTra.Entity.PolicyEntities.PolicyWebUploadBackupSettings { pwub = new BelbeTra.Entity.policy_web_upload_backup { policy_key = key }, LstPolicyWebUploadBackupWhiteList = new List<BelbeTra.Entity.web_upload_backup_whitelist>() };
+            var result = service.Save_policy(stored, changed, new List<BelbeTra.Entity.policy_audit_files_detail1>(), usb, new System.Data.DataTable(), string.Empty,
+                new System.Data.DataTable(), null, null, new Dictionary<string, BelbeTra.Entity.policy_deny_im_transfer>(),
+                new List<BelbeTra.Entity.PolicyEntities.application_inheritance_group1>(), new List<string>(), null, null, watermark,
+                new List<BelbeTra.Entity.water_mark_exception>(), new List<BelbeTra.Entity.vpn>(), backup);
+            Assert.False(result.Error, result.Value);
+
+            var devices = new policy_usb_devicesService().GetPloicyUsbDeviceBySerialForEntity(key);
+            Assert.Equal("N", devices.Single(d => d.usb_key == usb1).read_only);
+            Assert.Equal("Y", devices.Single(d => d.usb_key == usb2).read_only);
+            Assert.Equal(url, new policy_urlService().GetPloicyItemsBySerialForEntity(key).Single().url_key);
+            Assert.Equal(key, service.GetDefaultPolicyKey("N"));
+            Assert.Equal("N", service.GetPloicyBySerialForEntity(other).Single().is_default);
+        }
+    
+        [Fact]
+        public void ApplyQueueTakesUnassignedItemsAndClearsStaleApplies()
+        {
+            string computer = ComputerSerial(), assigned = ComputerSerial(), key = NewPolicy("Queue " + Db.NewKey().Substring(0, 6));
+            string gone = Db.NewKey();
+            Db.Run(string.Format("insert into policy_apply(policy_apply_key,policy_key,deny_setting_type,item_key,is_offline_policy) values('{0}','{1}',0,'{2}','N'),('{3}','{1}',0,'{4}','N')",
+                Db.NewKey(), key, assigned, Db.NewKey(), gone));
+            policyService service = policyService.create();
+            var result = SQL.getDAL().ExecuteNoneQuery(new List<DataAccessLayer.ParameterPrepareSql> { service.SetClearPolicyApplyErrorData(), service.InsertPolicyApplyChange("N") });
+            Assert.False(result.Error, result.Value);
+            var queued = SQL.getDAL().GetRecord("select item_key from policy_apply_change where item_type=0");
+            Assert.Contains(computer, queued);
+            Assert.DoesNotContain(assigned, queued);
+            Assert.Empty(SQL.getDAL().GetRecord(string.Format("select item_key from policy_apply where item_key='{0}'", gone)));
+        }
+
+        [Fact]
+        public void PolicyListsLeaveOutCustomizedPoliciesAndActivePcsCarryTheirOrg()
+        {
+            string name = "Listed " + Db.NewKey().Substring(0, 6);
+            string key = NewPolicy(name);
+            Db.Run(string.Format("update policy set is_customize_policy='Y' where serial='{0}'", NewPolicy("Custom " + Db.NewKey().Substring(0, 6))));
+            policyService service = policyService.create();
+            var listed = service.GetPolicyWithoutCustomizePolicy("N");
+            Assert.Contains(listed, p => p.serial == key);
+            Assert.DoesNotContain(listed, p => p.is_customize_policy == "Y");
+
+            string org = Db.Org("PC org " + Db.NewKey().Substring(0, 4)), computer = ComputerSerial();
+            Db.Run(string.Format("update belbetra set organization_key='{0}' where serial='{1}'", org, computer));
+            var pcs = service.GetAllBelbetraForProcess();
+            Assert.Equal(org, service.GetBelbetraInfo(pcs, computer, "0").org_key);
+            Assert.Equal(string.Empty, service.GetBelbetraInfo(pcs, computer, "1").org_key);
+        }
     }
 }

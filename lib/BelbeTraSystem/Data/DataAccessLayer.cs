@@ -307,7 +307,8 @@ namespace BelbeTraSystem.Data
                 DbTransaction transaction = isTransaction ? connection.BeginTransaction() : null;
                 try
                 {
-                    foreach (ParameterPrepareSql item in lstSql)
+                    // An item that holds no statement runs nothing.
+                    foreach (ParameterPrepareSql item in lstSql.Where(i => !string.IsNullOrWhiteSpace(i.sql)))
                     {
                         string sql = spaceLine ? item.sql.Replace("\r\n", " ").Replace('\n', ' ') : item.sql;
                         foreach (List<DbParameter> parameters in ParameterSets(item))
