@@ -1501,3 +1501,10 @@ CREATE TABLE policy_deny_im_transfer (
   deny_mode VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
 
+
+-- The users who receive a report subscription.
+CREATE TABLE reports_subscription_recipient (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  subscription_key CHAR(36),
+  users_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
