@@ -1195,7 +1195,7 @@ CREATE TABLE dashboard_setting (
 
 -- Applications that a policy denies or always denies (type 0 computers, 1 users).
 CREATE TABLE policy_deny_app (
-  `serial` CHAR(36) NOT NULL PRIMARY KEY,
+  `serial` CHAR(36) NOT NULL DEFAULT (UUID()) PRIMARY KEY,
   policy_key VARCHAR(50),
   app_key VARCHAR(50),
   type INT,
@@ -1381,9 +1381,9 @@ CREATE TABLE policy_audit_files_detail (
 
 -- The programs whose screens a policy captures.
 CREATE TABLE policy_screencapture_app (
+  serial CHAR(36) NOT NULL DEFAULT (UUID()) PRIMARY KEY,
   policy_key VARCHAR(50),
-  app_key VARCHAR(50),
-  serial CHAR(36) NOT NULL PRIMARY KEY
+  app_key VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
 
 -- The URLs a policy denies.
@@ -1396,7 +1396,7 @@ CREATE TABLE policy_url (
 
 -- The USB devices a policy allows, read-only or not.
 CREATE TABLE policy_usb_devices (
-  serial CHAR(36) NOT NULL PRIMARY KEY,
+  serial CHAR(36) NOT NULL DEFAULT (UUID()) PRIMARY KEY,
   policy_key VARCHAR(50),
   usb_key VARCHAR(50),
   read_only VARCHAR(1)

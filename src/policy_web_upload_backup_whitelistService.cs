@@ -155,7 +155,7 @@ INSERT INTO policy_web_upload_backup_whitelist
         }
 
         /// <summary>
-        /// Builds a delete from policy_src_watermark_app for every customized policy of the item
+        /// Builds a delete from policy_web_upload_backup_whitelist for every customized policy of the item
         /// whose offline flag equals _is_offline_policy; a null flag is treated as 'N'.
         /// </summary>
         public string GetDeleteSql(string item_key, string _is_offline_policy)
@@ -165,7 +165,7 @@ INSERT INTO policy_web_upload_backup_whitelist
             var sSerial = DataAccessLayer.GuidToStr(sql.isMySQL, "policy_key", "");
             //            删除属于该配置项的配置
             strSql.AppendFormat(@"
-delete from policy_src_watermark_app where {2} in
+delete from policy_web_upload_backup_whitelist where {2} in
 (
 select serial from policy where item_key='{0}' and isnull(is_customize_policy,'N')='Y'
 and isnull(is_offline_policy,'N')='{1}'

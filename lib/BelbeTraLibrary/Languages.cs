@@ -17,6 +17,17 @@ namespace BelbeTraLibrary
         /// </summary>
         public static Languages mLng = new Languages();
 
+        public Languages()
+        {
+        }
+
+        /// <summary>
+        /// The strings in the user's language; there is one strings file, so every flag reads it.
+        /// </summary>
+        public Languages(bool userLanguage)
+        {
+        }
+
         private static Dictionary<string, string> Load()
         {
             Dictionary<string, string> result = new Dictionary<string, string>();

@@ -2,9 +2,7 @@ using System;
 using System.Data.SqlClient;
 using BelbeTra.BLL;
 using BelbeTra.DAL;
-using BelbeTra.Pub;
 using BelbeTra.Entity;
-using BelbeTra.Const;
 
 namespace BelbeTra.BLL.Business
 {
