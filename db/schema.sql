@@ -265,6 +265,7 @@ CREATE TABLE asset_check_main (
 CREATE TABLE belbetra (
   computer_guid VARCHAR(50) NOT NULL PRIMARY KEY,
   ever_policy_apply VARCHAR(1),
+  policy_apply_switch VARCHAR(1),
   hosttype VARCHAR(50),
   login_domain VARCHAR(255),
   lsid TEXT,
@@ -944,7 +945,8 @@ CREATE TABLE assets (
   equipment_name VARCHAR(255),
   equipment_type_key VARCHAR(50),
   custodian_orgkey VARCHAR(50),
-  custodian_userkey VARCHAR(50)
+  custodian_userkey VARCHAR(50),
+  belbetra_serial VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE computer_relation (
