@@ -36,13 +36,13 @@ namespace BelbeTra.BLL.Tests
             string a = Db.NewKey(), b = Db.NewKey(), c = Db.NewKey();
             Assert.Equal(1, new urlService().Insert(new List<url>
             {
-                new url { UrlKey = a, WebSiteName = "s", Url = "http://a.example/?x=1&y=2", UrlTitle = "A", UrlDescription = "" },
-                new url { UrlKey = b, WebSiteName = "s", Url = "http://b.example", UrlTitle = "B", UrlDescription = "" },
-                new url { UrlKey = c, WebSiteName = "s", Url = "http://c.example", UrlTitle = "<C>", UrlDescription = "" },
+                new url { UrlKey = a, WebSiteName = "s", Url = "http://enc-a.example/?x=1&y=2", UrlTitle = "A", UrlDescription = "" },
+                new url { UrlKey = b, WebSiteName = "s", Url = "http://enc-b.example", UrlTitle = "B", UrlDescription = "" },
+                new url { UrlKey = c, WebSiteName = "s", Url = "http://enc-c.example", UrlTitle = "<C>", UrlDescription = "" },
             }));
-            Assert.Equal("<urls version='1.0'><url><http>http://a.example/?x=1&amp;y=2</http><title>A</title><alwaysDeny>N</alwaysDeny></url>"
-                + "<url><http>http://b.example</http><title>B</title><alwaysDeny>Y</alwaysDeny></url>"
-                + "<url><http>http://c.example</http><title>&lt;C&gt;</title><alwaysDeny>Y</alwaysDeny></url></urls>",
+            Assert.Equal("<urls version='1.0'><url><http>http://enc-a.example/?x=1&amp;y=2</http><title>A</title><alwaysDeny>N</alwaysDeny></url>"
+                + "<url><http>http://enc-b.example</http><title>B</title><alwaysDeny>Y</alwaysDeny></url>"
+                + "<url><http>http://enc-c.example</http><title>&lt;C&gt;</title><alwaysDeny>Y</alwaysDeny></url></urls>",
                 encoder.GetUrlDenyXML(a + "," + b, b + "," + c));
 
             usb_deviceService usb = usb_deviceService.create();
