@@ -194,5 +194,17 @@ namespace BelbeTra.BLL.Tests
             Assert.Equal(org, service.GetBelbetraInfo(pcs, computer, "0").org_key);
             Assert.Equal(string.Empty, service.GetBelbetraInfo(pcs, computer, "1").org_key);
         }
+    
+        [Fact]
+        public void GatewaysAndKeyListsOfAPolicyAreReadForTheSettingsPage()
+        {
+            string key = NewPolicy("Gateways " + Db.NewKey().Substring(0, 6));
+            Db.Run(string.Format("insert into policy_gateway(serial,policy_key,mac,[desc],gateway_key) values('{0}','{1}','10.0.0.1','office','{2}')", Db.NewKey(), key, Db.NewKey()));
+            var gateways = policyService.create().get_Gateway_sql(key);
+            Assert.Equal("10.0.0.1", gateways.Rows.Cast<System.Data.DataRow>().Single()["gatewayIP"]);
+            Assert.Equal("N'a',N'b''c'", policyService.create().StringItemToSqlItem("a,,b'c"));
+            Assert.Equal("''", policyService.create().StringItemToSqlItem(""));
+            Assert.EndsWith("] admin \r\n", policyService.GetPolicyModifyHistory("admin"));
+        }
     }
 }
