@@ -1510,3 +1510,169 @@ CREATE TABLE reports_subscription_recipient (
   subscription_key CHAR(36),
   users_key VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
+-- ==== helpdesk ====
+-- Help desk: cases (tickets) and the closed ones moved to history, their handling records,
+-- categories, statuses, priorities, related assets and computers; third-party providers and
+-- their contacts. Status, priority and category rows are live while their flag is '1'.
+CREATE TABLE hd_ticket_title (
+  hd_ticket_title_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  hd_category_type_key VARCHAR(50),
+  tt_no VARCHAR(50),
+  tt_title VARCHAR(255),
+  tt_content TEXT,
+  tt_remark TEXT,
+  tt_private TEXT,
+  hd_ticket_status_key VARCHAR(50),
+  hd_priority_type_key VARCHAR(50),
+  tt_duedatetime DATETIME,
+  tt_duedate VARCHAR(50),
+  hd_related_assets_key VARCHAR(50),
+  tt_req_users_key VARCHAR(50),
+  hd_attch_list_key VARCHAR(50),
+  tt_handletime VARCHAR(50),
+  tt_handlecost DECIMAL(18,2),
+  tt_relate_hd_ticket_title_key VARCHAR(50),
+  tt_ticket_field01 TEXT,
+  tt_ticket_field02 TEXT,
+  tt_ticket_field03 TEXT,
+  tt_ticket_field04 TEXT,
+  tt_ticket_field05 TEXT,
+  tt_ticket_field06 TEXT,
+  tt_ticket_field07 TEXT,
+  tt_ticket_field08 TEXT,
+  tt_ticket_field09 TEXT,
+  tt_ticket_field10 TEXT,
+  tt_solution_list_key VARCHAR(50),
+  tt_createdatetime DATETIME,
+  tt_createdate VARCHAR(50),
+  tt_create_users_key VARCHAR(50),
+  tt_isdelete VARCHAR(1),
+  tt_eng_users_key VARCHAR(50),
+  telephone VARCHAR(255),
+  belbetra_serial VARCHAR(50),
+  email VARCHAR(255),
+  ct_name VARCHAR(255),
+  ct_desc TEXT,
+  pt_name VARCHAR(50),
+  ts_name VARCHAR(50),
+  tt_create_users_disaplay_name VARCHAR(255),
+  tt_eng_users_disaplay_name VARCHAR(255),
+  tt_req_users_disaplay_name VARCHAR(255),
+  tt_req_users_org_name VARCHAR(255),
+  tt_reqfrom VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE hd_ticket_title_history LIKE hd_ticket_title;
+ALTER TABLE hd_ticket_title_history CHANGE hd_ticket_title_key hd_ticket_title_history_key VARCHAR(50) NOT NULL;
+
+CREATE TABLE hd_ticket_detail (
+  hd_ticket_detail_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  tt_key VARCHAR(50),
+  td_eng_users_key VARCHAR(50),
+  td_eng_users_disaplay_name VARCHAR(255),
+  td_bdatetime DATETIME,
+  td_bdate VARCHAR(50),
+  td_edatetime DATETIME,
+  td_edate VARCHAR(50),
+  td_handletime VARCHAR(50),
+  hd_ticket_status_key VARCHAR(50),
+  td_handlecost DECIMAL(18,2),
+  td_handle_record TEXT,
+  td_emailall VARCHAR(50),
+  td_emaileng VARCHAR(50),
+  td_emailreq VARCHAR(50),
+  td_emailext TEXT,
+  td_emailexts TEXT,
+  td_isdelete VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE hd_category_type (
+  hd_category_type_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  ct_name VARCHAR(255),
+  ct_desc TEXT,
+  ct_order VARCHAR(50),
+  ct_parentkey VARCHAR(50),
+  ct_parentname VARCHAR(255),
+  ct_isdelete VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE hd_priority_type (
+  hd_priority_type_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  pt_name VARCHAR(50),
+  pt_desc TEXT,
+  pt_order INT,
+  pt_isdelete VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE hd_ticket_status (
+  hd_ticket_status_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  ts_name VARCHAR(50),
+  ts_desc TEXT,
+  ts_order INT,
+  ts_isdelete VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+-- A case's assets: one group key for the assets of a case, or the case's own key.
+CREATE TABLE hd_related_assets (
+  hd_related_assets_key VARCHAR(50),
+  hd_ticket_title_key VARCHAR(50),
+  asset_key VARCHAR(50),
+  asset_type_name VARCHAR(255),
+  asset_name VARCHAR(255),
+  asset_id VARCHAR(255),
+  risk_assessment VARCHAR(255),
+  private_impact_assessment VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The computers a case concerns.
+CREATE TABLE hd_ticket_relinfo (
+  hd_ticket_relinfo_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  hd_ticket_title_key VARCHAR(50),
+  belbetra_serial VARCHAR(50),
+  computer_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE helpdesk_3rd_party_provider (
+  h3pv_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  h3pv_id VARCHAR(255),
+  h3pv_name VARCHAR(255),
+  h3pv_tel VARCHAR(255),
+  h3pv_fax VARCHAR(255),
+  h3pv_address VARCHAR(255),
+  h3pv_email VARCHAR(255),
+  h3pv_web VARCHAR(255),
+  h3pv_paid_type VARCHAR(50),
+  h3pv_desccription TEXT,
+  isdelete INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE h3pv_contact (
+  h3pv_contact_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  h3pv_contact_name VARCHAR(255),
+  h3pv_contact_title VARCHAR(255),
+  h3pv_contact_telephone VARCHAR(255),
+  h3pv_contact_ext VARCHAR(50),
+  h3pv_contact_mobile_telephone VARCHAR(255),
+  h3pv_contact_email VARCHAR(255),
+  h3pv_key VARCHAR(50),
+  isdelete INT
+) DEFAULT CHARSET = utf8mb4;
+
+-- SQL Server's dbo.GetFullCategoryName, as the case query calls it: "parent\name" of a category,
+-- its name alone when it has no parent name (as QueryCategory's fullCategoryName).
+DROP FUNCTION IF EXISTS GetFullCategoryName;
+CREATE FUNCTION GetFullCategoryName(category_key VARCHAR(50)) RETURNS VARCHAR(1000) READS SQL DATA
+  RETURN (SELECT CASE WHEN ct_parentname IS NULL OR ct_parentname = '' THEN ct_name ELSE CONCAT(ct_parentname, '\\', ct_name) END
+          FROM hd_category_type WHERE hd_category_type_key = category_key LIMIT 1);
+
+-- The statuses and priorities the code names: CLOSE is the status the closed-case query looks
+-- for by its key.
+INSERT INTO hd_ticket_status (hd_ticket_status_key, ts_name, ts_desc, ts_order, ts_isdelete) VALUES
+  ('080dd53b-9f0a-4d19-bbba-28a8426d1aed', 'CLOSE', 'Closed', 4, '1'),
+  ('5b0c7f0e-3c1d-4b7a-9a3e-2f6d1c8e0a01', 'OPEN', 'Open', 1, '1'),
+  ('5b0c7f0e-3c1d-4b7a-9a3e-2f6d1c8e0a02', 'PENDING', 'Pending', 2, '1'),
+  ('5b0c7f0e-3c1d-4b7a-9a3e-2f6d1c8e0a03', 'POSTPONED', 'Postponed', 3, '1');
+INSERT INTO hd_priority_type (hd_priority_type_key, pt_name, pt_desc, pt_order, pt_isdelete) VALUES
+  ('6c1d8a1f-4d2e-4c8b-8b4f-3a7e2d9f1b01', 'HIGH', 'High', 1, '1'),
+  ('6c1d8a1f-4d2e-4c8b-8b4f-3a7e2d9f1b02', 'NORMAL', 'Normal', 2, '1'),
+  ('6c1d8a1f-4d2e-4c8b-8b4f-3a7e2d9f1b03', 'LOW', 'Low', 3, '1');

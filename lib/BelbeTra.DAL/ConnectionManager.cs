@@ -131,8 +131,12 @@ namespace BelbeTra.DAL
         {
             DbParameter parameter = cmd.CreateParameter();
             parameter.ParameterName = parameterName;
-            parameter.DbType = dbType;
-            parameter.Value = value ?? DBNull.Value;
+            if (dbType != DbType.Object)
+            {
+                // Object: the provider takes the type of the value, as SQL Server's does.
+                parameter.DbType = dbType;
+            }
+            parameter.Value = PlainValue(value);
             parameter.Direction = ParameterDirection.Input;
             cmd.Parameters.Add(parameter);
         }
@@ -155,10 +159,24 @@ namespace BelbeTra.DAL
             {
                 DbParameter copy = run.CreateParameter();
                 copy.ParameterName = parameter.ParameterName;
-                copy.Value = parameter.Value ?? DBNull.Value;
+                copy.Value = PlainValue(parameter.Value);
                 run.Parameters.Add(copy);
             }
             return run;
+        }
+
+        /// <summary>
+        /// The value as any provider takes it: SqlGuid, SqlString, SqlDateTime... as their plain
+        /// value, their null and null as NULL.
+        /// </summary>
+        private static object PlainValue(object value)
+        {
+            System.Data.SqlTypes.INullable sqlValue = value as System.Data.SqlTypes.INullable;
+            if (sqlValue != null)
+            {
+                return sqlValue.IsNull ? DBNull.Value : sqlValue.GetType().GetProperty("Value").GetValue(sqlValue, null);
+            }
+            return value ?? DBNull.Value;
         }
 
         /// <summary>

@@ -2,8 +2,13 @@ namespace BelbeTra.Entity
 {
     public class hd_category_type
     {
-    
         public string hd_category_type_key { get; set; }
+        public string ct_name { get; set; }
+        public string ct_desc { get; set; }
+        public string ct_order { get; set; }
+        public string ct_parentkey { get; set; }
+        public string ct_parentname { get; set; }
+        public string ct_isdelete { get; set; }
     }
 
     /// <summary>

@@ -4,9 +4,24 @@ namespace BelbeTra.Entity
 {
     public class hd_ticket_detail
     {
-    
-        public string td_isdelete { get; set; }
+        public Guid hd_ticket_detail_key { get; set; }
+        public Guid tt_key { get; set; }
+        public string td_eng_users_key { get; set; }
+        public string td_eng_users_disaplay_name { get; set; }
         public DateTime td_bdatetime { get; set; }
+        public string td_bdate { get; set; }
+        public DateTime? td_edatetime { get; set; }
+        public string td_edate { get; set; }
+        public string td_handletime { get; set; }
+        public Guid hd_ticket_status_key { get; set; }
+        public decimal? td_handlecost { get; set; }
+        public string td_handle_record { get; set; }
+        public string td_emailall { get; set; }
+        public string td_emaileng { get; set; }
+        public string td_emailexts { get; set; }
+        public string td_isdelete { get; set; }
+        public string td_emailreq { get; set; }
+        public string td_emailext { get; set; }
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ namespace BelbeTra.Entity
     public class hd_ticket_title
     {
     
-        public string hd_ticket_title_key { get; set; }
+        public Guid hd_ticket_title_key { get; set; }
         public Guid hd_ticket_status_key { get; set; }
         public string tt_no { get; set; }
         public string tt_isdelete { get; set; }
@@ -33,7 +33,7 @@ namespace BelbeTra.Entity
         public string hd_related_assets_key { get; set; }
         public string tt_handletime { get; set; }
         public string tt_handlecost { get; set; }
-        public string tt_duedatetime { get; set; }
+        public DateTime? tt_duedatetime { get; set; }
         public string tt_duedate { get; set; }
         public string hd_attch_list_key { get; set; }
         public string tt_relate_hd_ticket_title_key { get; set; }

@@ -4,7 +4,7 @@ namespace BelbeTra.Entity
 {
     public class hd_ticket_title_history
     {
-        public string hd_ticket_title_history_key { get; set; }
+        public Guid hd_ticket_title_history_key { get; set; }
         public string hd_category_type_key { get; set; }
         public string ct_name { get; set; }
         public string tt_no { get; set; }
@@ -16,7 +16,7 @@ namespace BelbeTra.Entity
         public string ts_name { get; set; }
         public string hd_priority_type_key { get; set; }
         public string pt_name { get; set; }
-        public string tt_duedatetime { get; set; }
+        public DateTime? tt_duedatetime { get; set; }
         public string tt_duedate { get; set; }
         public string hd_related_assets_key { get; set; }
         public string tt_req_users_key { get; set; }

@@ -1846,7 +1846,7 @@ WHERE ct_isdelete = '1' AND ct_parentkey = @ct_parentkey; ";
                 {
                     // Links are written only after the ticket row went in, so a failed insert
                     // leaves no orphan links.
-                    EditRelatedAssets(mTitle.hd_ticket_title_key, assets_key.Select(a => a.asset_key).ToList(), trans);
+                    EditRelatedAssets(mTitle.hd_ticket_title_key, assets_key, trans);
                 }
             }
             catch (Exception ex)
@@ -1934,7 +1934,7 @@ UPDATE {0}
                 prlist.ForEach(delegate(PropertyInfo p) { sqlcmd.Parameters.AddWithNotNullValue(string.Format("@{0}", p.Name), p.GetValue(mTitle, null)); });
                 result = conn.ExecuteNonQuery(sqlcmd, trans);
                 // Asset links are replaced even if the update matched no rows.
-                EditRelatedAssets(mTitle.hd_ticket_title_key, assets_key.Select(a => a.asset_key).ToList(), trans);
+                EditRelatedAssets(mTitle.hd_ticket_title_key, assets_key, trans);
             }
             catch (Exception ex)
             {

@@ -317,13 +317,14 @@ namespace BelbeTraSystem.Data
                 case "INSERT":
                 case "UPDATE":
                 case "DELETE":
-                    // T-SQL runs "... VALUES (...) INSERT ..." as two statements; MySQL needs the ';'.
+                    // T-SQL runs "... VALUES (...) INSERT ..." (or "... WHERE k = @k INSERT ...") as two
+                    // statements; MySQL needs the ';'.
                     int last = sb.Length - 1;
                     while (last >= 0 && char.IsWhiteSpace(sb[last]))
                     {
                         last--;
                     }
-                    if (depth == 0 && last >= 0 && sb[last] == ')')
+                    if (depth == 0 && last >= 0 && (sb[last] == ')' || (upper == "INSERT" && (IsWordChar(sb[last]) || sb[last] == '\''))))
                     {
                         sb.Insert(last + 1, ';');
                     }
