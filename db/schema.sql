@@ -1676,3 +1676,225 @@ INSERT INTO hd_priority_type (hd_priority_type_key, pt_name, pt_desc, pt_order, 
   ('6c1d8a1f-4d2e-4c8b-8b4f-3a7e2d9f1b01', 'HIGH', 'High', 1, '1'),
   ('6c1d8a1f-4d2e-4c8b-8b4f-3a7e2d9f1b02', 'NORMAL', 'Normal', 2, '1'),
   ('6c1d8a1f-4d2e-4c8b-8b4f-3a7e2d9f1b03', 'LOW', 'Low', 3, '1');
+-- ==== violation ====
+-- Policy violations that the agents report: the event (violation_log) with its details by kind
+-- (device, software, URL), and the history tables they are moved to. A move copies the rows
+-- with SELECT *, so each history table has the columns of its table in the same order. The
+-- dashboard (datacenterService) reads them too, so each is made only where missing.
+CREATE TABLE IF NOT EXISTS violation_log (
+  violation_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  computer_guid VARCHAR(50),
+  computer_name VARCHAR(255),
+  loginid VARCHAR(255),
+  ip VARCHAR(255),
+  userid VARCHAR(255),
+  organization_name VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  policy_name VARCHAR(255),
+  violation_datetime VARCHAR(14),
+  violation_type VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS violation_log_history LIKE violation_log;
+
+CREATE TABLE IF NOT EXISTS violation_log_device (
+  violation_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  devicename VARCHAR(255),
+  id VARCHAR(255),
+  drive VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS violation_log_device_history LIKE violation_log_device;
+
+CREATE TABLE IF NOT EXISTS violation_log_software (
+  violation_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  software VARCHAR(255),
+  title VARCHAR(255),
+  `description` TEXT,
+  `path` TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS violation_log_software_history LIKE violation_log_software;
+
+CREATE TABLE IF NOT EXISTS violation_log_url (
+  violation_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  url_address TEXT,
+  url_title TEXT,
+  browser VARCHAR(255),
+  browser_version VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS violation_log_url_history LIKE violation_log_url;
+
+-- Unusual events (unusual_log) with their details by kind (device, interference with the agent,
+-- watermark), and their history tables. unusual_log_interfer's key is a uniqueidentifier that
+-- the code reads with BIN_TO_UUID.
+CREATE TABLE unusual_log (
+  unusual_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  organization_key VARCHAR(50),
+  computer_guid VARCHAR(50),
+  computer_name VARCHAR(255),
+  loginid VARCHAR(255),
+  ip VARCHAR(255),
+  userid VARCHAR(255),
+  organization_name VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  policy_name VARCHAR(255),
+  unusual_datetime VARCHAR(14),
+  unusual_type VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE unusual_log_history LIKE unusual_log;
+
+CREATE TABLE unusual_log_device (
+  unusual_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  devicename VARCHAR(255),
+  deviceid VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE unusual_log_device_history LIKE unusual_log_device;
+
+CREATE TABLE unusual_log_interfer (
+  unusual_log_key CHAR(36) NOT NULL PRIMARY KEY,
+  regpath TEXT,
+  regname VARCHAR(255),
+  regdata TEXT,
+  filememo TEXT,
+  levels VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE unusual_log_interfer_history LIKE unusual_log_interfer;
+
+CREATE TABLE unusual_log_watermark (
+  unusual_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  `filename` TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE unusual_log_watermark_history LIKE unusual_log_watermark;
+
+-- Daily statistics that the server computes from the logs, one row a day (audit_date yyyyMMdd):
+-- a count, or one count a series where the detail is chosen by series.
+CREATE TABLE statics_appusage (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  computer_count INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE statics_consolelog (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  log_count INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE statics_fileaudit (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  auditadd INT,
+  auditdel INT,
+  auditmodify INT,
+  auditren INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE statics_imlog (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  log_count INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE statics_patchlog (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  unpatch_count INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE statics_printlog (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  print_count INT,
+  total_pages INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE statics_software_change (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  software_add INT,
+  software_remove INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE statics_system_change (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  computer_name INT,
+  userid INT,
+  cpu INT,
+  memory INT,
+  os INT,
+  ip INT,
+  cdrom INT,
+  video_adapter INT,
+  nic INT,
+  hdd INT,
+  usbadd INT,
+  usbremove INT,
+  deviceadd INT,
+  deviceremove INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE statics_url (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  url_count INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE statics_warranty (
+  audit_date VARCHAR(8) NOT NULL PRIMARY KEY,
+  expired_count INT
+) DEFAULT CHARSET = utf8mb4;
+
+-- Logs that the statistics details read; the audit logs define them too, so each is made only
+-- where missing and gets only the columns it lacks.
+CREATE TABLE IF NOT EXISTS appusage (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE appusage
+  ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS uses_date VARCHAR(14);
+
+CREATE TABLE IF NOT EXISTS files_audit_log (
+  files_audit_log_key VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE files_audit_log
+  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS affect_file TEXT,
+  ADD COLUMN IF NOT EXISTS audit_action VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS affect_date VARCHAR(8),
+  ADD COLUMN IF NOT EXISTS affect_time VARCHAR(6);
+
+CREATE TABLE IF NOT EXISTS imlog (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE imlog
+  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS imname VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS starttime VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS endtime VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS records LONGTEXT;
+
+CREATE TABLE IF NOT EXISTS url_audit (
+  url_audit_key VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE url_audit
+  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS url_address TEXT,
+  ADD COLUMN IF NOT EXISTS audit_date VARCHAR(8),
+  ADD COLUMN IF NOT EXISTS audit_time VARCHAR(6);
+
+-- The warranty statistics read the asset's warranty date (yyyyMMdd), order number, memo and status.
+ALTER TABLE assets
+  ADD COLUMN IF NOT EXISTS purchase_order_no VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS warranty VARCHAR(8),
+  ADD COLUMN IF NOT EXISTS memo TEXT,
+  ADD COLUMN IF NOT EXISTS status_key VARCHAR(50);
+
+-- Organizations and users for reports: one row an organization (users_key NULL) and one row a
+-- user (org_key NULL), org_name the full name of the organization (the user's organization).
+CREATE VIEW v_rpt_orguser AS
+  SELECT NULL AS users_key, org_key, fullname AS org_name FROM vorg
+  UNION ALL
+  SELECT u.users_key, NULL AS org_key, o.fullname AS org_name
+  FROM users u LEFT OUTER JOIN vorg o ON o.org_key = u.org_key;

@@ -36,7 +36,7 @@ FROM [statics_appusage]
             string dtFrom = dateRange.Length > 7 ? dateRange.Substring(0, 8) : string.Empty;
             string dtTo = dateRange.Length > 15 ? dateRange.Substring(8, 8) : string.Empty;
 
-            string sql = string.Format(@"select newid() as serial, table1.computer_guid,table1.audit_date,s.computername
+            string sql = string.Format(@"select newid() as serial, s.computer_guid,table1.audit_date,s.computername
 ,u.disaplay_name,s.ip as ipaddr,case when len(table1.audit_date)=8
 then substring(table1.audit_date,1,4)+'/'+substring(table1.audit_date,5,2)
 +'/'+substring(table1.audit_date,7,2) else table1.audit_date end as faudit_date

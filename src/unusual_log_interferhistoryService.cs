@@ -1,6 +1,5 @@
 using BelbeTra.DAL;
 using BelbeTra.Entity;
-using BelbeTra.OBI.Framework;
 using BelbeTraLibrary;
 using BelbeTraLibrary.ExtensionMethods;
 using BelbeTraLibrary.Commons;

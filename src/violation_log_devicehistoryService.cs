@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Linq;
-using System.Data.Entity;
 using BelbeTraLibrary.Commons;
 using BelbeTra.DAL;
 using BelbeTra.Entity;

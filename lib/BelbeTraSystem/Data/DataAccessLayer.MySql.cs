@@ -28,7 +28,8 @@ namespace BelbeTraSystem.Data
         /// one after the other without one, text joined with '+' to CONCAT, CONVERT(type, x) to
         /// CAST(x AS type), CAST to NVARCHAR/VARCHAR as CAST to CHAR, DATALENGTH to LENGTH, a single
         /// backslash in a string literal (an ordinary character in T-SQL) doubled, SUBSTRING(x, 0, n)
-        /// as T-SQL counts it, and a bare * after other select items to table.*.
+        /// as T-SQL counts it, a bare * after other select items to table.*, and a select item
+        /// "alias = expression" to "expression AS alias".
         /// </summary>
         public static string TSqlToMySql(string sql, bool processBrackets)
         {
@@ -114,7 +115,119 @@ namespace BelbeTraSystem.Data
             {
                 FlushLimit(sb, limits, d);
             }
-            return ConcatStrings(sb.ToString());
+            return SelectAssignments(ConcatStrings(sb.ToString()));
+        }
+
+        private static readonly HashSet<string> SelectListEnds = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "FROM", "INTO", "WHERE", "GROUP", "HAVING", "ORDER", "UNION", "LIMIT",
+        };
+
+        /// <summary>
+        /// T-SQL names a select item also as "alias = expression"; MySQL reads that as a comparison.
+        /// An item of a select list that is a plain name, '=' and an expression without its own AS
+        /// becomes "expression AS name".
+        /// </summary>
+        private static string SelectAssignments(string sql)
+        {
+            // Select items (start, end), and where the item being read starts, by parenthesis depth.
+            List<int[]> items = new List<int[]>();
+            Dictionary<int, int> itemStart = new Dictionary<int, int>();
+            int depth = 0;
+            int i = 0;
+            while (i < sql.Length)
+            {
+                int end = SkipQuoted(sql, i);
+                if (end > i)
+                {
+                    i = end;
+                    continue;
+                }
+                char c = sql[i];
+                int start;
+                if ((c == ')' || c == ';' || c == ',') && itemStart.TryGetValue(depth, out start))
+                {
+                    items.Add(new[] { start, i });
+                    if (c == ',') itemStart[depth] = i + 1; else itemStart.Remove(depth);
+                }
+                if (c == '(') depth++;
+                else if (c == ')') depth--;
+                if (IsWordStart(sql, i))
+                {
+                    int wordEnd = i;
+                    while (wordEnd < sql.Length && IsWordChar(sql[wordEnd])) wordEnd++;
+                    string word = sql.Substring(i, wordEnd - i);
+                    if (word.Equals("SELECT", StringComparison.OrdinalIgnoreCase))
+                    {
+                        itemStart[depth] = wordEnd;
+                    }
+                    else if (SelectListEnds.Contains(word) && itemStart.TryGetValue(depth, out start))
+                    {
+                        items.Add(new[] { start, i });
+                        itemStart.Remove(depth);
+                    }
+                    i = wordEnd;
+                    continue;
+                }
+                i++;
+            }
+            foreach (int start in itemStart.Values)
+            {
+                items.Add(new[] { start, sql.Length });
+            }
+            StringBuilder sb = new StringBuilder(sql);
+            // Items are rewritten from the last; an item holding rewritten ones (a subquery) ends later by their growth.
+            List<int[]> done = new List<int[]>();
+            foreach (int[] item in items.OrderByDescending(r => r[0]))
+            {
+                int itemEnd = item[1] + done.Where(d => d[0] < item[1]).Sum(d => d[1]);
+                string text = sb.ToString(item[0], itemEnd - item[0]);
+                int nameStart = SkipSpace(text, 0);
+                int nameEnd = nameStart;
+                while (nameEnd < text.Length && IsWordChar(text[nameEnd])) nameEnd++;
+                int eq = SkipSpace(text, nameEnd);
+                if (nameEnd == nameStart || !IsWordStart(text, nameStart) || eq >= text.Length || text[eq] != '=' || (eq + 1 < text.Length && text[eq + 1] == '='))
+                {
+                    continue;
+                }
+                string expression = text.Substring(eq + 1).Trim();
+                if (expression.Length == 0 || HasTopLevelWord(expression, "AS"))
+                {
+                    continue;
+                }
+                string trailing = text.Substring(text.TrimEnd().Length);
+                string named = text.Substring(0, nameStart) + expression + " AS " + text.Substring(nameStart, nameEnd - nameStart) + trailing;
+                sb.Remove(item[0], text.Length).Insert(item[0], named);
+                done.Add(new[] { item[0], named.Length - text.Length });
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Whether the word stands in the text outside parentheses, literals and quoted names.
+        /// </summary>
+        private static bool HasTopLevelWord(string text, string word)
+        {
+            int depth = 0;
+            int i = 0;
+            while (i < text.Length)
+            {
+                int end = SkipQuoted(text, i);
+                if (end > i)
+                {
+                    i = end;
+                    continue;
+                }
+                if (text[i] == '(') depth++;
+                else if (text[i] == ')') depth--;
+                else if (depth == 0 && IsWordStart(text, i) && string.Compare(text, i, word, 0, word.Length, StringComparison.OrdinalIgnoreCase) == 0
+                         && (i + word.Length >= text.Length || !IsWordChar(text[i + word.Length])))
+                {
+                    return true;
+                }
+                i++;
+            }
+            return false;
         }
 
         private static readonly HashSet<string> Keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
