@@ -1898,3 +1898,182 @@ CREATE VIEW v_rpt_orguser AS
   UNION ALL
   SELECT u.users_key, NULL AS org_key, o.fullname AS org_name
   FROM users u LEFT OUTER JOIN vorg o ON o.org_key = u.org_key;
+-- ==== reports ====
+-- Reports that a subscription may run.
+ALTER TABLE reports ADD COLUMN IF NOT EXISTS is_subscriptable VARCHAR(1);
+
+-- Report subscriptions: the subscription, its schedule (one of hour, day, week, month by
+-- subscript_type 0 to 3, keyed by the subscription's serial), the report it runs, its parameters.
+CREATE TABLE reports_subscription (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  subscription_report_key CHAR(36),
+  report_format VARCHAR(50),
+  sys_dbtype VARCHAR(50),
+  sys_db VARCHAR(255),
+  sys_Lang VARCHAR(50),
+  start_date VARCHAR(50),
+  end_date VARCHAR(50),
+  is_disabled VARCHAR(1),
+  subscript_type VARCHAR(1),
+  start_time VARCHAR(50),
+  memo TEXT,
+  subscription_name VARCHAR(255),
+  function_type INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE reports_subscription_hour (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  h_intval_h INT,
+  h_intval_m INT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE reports_subscription_day (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  d_type VARCHAR(1),
+  d_intval_d INT,
+  d_weekday VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE reports_subscription_week (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  w_intval_w INT,
+  w_weekday VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE reports_subscription_month (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  m_months VARCHAR(50),
+  m_type VARCHAR(1),
+  m_days VARCHAR(255),
+  m_weeks INT,
+  m_weekday VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE reports_subscription_report (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  report_name VARCHAR(255),
+  report_frx_base64 LONGTEXT,
+  report_xml_base64 LONGTEXT,
+  report_frx_sha1 VARCHAR(64),
+  report_xml_sha1 VARCHAR(64),
+  report_frxbase_base64 LONGTEXT,
+  report_frxbase_sha1 VARCHAR(64),
+  reports_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE reports_subscription_parameters (
+  serial CHAR(36) NOT NULL PRIMARY KEY,
+  subscription_key CHAR(36),
+  name VARCHAR(255),
+  value TEXT,
+  type VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Virtual software groups: their licence data, the licences given to computers and those kept
+-- for computers by name.
+ALTER TABLE virtual_software
+  ADD COLUMN IF NOT EXISTS is_audit VARCHAR(1),
+  ADD COLUMN IF NOT EXISTS authorize_type VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS version VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS memo TEXT,
+  ADD COLUMN IF NOT EXISTS user_field1 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field2 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field3 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field4 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field5 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field6 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field7 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field8 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field9 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field10 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS softwareLicense_count INT,
+  ADD COLUMN IF NOT EXISTS warranty VARCHAR(8),
+  ADD COLUMN IF NOT EXISTS photo TEXT,
+  ADD COLUMN IF NOT EXISTS virtual_software_category VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS is_custom VARCHAR(1),
+  ADD COLUMN IF NOT EXISTS is_automapping VARCHAR(1);
+
+CREATE TABLE virtual_software_license (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(50),
+  virtual_software_key VARCHAR(50),
+  virtual_software_key_assign VARCHAR(50),
+  embedded_license VARCHAR(1),
+  belbetra_serial VARCHAR(50),
+  userfield1 VARCHAR(255),
+  userfield2 VARCHAR(255),
+  userfield3 VARCHAR(255),
+  userfield4 VARCHAR(255),
+  userfield5 VARCHAR(255),
+  userfield6 VARCHAR(255),
+  userfield7 VARCHAR(255),
+  userfield8 VARCHAR(255),
+  userfield9 VARCHAR(255),
+  userfield10 VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE virtual_software_preassign (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  computername VARCHAR(255),
+  virtual_software_key VARCHAR(50),
+  memo TEXT,
+  userfield1 VARCHAR(255),
+  userfield2 VARCHAR(255),
+  userfield3 VARCHAR(255),
+  userfield4 VARCHAR(255),
+  userfield5 VARCHAR(255),
+  userfield6 VARCHAR(255),
+  userfield7 VARCHAR(255),
+  userfield8 VARCHAR(255),
+  userfield9 VARCHAR(255),
+  userfield10 VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+-- The computers (belbetra rows not deleted) that have software of the virtual software group
+-- installed, among those the user may see: all for the administrator or no user, else those of
+-- the organizations of the user's security groups (with the unassigned ones where a group holds
+-- the empty organization), as SecurityBase.getBindOrganizationSQLCondition1 limits them.
+DROP FUNCTION IF EXISTS install_count;
+CREATE FUNCTION install_count(vkey VARCHAR(50), ukey VARCHAR(50)) RETURNS INT READS SQL DATA
+RETURN (
+  SELECT COUNT(DISTINCT b.computer_guid)
+    FROM software s
+   INNER JOIN belbetra b ON s.belbetra_serial = b.serial AND b.isdelete = 0
+   INNER JOIN virtual_software_mapping m ON m.virtual_software_key = vkey AND m.software_name = s.software
+   WHERE IFNULL(ukey, '') IN ('', 'administrator_user_key')
+      OR b.organization_key IN (
+           SELECT o.organization_key FROM security_group_organization o
+            INNER JOIN security_group_member gm ON gm.security_group_key = o.security_group_key
+            INNER JOIN security_groups g ON g.security_group_key = o.security_group_key AND g.isdelete = 0
+            WHERE gm.users_key = ukey)
+      OR (EXISTS (
+           SELECT 1 FROM security_group_organization o
+            INNER JOIN security_group_member gm ON gm.security_group_key = o.security_group_key
+            INNER JOIN security_groups g ON g.security_group_key = o.security_group_key AND g.isdelete = 0
+            WHERE gm.users_key = ukey AND IFNULL(o.organization_key, '') = '')
+          AND (IFNULL(b.organization_key, '') IN ('', 'unassigned')
+               OR b.organization_key NOT IN (SELECT org_key FROM organization_group WHERE IFNULL(isdelete, 0) = 0))));
+
+-- Assignment status of assets as the temple report reads it, now and in its history.
+ALTER TABLE assign_status
+  ADD COLUMN IF NOT EXISTS product_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS assetnumber VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS assign_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS owner_org_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS product_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS write_date_time VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS is_software INT;
+
+CREATE TABLE IF NOT EXISTS assign_status_history_detail (
+  item_key VARCHAR(50),
+  product_key VARCHAR(50),
+  assetnumber VARCHAR(255),
+  assign_key VARCHAR(50),
+  product_name VARCHAR(255),
+  write_date_time VARCHAR(14),
+  is_software INT,
+  assign_status_no INT,
+  scrap_reason INT,
+  loan_user_org_name VARCHAR(255),
+  assign_to_org_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;

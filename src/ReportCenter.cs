@@ -56,7 +56,7 @@ namespace BelbeTra.BLL
             string mAlias = "reports";
             // The organization condition returned here is not used, so the list is not filtered by
             // department.
-            security_group_organizationService.getBindOrganizationSQLCondition1(mUserKey, false, mAlias, "org_key", sgo);
+            SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, mAlias, "org_key", sgo);
 
 
             string mSQLSource = string.Format(@"

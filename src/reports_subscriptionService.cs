@@ -3,6 +3,7 @@ using BelbeTra.DAL;
 using BelbeTra.Entity;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Text;
 

@@ -10,14 +10,12 @@ using System.Data.SqlClient;
 using BelbeTraSystem.Data;
 using BelbeTraSystem.Struct;
 using BelbeTra.Entity;
-using BelbeTra.BLL.DAO.DataSet1TableAdapters;
 using BelbeTra.BLL.DAO;
-using BelbeTra.BLL.Helper;
 using BelbeTra.Common;
-using System.Data.Entity;
-using BelbeTra.BLL.Models.Manger;
 using BelbeTraLibrary;
 using BelbeTraLibrary.Enums;
+using Result = BelbeTraSystem.Struct.Result;
+using DataSet1 = BelbeTra.BLL.DAO.DataSet1;
 
 namespace BelbeTra.BLL
 {
@@ -347,7 +345,7 @@ AND vsl.embedded_license = 'Y' AND vsl.belbetra_serial IN ('{0}')
 ) AS vs
 ", serials);
                 }
-                else if (DBProvider.SQL.Equals(ConnectionManager.ProviderName))
+                else if (DBProvider.MySql.Equals(ConnectionManager.ProviderName))
                 {
                     updateTableName_update = string.Format(@"
 , (
@@ -831,7 +829,7 @@ and virtual_software_key_assign =N'{2}';", EscapeSql(belbetra_serial), EscapeSql
 
             foreach (RevokeItem RItem in RItems)
             {
-                if (RItem.preassign == "N" || RItem.preassign == "否" || RItem.preassign == "否")
+                if (RItem.preassign == "N" || RItem.preassign == "No" || RItem.preassign == "否")
                 {
                     //delete from virtual_software_license where serial in ('','')
                     notPreassigns.AppendFormat("N'{0}',", EscapeSql(RItem.serial));
@@ -869,7 +867,7 @@ and virtual_software_key_assign =N'{2}';", EscapeSql(belbetra_serial), EscapeSql
 
             userKey = userKey == null ? "" : userKey;
             DataTable dt_org_list = new DataTable();
-            string strOragnizationWhere = SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "belbetra", "organization_key", null);
+            string strOragnizationWhere = SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "belbetra", "organization_key", (security_group_organizationService)null);
 
 
             string strSql = string.Empty;
@@ -988,7 +986,7 @@ ORDER BY virtual_software_name; ", strOragnizationWhere);
         {
             user_key = user_key == null ? "" : user_key;
             DataTable dt_org_list = new DataTable();
-            string strOragnizationWhere = SecurityBase.getBindOrganizationSQLCondition1(user_key, false, "belbetra", "organization_key", null);
+            string strOragnizationWhere = SecurityBase.getBindOrganizationSQLCondition1(user_key, false, "belbetra", "organization_key", (security_group_organizationService)null);
 
             DataAccessLayer dal = BelbeTra.BLL.SQL.getDAL();
 
@@ -1010,7 +1008,7 @@ SELECT a.virtual_software_name,
         {
             user_key = user_key == null ? "" : user_key;
             DataTable dt_org_list = new DataTable();
-            string strOragnizationWhere = SecurityBase.getBindOrganizationSQLCondition1(user_key, false, "belbetra", "organization_key", null);
+            string strOragnizationWhere = SecurityBase.getBindOrganizationSQLCondition1(user_key, false, "belbetra", "organization_key", (security_group_organizationService)null);
             DataAccessLayer dal = BelbeTra.BLL.SQL.getDAL();
 
             return dal.getTable(string.Format(@"
@@ -1042,7 +1040,7 @@ SELECT Table1.virtual_software_key, Table1.virtual_software_name
 
         public DataTable GetInstalledComputers(string virtualSoftwareKey, string viruralSoftwareName, string userKey, out string errMsg)
         {
-            string strWhere = SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "belbetra", "organization_key", null);
+            string strWhere = SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "belbetra", "organization_key", (security_group_organizationService)null);
 
             string sql = string.Format(@"
          SELECT DISTINCT 
@@ -1119,7 +1117,7 @@ LEFT OUTER JOIN vusers_data ON belbetra.userkey = vusers_data.users_key
 
         public DataTable GetInstallStatics(string virtualSoftwareKey, string userKey, out string errMsg)
         {
-            string strWhere = SecurityBase.getBindOrganizationSQLCondition1(userKey, true, "belbetra", "organization_key", null);
+            string strWhere = SecurityBase.getBindOrganizationSQLCondition1(userKey, true, "belbetra", "organization_key", (security_group_organizationService)null);
 
             string sql = string.Format(@"
          SELECT software.software, software.productkey, belbetra.computername, belbetra.computer_guid,
@@ -1169,7 +1167,7 @@ LEFT OUTER JOIN vusers_data ON belbetra.userkey = vusers_data.users_key
         {
             string strLendYes = mLng.getString("SYSTEM_BTNLEND_LEND_YES");
             string strLendNo = mLng.getString("SYSTEM_BTNLEND_LEND_NO");
-            string strOragnizationWhere = SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "belbetra", "organization_key", null);
+            string strOragnizationWhere = SecurityBase.getBindOrganizationSQLCondition1(userKey, false, "belbetra", "organization_key", (security_group_organizationService)null);
 
             string freeSql = string.Format(@"
          SELECT DISTINCT belbetra.serial 

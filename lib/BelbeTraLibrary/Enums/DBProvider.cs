@@ -8,7 +8,6 @@ namespace BelbeTraLibrary.Enums
         SqlServer = 0,
         MSSQL = SqlServer,
         MSSql = SqlServer,
-        SQL = SqlServer,
         SQLServer = SqlServer,
         MySql = 1,
         MySQL = MySql,

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace BelbeTraSystem.Data
 {
@@ -28,8 +29,9 @@ namespace BelbeTraSystem.Data
         /// one after the other without one, text joined with '+' to CONCAT, CONVERT(type, x) to
         /// CAST(x AS type), CAST to NVARCHAR/VARCHAR as CAST to CHAR, DATALENGTH to LENGTH, a single
         /// backslash in a string literal (an ordinary character in T-SQL) doubled, SUBSTRING(x, 0, n)
-        /// as T-SQL counts it, a bare * after other select items to table.*, and a select item
-        /// "alias = expression" to "expression AS alias".
+        /// as T-SQL counts it, a bare * after other select items to table.*, a select item
+        /// "alias = expression" to "expression AS alias", and a count of the groups of a derived
+        /// table that refers to the query around it counted without the derived table.
         /// </summary>
         public static string TSqlToMySql(string sql, bool processBrackets)
         {
@@ -115,7 +117,113 @@ namespace BelbeTraSystem.Data
             {
                 FlushLimit(sb, limits, d);
             }
-            return SelectAssignments(ConcatStrings(sb.ToString()));
+            return CountGroups(SelectAssignments(ConcatStrings(sb.ToString())));
+        }
+
+        private static readonly Regex CountOverDerived = new Regex(@"\bSELECT\s+COUNT\s*\(\s*(?<c>[\w.`]+)\s*\)(?<as>\s+(AS\s+)?(?!FROM\b)[\w`]+)?\s+FROM\s*\(", RegexOptions.IgnoreCase);
+        private static readonly Regex DerivedAlias = new Regex(@"\G\s*(AS\s+)?[\w`]+\s*(?=\)|;|$)", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// T-SQL lets a derived table refer to the columns of the query around it; MariaDB (and MySQL
+        /// before 8.0.14) does not. "SELECT COUNT(c) FROM (SELECT k1, ..., kn FROM ... GROUP BY k1, ..., kn) t"
+        /// whose FROM part names a table that it does not join counts the groups in which c is not NULL:
+        /// it becomes the count of the distinct key tuples (NULL-safe) of those rows, with no derived table.
+        /// </summary>
+        private static string CountGroups(string sql)
+        {
+            int start = 0;
+            Match m;
+            while ((m = CountOverDerived.Match(sql, start)).Success)
+            {
+                start = m.Index + 1;
+                int open = m.Index + m.Length - 1, close;
+                if (SplitArguments(sql, open, out close) == null)
+                {
+                    continue;
+                }
+                Match alias = DerivedAlias.Match(sql, close + 1);
+                string count = alias.Success ? GroupCount(m.Groups["c"].Value, sql.Substring(open + 1, close - open - 1).Trim(), m.Groups["as"].Value) : null;
+                if (count != null)
+                {
+                    sql = sql.Substring(0, m.Index) + count + sql.Substring(alias.Index + alias.Length);
+                }
+            }
+            return sql;
+        }
+
+        /// <summary>
+        /// The query counting the groups of the grouped select (under the alias as), or null when it
+        /// is not one whose groups can be counted so or it refers to no table outside.
+        /// </summary>
+        private static string GroupCount(string counted, string select, string alias)
+        {
+            string top = TopLevelOnly(select);
+            Match parts = Regex.Match(top, @"^SELECT\s(?<items>.+?)\sFROM\s(?<body>.+?)\sGROUP\s+BY\s(?<keys>.+)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            if (!parts.Success || Regex.IsMatch(parts.Groups["keys"].Value, @"\b(HAVING|ORDER|LIMIT|FROM|WHERE)\b", RegexOptions.IgnoreCase))
+            {
+                return null;
+            }
+            Func<Group, List<string>> split = g =>
+            {
+                List<string> pieces = new List<string>();
+                for (int i = g.Index, from = g.Index; i <= g.Index + g.Length; i++)
+                {
+                    if (i == g.Index + g.Length || top[i] == ',')
+                    {
+                        pieces.Add(select.Substring(from, i - from).Trim());
+                        from = i + 1;
+                    }
+                }
+                return pieces;
+            };
+            List<string> keys = split(parts.Groups["keys"]);
+            List<string[]> items = split(parts.Groups["items"]).Select(i => new { i, m = Regex.Match(i, @"^(?<e>.+?)\s+(AS\s+)?(?<a>[A-Za-z_]\w*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline) })
+                .Select(x => x.m.Success ? new[] { x.m.Groups["e"].Value, x.m.Groups["a"].Value } : new[] { x.i, x.i.Split('.').Last() }).ToList();
+            Func<string, string> norm = t => Regex.Replace(t, @"\s+", "").Replace("`", "").ToLowerInvariant();
+            string expression = items.Where(i => norm(i[1]) == norm(counted.Split('.').Last()) || norm(i[0]) == norm(counted)).Select(i => i[0]).FirstOrDefault();
+            if (expression == null || !items.Select(i => norm(i[0])).OrderBy(k => k).SequenceEqual(keys.Select(norm).OrderBy(k => k)))
+            {
+                return null;
+            }
+            // The tables and aliases the FROM part joins, and the qualifiers its own level uses.
+            string body = "FROM " + top.Substring(parts.Groups["body"].Index, parts.Groups["body"].Length);
+            HashSet<string> joined = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (Match t in Regex.Matches(body, @"\b(FROM|JOIN)\s+`?(?<t>\w+)`?(\s+(AS\s+)?(?!(ON|JOIN|LEFT|RIGHT|INNER|OUTER|CROSS|WHERE)\b)(?<a>\w+))?", RegexOptions.IgnoreCase))
+            {
+                joined.Add(t.Groups["t"].Value);
+                joined.Add(t.Groups["a"].Value);
+            }
+            if (Regex.Matches(body, @"(?<![\w.`])`?(?<q>[A-Za-z_]\w*)`?\.\w").Cast<Match>().All(q => joined.Contains(q.Groups["q"].Value)))
+            {
+                return null;
+            }
+            string tuple = string.Join(", CHAR(9), ", keys.Select(k => "IFNULL(CONCAT('=', " + k + "), '~')"));
+            return "SELECT COUNT(DISTINCT CASE WHEN " + expression + " IS NOT NULL THEN CONCAT(" + tuple + ") END)" + alias + " FROM "
+                + select.Substring(parts.Groups["body"].Index, parts.Groups["body"].Length).Trim();
+        }
+
+        /// <summary>
+        /// The text with string literals, quoted names, comments and what stands inside parentheses
+        /// blanked out (same length), so that only its own level is left to read.
+        /// </summary>
+        private static string TopLevelOnly(string sql)
+        {
+            char[] text = sql.ToCharArray();
+            int depth = 0;
+            for (int i = 0; i < sql.Length; i++)
+            {
+                int end = SkipQuoted(sql, i);
+                if (end > i)
+                {
+                    for (int j = i; j < end; j++) text[j] = ' ';
+                    i = end - 1;
+                    continue;
+                }
+                if (sql[i] == ')') depth--;
+                if (depth > 0) text[i] = ' ';
+                if (sql[i] == '(') depth++;
+            }
+            return new string(text);
         }
 
         private static readonly HashSet<string> SelectListEnds = new HashSet<string>(StringComparer.OrdinalIgnoreCase)

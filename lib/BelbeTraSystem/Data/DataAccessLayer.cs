@@ -153,6 +153,23 @@ namespace BelbeTraSystem.Data
         }
 
         /// <summary>
+        /// The rows of the query; a failure gives an empty table and its message in errMsg.
+        /// </summary>
+        public DataTable getTable(string sql, ref string errMsg)
+        {
+            DataTable table = new DataTable();
+            try
+            {
+                Fill(table, sql, null);
+            }
+            catch (DbException ex)
+            {
+                errMsg = ex.Message;
+            }
+            return table;
+        }
+
+        /// <summary>
         /// Fills a typed table of the DataSet with the rows of the query.
         /// </summary>
         public T getTable<T>(string sql) where T : DataTable, new()

@@ -7,6 +7,10 @@ namespace BelbeTraSystem.Enum
     /// </summary>
     public enum AssignStatusType
     {
+        庫存 = 0,
+        借用 = 3,
+        報廢 = 21,
+        遺失 = 23,
     }
 
     /// <summary>
