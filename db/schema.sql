@@ -2077,3 +2077,320 @@ CREATE TABLE IF NOT EXISTS assign_status_history_detail (
   loan_user_org_name VARCHAR(255),
   assign_to_org_name VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
+-- ==== assets ====
+-- Assets, their status changes and life cycle statuses, products, the dashboard's sources,
+-- the PC detail tree, agent install lists, anti-theft and the CPE dictionary export. Tables
+-- another area may also hold are made only where missing; columns are added only where missing
+-- (the logs that the audit logs keep too get each column that way).
+
+ALTER TABLE assets
+  ADD COLUMN IF NOT EXISTS `version` VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS model_type VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS price DECIMAL(18,2),
+  ADD COLUMN IF NOT EXISTS purchase_order_no VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS depreciation_years INT,
+  ADD COLUMN IF NOT EXISTS asset_residual DECIMAL(18,2),
+  ADD COLUMN IF NOT EXISTS acceptance_date VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS date_storage VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS warranty VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS dealers VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS dealer_contact VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS maintenance_companies_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS maintenance_number VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS maintenance_due_date VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS leasing_companies_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS rental_odd_numbers VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS rental_costs DECIMAL(18,2),
+  ADD COLUMN IF NOT EXISTS lease_expiration_date VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS status_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS status_change_date VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS status_change_notes TEXT,
+  ADD COLUMN IF NOT EXISTS historical_assets_state_records TEXT,
+  ADD COLUMN IF NOT EXISTS date_insurance VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS insured VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS ip_address VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS `location` VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS asset_photos TEXT,
+  ADD COLUMN IF NOT EXISTS memo TEXT,
+  ADD COLUMN IF NOT EXISTS user_field1 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field2 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field3 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field4 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field5 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field6 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field7 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field8 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field9 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS user_field10 VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS last_updated_user_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS last_updated_date VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS quantity INT,
+  ADD COLUMN IF NOT EXISTS mac VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS currency VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS private_impact_assessment VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS risk_assessment VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS serial_number VARCHAR(255);
+
+CREATE TABLE IF NOT EXISTS assets_status_change (
+  assets_status_change_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  status_key VARCHAR(50),
+  status_change_date VARCHAR(14),
+  status_change_notes TEXT,
+  asset_key VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Asset statuses that the users add beside the built-in ones.
+CREATE TABLE IF NOT EXISTS product_status (
+  status_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  descript VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+ALTER TABLE product ADD COLUMN IF NOT EXISTS isdelete INT DEFAULT 0;
+
+-- Users with their organization's names.
+CREATE OR REPLACE VIEW vuserorg AS
+  SELECT u.users_key, u.disaplay_name, u.org_key, o.org_name, o.fullname
+  FROM users u LEFT OUTER JOIN vorg o ON o.org_key = u.org_key;
+
+-- Computer columns that the dashboard and the life cycle read.
+ALTER TABLE belbetra
+  ADD COLUMN IF NOT EXISTS first_write_date VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS shutdownorreboottime VARCHAR(20),
+  ADD COLUMN IF NOT EXISTS os_iswow64 VARCHAR(1),
+  ADD COLUMN IF NOT EXISTS system_dmi_version VARCHAR(255);
+
+ALTER TABLE intel_vpro_config ADD COLUMN IF NOT EXISTS is_vpro VARCHAR(1);
+
+-- Computers found on the network without the agent.
+CREATE TABLE IF NOT EXISTS uninstalllist (
+  computername VARCHAR(255),
+  ip_address VARCHAR(255),
+  category VARCHAR(50)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Settings kept by name; the rows the code updates exist from the start.
+CREATE TABLE IF NOT EXISTS parameters (
+  parameter VARCHAR(255) NOT NULL PRIMARY KEY,
+  `value` TEXT
+) DEFAULT CHARSET = utf8mb4;
+INSERT IGNORE INTO parameters (parameter, `value`) VALUES
+  ('cpe_info', ''), ('cpe_api_server', ''), ('cpe_api_client', ''), ('ITConsole_Dashboard_TaskList', '');
+
+-- What the agents report: hot fixes, running processes, power status, monitor alerts,
+-- application usage, recently opened documents, the hardware of the PC detail tree.
+CREATE TABLE IF NOT EXISTS hotfix (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(50),
+  belbetra_serial VARCHAR(50),
+  hotfix VARCHAR(255),
+  product VARCHAR(255),
+  description TEXT,
+  installdate VARCHAR(14)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS tasklist_log (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  process VARCHAR(255),
+  audit_datetime VARCHAR(14)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS power_status_log (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  computer_name VARCHAR(255),
+  loginid VARCHAR(255),
+  ip VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  org_key VARCHAR(50),
+  `status` VARCHAR(10),
+  status_datetime VARCHAR(20)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS itmonitor_log (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  hostname VARCHAR(255),
+  audit_type VARCHAR(10),
+  audit_datetime VARCHAR(14),
+  audit_data TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS appusage (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE appusage
+  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS organization_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS isgreensoftware VARCHAR(1),
+  ADD COLUMN IF NOT EXISTS process VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS process_path TEXT,
+  ADD COLUMN IF NOT EXISTS windowcaption TEXT,
+  ADD COLUMN IF NOT EXISTS `description` TEXT,
+  ADD COLUMN IF NOT EXISTS alltime INT,
+  ADD COLUMN IF NOT EXISTS activetime INT,
+  ADD COLUMN IF NOT EXISTS uses_date VARCHAR(14);
+
+CREATE TABLE IF NOT EXISTS recentlylog (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE recentlylog
+  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS computername VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS filename TEXT,
+  ADD COLUMN IF NOT EXISTS filetime VARCHAR(14);
+
+CREATE TABLE IF NOT EXISTS system_change_history LIKE system_change;
+
+CREATE TABLE IF NOT EXISTS physical_disk (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  disk_name VARCHAR(255),
+  disk_size VARCHAR(50),
+  is_system_disk VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS bluetooths (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  bluetooth_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS infrareds (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  infrared_name VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+ALTER TABLE tcpips ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50);
+ALTER TABLE monitor ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50);
+ALTER TABLE software ADD COLUMN IF NOT EXISTS antivirus_sort VARCHAR(10);
+
+-- Agent install programs.
+CREATE TABLE IF NOT EXISTS agentinstall (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  itsetup_name VARCHAR(255),
+  agentsource TEXT,
+  installpath TEXT,
+  installpath_internet TEXT,
+  module VARCHAR(255),
+  memo TEXT,
+  is_default VARCHAR(1),
+  isdelete VARCHAR(1),
+  modify_history TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+-- Lost or stolen computers and the location reports of their agents.
+CREATE TABLE IF NOT EXISTS antitheft (
+  antitheft_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  computer_guid VARCHAR(50),
+  computername VARCHAR(255),
+  os VARCHAR(255),
+  organization_key VARCHAR(50),
+  org_name VARCHAR(255),
+  userkey VARCHAR(50),
+  disaplay_name VARCHAR(255),
+  userid VARCHAR(255),
+  telephone VARCHAR(255),
+  email VARCHAR(255),
+  lost_datetime VARCHAR(14),
+  lost_reason VARCHAR(255),
+  lost_memo TEXT,
+  isfound VARCHAR(1),
+  enable_at VARCHAR(1),
+  trace_freq VARCHAR(10),
+  enable_geolocation VARCHAR(1),
+  enable_webcam VARCHAR(1),
+  enable_lock VARCHAR(1),
+  enable_shutdown VARCHAR(1),
+  enable_nicinfo VARCHAR(1),
+  enable_alarm VARCHAR(1),
+  enable_alertemail VARCHAR(1),
+  alertemail TEXT,
+  enable_cmd VARCHAR(1),
+  cmd TEXT,
+  enable_message VARCHAR(1),
+  message_text TEXT,
+  isdelete VARCHAR(1)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS antitheft_log (
+  antitheft_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  antitheft_key VARCHAR(50),
+  computer_guid VARCHAR(50),
+  belbetra_serial VARCHAR(50),
+  audit_datetime VARCHAR(14),
+  public_ip VARCHAR(255),
+  private_ip VARCHAR(255),
+  ap_mac_address VARCHAR(255),
+  ap_ssid VARCHAR(255),
+  ap_ss VARCHAR(50),
+  accuracy VARCHAR(50),
+  latitude VARCHAR(50),
+  longitude VARCHAR(50),
+  webcamdata LONGTEXT,
+  mapdata LONGTEXT
+) DEFAULT CHARSET = utf8mb4;
+
+-- The CPE dictionary, the software it names, vendor names, and the exported lists.
+CREATE TABLE IF NOT EXISTS cpe_dictionary (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  cpetitle VARCHAR(500),
+  cpe23 VARCHAR(500),
+  cpe_part VARCHAR(10),
+  cpe_vendor VARCHAR(255),
+  cpe_product VARCHAR(255),
+  cpe_version VARCHAR(255),
+  cpe_update VARCHAR(255),
+  cpe_edition VARCHAR(255),
+  cpe_language VARCHAR(255),
+  cpe_sw_edition VARCHAR(255),
+  cpe_target_sw VARCHAR(255),
+  cpe_target_hw VARCHAR(255),
+  cpe_other VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS cpe_common_software (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  publisher VARCHAR(255),
+  software VARCHAR(255),
+  `version` VARCHAR(255),
+  cpetitle VARCHAR(500),
+  cpe23 VARCHAR(500)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS cpe_vendor_mapping (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_vendor VARCHAR(255),
+  cpe_vendor VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS cpe_export_list (
+  `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
+  cpe_oid VARCHAR(255),
+  cpe_oname VARCHAR(255),
+  cpe_quantity VARCHAR(50),
+  cpe_product VARCHAR(255),
+  cpe_vendor VARCHAR(255),
+  cpe_version VARCHAR(255),
+  cpetitle VARCHAR(500),
+  cpe23 VARCHAR(500),
+  kbid VARCHAR(50),
+  create_date VARCHAR(17),
+  function_type VARCHAR(1),
+  asset_type VARCHAR(10),
+  export_type VARCHAR(10),
+  author VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;

@@ -11,6 +11,7 @@ using BelbeTraSystem.System;
 using BelbeTraLibrary;
 using BelbeTraLibrary.Commons;
 using BelbeTra.Common;
+using Convert = System.Convert;
 
 namespace BelbeTra.BLL
 {

@@ -19,7 +19,7 @@ namespace BelbeTra.BLL
     /// <summary>
     /// 基礎業務邏輯，只能包進業務性功能，不得包入資料表維護相關功能
     /// </summary>
-    public class SecurityBase : BaseService
+    public partial class SecurityBase : BaseService
     {
         /// <summary>
         /// 依目前登入使用者取得該使用者的機構鍵值資料集

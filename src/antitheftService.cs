@@ -13,6 +13,7 @@ using BelbeTraSystem.Struct;
 using System.Net.NetworkInformation;
 using BelbeTraLibrary.Enums;
 using BelbeTraLibrary.Commons;
+using Result = BelbeTraLibrary.Commons.Result;
 
 namespace BelbeTra.BLL
 {

@@ -12,7 +12,7 @@ namespace BelbeTra.DAL
     /// Commands on the host's database: the connection string named "BelbeTra" in the host's
     /// config file, with its providerName. In MySQL mode every statement is translated from T-SQL.
     /// </summary>
-    public class ConnectionManager
+    public partial class ConnectionManager
     {
         public const string ConnectionName = "BelbeTra";
 

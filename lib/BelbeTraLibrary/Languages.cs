@@ -58,6 +58,14 @@ namespace BelbeTraLibrary
             return key != null && strings.Value.TryGetValue(key, out text) ? text : key;
         }
 
+        /// <summary>
+        /// The text of the key, or the given text where the strings file lacks the key.
+        /// </summary>
+        public string getString(string key, string defaultText)
+        {
+            return Contains(key) ? getString(key) : defaultText;
+        }
+
         public string getUserString(string key)
         {
             return getString(key);

@@ -31,7 +31,9 @@ namespace BelbeTraSystem.Data
         /// backslash in a string literal (an ordinary character in T-SQL) doubled, SUBSTRING(x, 0, n)
         /// as T-SQL counts it, a bare * after other select items to table.*, a select item
         /// "alias = expression" to "expression AS alias", and a count of the groups of a derived
-        /// table that refers to the query around it counted without the derived table.
+        /// table that refers to the query around it counted without the derived table; also
+        /// CHARINDEX to LOCATE, CAST(x AS bit), "UPDATE t SET ... FROM t WHERE", a UNION's ORDER BY
+        /// on a column the first SELECT aliases, and a REGEXP's lone POSIX class put in brackets.
         /// </summary>
         public static string TSqlToMySql(string sql, bool processBrackets)
         {
@@ -39,6 +41,7 @@ namespace BelbeTraSystem.Data
             {
                 return sql;
             }
+            sql = UnionOrderByAliases(sql);
             StringBuilder sb = new StringBuilder(sql.Length + 16);
             // LIMIT clauses waiting for the end of their SELECT, by parenthesis depth.
             Dictionary<int, string> limits = new Dictionary<int, string>();
@@ -49,7 +52,14 @@ namespace BelbeTraSystem.Data
                 char c = sql[i];
                 if (c == '\'')
                 {
+                    int literalStart = sb.Length;
                     i = CopyLiteral(sql, i, sb);
+                    if (EndsWithWord(sb.ToString(0, literalStart), "REGEXP"))
+                    {
+                        string literal = sb.ToString(literalStart, sb.Length - literalStart);
+                        sb.Length = literalStart;
+                        sb.Append(PosixClassesInBrackets(literal));
+                    }
                     continue;
                 }
                 int end = SkipQuoted(sql, i);
@@ -338,6 +348,182 @@ namespace BelbeTraSystem.Data
             return false;
         }
 
+        private static bool EndsWithWord(string text, string word)
+        {
+            string trimmed = text.TrimEnd();
+            return trimmed.EndsWith(word, StringComparison.OrdinalIgnoreCase)
+                && (trimmed.Length == word.Length || !IsWordChar(trimmed[trimmed.Length - word.Length - 1]));
+        }
+
+        /// <summary>
+        /// A POSIX class standing alone in a regular expression ('KB[:digit:]', which MySQL 8
+        /// takes) written inside a bracket expression ('KB[[:digit:]]'), as MariaDB needs it.
+        /// </summary>
+        private static string PosixClassesInBrackets(string literal)
+        {
+            StringBuilder sb = new StringBuilder(literal.Length + 8);
+            bool inBrackets = false;
+            for (int i = 0; i < literal.Length; i++)
+            {
+                char c = literal[i];
+                if (!inBrackets && c == '[')
+                {
+                    int close = literal.IndexOf(":]", i + 2, StringComparison.Ordinal);
+                    if (i + 1 < literal.Length && literal[i + 1] == ':' && close > i && literal.Substring(i + 2, close - i - 2).All(char.IsLetter))
+                    {
+                        sb.Append('[').Append(literal, i, close + 2 - i).Append(']');
+                        i = close + 1;
+                        continue;
+                    }
+                    inBrackets = true;
+                    sb.Append(c);
+                    if (i + 1 < literal.Length && literal[i + 1] == '^') sb.Append(literal[++i]);
+                    if (i + 1 < literal.Length && literal[i + 1] == ']') sb.Append(literal[++i]);
+                    continue;
+                }
+                if (inBrackets && c == '[' && i + 1 < literal.Length && literal[i + 1] == ':')
+                {
+                    int close = literal.IndexOf(":]", i + 2, StringComparison.Ordinal);
+                    if (close > i)
+                    {
+                        sb.Append(literal, i, close + 2 - i);
+                        i = close + 1;
+                        continue;
+                    }
+                }
+                if (inBrackets && c == ']')
+                {
+                    inBrackets = false;
+                }
+                sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
+        private static bool IsWordAt(string sql, int i, string word)
+        {
+            return IsWordStart(sql, i) && string.Compare(sql, i, word, 0, word.Length, StringComparison.OrdinalIgnoreCase) == 0
+                && (i + word.Length >= sql.Length || !IsWordChar(sql[i + word.Length]));
+        }
+
+        /// <summary>
+        /// The spans of the comma separated items from start on, at that parenthesis level, up to
+        /// one of the end words, a closing ')', a ';' or the end.
+        /// </summary>
+        private static List<int[]> ListItems(string sql, int start, IEnumerable<string> endWords)
+        {
+            List<int[]> items = new List<int[]>();
+            int depth = 0, itemStart = start, i = start;
+            for (; i < sql.Length; i++)
+            {
+                int end = SkipQuoted(sql, i);
+                if (end > i)
+                {
+                    i = end - 1;
+                    continue;
+                }
+                char c = sql[i];
+                if (c == '(') depth++;
+                else if (c == ')' && --depth < 0) break;
+                else if (depth == 0 && c == ';') break;
+                else if (depth == 0 && c == ',')
+                {
+                    items.Add(new[] { itemStart, i });
+                    itemStart = i + 1;
+                }
+                else if (depth == 0 && endWords.Any(w => IsWordAt(sql, i, w)))
+                {
+                    break;
+                }
+            }
+            items.Add(new[] { itemStart, i });
+            return items;
+        }
+
+        /// <summary>
+        /// The positions of the word outside literals, names and comments.
+        /// </summary>
+        private static List<int> WordPositions(string sql, string word)
+        {
+            List<int> found = new List<int>();
+            for (int i = 0; i < sql.Length; i++)
+            {
+                int end = SkipQuoted(sql, i);
+                if (end > i)
+                {
+                    i = end - 1;
+                    continue;
+                }
+                if (IsWordAt(sql, i, word))
+                {
+                    found.Add(i);
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// The ORDER BY of a UNION: T-SQL also takes the column of a first-SELECT item that has an
+        /// alias ("x.name AS n ... ORDER BY name"); MySQL only the result's names, so the alias.
+        /// </summary>
+        private static string UnionOrderByAliases(string sql)
+        {
+            List<int> orders = WordPositions(sql, "ORDER");
+            for (int o = orders.Count - 1; o >= 0; o--)
+            {
+                int by = SkipSpace(sql, orders[o] + 5);
+                string statement = sql.Substring(0, orders[o]);
+                int begin = statement.LastIndexOf(';') + 1;
+                statement = statement.Substring(begin);
+                List<int> unions = WordPositions(statement, "UNION"), selects = WordPositions(statement, "SELECT");
+                if (!IsWordAt(sql, by, "BY") || unions.Count == 0 || selects.Count == 0 || ParenDepth(statement) != 0
+                    || ParenDepth(statement.Substring(0, unions[unions.Count - 1])) != 0 || ParenDepth(statement.Substring(0, selects[0])) != 0)
+                {
+                    continue;
+                }
+                Dictionary<string, string> aliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                foreach (int[] span in ListItems(statement, selects[0] + 6, SelectListEnds))
+                {
+                    string item = Regex.Replace(statement.Substring(span[0], span[1] - span[0]), @"--[^\n]*|/\*.*?\*/", " ", RegexOptions.Singleline).Trim();
+                    Match named = Regex.Match(item, @"(?:\bAS\s+|\s)[`\[]?(\w+)[`\]]?$", RegexOptions.IgnoreCase);
+                    Match column = Regex.Match(item, @"^(?:[\w`\[\]]+\.)?[`\[]?(\w+)[`\]]?(?:\s+AS)?\s+[`\[]?(\w+)[`\]]?$", RegexOptions.IgnoreCase);
+                    names.Add(named.Success ? named.Groups[1].Value : item.Substring(item.LastIndexOf('.') + 1).Trim('`', '[', ']'));
+                    if (column.Success && !aliases.ContainsKey(column.Groups[1].Value))
+                    {
+                        aliases.Add(column.Groups[1].Value, column.Groups[2].Value);
+                    }
+                }
+                List<int[]> items = ListItems(sql, by + 2, new[] { "LIMIT" });
+                for (int k = items.Count - 1; k >= 0; k--)
+                {
+                    Match m = Regex.Match(sql.Substring(items[k][0], items[k][1] - items[k][0]), @"^(\s*)(?:\w+\.)?(\w+)(\s+(?:ASC|DESC))?\s*$", RegexOptions.IgnoreCase);
+                    string alias;
+                    if (m.Success && !names.Contains(m.Groups[2].Value) && aliases.TryGetValue(m.Groups[2].Value, out alias))
+                    {
+                        sql = sql.Substring(0, items[k][0]) + m.Groups[1].Value + alias + m.Groups[3].Value + " " + sql.Substring(items[k][1]);
+                    }
+                }
+            }
+            return sql;
+        }
+
+        private static int ParenDepth(string sql)
+        {
+            int depth = 0;
+            for (int i = 0; i < sql.Length; i++)
+            {
+                int end = SkipQuoted(sql, i);
+                if (end > i)
+                {
+                    i = end - 1;
+                    continue;
+                }
+                depth += sql[i] == '(' ? 1 : sql[i] == ')' ? -1 : 0;
+            }
+            return depth;
+        }
+
         private static readonly HashSet<string> Keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "SELECT", "FROM", "WHERE", "AND", "OR", "NOT", "CASE", "WHEN", "THEN", "ELSE", "END", "AS", "ON", "IN",
@@ -489,9 +675,10 @@ namespace BelbeTraSystem.Data
                     break;
                 case "LEN":
                 case "DATALENGTH":
+                case "CHARINDEX":
                     if (call)
                     {
-                        sb.Append(upper == "LEN" ? "CHAR_LENGTH" : "LENGTH");
+                        sb.Append(upper == "LEN" ? "CHAR_LENGTH" : upper == "DATALENGTH" ? "LENGTH" : "LOCATE");
                         return wordEnd;
                     }
                     break;
@@ -503,6 +690,12 @@ namespace BelbeTraSystem.Data
                         while (typeEnd < sql.Length && char.IsLetter(sql[typeEnd])) typeEnd++;
                         string name = sql.Substring(type, typeEnd - type).ToUpperInvariant();
                         int after = SkipSpace(sql, typeEnd);
+                        if (name == "BIT" && after < sql.Length && sql[after] == ')')
+                        {
+                            // CAST(x AS bit): MySQL casts to a whole number.
+                            sb.Append(word).Append(" UNSIGNED");
+                            return typeEnd;
+                        }
                         if ((name == "NVARCHAR" || name == "VARCHAR" || name == "NCHAR") && after < sql.Length && (sql[after] == '(' || sql[after] == ')'))
                         {
                             sb.Append(word).Append(" CHAR");
@@ -511,6 +704,26 @@ namespace BelbeTraSystem.Data
                                 return sql.IndexOf(')', after) + 1;
                             }
                             return typeEnd;
+                        }
+                    }
+                    break;
+                case "FROM":
+                    if (depth == 0)
+                    {
+                        // T-SQL's "UPDATE t SET ... FROM t WHERE ...": the FROM names the updated
+                        // table once more, which MySQL does not take.
+                        string done = sb.ToString();
+                        Match update = Regex.Match(done.Substring(done.LastIndexOf(';') + 1), @"^\s*UPDATE\s+`?(\w+)`?\s+SET\b", RegexOptions.IgnoreCase);
+                        int tableStart = SkipSpace(sql, wordEnd), tableEnd = tableStart;
+                        while (tableEnd < sql.Length && (IsWordChar(sql[tableEnd]) || sql[tableEnd] == '`' || sql[tableEnd] == '[' || sql[tableEnd] == ']'))
+                        {
+                            tableEnd++;
+                        }
+                        int after = SkipSpace(sql, tableEnd);
+                        if (update.Success && sql.Substring(tableStart, tableEnd - tableStart).Trim('`', '[', ']').Equals(update.Groups[1].Value, StringComparison.OrdinalIgnoreCase)
+                            && (after >= sql.Length || sql[after] == ';' || string.Compare(sql, after, "WHERE", 0, 5, StringComparison.OrdinalIgnoreCase) == 0))
+                        {
+                            return tableEnd;
                         }
                     }
                     break;

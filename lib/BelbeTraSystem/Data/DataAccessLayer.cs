@@ -70,6 +70,14 @@ namespace BelbeTraSystem.Data
             return new DataAccessLayer(providerName, ConnectionManager.ConnectionString);
         }
 
+        /// <summary>
+        /// The data access layer of the database that the connection string names.
+        /// </summary>
+        public static DataAccessLayer create(string providerName, string connectionString)
+        {
+            return new DataAccessLayer(providerName, connectionString);
+        }
+
         public DataAccessLayer(string providerName, string connectionString)
         {
             ProviderName = providerName;
