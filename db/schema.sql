@@ -2251,7 +2251,6 @@ ALTER TABLE recentlylog
   ADD COLUMN IF NOT EXISTS filename TEXT,
   ADD COLUMN IF NOT EXISTS filetime VARCHAR(14);
 
-CREATE TABLE IF NOT EXISTS system_change_history LIKE system_change;
 
 CREATE TABLE IF NOT EXISTS physical_disk (
   `serial` VARCHAR(50) NOT NULL PRIMARY KEY,
@@ -2394,3 +2393,307 @@ CREATE TABLE IF NOT EXISTS cpe_export_list (
   export_type VARCHAR(10),
   author VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
+-- ==== audit ====
+-- Audit logs the agents write, each with the history table its rows are moved to. A history
+-- table that takes its rows by INSERT ... SELECT * (or a SELECT without a column list) holds the
+-- same columns in the same order as its live table. Dates and times are yyyyMMdd / HHmmss /
+-- yyyyMMddHHmmss text. The logs that the statistics also read (appusage, files_audit_log, imlog,
+-- url_audit) are made only where missing and get only the columns they lack.
+
+-- Use of programs: seconds run and active.
+CREATE TABLE IF NOT EXISTS appusage (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE appusage
+  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS organization_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS isgreensoftware VARCHAR(1),
+  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS process VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS process_path TEXT,
+  ADD COLUMN IF NOT EXISTS publisher VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS product VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS `version` VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS windowcaption TEXT,
+  ADD COLUMN IF NOT EXISTS `description` TEXT,
+  ADD COLUMN IF NOT EXISTS alltime INT,
+  ADD COLUMN IF NOT EXISTS activetime INT,
+  ADD COLUMN IF NOT EXISTS uses_date VARCHAR(14);
+
+CREATE TABLE appusage_history LIKE appusage;
+
+-- Audited e-mails and their attachments.
+CREATE TABLE email_audit (
+  email_audit_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  received_date VARCHAR(14),
+  email_from VARCHAR(255),
+  email_tos TEXT,
+  email_ccs TEXT,
+  email_bccs TEXT,
+  email_subject TEXT,
+  email_content LONGTEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE email_audit_attach (
+  email_audit_attach_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  email_audit_key VARCHAR(50),
+  attach_name VARCHAR(255),
+  attach_file LONGBLOB
+) DEFAULT CHARSET = utf8mb4;
+
+-- File actions that the file audit rules of the policies recorded.
+CREATE TABLE IF NOT EXISTS files_audit_log (
+  files_audit_log_key VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE files_audit_log
+  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS org_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS ip VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS rule_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS audit_type VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS audit_action VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS audit_mode VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS audit_value TEXT,
+  ADD COLUMN IF NOT EXISTS affect_file TEXT,
+  ADD COLUMN IF NOT EXISTS affect_date VARCHAR(8),
+  ADD COLUMN IF NOT EXISTS affect_time VARCHAR(6),
+  ADD COLUMN IF NOT EXISTS affect_filepath TEXT,
+  ADD COLUMN IF NOT EXISTS affect_filesize BIGINT,
+  ADD COLUMN IF NOT EXISTS affect_filetype VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS affectuser VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS process VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS extstorname VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS extstorusbid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS uncpath TEXT,
+  ADD COLUMN IF NOT EXISTS drivetype VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS affect_file_unicode TEXT,
+  ADD COLUMN IF NOT EXISTS affect_filepath_unicode TEXT;
+
+CREATE TABLE files_audit_log_history LIKE files_audit_log;
+ALTER TABLE files_audit_log_history CHANGE files_audit_log_key files_audit_log_history_key VARCHAR(50) NOT NULL;
+
+-- Instant messenger conversations.
+CREATE TABLE IF NOT EXISTS imlog (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE imlog
+  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS org_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS starttime VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS endtime VARCHAR(14),
+  ADD COLUMN IF NOT EXISTS records LONGTEXT,
+  ADD COLUMN IF NOT EXISTS imname VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS title VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50);
+
+CREATE TABLE imlog_history LIKE imlog;
+
+-- Agents removed from and installed on the computers, the files they hand out and the file
+-- columns each module's file information fills.
+CREATE TABLE agent_itremove (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  computer_guid VARCHAR(50),
+  computername VARCHAR(255),
+  loginid VARCHAR(255),
+  ip VARCHAR(255),
+  pwd VARCHAR(255),
+  auditdate VARCHAR(14)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE agent_itsetup (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  computer_guid VARCHAR(50),
+  computername VARCHAR(255),
+  loginid VARCHAR(255),
+  auditdate VARCHAR(14),
+  old_version VARCHAR(255),
+  new_version VARCHAR(255),
+  setupparams TEXT,
+  fileinfo TEXT,
+  pwd VARCHAR(255),
+  is_x64 VARCHAR(1),
+  is_xp VARCHAR(1),
+  itsetup_name VARCHAR(255),
+  itsetup_result VARCHAR(255),
+  itsetup_resmsg TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE agent_itsetup_history LIKE agent_itsetup;
+
+CREATE TABLE agent_itsetup_fileinfo (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  agent_itsetup_key VARCHAR(50),
+  module VARCHAR(50),
+  finfo TEXT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE agent_itsetup_fileinfo_history LIKE agent_itsetup_fileinfo;
+
+CREATE TABLE agent_filelist (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  filename VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE agent_column_index (
+  fileid VARCHAR(50) NOT NULL PRIMARY KEY,
+  module VARCHAR(50),
+  filename VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Network traffic of the computers per period, and per network card in the detail.
+CREATE TABLE netflowlog (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(50),
+  computer_name VARCHAR(255),
+  org_key VARCHAR(50),
+  userid VARCHAR(255),
+  organization_name VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  loginid VARCHAR(255),
+  sum_in BIGINT,
+  sum_out BIGINT,
+  start_datetime VARCHAR(14),
+  end_datetime VARCHAR(14)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE netflowlog_history LIKE netflowlog;
+
+CREATE TABLE netflowlog_detail (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  netflowlog_key VARCHAR(50),
+  nic VARCHAR(255),
+  `type` VARCHAR(50),
+  flow_in BIGINT,
+  flow_out BIGINT,
+  internet_in BIGINT,
+  internet_out BIGINT,
+  intranet_in BIGINT,
+  intranet_out BIGINT
+) DEFAULT CHARSET = utf8mb4;
+
+-- Custodians of the patch, print and software change logs.
+ALTER TABLE patch_log ADD custodian VARCHAR(255), ADD custodian_org VARCHAR(255);
+ALTER TABLE print_log ADD custodian VARCHAR(255), ADD custodian_org VARCHAR(255);
+ALTER TABLE print_log_history ADD custodian VARCHAR(255), ADD custodian_org VARCHAR(255);
+ALTER TABLE software_change ADD custodian VARCHAR(255), ADD custodian_org VARCHAR(255);
+
+CREATE TABLE software_change_history LIKE software_change;
+ALTER TABLE software_change_history CHANGE software_change_key software_change_history_key VARCHAR(50) NOT NULL;
+
+-- Recently opened documents of the computers (history).
+CREATE TABLE recentlylog_history (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  computer_guid VARCHAR(50),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  loginid VARCHAR(255),
+  filename TEXT,
+  filetime VARCHAR(14)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Logons to the computers.
+CREATE TABLE system_audit_log (
+  system_audit_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(50),
+  userid VARCHAR(255),
+  computer_name VARCHAR(255),
+  login_id VARCHAR(255),
+  organization_name VARCHAR(255),
+  org_key VARCHAR(50),
+  audit_date VARCHAR(8),
+  audit_time VARCHAR(6),
+  ip_address VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE system_audit_log_history LIKE system_audit_log;
+ALTER TABLE system_audit_log_history CHANGE system_audit_log_key system_audit_log_history_key VARCHAR(50) NOT NULL;
+
+CREATE TABLE system_change_history LIKE system_change;
+ALTER TABLE system_change_history CHANGE system_change_key system_change_history_key VARCHAR(50) NOT NULL;
+
+-- Computers found running when they should have been shut down.
+CREATE TABLE log_unshutdown_computer (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  computername VARCHAR(255),
+  loginid VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  smartping_datetime VARCHAR(14),
+  org_key VARCHAR(50),
+  ip VARCHAR(255),
+  organization_name VARCHAR(255),
+  userid VARCHAR(255)
+) DEFAULT CHARSET = utf8mb4;
+
+-- Web pages visited on the computers.
+CREATE TABLE IF NOT EXISTS url_audit (
+  url_audit_key VARCHAR(50) NOT NULL PRIMARY KEY
+) DEFAULT CHARSET = utf8mb4;
+ALTER TABLE url_audit
+  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS org_key VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS change_type VARCHAR(50),
+  ADD COLUMN IF NOT EXISTS audit_date VARCHAR(8),
+  ADD COLUMN IF NOT EXISTS audit_time VARCHAR(6),
+  ADD COLUMN IF NOT EXISTS url_address TEXT,
+  ADD COLUMN IF NOT EXISTS url_title TEXT,
+  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS browser VARCHAR(255),
+  ADD COLUMN IF NOT EXISTS browser_version VARCHAR(255);
+
+CREATE TABLE url_audit_history LIKE url_audit;
+ALTER TABLE url_audit_history CHANGE url_audit_key url_audit_history_key VARCHAR(50) NOT NULL;
+
+-- Files uploaded through web pages and backed up by the agents.
+CREATE TABLE web_upload_backup_log (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_guid VARCHAR(50),
+  belbetra_serial VARCHAR(50),
+  computer_name VARCHAR(255),
+  loginid VARCHAR(255),
+  userid VARCHAR(255),
+  organization_name VARCHAR(255),
+  organization_key VARCHAR(50),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  audit_date VARCHAR(17),
+  modify_date VARCHAR(17),
+  browser VARCHAR(255),
+  url_address TEXT,
+  url_title TEXT,
+  filepath TEXT,
+  filebakpath TEXT,
+  filesize BIGINT
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE web_upload_backup_log_history LIKE web_upload_backup_log;

@@ -12,8 +12,7 @@ using BelbeTra.DAL;
 
 using BelbeTraLibrary;
 using BelbeTraLibrary.Commons;
-using BelbeTraLibrary.DBAccess;
-using BelbeTraLibrary.DBAccess.ConnectionStringManager;
+using BelbeTraLibrary.ExtensionMethods;
 using BelbeTraLibrary.Enums;
 
 

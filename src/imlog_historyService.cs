@@ -1,4 +1,3 @@
-using Common;
 using log4net;
 using BelbeTra.DAL;
 using BelbeTra.Entity;
@@ -127,7 +126,7 @@ namespace BelbeTra.BLL
             var DateName = "starttime";
             var LitString = Dcomputer_guid + Dloginid + Dtitle;
 
-            var OrgAuthorityString = SecurityBase.org_auth(mUserKey, isOutLinq: false, tableName: TableName, organizationKeyColumnName: "org_key");
+            var OrgAuthorityString = SecurityBase.org_auth(mUserKey, false, TableName, "org_key");
 
             var selectSqlString = string.Empty;
             selectSqlString += "SELECT ";
@@ -210,7 +209,7 @@ namespace BelbeTra.BLL
             {
                 KeyWord = "(1=1)";
             }
-            var OrgAuthorityString = SecurityBase.org_auth(mUserKey, isOutLinq: false, tableName: TableName, organizationKeyColumnName: "org_key");
+            var OrgAuthorityString = SecurityBase.org_auth(mUserKey, false, TableName, "org_key");
 
             var selectSqlString = string.Empty;
             selectSqlString += "SELECT";
@@ -299,7 +298,7 @@ namespace BelbeTra.BLL
             var TableName = "imlog_history";
             var OutputName = new string[] { "loginid", "imname", "title", "records", "starttime", "endtime" };
             var DateName = "starttime";
-            var OrgAuthorityString = SecurityBase.getBindOrganizationSQLCondition1(mUserKey, isOutLinq: false, tableName: TableName, organizationKeyColumnName: "org_key", securityGroupOrganizationService: sgo);
+            var OrgAuthorityString = SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, TableName, "org_key", sgo);
 
             var StartTime = DateTime.Now;
 

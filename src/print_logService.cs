@@ -162,11 +162,11 @@ namespace BelbeTra.BLL
 
             // Adds the condition that keeps only records from departments this user may see.
             string paramUserId = SecurityBase.getBindOrganizationSQLCondition1(
-                userKey: mUserKey
-                , containsMyOrg: false
-                , dbName: mService
-                , colOrg_key: "org_key"
-                , sgoService: sgo
+                mUserKey
+                , false
+                , mService
+                , "org_key"
+                , sgo
             );
 
             var todayDT = DateTime.Now;
@@ -293,11 +293,11 @@ namespace BelbeTra.BLL
 
 
             string paramUserId = SecurityBase.getBindOrganizationSQLCondition1(
-                userKey: mUserKey
-                , containsMyOrg: false
-                , dbName: mService
-                , colOrg_key: "org_key"
-                , sgoService: sgo
+                mUserKey
+                , false
+                , mService
+                , "org_key"
+                , sgo
             );
 
             var todayDT = DateTime.Now;

@@ -117,7 +117,7 @@ namespace BelbeTra.BLL
             string PrintTimeKey = "print_time";
             // mSC is the department access condition and is appended raw after the date filter, so
             // it must start with AND.
-            string mSC = security_group_organizationService.getBindOrganizationSQLCondition1(mUserKey, false, mAlias, "org_key", sgo);
+            string mSC = SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, mAlias, "org_key", sgo);
 
             // 依 1. 電腦與人員所屬部門樹狀結構, 使用者權限 2. 查詢日期條件 查出要列印的列表
             string mSQLSource = string.Empty;
@@ -233,7 +233,7 @@ namespace BelbeTra.BLL
             string[] mFields = new string[] { "owner", "printer_name", "doc_title", "total_pages", "print_time" };
 
             string PrintTimeKey = "print_time";
-            string mSC = security_group_organizationService.getBindOrganizationSQLCondition1(mUserKey, false, mAlias, "org_key", sgo);
+            string mSC = SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, mAlias, "org_key", sgo);
 
             // 依 1. 電腦與人員所屬部門樹狀結構, 使用者權限 2. 查詢日期條件 查出要列印的列表
             string mSQLSource = string.Empty;

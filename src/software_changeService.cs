@@ -2,7 +2,6 @@ using BelbeTra.DAL;
 using BelbeTra.Entity;
 using BelbeTraLibrary;
 using BelbeTraLibrary.Commons;
-using BelbeTraLibrary.ConfigurationObject;
 using BelbeTraLibrary.Enums;
 using BelbeTraLibrary.ExtensionMethods;
 using System;

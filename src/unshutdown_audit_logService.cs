@@ -1,6 +1,5 @@
 using BelbeTra.DAL;
 using BelbeTra.Entity;
-using BelbeTra.OBI.Framework;
 using BelbeTraLibrary;
 using BelbeTraLibrary.ExtensionMethods;
 using BelbeTraLibrary.Commons;
@@ -13,8 +12,8 @@ using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using Trans = BelbeTra.DAL.Trans;
+using Convert = BelbeTraLibrary.Commons.Convert;
 using Newtonsoft.Json;
-using BelbeTra.OBI.Framework.BC;
 
 namespace BelbeTra.BLL
 {
@@ -65,7 +64,8 @@ namespace BelbeTra.BLL
             IList<unshutdown_audit_log> unshutdownAuditLogList = new List<unshutdown_audit_log>();
             string strSQL = string.Format(@"select serial, ISNULL(belbetra_serial,'') belbetra_serial, 
                         ISNULL(computername,'') computername, ISNULL(loginid,'') loginid, ISNULL(custodian,'') custodian, 
-                        ISNULL(custodian_org,'') custodian_org, ISNULL(smartping_datetime,'') smartping_datetime, ISNULL(org_key,'') org_key
+                        ISNULL(custodian_org,'') custodian_org, ISNULL(smartping_datetime,'') smartping_datetime, ISNULL(org_key,'') org_key,
+                        SUBSTRING(smartping_datetime, 1, 8) AS smartping_date, SUBSTRING(smartping_datetime, 9, 6) AS smartping_time
                         from log_unshutdown_computer where serial in ('{0}') ", JoinSerialKeys(changeKeys));
 
             DataTable dt = conn.GetDataTable(strSQL);

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Data.Common;
 using BelbeTraLibrary;
 using BelbeTraLibrary.Commons;
-using BelbeTraLibrary.Const;
 using BelbeTraLibrary.Enums;
 using BelbeTraLibrary.ExtensionMethods;
 using System.Reflection;

@@ -304,8 +304,9 @@ namespace BelbeTra.DAL
         }
 
         /// <summary>
-        /// Runs the statement: iValue is the count of rows changed; a failure comes back as Error
-        /// with its message instead of an exception.
+        /// Runs the statement: iValue is the count of rows changed and Value stays empty; a failure
+        /// comes back as Error with its message in Value instead of an exception (callers take
+        /// Value as their error message).
         /// </summary>
         public BelbeTraLibrary.Commons.Result ExcuteSQLWithResult(DbCommand cmd, Trans tran = null)
         {
@@ -313,7 +314,6 @@ namespace BelbeTra.DAL
             try
             {
                 result.iValue = ExecuteNonQuery(cmd, tran);
-                result.Value = result.iValue.ToString();
             }
             catch (DbException ex)
             {

@@ -56,5 +56,20 @@ namespace BelbeTraLibrary.Commons
             long result;
             return long.TryParse(ConvertObjToString(value), out result) ? result : defaultValue;
         }
+
+        /// <summary>
+        /// The moment that the text gives: the database's yyyyMMddHHmmss or yyyyMMdd layout, or any
+        /// layout that System.Convert reads.
+        /// </summary>
+        public static System.DateTime ToDateTime(string value)
+        {
+            System.DateTime result;
+            if (value != null && System.DateTime.TryParseExact(value.Trim(), new[] { "yyyyMMddHHmmss", "yyyyMMdd" },
+                System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out result))
+            {
+                return result;
+            }
+            return System.Convert.ToDateTime(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

@@ -10,6 +10,25 @@ namespace BelbeTraLibrary.ExtensionMethods
     public static class ExtensionMethods
     {
         /// <summary>
+        /// The layouts in which the database keeps dates as text.
+        /// </summary>
+        public enum DateTimeStringFormat
+        {
+            /// <summary>yyyyMMddHHmmss</summary>
+            DateTime14,
+            /// <summary>yyyyMMdd</summary>
+            Date8,
+        }
+
+        /// <summary>
+        /// The moment as the database keeps it: yyyyMMddHHmmss, or yyyyMMdd for Date8.
+        /// </summary>
+        public static string FormatString(this DateTime value, DateTimeStringFormat format = DateTimeStringFormat.DateTime14)
+        {
+            return value.ToString(format == DateTimeStringFormat.Date8 ? "yyyyMMdd" : "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// A copy of the item that shares nothing with it (made through JSON).
         /// </summary>
         public static T DeepClone<T>(this T item)

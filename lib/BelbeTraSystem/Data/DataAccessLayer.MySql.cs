@@ -581,6 +581,9 @@ namespace BelbeTraSystem.Data
                     // A call is the name before it and the group together.
                     if (kinds.Count > 0 && kinds[kinds.Count - 1] == 1 && !Keywords.Contains(tokens[tokens.Count - 1]))
                     {
+                        // CHAR(n) and NCHAR(n) give text, as a string literal does.
+                        string name = tokens[tokens.Count - 1].ToUpperInvariant();
+                        kinds[kinds.Count - 1] = name == "CHAR" || name == "NCHAR" ? 2 : 1;
                         tokens[tokens.Count - 1] += group;
                     }
                     else

@@ -253,6 +253,11 @@ namespace BelbeTraSystem.Data
             {
                 return global::System.Enum.ToObject(target, Convert.ToInt32(value));
             }
+            if (target == typeof(DateTime) && value is string)
+            {
+                // The database keeps moments as yyyyMMddHHmmss (or yyyyMMdd) text.
+                return BelbeTraLibrary.Commons.Convert.ToDateTime((string)value);
+            }
             return Convert.ChangeType(value, target);
         }
 
