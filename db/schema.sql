@@ -2697,3 +2697,9 @@ CREATE TABLE web_upload_backup_log (
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE web_upload_backup_log_history LIKE web_upload_backup_log;
+
+-- ==== asset checks ====
+-- The stored date (yyyyMMdd) as the console shows it (yyyy/MM/dd); other text comes back as it is.
+DROP FUNCTION IF EXISTS FormatDate;
+CREATE FUNCTION FormatDate(d VARCHAR(255)) RETURNS VARCHAR(255) DETERMINISTIC
+  RETURN IF(d REGEXP '^[0-9]{8}$', CONCAT(SUBSTRING(d, 1, 4), '/', SUBSTRING(d, 5, 2), '/', SUBSTRING(d, 7, 2)), d);

@@ -502,5 +502,43 @@ namespace BelbeTra.BLL.Tests
         {
             Assert.Equal(mysql, DataAccessLayer.TSqlToMySql(tsql, true));
         }
+    
+        [Fact]
+        public void AssetCheckIsStartedItsItemsCheckedAndDeleted()
+        {
+            string main = Db.NewKey(), name = "Check " + K();
+            var mains = new BelbeTra.BLL.DAO.DataSet1.asset_check_mainDataTable();
+            var m = (BelbeTra.BLL.DAO.DataSet1.asset_check_mainRow)mains.NewRow();
+            m.asset_check_main_key = main; m.asset_check_name = name; m.asset_check_date = "20261201"; m.asset_total_quantity = 2; m.asset_check_quantity = 0;
+            m.asset_finish_date = ""; m.asset_checked = "N"; m.isdelete = 0;
+            mains.Rows.Add(m);
+            var checks = asset_check_mainService.create();
+            Assert.False(checks.insert_asset_check_main(mains).Error);
+            Assert.True(checks.IsAssetCheckMainExist(main));
+
+            var details = new BelbeTra.BLL.DAO.DataSet1.asset_check_detailDataTable();
+            foreach (string audited in new[] { "Y", "N" })
+            {
+                var d = (BelbeTra.BLL.DAO.DataSet1.asset_check_detailRow)details.NewRow();
+                foreach (DataColumn c in details.Columns) { d[c] = c.DataType == typeof(string) ? (object)"" : 0; }
+                d.asset_check_detail_key = Db.NewKey(); d.asset_check_main_key = main; d.isaudit = audited; d.check_date = audited == "Y" ? "20261202" : "";
+                details.Rows.Add(d);
+            }
+            var service = assetCheckServices.create();
+            Assert.False(service.insert_asset_check_detail(details).Error);
+            Assert.Equal(new[] { "N", "Y" }, Rows(service.GetAssetCheckDetail(main)).Select(r => r["selected"].ToString()).OrderBy(x => x));
+            Assert.Equal("2026/12/01", service.GetData(main).Rows[0]["asset_check_date"]);
+            var listed = Rows(service.GetData()).Single(r => r["asset_check_main_key"].ToString() == main);
+            Assert.Equal("2 1", listed["asset_total_quantity"] + " " + listed["asset_check_quantity"]);
+
+            Assert.False(service.Delete(new List<string> { main }).Error);
+            Assert.Empty(Rows(service.GetData()).Where(r => r["asset_check_main_key"].ToString() == main));
+            Assert.False(checks.delete_asset_check_main(main).Error);
+
+            string k = K();
+            assets counted = Asset("Counted" + k, Db.Org("Org " + k), Type("T" + k), "ASSET_STATUS_IDLE");
+            DataRow item = Rows(service.GetAssetCheckCreateAssetData("")).Single(r => r["product_serial"].ToString() == counted.asset_key);
+            Assert.Equal(new object[] { "Counted" + k, Lng.getString("ASSET_STATUS_IDLE"), "Org " + k }, new[] { item["product_name"], item["status_name"], item["org_name"] });
+        }
     }
 }

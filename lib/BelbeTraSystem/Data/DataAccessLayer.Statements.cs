@@ -58,6 +58,19 @@ ELSE INSERT INTO policy_apply_history (policy_apply_history_key, item_key, deny_
 ORDER BY create_date DESC, create_time DESC", (policyKey ?? string.Empty).Replace("'", "''"));
         }
 
+        /// <summary>
+        /// An INSERT for each row of the table, as BaseService.GetInsertSql writes one row.
+        /// </summary>
+        public StringBuilder GetInsertSQL(global::System.Data.DataTable table)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (global::System.Data.DataRow row in table.Rows)
+            {
+                sb.Append(BelbeTra.BLL.BaseService.GetInsertSql(row));
+            }
+            return sb;
+        }
+
         private static string KeyList(string keys)
         {
             return (keys ?? string.Empty).Replace("'", "''").Replace(",", "','");
