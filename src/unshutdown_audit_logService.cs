@@ -64,8 +64,7 @@ namespace BelbeTra.BLL
             IList<unshutdown_audit_log> unshutdownAuditLogList = new List<unshutdown_audit_log>();
             string strSQL = string.Format(@"select serial, ISNULL(belbetra_serial,'') belbetra_serial, 
                         ISNULL(computername,'') computername, ISNULL(loginid,'') loginid, ISNULL(custodian,'') custodian, 
-                        ISNULL(custodian_org,'') custodian_org, ISNULL(smartping_datetime,'') smartping_datetime, ISNULL(org_key,'') org_key,
-                        SUBSTRING(smartping_datetime, 1, 8) AS smartping_date, SUBSTRING(smartping_datetime, 9, 6) AS smartping_time
+                        ISNULL(custodian_org,'') custodian_org, ISNULL(smartping_datetime,'') smartping_datetime, ISNULL(org_key,'') org_key
                         from log_unshutdown_computer where serial in ('{0}') ", JoinSerialKeys(changeKeys));
 
             DataTable dt = conn.GetDataTable(strSQL);
@@ -80,8 +79,6 @@ namespace BelbeTra.BLL
                 ual.custodian = dr["custodian"].ToString();
                 ual.custodian_org = dr["custodian_org"].ToString();
                 ual.smartping_datetime = Convert.ToDateTime(dr["smartping_datetime"].ToString());
-                ual.smartping_date = dr["smartping_date"].ToString();
-                ual.smartping_time = dr["smartping_time"].ToString();
                 ual.org_key = dr["org_key"].ToString();
                 unshutdownAuditLogList.Add(ual);
             }
