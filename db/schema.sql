@@ -1846,43 +1846,100 @@ CREATE TABLE statics_warranty (
   expired_count INT
 ) DEFAULT CHARSET = utf8mb4;
 
--- Logs that the statistics details read; the audit logs define them too, so each is made only
--- where missing and gets only the columns it lacks.
-CREATE TABLE IF NOT EXISTS appusage (
-  `serial` VARCHAR(50) NOT NULL PRIMARY KEY
+-- Logs that the statistics details and the audit logs both read.
+CREATE TABLE appusage (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  belbetra_serial VARCHAR(50),
+  uses_date VARCHAR(14),
+  computer_guid VARCHAR(50),
+  computer_name VARCHAR(255),
+  organization_key VARCHAR(50),
+  organization_name VARCHAR(255),
+  userid VARCHAR(255),
+  loginid VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  isgreensoftware VARCHAR(1),
+  process VARCHAR(255),
+  process_path TEXT,
+  windowcaption TEXT,
+  description TEXT,
+  alltime INT,
+  activetime INT,
+  publisher VARCHAR(255),
+  product VARCHAR(255),
+  version VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
-ALTER TABLE appusage
-  ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS uses_date VARCHAR(14);
 
-CREATE TABLE IF NOT EXISTS files_audit_log (
-  files_audit_log_key VARCHAR(50) NOT NULL PRIMARY KEY
+CREATE TABLE files_audit_log (
+  files_audit_log_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_name VARCHAR(255),
+  affect_file TEXT,
+  audit_action VARCHAR(50),
+  affect_date VARCHAR(8),
+  affect_time VARCHAR(6),
+  computer_guid VARCHAR(50),
+  org_key VARCHAR(50),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  userid VARCHAR(255),
+  ip VARCHAR(255),
+  loginid VARCHAR(255),
+  organization_name VARCHAR(255),
+  rule_name VARCHAR(255),
+  audit_type VARCHAR(50),
+  audit_mode VARCHAR(50),
+  audit_value TEXT,
+  affect_filepath TEXT,
+  affect_filesize BIGINT,
+  affect_filetype VARCHAR(50),
+  affectuser VARCHAR(255),
+  process VARCHAR(255),
+  extstorname VARCHAR(255),
+  extstorusbid VARCHAR(255),
+  uncpath TEXT,
+  drivetype VARCHAR(50),
+  belbetra_serial VARCHAR(50),
+  affect_file_unicode TEXT,
+  affect_filepath_unicode TEXT
 ) DEFAULT CHARSET = utf8mb4;
-ALTER TABLE files_audit_log
-  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS affect_file TEXT,
-  ADD COLUMN IF NOT EXISTS audit_action VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS affect_date VARCHAR(8),
-  ADD COLUMN IF NOT EXISTS affect_time VARCHAR(6);
 
-CREATE TABLE IF NOT EXISTS imlog (
-  `serial` VARCHAR(50) NOT NULL PRIMARY KEY
+CREATE TABLE imlog (
+  serial VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_name VARCHAR(255),
+  imname VARCHAR(255),
+  starttime VARCHAR(14),
+  endtime VARCHAR(14),
+  records LONGTEXT,
+  computer_guid VARCHAR(50),
+  userid VARCHAR(255),
+  loginid VARCHAR(255),
+  organization_name VARCHAR(255),
+  org_key VARCHAR(50),
+  title VARCHAR(255),
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  belbetra_serial VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
-ALTER TABLE imlog
-  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS imname VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS starttime VARCHAR(14),
-  ADD COLUMN IF NOT EXISTS endtime VARCHAR(14),
-  ADD COLUMN IF NOT EXISTS records LONGTEXT;
 
-CREATE TABLE IF NOT EXISTS url_audit (
-  url_audit_key VARCHAR(50) NOT NULL PRIMARY KEY
+CREATE TABLE url_audit (
+  url_audit_key VARCHAR(50) NOT NULL PRIMARY KEY,
+  computer_name VARCHAR(255),
+  url_address TEXT,
+  audit_date VARCHAR(8),
+  audit_time VARCHAR(6),
+  computer_guid VARCHAR(50),
+  userid VARCHAR(255),
+  loginid VARCHAR(255),
+  organization_name VARCHAR(255),
+  org_key VARCHAR(50),
+  change_type VARCHAR(50),
+  url_title TEXT,
+  custodian VARCHAR(255),
+  custodian_org VARCHAR(255),
+  browser VARCHAR(255),
+  browser_version VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
-ALTER TABLE url_audit
-  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS url_address TEXT,
-  ADD COLUMN IF NOT EXISTS audit_date VARCHAR(8),
-  ADD COLUMN IF NOT EXISTS audit_time VARCHAR(6);
 
 -- The warranty statistics read the asset's warranty date (yyyyMMdd), order number, memo and status.
 ALTER TABLE assets
@@ -2216,27 +2273,6 @@ CREATE TABLE IF NOT EXISTS itmonitor_log (
   audit_data TEXT
 ) DEFAULT CHARSET = utf8mb4;
 
-CREATE TABLE IF NOT EXISTS appusage (
-  `serial` VARCHAR(50) NOT NULL PRIMARY KEY
-) DEFAULT CHARSET = utf8mb4;
-ALTER TABLE appusage
-  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS organization_key VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS isgreensoftware VARCHAR(1),
-  ADD COLUMN IF NOT EXISTS process VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS process_path TEXT,
-  ADD COLUMN IF NOT EXISTS windowcaption TEXT,
-  ADD COLUMN IF NOT EXISTS `description` TEXT,
-  ADD COLUMN IF NOT EXISTS alltime INT,
-  ADD COLUMN IF NOT EXISTS activetime INT,
-  ADD COLUMN IF NOT EXISTS uses_date VARCHAR(14);
 
 CREATE TABLE IF NOT EXISTS recentlylog (
   `serial` VARCHAR(50) NOT NULL PRIMARY KEY
@@ -2398,33 +2434,9 @@ CREATE TABLE IF NOT EXISTS cpe_export_list (
 -- table that takes its rows by INSERT ... SELECT * (or a SELECT without a column list) holds the
 -- same columns in the same order as its live table. Dates and times are yyyyMMdd / HHmmss /
 -- yyyyMMddHHmmss text. The logs that the statistics also read (appusage, files_audit_log, imlog,
--- url_audit) are made only where missing and get only the columns they lack.
+-- url_audit) stand with the violation logs above.
 
--- Use of programs: seconds run and active.
-CREATE TABLE IF NOT EXISTS appusage (
-  serial VARCHAR(50) NOT NULL PRIMARY KEY
-) DEFAULT CHARSET = utf8mb4;
-ALTER TABLE appusage
-  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS organization_key VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS isgreensoftware VARCHAR(1),
-  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS process VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS process_path TEXT,
-  ADD COLUMN IF NOT EXISTS publisher VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS product VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS `version` VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS windowcaption TEXT,
-  ADD COLUMN IF NOT EXISTS `description` TEXT,
-  ADD COLUMN IF NOT EXISTS alltime INT,
-  ADD COLUMN IF NOT EXISTS activetime INT,
-  ADD COLUMN IF NOT EXISTS uses_date VARCHAR(14);
-
+-- The history of appusage.
 CREATE TABLE appusage_history LIKE appusage;
 
 -- Audited e-mails and their attachments.
@@ -2446,64 +2458,11 @@ CREATE TABLE email_audit_attach (
   attach_file LONGBLOB
 ) DEFAULT CHARSET = utf8mb4;
 
--- File actions that the file audit rules of the policies recorded.
-CREATE TABLE IF NOT EXISTS files_audit_log (
-  files_audit_log_key VARCHAR(50) NOT NULL PRIMARY KEY
-) DEFAULT CHARSET = utf8mb4;
-ALTER TABLE files_audit_log
-  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS org_key VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS ip VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS rule_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS audit_type VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS audit_action VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS audit_mode VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS audit_value TEXT,
-  ADD COLUMN IF NOT EXISTS affect_file TEXT,
-  ADD COLUMN IF NOT EXISTS affect_date VARCHAR(8),
-  ADD COLUMN IF NOT EXISTS affect_time VARCHAR(6),
-  ADD COLUMN IF NOT EXISTS affect_filepath TEXT,
-  ADD COLUMN IF NOT EXISTS affect_filesize BIGINT,
-  ADD COLUMN IF NOT EXISTS affect_filetype VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS affectuser VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS process VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS extstorname VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS extstorusbid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS uncpath TEXT,
-  ADD COLUMN IF NOT EXISTS drivetype VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS affect_file_unicode TEXT,
-  ADD COLUMN IF NOT EXISTS affect_filepath_unicode TEXT;
-
+-- The history of files_audit_log.
 CREATE TABLE files_audit_log_history LIKE files_audit_log;
 ALTER TABLE files_audit_log_history CHANGE files_audit_log_key files_audit_log_history_key VARCHAR(50) NOT NULL;
 
--- Instant messenger conversations.
-CREATE TABLE IF NOT EXISTS imlog (
-  serial VARCHAR(50) NOT NULL PRIMARY KEY
-) DEFAULT CHARSET = utf8mb4;
-ALTER TABLE imlog
-  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS org_key VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS starttime VARCHAR(14),
-  ADD COLUMN IF NOT EXISTS endtime VARCHAR(14),
-  ADD COLUMN IF NOT EXISTS records LONGTEXT,
-  ADD COLUMN IF NOT EXISTS imname VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS title VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS belbetra_serial VARCHAR(50);
-
+-- The history of imlog.
 CREATE TABLE imlog_history LIKE imlog;
 
 -- Agents removed from and installed on the computers, the files they hand out and the file
@@ -2650,27 +2609,7 @@ CREATE TABLE log_unshutdown_computer (
   userid VARCHAR(255)
 ) DEFAULT CHARSET = utf8mb4;
 
--- Web pages visited on the computers.
-CREATE TABLE IF NOT EXISTS url_audit (
-  url_audit_key VARCHAR(50) NOT NULL PRIMARY KEY
-) DEFAULT CHARSET = utf8mb4;
-ALTER TABLE url_audit
-  ADD COLUMN IF NOT EXISTS computer_guid VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS userid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS computer_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS loginid VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS organization_name VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS org_key VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS change_type VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS audit_date VARCHAR(8),
-  ADD COLUMN IF NOT EXISTS audit_time VARCHAR(6),
-  ADD COLUMN IF NOT EXISTS url_address TEXT,
-  ADD COLUMN IF NOT EXISTS url_title TEXT,
-  ADD COLUMN IF NOT EXISTS custodian VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS custodian_org VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS browser VARCHAR(255),
-  ADD COLUMN IF NOT EXISTS browser_version VARCHAR(255);
-
+-- The history of url_audit.
 CREATE TABLE url_audit_history LIKE url_audit;
 ALTER TABLE url_audit_history CHANGE url_audit_key url_audit_history_key VARCHAR(50) NOT NULL;
 

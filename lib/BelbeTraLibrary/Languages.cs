@@ -76,7 +76,7 @@ namespace BelbeTraLibrary
         /// </summary>
         public string getUserString(string key, string defaultText)
         {
-            return Contains(key) ? getString(key) : defaultText;
+            return getString(key, defaultText);
         }
     }
 }

@@ -267,9 +267,6 @@ namespace BelbeTraSystem.Data
         public int CommandTimeout { get; set; }
 
         /// <summary>
-        /// The first column of the first row as text in Value; a failure comes back as Error with its message.
-        /// </summary>
-        /// <summary>
         /// The first column of the first row as text; no row gives an empty string.
         /// </summary>
         public string ExecuteScalar_String(string sql)
@@ -281,6 +278,9 @@ namespace BelbeTraSystem.Data
             }
         }
 
+        /// <summary>
+        /// The first column of the first row as text in Value; a failure comes back as Error with its message.
+        /// </summary>
         public Result ExecuteResultScalar_String(string sql)
         {
             Result result = new Result { Error = false, Value = string.Empty };
@@ -426,10 +426,6 @@ namespace BelbeTraSystem.Data
         }
 
         /// <summary>
-        /// One parameter (name, type and size, no value) for each distinct placeholder name, in the
-        /// order of first appearance.
-        /// </summary>
-        /// <summary>
         /// As getParameterInfoFromSQLCmd(template); keyParameters marks the uniqueidentifier
         /// placeholders as keys, which this schema keeps as text on MySQL as on SQL Server, so they
         /// take their values as Guids either way.
@@ -439,6 +435,10 @@ namespace BelbeTraSystem.Data
             return getParameterInfoFromSQLCmd(template);
         }
 
+        /// <summary>
+        /// One parameter (name, type and size, no value) for each distinct placeholder name, in the
+        /// order of first appearance.
+        /// </summary>
         public List<DbParameter> getParameterInfoFromSQLCmd(string template)
         {
             CheckPlaceholders(template);
