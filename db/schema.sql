@@ -1045,7 +1045,8 @@ CREATE TABLE usb_device (
   name VARCHAR(255),
   usbid VARCHAR(255),
   description TEXT,
-  belbetra_serial VARCHAR(50)
+  belbetra_serial VARCHAR(50),
+  computer_guid VARCHAR(50)
 ) DEFAULT CHARSET = utf8mb4;
 
 CREATE TABLE nic_white_list (
@@ -1213,7 +1214,7 @@ CREATE TABLE policy (
   policy_name VARCHAR(255),
   apply_by INT,
   gateways VARCHAR(8000),
-  ssid_key VARCHAR(50),
+  ssid_key TEXT,
   memo TEXT,
   deny_cd VARCHAR(1),
   deny_floppy VARCHAR(1),
@@ -1329,10 +1330,11 @@ CREATE TABLE policy (
   wifi_location_control VARCHAR(1),
   item_key VARCHAR(50),
   deny_communicate_com_limited VARCHAR(1),
-  whitelist_key VARCHAR(255),
+  whitelist_key TEXT,
   deny_msn_transfer_mode VARCHAR(255),
   deny_print_to_software VARCHAR(255),
-  modify_history TEXT
+  modify_history TEXT,
+  apply_computer TEXT
 ) DEFAULT CHARSET = utf8mb4;
 
 -- The policy applied to each computer, user or organization.

@@ -121,9 +121,20 @@ namespace BelbeTra.BLL.Tests
         [Theory]
         [InlineData("select substring (r, 0, charindex(char(13)+char(10), r)) as s from t", "select SUBSTRING(r, 1, (LOCATE(CONCAT(char(13), char(10)), r)) - 1) as s from t")]
         [InlineData("select charindex('a', b, 2), NCHAR(9) + x, CAST(y AS CHAR(3)) from t", "select LOCATE('a', b, 2), CONCAT(NCHAR(9), x), CAST(y AS CHAR(3)) from t")]
+        [InlineData("order by (l.audit_date+audit_time) desc, total_pages + flow_in, audit_date + 1", "order by (CONCAT(l.audit_date, audit_time)) desc, total_pages + flow_in, audit_date + 1")]
         public void Translates_the_tsql_of_the_logs(string tsql, string mysql)
         {
             Assert.Equal(mysql, BelbeTraSystem.Data.DataAccessLayer.TSqlToMySql(tsql, true));
+        }
+
+        [Fact]
+        public void Logs_are_listed_newest_first_across_days()
+        {
+            string tag = NewTag(), older = Db.NewKey(), newer = Db.NewKey();
+            Db.Insert("url_audit", ("url_audit_key", older), ("computer_name", tag), ("audit_date", DateTime.Today.AddDays(-1).ToString("yyyyMMdd")), ("audit_time", "235959"));
+            Db.Insert("url_audit", ("url_audit_key", newer), ("computer_name", tag), ("audit_date", Day), ("audit_time", "000001"));
+            var rows = new url_auditService().GetUrlAudits("computer_name", tag, "").Rows.Cast<DataRow>();
+            Assert.Equal(new[] { newer, older }, rows.Select(r => r["url_audit_key"].ToString()));
         }
 
         public static IEnumerable<object[]> Listed()

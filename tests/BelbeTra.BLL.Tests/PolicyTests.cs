@@ -106,6 +106,22 @@ namespace BelbeTra.BLL.Tests
         }
 
         [Fact]
+        public void DeviceDenyBlockListsTheChosenDevicesWithTheirDetails()
+        {
+            string key = NewPolicy("Devices " + Db.NewKey().Substring(0, 6));
+            string usb1 = Db.NewKey(), usb2 = Db.NewKey(), portable = Db.NewKey();
+            Db.Run(string.Format("insert into usb_device(serial,name,usbid) values('{0}','Stick A','VID_1'),('{1}','Stick B','VID_2')", usb1, usb2));
+            Db.Run(string.Format("insert into policy_usb_devices(policy_key,usb_key,read_only) values('{0}','{1}','Y'),('{0}','{2}','N')", key, usb1, usb2));
+            Db.Run(string.Format("insert into invdevwhite(serial,name,hardwareid,mfg) values('{0}','Phone','USB-VID_9','Maker')", portable));
+            Db.Run(string.Format("insert into policy_portable_devices(serial,policy_key,portable_devices_key) values('{0}','{1}','{2}')", Db.NewKey(), key, portable));
+
+            var deny = PolicyApplyMulti.create().getDefaultDeviceDeny(key);
+            Assert.Equal(new[] { "Stick A:Y", "Stick B:N" }, deny.deny_usb_devicesLst.Select(d => d.name + ":" + d.read_only));
+            var phone = deny.portable_devicesLst.Single();
+            Assert.Equal(new[] { "Phone", "USB-VID_9", "Maker" }, new[] { phone.name, phone.hardwareid, phone.mfg });
+        }
+
+        [Fact]
         public void PriorityIsReplacedPerItemAndDeleted()
         {
             string computer = ComputerSerial(), first = Db.NewKey(), second = Db.NewKey();
@@ -144,10 +160,13 @@ namespace BelbeTra.BLL.Tests
             changed.deny_usb_devices = usb1 + "," + usb2;
             changed.url_key = url;
             changed.is_default = "Y";
+            // Key lists longer than one key, and the computers the policy is applied to.
+            changed.ssid_key = Db.NewKey() + "," + Db.NewKey();
+            changed.whitelist_key = string.Join(",", Enumerable.Range(0, 8).Select(i => Db.NewKey()));
             var usb = new List<BelbeTra.Entity.PolicyEntities.UsbDevicesClass> { new BelbeTra.Entity.PolicyEntities.UsbDevicesClass { serial = usb2, read_only = "Y" } };
             var watermark = new BelbeTra.Entity.PolicyEntities.PolicyScrWaterMarkSettings { psw = new BelbeTra.Entity.policy_src_watermark { policy_key = key }, LstPolicyScrWaterMarkApp = new List<BelbeTra.Entity.scr_watermark_app>() };
             var backup = new BelbeTra.Entity.PolicyEntities.PolicyWebUploadBackupSettings { pwub = new BelbeTra.Entity.policy_web_upload_backup { policy_key = key }, LstPolicyWebUploadBackupWhiteList = new List<BelbeTra.Entity.web_upload_backup_whitelist>() };
-            var result = service.Save_policy(stored, changed, new List<BelbeTra.Entity.policy_audit_files_detail1>(), usb, new System.Data.DataTable(), string.Empty,
+            var result = service.Save_policy(stored, changed, new List<BelbeTra.Entity.policy_audit_files_detail1>(), usb, new System.Data.DataTable(), "PC-ONE,PC-TWO",
                 new System.Data.DataTable(), null, null, new Dictionary<string, BelbeTra.Entity.policy_deny_im_transfer>(),
                 new List<BelbeTra.Entity.PolicyEntities.application_inheritance_group1>(), new List<string>(), null, null, watermark,
                 new List<BelbeTra.Entity.water_mark_exception>(), new List<BelbeTra.Entity.vpn>(), backup);
@@ -157,6 +176,9 @@ namespace BelbeTra.BLL.Tests
             Assert.Equal("N", devices.Single(d => d.usb_key == usb1).read_only);
             Assert.Equal("Y", devices.Single(d => d.usb_key == usb2).read_only);
             Assert.Equal(url, new policy_urlService().GetPloicyItemsBySerialForEntity(key).Single().url_key);
+            Assert.Equal(changed.ssid_key, service.GetPloicyBySerialForEntity(key).Single().ssid_key);
+            Assert.Equal(8, SQL.getDAL().GetRecord(string.Format("select whitelist_key from policy_web_upload_whitelist where policy_key='{0}'", key)).Count);
+            Assert.Equal("PC-ONE,PC-TWO", SQL.getDAL().GetRecord(string.Format("select apply_computer from policy where serial='{0}'", key)).Single());
             Assert.Equal(key, service.GetDefaultPolicyKey("N"));
             Assert.Equal("N", service.GetPloicyBySerialForEntity(other).Single().is_default);
         }

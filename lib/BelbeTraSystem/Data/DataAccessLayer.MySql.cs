@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using BelbeTra.DAL;
 
 namespace BelbeTraSystem.Data
 {
@@ -530,9 +532,53 @@ namespace BelbeTraSystem.Data
             "IS", "NULL", "LIKE", "SET", "VALUES", "BY", "ORDER", "GROUP", "HAVING", "JOIN", "UNION", "DISTINCT",
         };
 
+        private static Dictionary<string, bool> columnIsText;
+
+        /// <summary>
+        /// Each column name of the configured database, read once from its catalogue: true when
+        /// every column of that name is text, false when one is not.
+        /// </summary>
+        private static Dictionary<string, bool> ColumnIsText
+        {
+            get
+            {
+                if (columnIsText == null)
+                {
+                    Dictionary<string, bool> columns = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+                    using (DbConnection connection = ConnectionManager.CreateConnection())
+                    using (DbCommand cmd = connection.CreateCommand())
+                    {
+                        connection.Open();
+                        cmd.CommandText = @"SELECT COLUMN_NAME, MIN(DATA_TYPE IN ('char', 'varchar', 'tinytext', 'text', 'mediumtext', 'longtext'))
+FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() GROUP BY COLUMN_NAME";
+                        using (DbDataReader reader = cmd.ExecuteReader())
+                        {
+                            while (reader.Read())
+                            {
+                                columns[reader.GetString(0)] = Convert.ToInt32(reader.GetValue(1)) == 1;
+                            }
+                        }
+                    }
+                    columnIsText = columns;
+                }
+                return columnIsText;
+            }
+        }
+
+        /// <summary>
+        /// Whether the operand is a column that the catalogue knows: as text (true) or not (false).
+        /// </summary>
+        private static bool? IsTextColumn(string operand)
+        {
+            bool text;
+            string name = operand.Substring(operand.LastIndexOf('.') + 1).Trim('`');
+            return IsWordStart(name, 0) && ColumnIsText.TryGetValue(name, out text) ? text : (bool?)null;
+        }
+
         /// <summary>
         /// T-SQL joins text with '+'; in MySQL '+' only adds numbers. A chain of operands joined by
-        /// '+' in which a string literal stands becomes CONCAT(...), at every parenthesis level.
+        /// '+' in which a string literal stands, or a text column and neither a number nor a column
+        /// that is not text, becomes CONCAT(...), at every parenthesis level.
         /// </summary>
         private static string ConcatStrings(string sql)
         {
@@ -622,6 +668,7 @@ namespace BelbeTraSystem.Data
                     List<string> operands = new List<string> { tokens[t] };
                     bool text = kinds[t] == 2;
                     int next = t + 1;
+                    bool? column = null;
                     while (true)
                     {
                         int plus = next;
@@ -634,7 +681,15 @@ namespace BelbeTraSystem.Data
                         text |= kinds[operand] == 2;
                         next = operand + 1;
                     }
-                    if (operands.Count > 1 && text)
+                    if (operands.Count > 1 && !text)
+                    {
+                        foreach (string operand in operands)
+                        {
+                            bool? isText = char.IsDigit(operand[0]) ? false : IsTextColumn(operand);
+                            column = column == false || isText == null ? column : isText;
+                        }
+                    }
+                    if (operands.Count > 1 && (text || column == true))
                     {
                         sb.Append("CONCAT(").Append(string.Join(", ", operands)).Append(')');
                     }
