@@ -28,7 +28,7 @@ namespace BelbeTra.BLL.Tests
             DataRow first = rows.Rows.Cast<DataRow>().Single(r => r["operate"].ToString() == manage_changeService.CONSOLE_LOG_CHANGE_TYPE_COMMON_ADDNEW);
             Assert.Equal("C:\\Temp\\it's.txt", first["computer_guid"]);
             Assert.Equal(org, first["org_key"]);
-            Assert.Equal(manage_changeService.CONSOLE_LOG_CHANGE_TYPE_AP_LIST, first["fchange_type"]);
+            Assert.Equal("Application list", first["fchange_type"]);
             string key = first["manage_change_key"].ToString();
 
             List<manage_change> found = log.Search(DateTime.Today, DateTime.Today, 1, 100, "administrator_user_key", new security_group_organizationService(), new BelbeTraLibrary.Languages())
@@ -60,6 +60,16 @@ namespace BelbeTra.BLL.Tests
                 tran.Commit();
             }
             Assert.Equal(0, log.Deletemanage_change(other, out error));
+        }
+
+        [Fact]
+        public void Console_log_names_the_change_type_and_operation_in_English()
+        {
+            manage_changeService log = manage_changeService.create();
+            string login = "names-" + Db.NewKey().Substring(0, 6);
+            log.LogConsoleAction(login, "", manage_changeService.CONSOLE_LOG_CHANGE_TYPE_AUTH_MGR, manage_changeService.CONSOLE_LOG_CHANGE_TYPE_COMMON_EDIT);
+            DataRow row = log.GetManageChanges("login_id", login, "", new BelbeTra.Common.Language()).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { "Permission management", "Edit" }, new[] { row["fchange_type"], row["foperate"] });
         }
 
         [Fact]
