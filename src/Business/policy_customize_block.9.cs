@@ -8,6 +8,7 @@ using BelbeTra.Entity;
 using BelbeTra.DAL;
 using BelbeTraSystem.Data;
 using BelbeTraLibrary.Commons;
+using BelbeTraLibrary.ExtensionMethods;
 using BelbeTraSystem.Struct;
 using Result = BelbeTraSystem.Struct.Result;
 using BelbeTraLibrary.Enums;
@@ -478,11 +479,11 @@ where {2} in ('{3}')";
                 // key that differs only in case would be found in the first group and missed in
                 // the second.
                 _lstn_policy_src_watermark = lst_tmp_policy_src_watermark.Where(i => i.policy_key.ToLower() == p_key.ToLower()).ToList();
-                if (_lstn_policy_src_watermark.Count > 0) { _psw = _lstn_policy_src_watermark[0]; }
+                if (_lstn_policy_src_watermark.Count > 0) { _psw = _lstn_policy_src_watermark[0].DeepClone(); }
                 _lstn_policy_src_watermark_app = lst_tmp_policy_src_watermark_app.Where(i => i.policy_key.ToLower() == p_key.ToLower()).ToList();
 
                 _lstn_policy_web_upload_backup = lst_tmp_policy_web_upload_backup.Where(i => i.policy_key.ToLower() == p_key.ToLower()).ToList();
-                if (_lstn_policy_web_upload_backup.Count > 0) { _pwub = _lstn_policy_web_upload_backup[0]; }
+                if (_lstn_policy_web_upload_backup.Count > 0) { _pwub = _lstn_policy_web_upload_backup[0].DeepClone(); }
                 _lstn_policy_web_upload_backup_whitelist = lst_tmp_policy_web_upload_backup_whitelist.Where(i => i.policy_key.ToLower() == p_key.ToLower()).ToList();
 
                 _lstn_policy_deny_app1 = lst_tmp_policy_policy_deny_app.Where(i => i.policy_key == p_key && i.type.Equals((byte)1)).ToList();

@@ -937,6 +937,7 @@ namespace BelbeTra.BLL.DAO
 
 			if (Num >= 1)
 			{
+                sql = sql.Substring(0, sql.Length - 1);
                 this.sql += "  where asset_check_detail_key = '" + this._asset_check_detail_key + "'   ;";
             }
             return sql;

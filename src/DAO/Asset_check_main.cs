@@ -445,6 +445,8 @@ namespace BelbeTra.BLL.DAO
 			}
 
 			if (j >= 1)
+				sql = sql.Substring(0, sql.Length - 1);
+			if (j >= 1)
 				sql = sql + "  where asset_check_main_key = '" + _asset_check_main_key +"'   ;";
 
 		  return sql;

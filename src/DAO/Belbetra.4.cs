@@ -619,7 +619,8 @@ public partial class Belbetra : IData {
 		// returns null, and string concatenation turns it into nothing, giving computer_guid = ''.
 		if (flag>=1) { 
 			// The key literal has no N prefix, unlike the SET values. Each SET entry ends in a
-			// comma, so the text placed right before this clause is the last column's comma.
+			// comma, so the last column's comma is cut before this clause.
+			sql = sql.Substring(0,sql.Length-1);
 			sql+= "  where computer_guid = '"+EscapeSqlLiteral(_computer_guid)+"'   ;";
 		} ;
 		// With no fields set, flag stays 0 and the result is only "Update belbetra set " with no

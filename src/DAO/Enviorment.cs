@@ -367,6 +367,7 @@ public string Condition = String.Empty;
 
 			if (isUpdate >= 1)
 			{
+				sql = sql.Substring(0, sql.Length - 1);
 				sql = sql + "  where serial = '" + _serial + "'   ;";
 			}
 				

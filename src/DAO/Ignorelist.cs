@@ -256,6 +256,7 @@ namespace BelbeTra.BLL.DAO
 			}
 
 			if(flag >= 1 ){
+				sql = sql.Substring(0,sql.Length-1);
 				sql = sql + "  where computername = '"+_computername+"'   ;";
 			}
 

@@ -290,6 +290,7 @@ namespace BelbeTra.BLL.DAO {
             }
 
             if (iUpdate >= 1) {
+                sql = sql.Substring(0, sql.Length - 1);
                 sql = sql + "  where serial = '" + _serial + "'   ;";
             }
             return sql;

@@ -418,6 +418,7 @@ namespace BelbeTra.BLL.DAO
                         }
                         if (i >= 1)
                         {
+                                sql=sql.Substring(0, sql.Length - 1);
                                 sql = sql + "  where serial = '" + _serial + "'   ;";
                         }
                         return sql;

@@ -186,6 +186,7 @@ namespace BelbeTra.BLL.DAO
 			}
 			if(iFlag >=1)
 			{
+				sql = sql.Substring(0 , sql.Length-1);
 				sql = sql + "  where serial = '" + _serial + "'   ;";
 			}	
 			return sql;

@@ -291,6 +291,8 @@ namespace BelbeTra.BLL.DAO
 			}
 
 			if(Conditions >= 1)
+				{sql = sql.Substring(0,sql.Length-1);}
+			if(Conditions >= 1)
                 { sql = sql + "  where serial = '" + _serial + "'   ;"; }
             return sql;
 	

@@ -377,6 +377,7 @@ namespace BelbeTra.BLL.DAO
             {
 
 
+                sql = sql.Substring(0, sql.Length - 1);
                 //add where condition to query string
                 sql = sql + "  where serial = '" + _serial + "'   ;";
 

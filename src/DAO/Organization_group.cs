@@ -681,6 +681,7 @@ namespace BelbeTra.BLL.DAO
 			
 			if (i >= 1)
 			{
+				sql = sql.Substring(0, sql.Length - 1);
 				sql = sql + "  where org_key = '" + _org_key + "'   ;";
 			}
 			

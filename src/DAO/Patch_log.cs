@@ -417,6 +417,8 @@ namespace BelbeTra.BLL.DAO
 				intFieldCount++;
 			}
 			if(intFieldCount>=1)
+			sql=sql.Substring(0,sql.Length-1);
+			if(intFieldCount>=1)
 			sql=sql+"  where patch_log_key = '"+_patch_log_key+"'   ;";
 			return sql;
 		}

@@ -381,6 +381,7 @@ namespace BelbeTra.BLL.DAO
 			}
 
 			if(iField >= 1){
+				sql = sql.Substring(0,sql.Length-1);
 				sql = sql +  "  where patch_log_detail_key = '" + _patch_log_detail_key + "'   ;";
 			}
 			return sql;

@@ -517,6 +517,7 @@ namespace BelbeTra.BLL.DAO
 			}
 			if (iFlag >= 1)
 			{
+				sql = sql.Substring(0, sql.Length - 1);
 				sql = sql + "  where print_log_history_key = '" + _print_log_history_key + "'   ;";
 			}
 

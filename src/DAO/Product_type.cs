@@ -385,6 +385,7 @@ namespace BelbeTra.BLL.DAO
             }
             if (cntc >= 1)
             {
+                sql = sql.Substring(0, sql.Length - 1);
                 sql = sql + "  where product_type_key = '" + _product_type_key + "'   ;";
 
             }

@@ -457,6 +457,8 @@ namespace BelbeTra.BLL.DAO{
 				sql+="N'"+_time_format+"'"+",";
 				colcheck++;
 			}
+			if(colcheck >= 1)
+				sql=sql.Substring(0,sql.Length-1);
 			if(colcheck >= 1)	
 				sql = sql + "  where computer_guid = '" + _computer_guid + "'   ;";
 			return sql;

@@ -272,6 +272,7 @@ namespace BelbeTra.BLL.DAO
 			}
 			if( i >= 1 ) 
             {
+                sql = sql.Substring(0,sql.Length-1);
                 sql = sql + "  where serial = '" + _serial + "'   ;";
             }
 						

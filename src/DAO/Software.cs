@@ -396,6 +396,7 @@ namespace BelbeTra.BLL.DAO
 
             if (i >= 1)
             {
+                sql = sql.Substring(0, sql.Length - 1);
                 sql = sql + "  where serial = '" + this._serial + "'   ;";
             }
             return sql;

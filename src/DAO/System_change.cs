@@ -674,6 +674,7 @@ namespace BelbeTra.BLL.DAO
 
 			if (columnsUpdate >= 1)
 			{
+				sql = sql.Substring(0, sql.Length - 1);
 				// record updating SQL code
 				sql = sql  + "  where system_change_key = '"+ _system_change_key +"'   ;";
 			}

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using BelbeTra.BLL.DAO;
+using BelbeTraSystem.Data;
 using Xunit;
 
 namespace BelbeTra.BLL.Tests
@@ -92,6 +93,16 @@ namespace BelbeTra.BLL.Tests
 
             Assert.Equal(1, Keyed(type, keyColumn, a).Delete());
             Assert.Equal(1, New(type).RecordCount(both));
+        }
+
+        [Fact]
+        public void Update_statement_runs_and_changes_the_row()
+        {
+            string key = Guid.NewGuid().ToString();
+            Assert.Equal(1, new Cdrom(Db.Adapter()) { serial = key, computer_guid = key, cdrom_name = "first" }.Insert());
+            var result = SQL.getDAL().ExecuteNoneQuery(new Cdrom(Db.Adapter()) { serial = key, cdrom_name = "changed" }.GetUpdateSQL());
+            Assert.False(result.Error, result.Value);
+            Assert.Equal("changed", SQL.getDAL().GetRecord(string.Format("select cdrom_name from cdrom where serial='{0}'", key)).Single());
         }
     }
 }

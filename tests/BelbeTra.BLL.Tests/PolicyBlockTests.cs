@@ -48,5 +48,30 @@ namespace BelbeTra.BLL.Tests
             Assert.Equal("Y", own.enable_capture);
             Assert.Equal("Y", own.enable_device_deny);
         }
+
+        [Fact]
+        public void CustomizedBlockForTwoComputersGivesBothTheBaseWatermarkAndUploadBackup()
+        {
+            string key = PolicyTests.NewPolicy("Base " + Db.NewKey().Substring(0, 6));
+            Db.Run(string.Format("update policy_src_watermark set enable='Y', watermark_text='TOPSECRET', font='Arial' where policy_key='{0}'", key));
+            Db.Run(string.Format("update policy_web_upload_backup set enable='Y', backup_path='bakpath', available_space_limit=7 where policy_key='{0}'", key));
+            string first = PolicyTests.ComputerSerial(), second = PolicyTests.ComputerSerial();
+            var block = new policy_customize_block("0", "N", new Dictionary<string, string> { { first, key }, { second, key } },
+                policy_customize_block.CustomizeBlockType.MonitorControl, "admin")
+            {
+                userKey = Db.NewKey(), lng = new BelbeTraLibrary.Languages(), saveFrom = policy_customize_block.SaveFrom.policy_apply,
+            };
+            block.pset.ModifyItems["enable_capture"] = "Y";
+            var result = block.SaveCustomizeBlock();
+            Assert.False(result.Error, result.Value);
+            foreach (string computer in new[] { first, second })
+            {
+                string applied = SQL.getDAL().GetRecord(string.Format("select policy_key from policy_apply where item_key='{0}'", computer)).Single();
+                var watermark = policy_src_watermarkService.create().GetByPolicyKey(applied).Single();
+                var backup = policy_web_upload_backupService.create().GetByPolicyKey(applied).Single();
+                Assert.Equal(new object[] { "Y", "TOPSECRET", "Arial", "Y", "bakpath", 7 },
+                    new object[] { watermark.enable, watermark.watermark_text, watermark.font, backup.enable, backup.backup_path, backup.available_space_limit });
+            }
+        }
     }
 }
