@@ -572,7 +572,7 @@ FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() GROUP BY COLUMN_
         {
             bool text;
             string name = operand.Substring(operand.LastIndexOf('.') + 1).Trim('`');
-            return IsWordStart(name, 0) && ColumnIsText.TryGetValue(name, out text) ? text : (bool?)null;
+            return ColumnIsText.TryGetValue(name, out text) ? text : (bool?)null;
         }
 
         /// <summary>
@@ -668,7 +668,6 @@ FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() GROUP BY COLUMN_
                     List<string> operands = new List<string> { tokens[t] };
                     bool text = kinds[t] == 2;
                     int next = t + 1;
-                    bool? column = null;
                     while (true)
                     {
                         int plus = next;
@@ -683,13 +682,10 @@ FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() GROUP BY COLUMN_
                     }
                     if (operands.Count > 1 && !text)
                     {
-                        foreach (string operand in operands)
-                        {
-                            bool? isText = char.IsDigit(operand[0]) ? false : IsTextColumn(operand);
-                            column = column == false || isText == null ? column : isText;
-                        }
+                        List<bool?> columns = operands.Select(o => char.IsDigit(o[0]) ? false : IsTextColumn(o)).ToList();
+                        text = columns.Contains(true) && !columns.Contains(false);
                     }
-                    if (operands.Count > 1 && (text || column == true))
+                    if (operands.Count > 1 && text)
                     {
                         sb.Append("CONCAT(").Append(string.Join(", ", operands)).Append(')');
                     }
