@@ -251,7 +251,12 @@ else
                 // method returns null.
                 if ("2".Equals(unionmode) || "0".Equals(unionmode))
                 {
-                    Sql += @" SELECT * FROM hd_ticket_title";
+                    Sql += @" SELECT
+    hd_ticket_title_key, hd_category_type_key, tt_no, tt_title, tt_content, tt_remark, tt_private, hd_ticket_status_key, hd_priority_type_key, 
+    tt_duedatetime, tt_duedate, hd_related_assets_key, tt_req_users_key, hd_attch_list_key, tt_handletime, tt_handlecost, tt_relate_hd_ticket_title_key, 
+    tt_ticket_field01, tt_ticket_field02, tt_ticket_field03, tt_ticket_field04, tt_ticket_field05, tt_ticket_field06, tt_ticket_field07, tt_ticket_field08, tt_ticket_field09, tt_ticket_field10, 
+    tt_solution_list_key, tt_createdatetime, tt_createdate, tt_create_users_key, tt_isdelete, tt_eng_users_key, telephone, belbetra_serial, email
+ FROM hd_ticket_title";
                 }
 
                 if ("2".Equals(unionmode))
@@ -263,8 +268,8 @@ else
                 {
                     // History rows are renamed to hd_ticket_title_key so both sources can be
                     // filtered and joined through the same htt alias. With unionmode "2" this
-                    // explicit list has to line up by position with the columns of SELECT * on the
-                    // live table.
+                    // explicit list has to line up by position with the explicit column list of
+                    // the live table above.
                     Sql += @" SELECT
     hd_ticket_title_history_key AS hd_ticket_title_key, hd_category_type_key, tt_no, tt_title, tt_content, tt_remark, tt_private, hd_ticket_status_key, hd_priority_type_key, 
     tt_duedatetime, tt_duedate, hd_related_assets_key, tt_req_users_key, hd_attch_list_key, tt_handletime, tt_handlecost, tt_relate_hd_ticket_title_key, 
@@ -1851,6 +1856,8 @@ WHERE ct_isdelete = '1' AND ct_parentkey = @ct_parentkey; ";
             }
             catch (Exception ex)
             {
+                result.Error = true;
+                result.Value = ex.Message;
                 trans.RollBack();
             }
 
