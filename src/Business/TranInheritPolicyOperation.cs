@@ -210,7 +210,7 @@ namespace BelbeTra.BLL.Business
                     else
                     {
                         up_org_key = parent_row.up_org_key;
-                        var tempRows = GetParentNode(dt, up_org_key, policy_data, true);
+                        var tempRows = GetParentNode(dt, up_org_key, policy_data, false);
                         if (tempRows.Count()>0)
                         {
                             parent_row = tempRows[0];
