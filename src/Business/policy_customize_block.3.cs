@@ -244,12 +244,14 @@ namespace BelbeTra.BLL.Business
 
             }
             // Types 0 and 2 are only written to rows that already have non-empty watermark text,
-            // so a type that needs text is never set on a row without it.
+            // or when non-empty text is set in the same save, so a type that needs text is never
+            // set on a row without it.
             if (_pset.ModifyItems.Keys.Contains("cem_type"))
             {
                 string type = Convert.ConvertObjToString(_pset.ModifyItems["cem_type"], "0");          //screenmark需要         
                 string sqlWhere = string.Empty;
-                if (type.Equals("0") || type.Equals("2"))
+                bool newTextSet = _pset.ModifyItems.Keys.Contains("cem_watermark_text") && !Convert.ConvertObjToString(_pset.ModifyItems["cem_watermark_text"], string.Empty).Trim().Equals(string.Empty);
+                if ((type.Equals("0") || type.Equals("2")) && !newTextSet)
                 {
                     sqlWhere = " AND ISNULL(watermark_text,N'')<>N''";
                 }
