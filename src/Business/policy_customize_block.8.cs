@@ -43,7 +43,7 @@ namespace BelbeTra.BLL.Business
                     _np.water_print_position,_np.deny_upload_file,_np.deny_camera,_np.deny_portable_device,_np.water_mark_alpha,_np.is_offline_policy,
                      _np.is_storagedeny_hddlow,_np.storagedeny_hddlow_size,_np.storagedeny_hddlow_type,_np.is_auditlog_hddlow,_np.auditlog_hddlow_size,_np.auditlog_hddlow_type,
                      _np.is_gateway_enable,_np.gateways,_np.enable_network_flow, _np.enable_recently,_np.water_mark_fontname,_np.water_mark_fonsize,_np.skype_deny_screen_share,_np.capture_image_quality,_np.enable_green_software,
-                     _np.netshare_deny,_np.ssid_key,_np.deny_communicate_com,
+                     _np.netshare_deny,_np.ssid_key,_np.deny_communicate_com_limited,
                       _np.deny_camera_limited ,_np.deny_wirless_limited ,_np.deny_communicate_ultrared_rays_limited ,_np.deny_portable_device_limited ,
                      _np.deny_modem_limited ,_np.deny_communicate_usb_limited ,_np.deny_ommunicate_blue_tooth_limited ,
                      _np.deny_external_nic_limited ,_np.deny_communicate_lpt_limited ,_np.deny_cd_limited ,_np.deny_network_hd_limited ,_np.deny_floppy_limited ,_np.deny_external_limited,_np.limited_start_time ,_np.limited_end_time
