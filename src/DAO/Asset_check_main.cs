@@ -609,6 +609,8 @@ namespace BelbeTra.BLL.DAO
 				sqlWhere = getWhereString(sqlWhere);//delete char "and"
 				sql = sql + " where " +  sqlWhere + ";";;
 			}
+			else
+				sql = string.Empty;
 
 			return sql;
 		}
@@ -801,6 +803,7 @@ namespace BelbeTra.BLL.DAO
 			
 			if (count == 0)
 			{
+				if (_asset_check_main_key == null || _asset_check_main_key == "") _asset_check_main_key = safeKey;
 				return Insert();
 			}
 			
