@@ -119,7 +119,7 @@ namespace BelbeTra.BLL.DAO {
 
 		public virtual string GetInsertSQL() {
 
-            if (_computer_guid == null)
+            if (_computer_guid == null || _computer_guid == string.Empty )
             {
                 _computer_guid = Guid.NewGuid().ToString();
             }
