@@ -448,7 +448,7 @@ namespace BelbeTra.BLL.DAO
             }
             if (sdt.Rows[i]["memory_free"] != null ) {
                 try{
-                    _memory_free	= Convert.ToInt32(sdt.Rows[i]["memory_virtual_free"].ToString());
+                    _memory_free	= Convert.ToInt32(sdt.Rows[i]["memory_free"].ToString());
                 } catch (Exception exp) {
                     _memory_free = 0;
                 }
