@@ -628,11 +628,12 @@ public string Condition = String.Empty;
 
 			if (count == 0)
 			{
+				this.serial = serial;
 				return this.Insert();
 			}
 
 
-			this._serial = serial;
+			this.serial = serial;
 			return this.Update();
 		}
 		public virtual string GetInsertUpdateSql(string serial)
@@ -690,7 +691,7 @@ public string Condition = String.Empty;
 		//设置关键约束
 		public virtual void setKey(string key)
         {
-			this._serial = key;
+			this.serial = key;
         }
 
 
