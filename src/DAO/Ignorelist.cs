@@ -441,9 +441,10 @@ namespace BelbeTra.BLL.DAO
 			}
 
 			if(cnt == 0){
+				_computername = safeName;
 				return Insert();
 			}else{
-				_computername = computername;
+				_computername = safeName;
 				return Update();
 			}
 		}
@@ -481,7 +482,7 @@ namespace BelbeTra.BLL.DAO
 				return GetInsertSQL();
 			}else{
 
-				_computername = computername;
+				_computername = safeName;
 				return GetUpdateSQL();
 			}
 		}
