@@ -482,17 +482,17 @@ namespace BelbeTra.BLL.DAO
 		    
 						if (sdt.Rows[i]["serial"] != null)
             {
-                _serial = sdt.Rows[i]["serial"].ToString();
+                _serial = sdt.Rows[i]["serial"].ToString().Replace("'", "''");
             }
             
 						if (sdt.Rows[i]["computer_guid"] != null)
             {
-                _computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+                _computer_guid = sdt.Rows[i]["computer_guid"].ToString().Replace("'", "''");
             }
             
 						if (sdt.Rows[i]["ip_address"] != null)
             {
-                _ip_address = sdt.Rows[i]["ip_address"].ToString();
+                _ip_address = sdt.Rows[i]["ip_address"].ToString().Replace("'", "''");
             }
                   
 		}
@@ -529,6 +529,7 @@ namespace BelbeTra.BLL.DAO
             {
             }
             if(recordProperty == 0){
+                _serial = serial;
                 return Insert();
             }
             _serial = serial;
