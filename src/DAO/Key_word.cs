@@ -356,6 +356,7 @@ namespace BelbeTra.BLL.DAO
             }
             catch (Exception) { }
 
+            this._autono = autono;
             if (i == 0)
                 return this.Insert();
 
@@ -378,6 +379,7 @@ namespace BelbeTra.BLL.DAO
                 i = Convert.ToInt32(this.DB.ExecuteScalar(sql));
             }
             catch (Exception) { }
+            this._autono = autono;
             if (i == 0)
                 return this.GetInsertSQL();
 
