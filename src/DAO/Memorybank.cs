@@ -694,6 +694,7 @@ namespace BelbeTra.BLL.DAO
                         }
                         if (0 == i)
                         {
+                                _serial=serial;
                                 return Insert();
                         }
 
