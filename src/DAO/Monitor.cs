@@ -358,6 +358,7 @@ new BelbeTraSystem.ExecuteSQLCommandException(" Insert Monitor failed ").LogText
 			}catch(Exception){}
 			if(rowsAffected==0)
 			{
+				_serial=serial;
 				return Insert();
 			}
 			_serial=serial;
@@ -383,6 +384,7 @@ new BelbeTraSystem.ExecuteSQLCommandException(" Insert Monitor failed ").LogText
 			}catch(Exception){}
 			if(rowsAffected==0)
 			{
+				_serial=serial;
 				return GetInsertSQL();
 			}
 			_serial=serial;
