@@ -455,11 +455,11 @@ namespace BelbeTra.BLL.DAO
 		{
 			ClearFields();
 			if(sdt.Rows[i]["serial"] !=null)
-				_serial = sdt.Rows[i]["serial"].ToString();
+				_serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 			if(sdt.Rows[i]["computer_guid"] !=null)
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			if(sdt.Rows[i]["mouse_name"] !=null)
-				_mouse_name = sdt.Rows[i]["mouse_name"].ToString();
+				_mouse_name = utt.ReplaceInputedString(sdt.Rows[i]["mouse_name"].ToString());
 		}
 
 		/// <summary>
@@ -492,6 +492,7 @@ namespace BelbeTra.BLL.DAO
 				catch(System.Exception){}
 				if(count == 0)
 				{
+					this.serial = serial;
 					return Insert();
 				}
 				else
