@@ -336,13 +336,13 @@ public class Network_interface_card : IData
 		public virtual void BindRow(int i){
 			ClearFields();
  			if (sdt.Rows[i]["serial"]!=null){
-				_serial = sdt.Rows[i]["serial"].ToString();
+				_serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 			}
  			if (sdt.Rows[i]["computer_guid"]!=null){
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}
  			if (sdt.Rows[i]["network_interface_card_name"]!=null){
-				_network_interface_card_name = sdt.Rows[i]["network_interface_card_name"].ToString();
+				_network_interface_card_name = utt.ReplaceInputedString(sdt.Rows[i]["network_interface_card_name"].ToString());
 			}
 		}
 		public virtual int InsertUpdate(string serial) {
@@ -362,6 +362,7 @@ public class Network_interface_card : IData
 			}catch(Exception) {
 			}
 			if (_countlineField== 0 ){
+				_serial=serial;
 				return Insert();
 			} else	{
 				_serial=serial;
