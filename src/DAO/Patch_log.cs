@@ -749,6 +749,7 @@ namespace BelbeTra.BLL.DAO
 			catch(Exception) { }
 			if(iCount==0)
 			{
+				_patch_log_key=utt.ReplaceInputedString(patch_log_key);
 				return Insert();
 			}
 			_patch_log_key=utt.ReplaceInputedString(patch_log_key);
@@ -779,6 +780,7 @@ namespace BelbeTra.BLL.DAO
 			catch(Exception) { }
 			if(iCount==0)
 			{
+				_patch_log_key=utt.ReplaceInputedString(patch_log_key);
 				return this.GetInsertSQL();
 			}
 			_patch_log_key=utt.ReplaceInputedString(patch_log_key);
