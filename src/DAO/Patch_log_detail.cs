@@ -612,10 +612,11 @@ namespace BelbeTra.BLL.DAO
 
 			if (iCount == 0)
 			{
+				this.patch_log_detail_key = patch_log_detail_key;
 				return this.Insert();
 			}
 
-			_patch_log_detail_key = patch_log_detail_key;
+			this.patch_log_detail_key = patch_log_detail_key;
 
 			return this.Update();
 
