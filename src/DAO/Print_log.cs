@@ -853,11 +853,12 @@ namespace BelbeTra.BLL.DAO
 				iTest = Convert.ToInt32(DB.ExecuteScalar(sql));
 			}
 			catch(Exception) {}
+			this.print_log_key = print_log_key ;
 			if(iTest == 0)
 				return (Insert());		//做插入操作
 			else
 			{
-				this._print_log_key = print_log_key ;
+				this.print_log_key = print_log_key ;
 				return (Update());		//做更新操作
 			}
 		}
@@ -877,6 +878,7 @@ namespace BelbeTra.BLL.DAO
 				iTest = Convert.ToInt32(DB.ExecuteScalar(sql));
 			}
 			catch(Exception) {}
+			this.print_log_key = print_log_key ;
 			if(iTest == 0)
 				return (GetInsertSQL());		//做插入操作
 			else
