@@ -882,6 +882,7 @@ namespace BelbeTra.BLL.DAO
 			}
 			if (iFlag == 0)
 			{
+				_print_log_history_key = safeKey;
 				return Insert();
 			}
 			_print_log_history_key = safeKey;
@@ -914,6 +915,7 @@ namespace BelbeTra.BLL.DAO
 			}
 			if (iFlag == 0)
 			{
+				_print_log_history_key = safeKey;
 				return GetInsertSQL();
 			}
 			_print_log_history_key = safeKey;
