@@ -435,7 +435,7 @@ namespace BelbeTra.BLL.DAO
             }
             else
             {
-                _serial = serial;
+                _serial = serial.Replace("'", "''");
                 return Update();
             }
         }
@@ -468,7 +468,7 @@ namespace BelbeTra.BLL.DAO
             }
             else
             {
-                _serial = serial;
+                _serial = serial.Replace("'", "''");
                 return GetUpdateSQL();
             }
         }
