@@ -115,7 +115,7 @@ namespace BelbeTra.BLL.DAO.Report
         /// </summary>
         public DataTable getAssetHistoryData(string users_key, string startDate, string endDate, string org_name, AssignStatusType status_type, string assign_status_str)
         {
-            string BindOrganizationSQL = "";
+            string BindOrganizationSQL = SecurityBase.getBindOrganizationSQLCondition(users_key, false, "null", "organization_key", DB);
 
             string orgNameCondition = "";
             if (org_name != "")
