@@ -451,11 +451,13 @@ namespace BelbeTra.BLL.DAO
 
             if (iCount == 0)
             {
+                if (_reports_key == null || _reports_key == "")
+                    _reports_key = safeKey;
                 return Insert();
             }
             // if database already have reports_key not equal reports_key call inserted
             // for updating, added for 'specialkey'
-            _reports_key = reports_key;
+            _reports_key = safeKey;
 			return Update();
 		}
 
