@@ -541,9 +541,9 @@ namespace BelbeTra.BLL.DAO
                 cnt = Convert.ToInt32(DB.ExecuteScalar(sql));
             }
             catch (Exception) { }
+            this.serial = serial;
             if (cnt == 0)
                 return Insert();
-            this._serial = serial;
 
             return Update();
         }
@@ -569,9 +569,9 @@ namespace BelbeTra.BLL.DAO
                 cnt = Convert.ToInt32(DB.ExecuteScalar(sql));
             }
             catch (Exception) { }
+            this.serial = serial;
             if (cnt == 0)
                 return GetInsertSQL();
-            this._serial = serial;
 
             return GetUpdateSQL();
         }
