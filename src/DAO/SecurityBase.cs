@@ -323,7 +323,7 @@ namespace BelbeTra.BLL.DAO
                 condition = "";
             }
 
-            string org_key_Not_In_OrganizationGroup_Condition = isExistsBlank ? " OR " + condition_org_key + " NOT IN (SELECT org_key FROM organization_group WHERE ISNULL(isdelete,0)=0)" : string.Empty;
+            string org_key_Not_In_OrganizationGroup_Condition = isExistsBlank ? " OR " + condition_org_key + " NOT IN (SELECT org_key FROM organization_group WHERE (isdelete IS NULL OR isdelete = 0))" : string.Empty;
 
             where += " IN (SELECT DISTINCT organization_key " +
                   "FROM security_group_organization " +
