@@ -755,20 +755,20 @@ namespace BelbeTra.BLL.DAO
         {
             this.ClearFields();
 
-            if (sdt.Rows[i]["serial"] != null) { this._serial = sdt.Rows[i]["serial"].ToString(); }
-            if (sdt.Rows[i]["computer_guid"] != null) { this._computer_guid = sdt.Rows[i]["computer_guid"].ToString(); }
-            if (sdt.Rows[i]["software"] != null) { this._software = sdt.Rows[i]["software"].ToString(); }
-            if (sdt.Rows[i]["version"] != null) { this._version = sdt.Rows[i]["version"].ToString(); }
-            if (sdt.Rows[i]["publisher"] != null) { this._publisher = sdt.Rows[i]["publisher"].ToString(); }
-            if (sdt.Rows[i]["productid"] != null) { this._productid = sdt.Rows[i]["productid"].ToString(); }
-            if (sdt.Rows[i]["helplink"] != null) { this._helplink = sdt.Rows[i]["helplink"].ToString(); }
-            if (sdt.Rows[i]["helptelephone"] != null) { this._helptelephone = sdt.Rows[i]["helptelephone"].ToString(); }
-            if (sdt.Rows[i]["installdate"] != null) { this._installdate = sdt.Rows[i]["installdate"].ToString(); }
-            if (sdt.Rows[i]["installlocation"] != null) { this._installlocation = sdt.Rows[i]["installlocation"].ToString(); }
-            if (sdt.Rows[i]["regcompany"] != null) { this._regcompany = sdt.Rows[i]["regcompany"].ToString(); }
-            if (sdt.Rows[i]["regowner"] != null) { this._regowner = sdt.Rows[i]["regowner"].ToString(); }
-            if (sdt.Rows[i]["uninstall"] != null) { this._uninstall = sdt.Rows[i]["uninstall"].ToString(); }
-            if (sdt.Rows[i]["software_type"] != null) { this._software_type = sdt.Rows[i]["software_type"].ToString(); }
+            if (sdt.Rows[i]["serial"] != null) { this.serial = sdt.Rows[i]["serial"].ToString(); }
+            if (sdt.Rows[i]["computer_guid"] != null) { this.computer_guid = sdt.Rows[i]["computer_guid"].ToString(); }
+            if (sdt.Rows[i]["software"] != null) { this.software = sdt.Rows[i]["software"].ToString(); }
+            if (sdt.Rows[i]["version"] != null) { this.version = sdt.Rows[i]["version"].ToString(); }
+            if (sdt.Rows[i]["publisher"] != null) { this.publisher = sdt.Rows[i]["publisher"].ToString(); }
+            if (sdt.Rows[i]["productid"] != null) { this.productid = sdt.Rows[i]["productid"].ToString(); }
+            if (sdt.Rows[i]["helplink"] != null) { this.helplink = sdt.Rows[i]["helplink"].ToString(); }
+            if (sdt.Rows[i]["helptelephone"] != null) { this.helptelephone = sdt.Rows[i]["helptelephone"].ToString(); }
+            if (sdt.Rows[i]["installdate"] != null) { this.installdate = sdt.Rows[i]["installdate"].ToString(); }
+            if (sdt.Rows[i]["installlocation"] != null) { this.installlocation = sdt.Rows[i]["installlocation"].ToString(); }
+            if (sdt.Rows[i]["regcompany"] != null) { this.regcompany = sdt.Rows[i]["regcompany"].ToString(); }
+            if (sdt.Rows[i]["regowner"] != null) { this.regowner = sdt.Rows[i]["regowner"].ToString(); }
+            if (sdt.Rows[i]["uninstall"] != null) { this.uninstall = sdt.Rows[i]["uninstall"].ToString(); }
+            if (sdt.Rows[i]["software_type"] != null) { this.software_type = sdt.Rows[i]["software_type"].ToString(); }
         }
 
         /// <summary>
