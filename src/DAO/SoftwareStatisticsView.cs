@@ -67,7 +67,8 @@ e.virtual_software_key = b.virtual_software_key WHERE b.software_name = a.softwa
 and (e.isdelete=0 or e.isdelete is null) and rownum<=1) AS virtual_software_name, 
 (SELECT COUNT(*) FROM virtual_software_mapping b WHERE b.software_name = a.software) AS mapping_count 
 FROM (SELECT replace(c.software, char(13), '') AS software, COUNT(*) AS cnt FROM software c, belbetra d 
-WHERE c.belbetra_serial = d.serial AND (d.isdelete=0) {0} GROUP BY c.software) a 
+WHERE c.belbetra_serial = d.serial AND (d.isdelete=0) 
+AND d.computername not in (select computername from ignorelist) {0} GROUP BY c.software) a 
 ORDER BY  software", sOrgKey);
                     break;
                 case "MySql.Data.MySqlClient":
