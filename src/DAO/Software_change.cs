@@ -904,6 +904,12 @@ namespace BelbeTra.BLL.DAO
                 sqlTemp += "N'" + _software_change_key + "'";
                 nMark++;
             }
+            if (_computer_guid != null)
+            {
+                sqlTemp += " And  computer_guid=";
+                sqlTemp += "N'" + _computer_guid + "'";
+                nMark++;
+            }
             if (_belbetra_serial != null)
             {
                 sqlTemp += " And  belbetra_serial=";
@@ -1073,11 +1079,11 @@ namespace BelbeTra.BLL.DAO
             {
             }
 
+            _software_change_key = software_change_key.Replace("'", "''");
             if (_nMark == 0)
                 return Insert();
             else
             {
-                _software_change_key = software_change_key;
                 return Update();
 
 
@@ -1125,6 +1131,7 @@ namespace BelbeTra.BLL.DAO
 		{
 				_software_change_key=null;
 				_computer_guid=null;
+				_belbetra_serial=null;
 				_userid=null;
 				_computer_name=null;
 				_loginid=null;
