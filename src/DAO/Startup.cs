@@ -581,7 +581,7 @@ namespace BelbeTra.BLL.DAO
             }
 			else
 			{
-				_serial =serial;
+				_serial =serial.Replace("'", "''");
 				return Update();
 			
 			}
@@ -640,7 +640,7 @@ namespace BelbeTra.BLL.DAO
         /// <Param name="Key">键值</Param>
 		public virtual void setKey(string key)
 		{
-			_serial = key;
+			_serial = key == null ? null : key.Replace("'", "''");
 		}
 
 		/// <summary>
