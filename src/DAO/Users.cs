@@ -1317,7 +1317,7 @@ namespace BelbeTra.BLL.DAO
 
                       "N'" + _sunday_end_time + "'," +
 
-                      _isdelete + ");";
+                      isdelete + ");";
 
             try
             {
@@ -3752,272 +3752,272 @@ namespace BelbeTra.BLL.DAO
             ClearFields();
             if (sdt.Rows[i]["users_key"] != null)
             {
-                _users_key = sdt.Rows[i]["users_key"].ToString();
+                _users_key = utt.ReplaceInputedString(sdt.Rows[i]["users_key"].ToString());
             }
 
             if (sdt.Rows[i]["first_name"] != null)
             {
-                _first_name = sdt.Rows[i]["first_name"].ToString();
+                _first_name = utt.ReplaceInputedString(sdt.Rows[i]["first_name"].ToString());
             }
 
             if (sdt.Rows[i]["last_name"] != null)
             {
-                _last_name = sdt.Rows[i]["last_name"].ToString();
+                _last_name = utt.ReplaceInputedString(sdt.Rows[i]["last_name"].ToString());
             }
 
             if (sdt.Rows[i]["disaplay_name"] != null)
             {
-                _disaplay_name = sdt.Rows[i]["disaplay_name"].ToString();
+                _disaplay_name = utt.ReplaceInputedString(sdt.Rows[i]["disaplay_name"].ToString());
             }
 
             if (sdt.Rows[i]["employee_id"] != null)
             {
-                _employee_id = sdt.Rows[i]["employee_id"].ToString();
+                _employee_id = utt.ReplaceInputedString(sdt.Rows[i]["employee_id"].ToString());
             }
 
             if (sdt.Rows[i]["title"] != null)
             {
-                _title = sdt.Rows[i]["title"].ToString();
+                _title = utt.ReplaceInputedString(sdt.Rows[i]["title"].ToString());
             }
 
             if (sdt.Rows[i]["domain_login_id"] != null)
             {
-                _domain_login_id = sdt.Rows[i]["domain_login_id"].ToString();
+                _domain_login_id = utt.ReplaceInputedString(sdt.Rows[i]["domain_login_id"].ToString());
             }
 
             if (sdt.Rows[i]["system_login_id"] != null)
             {
-                _system_login_id = sdt.Rows[i]["system_login_id"].ToString();
+                _system_login_id = utt.ReplaceInputedString(sdt.Rows[i]["system_login_id"].ToString());
             }
 
             if (sdt.Rows[i]["status"] != null)
             {
-                _status = sdt.Rows[i]["status"].ToString();
+                _status = utt.ReplaceInputedString(sdt.Rows[i]["status"].ToString());
             }
 
             if (sdt.Rows[i]["vip_checked"] != null)
             {
-                _vip_checked = sdt.Rows[i]["vip_checked"].ToString();
+                _vip_checked = utt.ReplaceInputedString(sdt.Rows[i]["vip_checked"].ToString());
             }
 
             if (sdt.Rows[i]["manager_checked"] != null)
             {
-                _manager_checked = sdt.Rows[i]["manager_checked"].ToString();
+                _manager_checked = utt.ReplaceInputedString(sdt.Rows[i]["manager_checked"].ToString());
             }
 
             if (sdt.Rows[i]["description"] != null)
             {
-                _description = sdt.Rows[i]["description"].ToString();
+                _description = utt.ReplaceInputedString(sdt.Rows[i]["description"].ToString());
             }
 
             if (sdt.Rows[i]["login_password"] != null)
             {
-                _login_password = sdt.Rows[i]["login_password"].ToString();
+                _login_password = utt.ReplaceInputedString(sdt.Rows[i]["login_password"].ToString());
             }
 
             if (sdt.Rows[i]["org_key"] != null)
             {
-                _org_key = sdt.Rows[i]["org_key"].ToString();
+                _org_key = utt.ReplaceInputedString(sdt.Rows[i]["org_key"].ToString());
             }
 
             if (sdt.Rows[i]["company_name"] != null)
             {
-                _company_name = sdt.Rows[i]["company_name"].ToString();
+                _company_name = utt.ReplaceInputedString(sdt.Rows[i]["company_name"].ToString());
             }
 
             if (sdt.Rows[i]["department_name"] != null)
             {
-                _department_name = sdt.Rows[i]["department_name"].ToString();
+                _department_name = utt.ReplaceInputedString(sdt.Rows[i]["department_name"].ToString());
             }
 
             if (sdt.Rows[i]["company_address"] != null)
             {
-                _company_address = sdt.Rows[i]["company_address"].ToString();
+                _company_address = utt.ReplaceInputedString(sdt.Rows[i]["company_address"].ToString());
             }
 
             if (sdt.Rows[i]["fax"] != null)
             {
-                _fax = sdt.Rows[i]["fax"].ToString();
+                _fax = utt.ReplaceInputedString(sdt.Rows[i]["fax"].ToString());
             }
 
             if (sdt.Rows[i]["email"] != null)
             {
-                _email = sdt.Rows[i]["email"].ToString();
+                _email = utt.ReplaceInputedString(sdt.Rows[i]["email"].ToString());
             }
 
             if (sdt.Rows[i]["telephone"] != null)
             {
-                _telephone = sdt.Rows[i]["telephone"].ToString();
+                _telephone = utt.ReplaceInputedString(sdt.Rows[i]["telephone"].ToString());
             }
 
             if (sdt.Rows[i]["mobile_phone"] != null)
             {
-                _mobile_phone = sdt.Rows[i]["mobile_phone"].ToString();
+                _mobile_phone = utt.ReplaceInputedString(sdt.Rows[i]["mobile_phone"].ToString());
             }
 
             if (sdt.Rows[i]["msn_account"] != null)
             {
-                _msn_account = sdt.Rows[i]["msn_account"].ToString();
+                _msn_account = utt.ReplaceInputedString(sdt.Rows[i]["msn_account"].ToString());
             }
 
             if (sdt.Rows[i]["icq_account"] != null)
             {
-                _icq_account = sdt.Rows[i]["icq_account"].ToString();
+                _icq_account = utt.ReplaceInputedString(sdt.Rows[i]["icq_account"].ToString());
             }
 
             if (sdt.Rows[i]["manager"] != null)
             {
-                _manager = sdt.Rows[i]["manager"].ToString();
+                _manager = utt.ReplaceInputedString(sdt.Rows[i]["manager"].ToString());
             }
 
             if (sdt.Rows[i]["technician_checked"] != null)
             {
-                _technician_checked = sdt.Rows[i]["technician_checked"].ToString();
+                _technician_checked = utt.ReplaceInputedString(sdt.Rows[i]["technician_checked"].ToString());
             }
 
             if (sdt.Rows[i]["agent_org_key"] != null)
             {
-                _agent_org_key = sdt.Rows[i]["agent_org_key"].ToString();
+                _agent_org_key = utt.ReplaceInputedString(sdt.Rows[i]["agent_org_key"].ToString());
             }
 
             if (sdt.Rows[i]["agent_user_key"] != null)
             {
-                _agent_user_key = sdt.Rows[i]["agent_user_key"].ToString();
+                _agent_user_key = utt.ReplaceInputedString(sdt.Rows[i]["agent_user_key"].ToString());
             }
 
             if (sdt.Rows[i]["ldap"] != null)
             {
-                _ldap = sdt.Rows[i]["ldap"].ToString();
+                _ldap = utt.ReplaceInputedString(sdt.Rows[i]["ldap"].ToString());
             }
 
             if (sdt.Rows[i]["user_field1"] != null)
             {
-                _user_field1 = sdt.Rows[i]["user_field1"].ToString();
+                _user_field1 = utt.ReplaceInputedString(sdt.Rows[i]["user_field1"].ToString());
             }
 
             if (sdt.Rows[i]["user_field2"] != null)
             {
-                _user_field2 = sdt.Rows[i]["user_field2"].ToString();
+                _user_field2 = utt.ReplaceInputedString(sdt.Rows[i]["user_field2"].ToString());
             }
 
             if (sdt.Rows[i]["user_field3"] != null)
             {
-                _user_field3 = sdt.Rows[i]["user_field3"].ToString();
+                _user_field3 = utt.ReplaceInputedString(sdt.Rows[i]["user_field3"].ToString());
             }
 
             if (sdt.Rows[i]["user_field4"] != null)
             {
-                _user_field4 = sdt.Rows[i]["user_field4"].ToString();
+                _user_field4 = utt.ReplaceInputedString(sdt.Rows[i]["user_field4"].ToString());
             }
 
             if (sdt.Rows[i]["user_field5"] != null)
             {
-                _user_field5 = sdt.Rows[i]["user_field5"].ToString();
+                _user_field5 = utt.ReplaceInputedString(sdt.Rows[i]["user_field5"].ToString());
             }
 
             if (sdt.Rows[i]["unsend_monday_checked"] != null)
             {
-                _unsend_monday_checked = sdt.Rows[i]["unsend_monday_checked"].ToString();
+                _unsend_monday_checked = utt.ReplaceInputedString(sdt.Rows[i]["unsend_monday_checked"].ToString());
             }
 
             if (sdt.Rows[i]["monday_start_time"] != null)
             {
-                _monday_start_time = sdt.Rows[i]["monday_start_time"].ToString();
+                _monday_start_time = utt.ReplaceInputedString(sdt.Rows[i]["monday_start_time"].ToString());
             }
 
             if (sdt.Rows[i]["monday_end_time"] != null)
             {
-                _monday_end_time = sdt.Rows[i]["monday_end_time"].ToString();
+                _monday_end_time = utt.ReplaceInputedString(sdt.Rows[i]["monday_end_time"].ToString());
             }
 
             if (sdt.Rows[i]["unsend_tuesday_checked"] != null)
             {
-                _unsend_tuesday_checked = sdt.Rows[i]["unsend_tuesday_checked"].ToString();
+                _unsend_tuesday_checked = utt.ReplaceInputedString(sdt.Rows[i]["unsend_tuesday_checked"].ToString());
             }
 
             if (sdt.Rows[i]["tuesday_start_time"] != null)
             {
-                _tuesday_start_time = sdt.Rows[i]["tuesday_start_time"].ToString();
+                _tuesday_start_time = utt.ReplaceInputedString(sdt.Rows[i]["tuesday_start_time"].ToString());
             }
 
             if (sdt.Rows[i]["tuesday_end_time"] != null)
             {
-                _tuesday_end_time = sdt.Rows[i]["tuesday_end_time"].ToString();
+                _tuesday_end_time = utt.ReplaceInputedString(sdt.Rows[i]["tuesday_end_time"].ToString());
             }
 
             if (sdt.Rows[i]["unsend_wednesday_checked"] != null)
             {
-                _unsend_wednesday_checked = sdt.Rows[i]["unsend_wednesday_checked"].ToString();
+                _unsend_wednesday_checked = utt.ReplaceInputedString(sdt.Rows[i]["unsend_wednesday_checked"].ToString());
             }
 
             if (sdt.Rows[i]["wednesday_start_time"] != null)
             {
-                _wednesday_start_time = sdt.Rows[i]["wednesday_start_time"].ToString();
+                _wednesday_start_time = utt.ReplaceInputedString(sdt.Rows[i]["wednesday_start_time"].ToString());
             }
 
             if (sdt.Rows[i]["wednesday_end_time"] != null)
             {
-                _wednesday_end_time = sdt.Rows[i]["wednesday_end_time"].ToString();
+                _wednesday_end_time = utt.ReplaceInputedString(sdt.Rows[i]["wednesday_end_time"].ToString());
             }
 
             if (sdt.Rows[i]["unsend_thursday_checked"] != null)
             {
-                _unsend_thursday_checked = sdt.Rows[i]["unsend_thursday_checked"].ToString();
+                _unsend_thursday_checked = utt.ReplaceInputedString(sdt.Rows[i]["unsend_thursday_checked"].ToString());
             }
 
             if (sdt.Rows[i]["thursday_start_time"] != null)
             {
-                _thursday_start_time = sdt.Rows[i]["thursday_start_time"].ToString();
+                _thursday_start_time = utt.ReplaceInputedString(sdt.Rows[i]["thursday_start_time"].ToString());
             }
 
             if (sdt.Rows[i]["thursday_end_time"] != null)
             {
-                _thursday_end_time = sdt.Rows[i]["thursday_end_time"].ToString();
+                _thursday_end_time = utt.ReplaceInputedString(sdt.Rows[i]["thursday_end_time"].ToString());
             }
 
             if (sdt.Rows[i]["unsend_friday_checked"] != null)
             {
-                _unsend_friday_checked = sdt.Rows[i]["unsend_friday_checked"].ToString();
+                _unsend_friday_checked = utt.ReplaceInputedString(sdt.Rows[i]["unsend_friday_checked"].ToString());
             }
 
             if (sdt.Rows[i]["friday_start_time"] != null)
             {
-                _friday_start_time = sdt.Rows[i]["friday_start_time"].ToString();
+                _friday_start_time = utt.ReplaceInputedString(sdt.Rows[i]["friday_start_time"].ToString());
             }
 
             if (sdt.Rows[i]["friday_end_time"] != null)
             {
-                _friday_end_time = sdt.Rows[i]["friday_end_time"].ToString();
+                _friday_end_time = utt.ReplaceInputedString(sdt.Rows[i]["friday_end_time"].ToString());
             }
 
             if (sdt.Rows[i]["unsend_saturday_checked"] != null)
             {
-                _unsend_saturday_checked = sdt.Rows[i]["unsend_saturday_checked"].ToString();
+                _unsend_saturday_checked = utt.ReplaceInputedString(sdt.Rows[i]["unsend_saturday_checked"].ToString());
             }
 
             if (sdt.Rows[i]["saturday_start_time"] != null)
             {
-                _saturday_start_time = sdt.Rows[i]["saturday_start_time"].ToString();
+                _saturday_start_time = utt.ReplaceInputedString(sdt.Rows[i]["saturday_start_time"].ToString());
             }
 
             if (sdt.Rows[i]["saturday_end_time"] != null)
             {
-                _saturday_end_time = sdt.Rows[i]["saturday_end_time"].ToString();
+                _saturday_end_time = utt.ReplaceInputedString(sdt.Rows[i]["saturday_end_time"].ToString());
             }
 
             if (sdt.Rows[i]["unsend_sunday_checked"] != null)
             {
-                _unsend_sunday_checked = sdt.Rows[i]["unsend_sunday_checked"].ToString();
+                _unsend_sunday_checked = utt.ReplaceInputedString(sdt.Rows[i]["unsend_sunday_checked"].ToString());
             }
 
             if (sdt.Rows[i]["sunday_start_time"] != null)
             {
-                _sunday_start_time = sdt.Rows[i]["sunday_start_time"].ToString();
+                _sunday_start_time = utt.ReplaceInputedString(sdt.Rows[i]["sunday_start_time"].ToString());
             }
 
             if (sdt.Rows[i]["sunday_end_time"] != null)
             {
-                _sunday_end_time = sdt.Rows[i]["sunday_end_time"].ToString();
+                _sunday_end_time = utt.ReplaceInputedString(sdt.Rows[i]["sunday_end_time"].ToString());
             }
 
             if (sdt.Rows[i]["isdelete"] != null)
@@ -4062,6 +4062,7 @@ namespace BelbeTra.BLL.DAO
             }
             if (ret == 0)
             {
+                _users_key = utt.ReplaceInputedString(users_key);
                 return Insert();
             }
             else
