@@ -517,10 +517,12 @@ namespace BelbeTra.BLL.DAO
 			}
 			catch (System.Exception e)
 			{
+				return -1;
 			
 			}
 			if (i == 0)
 			{
+				_serial = serial;
 				return Insert();
 			}
 			else
