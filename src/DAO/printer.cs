@@ -489,10 +489,10 @@ namespace BelbeTra.BLL.DAO
 				
 				}
 				
+				_serial = serial.Replace("'", "''");
 				if( count ==  0){
 					return Insert();
 				}
-				_serial = serial;
 				return Update();
 			}
 			
