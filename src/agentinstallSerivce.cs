@@ -86,7 +86,7 @@ ORDER BY itsetup_name; ";
                 agentsource = i.IsNull("agentsource") ? string.Empty : i.Field<string>("agentsource"),
                 installpath = i.IsNull("installpath") ? string.Empty : i.Field<string>("installpath"),
                 installpath_internet = i.IsNull("installpath_internet") || (i.Field<string>("installpath_internet") == string.Empty) ? string.Empty : i.Field<string>("installpath_internet"),
-                installpath_internet_ = i.IsNull("installpath_internet") || (i.Field<string>("installpath_internet") == string.Empty) ? string.Empty : i.Field<string>("installpath_internet").Remove(6, i.Field<string>("installpath_internet").IndexOf('@') - 5),
+                installpath_internet_ = i.IsNull("installpath_internet") || (i.Field<string>("installpath_internet") == string.Empty) ? string.Empty : (i.Field<string>("installpath_internet").IndexOf('@') < 6 ? i.Field<string>("installpath_internet") : i.Field<string>("installpath_internet").Remove(6, i.Field<string>("installpath_internet").IndexOf('@') - 5)),
                 module = i.IsNull("module") ? string.Empty : i.Field<string>("module"),
 
 
