@@ -32,10 +32,10 @@ namespace BelbeTra.BLL
                         window_title,description) values
                         (@application_key,@application_name,@execute_file_name,@window_title,@description)");
              cmdSql.AddParameter ("@application_key", list.application_key);
-             cmdSql.AddParameter ("@application_name", list.application_name.Replace("'", "''"));
-             cmdSql.AddParameter ("@execute_file_name", list.execute_file_name.Replace("'", "''"));
-             cmdSql.AddParameter ("@window_title", list.window_title.Replace("'", "''"));
-             cmdSql.AddParameter ("@description", list.description.Replace("'", "''"));
+             cmdSql.AddParameter ("@application_name", list.application_name);
+             cmdSql.AddParameter ("@execute_file_name", list.execute_file_name);
+             cmdSql.AddParameter ("@window_title", list.window_title);
+             cmdSql.AddParameter ("@description", list.description);
             return conn.ExecuteNonQuery(cmdSql, tran);
         }
 
@@ -122,10 +122,10 @@ namespace BelbeTra.BLL
             SqlCommand sqlCmd = null;
             sqlCmd = new SqlCommand(@"update application set application_name=@appName,execute_file_name=@exeFileName,window_title=@winTitle,description=@appDesc 
 where application_key=@appKey  ");
-            sqlCmd.AddParameter("@appName", list.application_name.Replace("'","''"));
-            sqlCmd.AddParameter("@exeFileName", list.execute_file_name.Replace("'", "''"));
-            sqlCmd.AddParameter("@winTitle", list.window_title.Replace("'", "''"));
-            sqlCmd.AddParameter("@appDesc",list.description.Replace("'", "''"));
+            sqlCmd.AddParameter("@appName", list.application_name);
+            sqlCmd.AddParameter("@exeFileName", list.execute_file_name);
+            sqlCmd.AddParameter("@winTitle", list.window_title);
+            sqlCmd.AddParameter("@appDesc",list.description);
             sqlCmd.AddParameter("@appKey",  list.application_key);
            
             return conn.ExcuteSQL(sqlCmd);
