@@ -79,9 +79,9 @@ namespace BelbeTra.BLL
         {
             // Rows are paged on the client: every matching row is read in order, rows before
             // starRowNum are skipped, and reading stops after endRowNum. Both bounds are 1-based
-            // and inclusive. For example, start 11 and end 20 return rows 11 to 20. The query has
-            // no ORDER BY, so the row order, and so which rows fall on a page, is left to the
-            // database.
+            // and inclusive. For example, start 11 and end 20 return rows 11 to 20. The query is
+            // ordered by uses_date and then serial, so every call reads the rows in the same
+            // order and which rows fall on a page does not change between calls.
             var entity = "appusage_history";
             /* DB欄位集 */
             string[] mProps = { "loginid", "process", "process_path", "publisher", "product", "version", "windowcaption", "description", "alltime", "activetime", "uses_date" /* CID00120 */};
@@ -135,6 +135,7 @@ namespace BelbeTra.BLL
             // after the process filters. It limits rows to the organizations the user may see.
             strsql += bindOrg;
             strsql += ") AS mDT1";
+            strsql += string.Format(" ORDER BY {0}, serial", uses_date);
 
             var mResult = new List<appusage_history>();
             using (var mSQLCmd = conn.GetSqlStringCommond(strsql))
