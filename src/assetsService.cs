@@ -367,6 +367,7 @@ SqlEscape(asset.location));
             cmd.Parameters.AddWithValue("@asset_photos", asset.asset_photos);
             cmd.Parameters.AddWithValue("@quantity", asset.quantity);
             cmd.Parameters.AddWithValue("@currency", asset.currency);
+            foreach (SqlParameter p in cmd.Parameters) if (p.Value == null) p.Value = DBNull.Value;
             return conn.ExecuteNonQuery(cmd,tran);
         }
 
@@ -756,7 +757,7 @@ SELECT *
                          ELSE '未歸屬組織' 
                          END AS org_name,
                     vusers_data.disaplay_name AS owner_name, 
-                    CASE WHEN assets.custodian_orgkey = NULL OR assets.custodian_orgkey = '' 
+                    CASE WHEN assets.custodian_orgkey IS NULL OR assets.custodian_orgkey = '' 
                               THEN (SELECT org_key 
                                       FROM users 
                                      WHERE users_key = custodian_userkey)
@@ -817,13 +818,14 @@ SELECT *
                     throw new ArgumentException("Unknown column name.", "mFieldName");
                 string sqlQuery = string.Format(@"SELECT {0} FROM assets", mFieldName);
                 System.Data.Common.DbCommand mCommand = conn.GetSqlStringCommond(sqlQuery);
-                System.Data.Common.DbDataReader reader = conn.ExecuteReader(mCommand);
-
-                while (reader.Read())
+                using (System.Data.Common.DbDataReader reader = conn.ExecuteReader(mCommand))
                 {
-                    string val = BelbeTraLibrary.Commons.Convert.ConvertObjToString(reader.GetValue(0));
-                    if ((!string.IsNullOrEmpty(val)) & (!lstRecords.Contains(val)))
-                        lstRecords.Add(val);
+                    while (reader.Read())
+                    {
+                        string val = BelbeTraLibrary.Commons.Convert.ConvertObjToString(reader.GetValue(0));
+                        if ((!string.IsNullOrEmpty(val)) & (!lstRecords.Contains(val)))
+                            lstRecords.Add(val);
+                    }
                 }
             }
             catch (Exception ex)
