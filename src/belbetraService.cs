@@ -182,7 +182,7 @@ SELECT st.serial, st.computername, ats.equipment_name, ats.asset_id, pt.product_
             DataTable dt = policyService.create().GetDefaultPolicyKey_DataTable(is_offline_policy);
             string default_policy_name = string.Empty;
             string default_usb_status = string.Empty;
-            string searchTimeNow = DateTime.Now.ToString("yyyyMMddhhmmss", System.Globalization.DateTimeFormatInfo.InvariantInfo);
+            string searchTimeNow = DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.DateTimeFormatInfo.InvariantInfo);
 
             if (dt.Rows.Count > 0)
             {
