@@ -597,7 +597,7 @@ ORDER BY cpetitle DESC; ", strVendorMapping, strJOIN, strJoinType, strENGCheckSQ
                                 newRow["cpe_vendor"] = filteredRow["cpe_vendor"].ToString();
                                 newRow["cpe_product"] = filteredRow["cpe_product"].ToString();
                                 newRow["cpe_version"] = filteredRow["cpe_version"].ToString();
-                                newRow["SimilarityScore"] = getSimilarity(dr["product"].ToString(), filteredRow["cpe_product"].ToString());
+                                newRow["SimilarityScore"] = getSimilarity(dr["product"].ToString().ToLower().Replace(' ', '_'), filteredRow["cpe_product"].ToString());
 
                                 if (double.Parse(newRow["SimilarityScore"].ToString()) >= dSimilarityScore)
                                     dtResult.Rows.Add(newRow);
