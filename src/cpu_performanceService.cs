@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Globalization;
 using BelbeTraLibrary.Commons;
 
 namespace BelbeTra.BLL
@@ -123,7 +124,7 @@ WHERE ISNULL(isdelete,0)=0 AND ISNULL(recorddisable,N'N')=N'N' AND cpu_processor
             result.Error = false;
             result.Value = string.Empty;
             var serial = $"'{o.serial}'";
-            string sql = string.Format(inst_sql, serial, EscapeSql(o.cpu_processor), o.weighted);
+            string sql = string.Format(inst_sql, serial, EscapeSql(o.cpu_processor), o.weighted.HasValue ? o.weighted.ToString() : "NULL");
             return dal.ExecuteNoneQuery(sql);
         }
         public BelbeTraSystem.Struct.Result Insert(List<Icpu_performance> lst)
@@ -186,7 +187,7 @@ WHERE ISNULL(isdelete,0)=0 AND ISNULL(recorddisable,N'N')=N'N' AND cpu_processor
 			string serial = $"'{o.serial.ToString()}'" ;
 			// A weight with no value is written as SQL NULL, and the status is inserted as a
 			// number.
-			string sql = $"update cpu_performance set cpu_processor=N'{EscapeSql(o.cpu_processor)}',weighted={(o.weighted.HasValue?o.weighted.ToString():"NULL")},status={o.status} where serial={serial};";
+			string sql = $"update cpu_performance set cpu_processor=N'{EscapeSql(o.cpu_processor)}',weighted={(o.weighted.HasValue?o.weighted.Value.ToString(CultureInfo.InvariantCulture):"NULL")},status={o.status} where serial={serial};";
 			return dal.ExecuteNoneQuery(sql);
 		}
 	}
