@@ -1586,7 +1586,7 @@ INNER JOIN belbetra s ON s.serial = vlh.belbetra_serial
                      {0}
          ) AS Table1
 GROUP BY usb_status
-ORDER BY usb_status ", filterByOrganizationClause1, _Enable, _Deny, _ReadOnly, DateTime.Now.ToString("yyyyMMddhhmmss", DateTimeFormatInfo.InvariantInfo));
+ORDER BY usb_status ", filterByOrganizationClause1, _Enable, _Deny, _ReadOnly, DateTime.Now.ToString("yyyyMMddHHmmss", DateTimeFormatInfo.InvariantInfo));
                     }
                     break;
                 // Per-user mode: the filter goes on users.org_key, and the administrator account
@@ -1618,7 +1618,7 @@ ORDER BY usb_status ", filterByOrganizationClause1, _Enable, _Deny, _ReadOnly, D
                      {0}
          ) AS Table1
 GROUP BY usb_status
-ORDER BY usb_status ", filterByOrganizationClause1, _Enable, _Deny, _ReadOnly, DateTime.Now.ToString("yyyyMMddhhmmss", DateTimeFormatInfo.InvariantInfo));
+ORDER BY usb_status ", filterByOrganizationClause1, _Enable, _Deny, _ReadOnly, DateTime.Now.ToString("yyyyMMddHHmmss", DateTimeFormatInfo.InvariantInfo));
                     }
                     break;
 
@@ -1707,7 +1707,7 @@ LEFT OUTER JOIN (
                   ) table1 ON s.serial = table1.item_key
             WHERE ISNULL(s.isdelete,0) = 0 AND ISNULL(s.recorddisable, 'N') = 'N' 
                   AND ISNULL(table1.usb_status,'N') = N'{2}'
-                  {0}; ", filterByOrganizationClause1, DateTime.Now.ToString("yyyyMMddhhmmss", DateTimeFormatInfo.InvariantInfo), usb_status);
+                  {0}; ", filterByOrganizationClause1, DateTime.Now.ToString("yyyyMMddHHmmss", DateTimeFormatInfo.InvariantInfo), usb_status);
                     }
                     break;
                 case "1":
@@ -1747,7 +1747,7 @@ LEFT OUTER JOIN (
  WHERE ISNULL(u.isdelete,0)=0
        AND u.users_key != 'administrator_user_key' 
        AND ISNULL(table1.usb_status,'N') = N'{2}'
-       {0}; ", filterByOrganizationClause1, DateTime.Now.ToString("yyyyMMddhhmmss", DateTimeFormatInfo.InvariantInfo), usb_status);
+       {0}; ", filterByOrganizationClause1, DateTime.Now.ToString("yyyyMMddHHmmss", DateTimeFormatInfo.InvariantInfo), usb_status);
                     }
                     break;
             }
