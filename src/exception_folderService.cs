@@ -121,30 +121,30 @@ namespace BelbeTra.BLL
                     {
                         strsql = string.Format(@"INSERT INTO exception_folder(exception_folder_key,exception_type,exception_item_type,folder_path
 ,action_create,action_delete,action_rename,action_modify,action_read) 
-VALUES(N'{0}',{1},{2},N'{3}','{4}','{5}','{6}','{7}','{8}'); ", dtexception_folder.Rows[i]["exception_folder_key"].ToString(),
+VALUES(N'{0}',{1},{2},N'{3}','{4}','{5}','{6}','{7}','{8}'); ", dtexception_folder.Rows[i]["exception_folder_key"].ToString().Replace("'", "''"),
                         dtexception_folder.Rows[i]["exception_type"].ToString(),
                         dtexception_folder.Rows[i]["exception_item_type"].ToString(),
                         dtexception_folder.Rows[i]["folder_path"].ToString().Replace("'","''"),
-                        dtexception_folder.Rows[i]["action_create"].ToString(),
-                        dtexception_folder.Rows[i]["action_delete"].ToString(),
-                        dtexception_folder.Rows[i]["action_rename"].ToString(),
-                        dtexception_folder.Rows[i]["action_modify"].ToString(),
-                        dtexception_folder.Rows[i]["action_read"].ToString()
+                        dtexception_folder.Rows[i]["action_create"].ToString().Replace("'", "''"),
+                        dtexception_folder.Rows[i]["action_delete"].ToString().Replace("'", "''"),
+                        dtexception_folder.Rows[i]["action_rename"].ToString().Replace("'", "''"),
+                        dtexception_folder.Rows[i]["action_modify"].ToString().Replace("'", "''"),
+                        dtexception_folder.Rows[i]["action_read"].ToString().Replace("'", "''")
                         );
                     }
                     else
                     {
                         strsql = string.Format(@"UPDATE exception_folder SET exception_type={1},exception_item_type={2},folder_path=N'{3}',action_create='{4}'
 ,action_delete='{5}',action_rename='{6}',action_modify='{7}',action_read='{8}'
-WHERE exception_folder_key=N'{0}'; ", dtexception_folder.Rows[i]["exception_folder_key"].ToString(),
+WHERE exception_folder_key=N'{0}'; ", dtexception_folder.Rows[i]["exception_folder_key"].ToString().Replace("'", "''"),
                         dtexception_folder.Rows[i]["exception_type"].ToString(),
                         dtexception_folder.Rows[i]["exception_item_type"].ToString(),
                         dtexception_folder.Rows[i]["folder_path"].ToString().Replace("'", "''"),
-                        dtexception_folder.Rows[i]["action_create"].ToString(),
-                        dtexception_folder.Rows[i]["action_delete"].ToString(),
-                        dtexception_folder.Rows[i]["action_rename"].ToString(),
-                        dtexception_folder.Rows[i]["action_modify"].ToString(),
-                        dtexception_folder.Rows[i]["action_read"].ToString()
+                        dtexception_folder.Rows[i]["action_create"].ToString().Replace("'", "''"),
+                        dtexception_folder.Rows[i]["action_delete"].ToString().Replace("'", "''"),
+                        dtexception_folder.Rows[i]["action_rename"].ToString().Replace("'", "''"),
+                        dtexception_folder.Rows[i]["action_modify"].ToString().Replace("'", "''"),
+                        dtexception_folder.Rows[i]["action_read"].ToString().Replace("'", "''")
                         );
                     }
                     result = SQL.getDAL().ExecuteNoneQuery(strsql, false, true);
