@@ -390,10 +390,12 @@ DELETE FROM files_audit_log WHERE files_audit_log_key IN ('{0}');
          AND affect_date IS NOT NULL 
          AND affect_date BETWEEN '{0}' AND '{1}'
          AND REPLACE(affect_file, ' ', '') NOT IN ('.', '..')
-         {2}; "
+         {2}
+         {3}; "
             , BDateTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture)
             , EDateTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture)
-            , mOrgWhere);
+            , mOrgWhere
+            , SearchCondition);
 
             strSql = BelbeTra.DAL.ConnectionManager.TransSQL(strSql);
 
@@ -426,10 +428,12 @@ DELETE FROM files_audit_log WHERE files_audit_log_key IN ('{0}');
          AND affect_date IS NOT NULL 
          AND affect_date BETWEEN '{0}' AND '{1}'
          AND REPLACE(affect_file, ' ', '') NOT IN ('.', '..')
-         {2}; "
+         {2}
+         {3}; "
             , BDateTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture)
             , EDateTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture)
-            , mOrgWhere);
+            , mOrgWhere
+            , SearchCondition);
 
             List<files_audit_log_history> mListData = new List<files_audit_log_history>();
             using (DbCommand cmd = conn.GetSqlStringCommond(strSql))
