@@ -139,9 +139,9 @@ namespace BelbeTra.BLL
             // 區分多比
             if (Dbelbetra_serial.IndexOf("','") >= 0)
             {
-                string[] strListComputerGUID = Dbelbetra_serial.Split(new string[] { "','" }, StringSplitOptions.RemoveEmptyEntries);
-                string[] strListLoginID = Dloginid.Split(new string[] { "','" }, StringSplitOptions.RemoveEmptyEntries);
-                string[] strListTitle = Dtitle.Split(new string[] { "','" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] strListComputerGUID = Dbelbetra_serial.Split(new string[] { "','" }, StringSplitOptions.None);
+                string[] strListLoginID = Dloginid.Split(new string[] { "','" }, StringSplitOptions.None);
+                string[] strListTitle = Dtitle.Split(new string[] { "','" }, StringSplitOptions.None);
 
                 for (int i = 0; i < strListComputerGUID.Count(); i++)
                 {
@@ -182,9 +182,9 @@ namespace BelbeTra.BLL
             // 區分多比
             if (Dbelbetra_serial.IndexOf("','") >= 0)
             {
-                string[] strListComputerGUID = Dbelbetra_serial.Split(new string[] { "','" }, StringSplitOptions.RemoveEmptyEntries);
-                string[] strListLoginID = Dloginid.Split(new string[] { "','" }, StringSplitOptions.RemoveEmptyEntries);
-                string[] strListTitle = Dtitle.Split(new string[] { "','" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] strListComputerGUID = Dbelbetra_serial.Split(new string[] { "','" }, StringSplitOptions.None);
+                string[] strListLoginID = Dloginid.Split(new string[] { "','" }, StringSplitOptions.None);
+                string[] strListTitle = Dtitle.Split(new string[] { "','" }, StringSplitOptions.None);
 
                 for (int i = 0; i < strListComputerGUID.Count(); i++)
                 {
