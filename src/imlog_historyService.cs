@@ -74,9 +74,9 @@ namespace BelbeTra.BLL
             //以包含逗號陣列的條件字串形式傳參，所以需要轉換成數個條件的查詢字串
             if (Dbelbetra_serial.IndexOf("','") >= 0)
             {
-                string[] Dbelbetra_serial_split = Dbelbetra_serial.Split(new string[] { "','" }, StringSplitOptions.RemoveEmptyEntries);
-                string[] Dloginid_split = Dloginid.Split(new string[] { "','" }, StringSplitOptions.RemoveEmptyEntries);
-                string[] Title_split = Dtitle.Split(new string[] { "','" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] Dbelbetra_serial_split = Dbelbetra_serial.Split(new string[] { "','" }, StringSplitOptions.None);
+                string[] Dloginid_split = Dloginid.Split(new string[] { "','" }, StringSplitOptions.None);
+                string[] Title_split = Dtitle.Split(new string[] { "','" }, StringSplitOptions.None);
                 for (int i = 0; i < Dbelbetra_serial_split.Count(); i++)
                 {
                     LitValues.Add(Dbelbetra_serial_split[i].ToString() + Dloginid_split[i].ToString() + Title_split[i].ToString());
@@ -241,6 +241,7 @@ namespace BelbeTra.BLL
             selectSqlString += ") AS tb1";
             selectSqlString += " GROUP BY ";
             selectSqlString += string.Format(" {0}, tb1.organization_name, tb1.custodian_org ", string.Join(",", GroupInSelect));
+            selectSqlString += string.Format(" ORDER BY MAX(tb1.starttime) DESC, {0}, tb1.organization_name, tb1.custodian_org ", string.Join(",", GroupInSelect));
 
             List<imlog_history> list = new List<imlog_history>();
             using (var SelectCmd = conn.GetSqlStringCommond(selectSqlString))
