@@ -111,6 +111,7 @@ namespace BelbeTra.BLL
 
             #endregion
             sbSQL.Append(") AS mDT1");
+            sbSQL.AppendFormat(" ORDER BY {0}, manage_change_time, {1}_key", isDate, TableName);
             #endregion
 
             var resultList = new List<manage_change_log_history>();
