@@ -107,6 +107,7 @@ namespace BelbeTra.BLL
             mSQL += string.Format(" WHERE ({0} <> '' AND {0} IS NOT NULL) AND {0} BETWEEN '{1}' AND '{2}'", mKey, BDateTime.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture), EDateTime.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture));
             mSQL += mConditionBindOrg;
             mSQL += ") AS mDT1";
+            mSQL += string.Format(" ORDER BY {0}, {1}_detail_key", mKey, TableName);
 
             #endregion 組 sql
 
@@ -260,6 +261,7 @@ namespace BelbeTra.BLL
             mSQL += string.Format(" WHERE ({0} <> '' AND {0} IS NOT NULL) AND {0} BETWEEN '{1}' AND '{2}'", mKey, BDateTime.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture), EDateTime.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture));
             mSQL += mConditionBindOrg;
             mSQL += ") AS mDT1";
+            mSQL += string.Format(" ORDER BY {0}, {1}_detail_key", mKey, TableName);
 
             #endregion 組 sql
 
