@@ -678,7 +678,7 @@ namespace BelbeTra.BLL
             string mSQL = string.Format(""
                 + "\r\nSELECT og.org_key, og.up_org_key,og.serial_name, og.org_name, og.org_desc, og.company_address, og.company_tel, og.company_fax"
                 + "\r\n FROM organization_group AS og"
-                + "\r\n WHERE og.isdelete IS NULL OR og.isdelete = '0'"
+                + "\r\n WHERE (og.isdelete IS NULL OR og.isdelete = '0')"
                 + "\r\n {0}", sOrgWhere);
 
             return SQL.getDAL().getTable(mSQL);
