@@ -21,7 +21,7 @@ namespace BelbeTra.BLL
 
         public int GetHashCode(organization_group obj)
         {
-            return obj.org_key.GetHashCode();
+            return obj.org_key.Trim().GetHashCode();
         }
     }
 }
