@@ -110,6 +110,7 @@ namespace BelbeTra.BLL
             mSQL += string.Format(" WHERE ({0} <> '' AND {0} IS NOT NULL) AND {0} BETWEEN '{1}' AND '{2}'", mKey, BDateTime.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture), EDateTime.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture));
             mSQL += mConditionBindOrg;
             mSQL += ") AS mDT1";
+            mSQL += string.Format(" ORDER BY audit_date, audit_time, {0}_key, patch_log_detail_key", TableName);
 
             #endregion 組 sql
 
