@@ -72,7 +72,7 @@ where belbetra_serial=@belbetra_serial;";
 select * 
 from software 
 where belbetra_serial=@belbetra_serial and is_antivirus='Y' 
-order by CAST(antivirus_sort AS {0});", ConnectionManager.ProviderName.Equals(BelbeTraLibrary.Enums.DBProvider.MYSQL) ? "INT" : "SIGNED");
+order by CAST(antivirus_sort AS {0});", ConnectionManager.ProviderName.Equals(BelbeTraLibrary.Enums.DBProvider.MYSQL) ? "SIGNED" : "INT");
             return GetTableByKey(strSqlCommand, "@belbetra_serial", belbetra_serial);
         }
 
