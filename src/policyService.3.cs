@@ -326,9 +326,9 @@ WHERE ISNULL(is_default,'N')='Y' AND ISNULL(is_offline_policy,'N')=@is_offline_p
             item.ParametersWithAll = new List<List<DbParameter>>()
             {
                 new List<DbParameter>() {
-                    // A null flag or serial is bound as an empty string, so the parameters are
-                    // never DB null.
-                    dal.CreateParameter("@is_offline_policy",p.is_offline_policy ?? string.Empty),
+                    // A null flag is bound as "N" and a null serial as an empty string, so the
+                    // parameters are never DB null.
+                    dal.CreateParameter("@is_offline_policy",p.is_offline_policy ?? "N"),
                     dal.CreateParameter("@serial",p.serial ?? string.Empty)
                 }
             };
