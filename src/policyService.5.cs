@@ -232,7 +232,7 @@ SELECT tb1.serial, tb1.computername, tb1.policy_key, tb1.default_key, tb1.is_cus
 			THEN CASE WHEN ISNULL(tb1.default_key,'')='' THEN '' ELSE tb1.default_key END 
 		ELSE tb1.policy_key END ori_policy_key
   FROM ( SELECT s.serial, s.computername, pa.policy_key, 
-                (SELECT serial FROM policy WHERE is_default = 'Y') AS default_key, 
+                (SELECT serial FROM policy WHERE is_default = 'Y' AND ISNULL(is_offline_policy,'N')='{1}') AS default_key, 
                 (SELECT is_customize_policy FROM policy WHERE serial = pa.policy_key) AS is_customize
 	       FROM belbetra s
 	  LEFT JOIN policy_apply pa ON pa.item_key = s.serial
@@ -251,7 +251,7 @@ SELECT tb1.users_key, tb1.disaplay_name, tb1.policy_key, tb1.default_key, tb1.is
 			THEN CASE WHEN ISNULL(tb1.default_key,'')='' THEN '' ELSE tb1.default_key END 
 		ELSE tb1.policy_key END ori_policy_key
   FROM ( SELECT s.users_key, s.disaplay_name, pa.policy_key, 
-                (SELECT serial FROM policy WHERE is_default = 'Y') AS default_key, 
+                (SELECT serial FROM policy WHERE is_default = 'Y' AND ISNULL(is_offline_policy,'N')='{1}') AS default_key, 
                 (SELECT is_customize_policy FROM policy WHERE serial = pa.policy_key) AS is_customize
 	       FROM users s
 	  LEFT JOIN policy_apply pa ON pa.item_key = s.users_key
