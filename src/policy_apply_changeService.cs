@@ -145,10 +145,10 @@ users_key not in (select distinct pa.item_key from policy_apply pa where deny_se
 
                 var LstOrg_keyNoPolicyBlowCurrentOrg = GetOrgKeyNoPolicyBlowCurrentOrg(dtTree, key);
 
-                // The policy_key filter requires both equality with policy_key and an empty value,
-                // so a row matches only when policy_key is itself null or empty.
+                // Only items without a policy of their own (empty policy_key) inherit from the
+                // organization.
                 List<PolicyApply> computerInCurrentOrgs = dtTree.AsEnumerable().Where
-                (i => i.item_type == item_type && i.policy_key == policy_key
+                (i => i.item_type == item_type
                     && (i.policy_key == null || i.policy_key == string.Empty)
                     && LstOrg_keyNoPolicyBlowCurrentOrg.Contains(i.up_org_key)
                 ).ToList();
