@@ -42,7 +42,7 @@ namespace BelbeTra.BLL
             // serial becomes an empty key and matches only rows with an empty policy_key.
             string sqlCmd = string.Format(@"SELECT serial, policy_key, scan_path, include_sub_folder, scan_conditions, 
                                         audit_action_add, audit_action_delete, audit_action_modify, audit_action_rename, 
-                                        enable_data_backup, save_file_path, account, password, domain_name 
+                                        enable_data_backup, save_file_path, account, password, domain_name, ISNULL(audit_action_read,'N') AS audit_action_read 
                                         FROM policy_audit_files_detail WHERE policy_key=N'{0}'", (serial ?? string.Empty).Replace("'", "''"));
             DataTable dt = conn.GetDataTable(sqlCmd);
 
@@ -53,8 +53,8 @@ namespace BelbeTra.BLL
                 sqlCmd = string.Format("INSERT INTO policy_audit_files_detail " +
                         "(serial, policy_key, scan_path, include_sub_folder, scan_conditions, " +
                         "audit_action_add, audit_action_delete, audit_action_modify, audit_action_rename, " +
-                        "enable_data_backup, save_file_path, account, password, domain_name) " +
-                        "VALUES(N'{0}',N'{1}',N'{2}',N'{3}',N'{4}',N'{5}',N'{6}',N'{7}',N'{8}',N'{9}',N'{10}',N'{11}',N'{12}',N'{13}')",
+                        "enable_data_backup, save_file_path, account, password, domain_name, audit_action_read) " +
+                        "VALUES(N'{0}',N'{1}',N'{2}',N'{3}',N'{4}',N'{5}',N'{6}',N'{7}',N'{8}',N'{9}',N'{10}',N'{11}',N'{12}',N'{13}',N'{14}')",
                                                     Guid.NewGuid().ToString(),
                                                     (newSerial ?? string.Empty).Replace("'", "''"),
                                                     dr["scan_path"].ToString().Replace("'", "''"),
@@ -68,7 +68,8 @@ namespace BelbeTra.BLL
                                                     dr["save_file_path"].ToString().Replace("'", "''"),
                                                     dr["account"].ToString().Replace("'", "''"),
                                                     dr["password"].ToString().Replace("'", "''"),
-                                                    dr["domain_name"].ToString().Replace("'", "''"));
+                                                    dr["domain_name"].ToString().Replace("'", "''"),
+                                                    dr["audit_action_read"].ToString().Replace("'", "''"));
                 // Runs under the caller's transaction, so a failure part way leaves the partial
                 // copy to the caller's rollback.
                 flag += conn.ExecuteNonQuery(sqlCmd, tran);
@@ -138,7 +139,9 @@ SELECT serial, policy_key, scan_path, include_sub_folder, scan_conditions, audit
 	   , isnull(audit_action_read,'N') as audit_action_read1 
 FROM policy_audit_files_detail 
 WHERE policy_key = '{7}'
-            ", path, comDat, sysDrv, sysDir, nowUserDesk, winDir, net, (serial ?? string.Empty).Replace("'", "''")));
+            ", (path ?? string.Empty).Replace("'", "''"), (comDat ?? string.Empty).Replace("'", "''"), (sysDrv ?? string.Empty).Replace("'", "''"),
+            (sysDir ?? string.Empty).Replace("'", "''"), (nowUserDesk ?? string.Empty).Replace("'", "''"), (winDir ?? string.Empty).Replace("'", "''"),
+            (net ?? string.Empty).Replace("'", "''"), (serial ?? string.Empty).Replace("'", "''")));
 
             DataTable dt = conn.GetDataTable(sqlCmd);
             // Columns computed by the query may come back read-only; this lets callers edit
