@@ -140,7 +140,7 @@ sSerial, sPolicyKey, sPolicyKey2, string.Join("',N'", Lstpolicy_key.Select(k => 
             sbSQL.AppendFormat(@"
 INSERT INTO policy_src_watermark(serial,policy_key,enable,fullscreen,pic_start_x,pic_start_y,watermark_text,font,font_size,text_start_x
 ,text_start_y,text_rotation,transparency,horizontal_spacing,vertical_spacing,text_color,fullfill,type) 
-values({0},{1},'{2}','{3}',{4},{5},'{6}',N'{7}',{8},{9},{10},{11},{12},{13},{14},'{15}','{16}','{17}');",
+values({0},{1},'{2}','{3}',{4},{5},N'{6}',N'{7}',{8},{9},{10},{11},{12},{13},{14},'{15}','{16}','{17}');",
 sSerial, sPolicyKey, EscapeSqlLiteral(psw.enable, dal.isMySQL), EscapeSqlLiteral(psw.fullscreen, dal.isMySQL), psw.pic_start_x, psw.pic_start_y, EscapeSqlLiteral(psw.watermark_text, dal.isMySQL), EscapeSqlLiteral(psw.font, dal.isMySQL), psw.font_size,
 psw.text_start_x, psw.text_start_y, psw.text_rotation
 , psw.transparency, psw.horizontal_spacing, psw.vertical_spacing, EscapeSqlLiteral(psw.text_color, dal.isMySQL), EscapeSqlLiteral(psw.fullfill, dal.isMySQL), EscapeSqlLiteral(psw.type, dal.isMySQL));
