@@ -198,6 +198,7 @@ namespace BelbeTra.BLL
             );
             strSQL += paramUserId;
             strSQL += ") AS mDT1";
+            strSQL += string.Format(" ORDER BY {0}, {1}_key", mDatetimeCol, mService);
 
             #endregion
 
