@@ -146,6 +146,7 @@ namespace BelbeTra.BLL
                                         EDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
             mSQLSource += mSC;
             mSQLSource += ") AS mDT1";
+            mSQLSource += string.Format(" ORDER BY {0}, {1}_key", PrintTimeKey, mAlias);
 
             // 呼叫 DbDataReader and Reflection lib 轉換 data to object table
             string mSQL = string.Empty;
@@ -199,8 +200,8 @@ namespace BelbeTra.BLL
 
                         });
                         mPRWLList.Add(mStatData);                               // 加入清單
-                        // The query has no ORDER BY, so the rows that fall in a given page depend
-                        // on the order the server returns them.
+                        // The query is ordered by print_time and then by key, so the rows that
+                        // fall in a given page stay the same from call to call.
                         if (nRowNum > endRowNum) break;
                     }
 
