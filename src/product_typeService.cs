@@ -88,12 +88,12 @@ namespace BelbeTra.BLL
         public int GetCount(string proKey, string proName)
         {
             // This counts active types that share the name. A non-empty proKey is compared against
-            // product_type_name, not against the key.
+            // product_type_key, so that record itself is not counted.
             string strSel = "select count(*) from product_type where product_type_name=@proName and isdelete=0";
 
             if (proKey != "")
             {
-                strSel += " and product_type_name <> @typeName";
+                strSel += " and product_type_key <> @typeName";
             }
             SqlCommand cmd = new SqlCommand(strSel);
             cmd.AddParameter("@proName", proName);
