@@ -80,7 +80,7 @@ WHERE security_group_key IN (
     FROM security_group_member a 
     INNER JOIN security_groups b ON a.security_group_key = b.security_group_key 
     WHERE b.isdelete = 0 AND a.users_key = @usersKey
-) AND organization_key is null or organization_key =''
+) AND (organization_key is null or organization_key ='')
 {1}
 ", DAL.ConnectionManager.MSSQLTOP1, DAL.ConnectionManager.MYSQLTOP1);
             DbCommand comand = conn.GetSqlStringCommond(sql);
