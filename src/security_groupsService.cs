@@ -197,8 +197,8 @@ UPDATE users
    WHERE s.users_key = '{0}'
 	     AND s.org_key IN (     SELECT b.organization_key 
 								  FROM security_group_member a 
-							INNER JOIN security_group_organization b ON a.security_group_key = b.security_group_key 
-								 WHERE a.security_group_key IN ({1})) ", users_key, (inSql.Length > 0 ? inSql.Substring(0, inSql.Length - 2) : "''"));
+							RIGHT JOIN security_group_organization b ON a.security_group_key = b.security_group_key 
+								 WHERE b.security_group_key IN ({1})) ", users_key, (inSql.Length > 0 ? inSql.Substring(0, inSql.Length - 2) : "''"));
 
             DataTable dtKeys = conn.getTable(sql);
             string[] keys = new string[dtKeys.Rows.Count];
