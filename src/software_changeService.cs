@@ -118,6 +118,10 @@ namespace BelbeTra.BLL
             {
                 SortingColumnNoAlias = string.Format("(CONCAT({0}, {1}))", "change_date", "change_time");
             }
+            else
+            {
+                SortingColumnNoAlias = string.Format("({0} + {1})", "change_date", "change_time");
+            }
             //權限條件
             var mSQLCondition1 = SecurityBase.org_auth(mUserKey, false, mTableName, "org_key");
             //cmd.ExecuteNonQuery()之前
