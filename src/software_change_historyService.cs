@@ -79,6 +79,10 @@ namespace BelbeTra.BLL
             {
                 SortingColumnNoAlias = string.Format("(CONCAT({0}, {1}))", "change_date", "change_time");
             }
+            else
+            {
+                SortingColumnNoAlias = string.Format("({0} + {1})", "change_date", "change_time");
+            }
             //權限條件
             var mSQLCondition1 = SecurityBase.org_auth(mUserKey, false, mTableName, "org_key");
             //cmd.ExecuteNonQuery()之前
@@ -169,6 +173,7 @@ namespace BelbeTra.BLL
                                         EDateTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
             mSQLString += mSQLCondition1;
             mSQLString += ") AS mDT1";
+            mSQLString += string.Format(" ORDER BY change_date, change_time, {0}_key", mTableName);
             List<software_change_history> mList = new List<software_change_history>();
             using (var cmd = conn.GetSqlStringCommond(mSQLString))
             {
