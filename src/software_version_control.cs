@@ -125,7 +125,7 @@ WHERE ISNULL(is_antivirus,N'N')=N'Y' AND software NOT IN (SELECT item FROM softw
             DataAccessLayer dal = SQL.getDAL();
             string inSerial = string.Empty;
             inSerial = $"'{String.Join("','", serial.Select(s => EscapeSql(s)))}'";
-            string sql = $"delete from cpu_performance where serial in ({inSerial});";
+            string sql = $"delete from software_version_control where serial in ({inSerial});";
             return dal.ExecuteNoneQuery(sql);
         }
         public BelbeTraSystem.Struct.Result Delete()
