@@ -110,6 +110,7 @@ namespace BelbeTra.BLL
             strSQL += string.Format(" WHERE ({0} <> '' AND {0} IS NOT NULL) AND {0} BETWEEN '{1}' AND '{2}'", DateField, BDateTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture), EDateTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
             strSQL += bindOrgAuth;
             strSQL += ") AS mDT1";
+            strSQL += string.Format(" ORDER BY audit_date, audit_time, {0}_key", TableName);
 
             List<system_change_history> mList = new List<system_change_history>();
             using (var mCMD = conn.GetSqlStringCommond(strSQL))
