@@ -78,7 +78,8 @@ namespace BelbeTra.BLL
                 ual.loginid = dr["loginid"].ToString();
                 ual.custodian = dr["custodian"].ToString();
                 ual.custodian_org = dr["custodian_org"].ToString();
-                ual.smartping_datetime = Convert.ToDateTime(dr["smartping_datetime"].ToString());
+                if (dr["smartping_datetime"].ToString() != string.Empty)
+                    ual.smartping_datetime = Convert.ToDateTime(dr["smartping_datetime"].ToString());
                 ual.org_key = dr["org_key"].ToString();
                 unshutdownAuditLogList.Add(ual);
             }
