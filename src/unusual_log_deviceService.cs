@@ -9,6 +9,7 @@ using System.Data.Common;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace BelbeTra.BLL
 {
@@ -19,9 +20,15 @@ namespace BelbeTra.BLL
 
         }
 
+        private static bool IsKeyList(string keys)
+        {
+            return keys != null && Regex.IsMatch(keys, @"^\s*('[\w\-]*'|-?[0-9]+)\s*(,\s*('[\w\-]*'|-?[0-9]+)\s*)*\z");
+        }
+
         public void DeleteLog(string keys, out string errMsg)
         {
             errMsg = string.Empty;
+            if (!IsKeyList(keys)) { errMsg = "Invalid key list."; return; }
             string strSQL = string.Format(@"
 DELETE FROM unusual_log 
       WHERE unusual_log_key IN ({0}); 
@@ -41,6 +48,7 @@ DELETE FROM unusual_log_device
         public void TransferLog(string keys, out string errMsg)
         {
             errMsg = string.Empty;
+            if (!IsKeyList(keys)) { errMsg = "Invalid key list."; return; }
             string strSQL = string.Format(@"
 INSERT INTO unusual_log_history 
             SELECT unusual_log.* FROM unusual_log WHERE unusual_log_key IN ({0}); 
