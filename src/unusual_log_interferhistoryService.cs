@@ -43,12 +43,15 @@ namespace BelbeTra.BLL
 DELETE FROM unusual_log_history 
       WHERE unusual_log_key IN ({0}); 
 DELETE FROM unusual_log_interfer_history
-      WHERE unusual_log_key IN ({0}); ", QuoteLogKeys(keys));
+      WHERE {1} IN ({0}); ", QuoteLogKeys(keys),
+                  GetDAL().isMySQL ? "BIN_TO_UUID(unusual_log_key)" : "unusual_log_key");
 
             try
             {
-                var sqlCommand = conn.GetSqlStringCommond(command);
-                conn.ExecuteReader(sqlCommand);
+                using (var sqlCommand = conn.GetSqlStringCommond(command))
+                {
+                    conn.ExecuteReader(sqlCommand).Close();
+                }
             }
             catch (Exception ex)
             {
