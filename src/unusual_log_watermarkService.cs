@@ -36,11 +36,13 @@ DELETE FROM unusual_log_watermark
       WHERE unusual_log_key IN ({0}); ", KeyPlaceholders(keyValues));
             try
             {
-                var cmd = conn.GetSqlStringCommond(sql);
-                AddKeyParameters(cmd, keyValues);
-                // The statements run as one batch through a reader. No transaction is shown, so a
-                // failure partway through can leave some statements applied.
-                conn.ExecuteReader(cmd);
+                using (var cmd = conn.GetSqlStringCommond(sql))
+                {
+                    AddKeyParameters(cmd, keyValues);
+                    // The statements run as one batch through a reader. No transaction is shown, so a
+                    // failure partway through can leave some statements applied.
+                    conn.ExecuteReader(cmd).Close();
+                }
             }
             catch (Exception ex)
             {
@@ -71,9 +73,11 @@ DELETE FROM unusual_log_watermark
       WHERE unusual_log_key IN ({0}); ", KeyPlaceholders(keyValues));
             try
             {
-                var cmd = conn.GetSqlStringCommond(sql);
-                AddKeyParameters(cmd, keyValues);
-                conn.ExecuteReader(cmd);
+                using (var cmd = conn.GetSqlStringCommond(sql))
+                {
+                    AddKeyParameters(cmd, keyValues);
+                    conn.ExecuteReader(cmd).Close();
+                }
             }
             catch (Exception ex)
             {
