@@ -41,9 +41,11 @@ DELETE FROM unusual_log_watermark_history
       WHERE unusual_log_key IN ({0}); ", KeyPlaceholders(keyValues));
             try
             {
-                var cmd = conn.GetSqlStringCommond(sql);
-                AddKeyParameters(cmd, keyValues);
-                conn.ExecuteReader(cmd);
+                using (var cmd = conn.GetSqlStringCommond(sql))
+                {
+                    AddKeyParameters(cmd, keyValues);
+                    conn.ExecuteReader(cmd).Close();
+                }
             }
             catch (Exception ex)
             {
