@@ -97,6 +97,10 @@ namespace BelbeTra.BLL
             {
                 dttxt = string.Format("(CONCAT({0}, {1}))", "audit_date", "audit_time");
             }
+            else
+            {
+                dttxt = string.Format("({0} + {1})", "audit_date", "audit_time");
+            }
             string OrderAuth = SecurityBase.org_auth(mUserKey, false, tableName, "org_key");
             DateTime dtStart = DateTime.Now;
 
