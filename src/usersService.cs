@@ -47,7 +47,7 @@ namespace BelbeTra.BLL
 SELECT users_key, ldap, first_name, last_name, disaplay_name, title,domain_name, domain_login_id,isdelete, description, system_login_id, employee_id, manager, company_address, fax, email, telephone, mobile_phone, org_key
  FROM users AS us
 ");
-            if (!IncludeDel) cmd += " WHERE us.isdelete <> '1'";
+            if (!IncludeDel) cmd += " WHERE ISNULL(us.isdelete,0) <> 1";
 
             return SQL.getDAL().getTable(cmd);
         }
@@ -135,7 +135,7 @@ SELECT users_key, ldap, first_name, last_name, disaplay_name, title,domain_name,
             DataTable tmpDt = policyService.create().GetDefaultPolicyKey_DataTable(is_offline_policy);
             string mDefaultPolicyName = string.Empty;
             string mDefaultVia = string.Empty;
-            string mCurrentTime = DateTime.Now.ToString("yyyyMMddhhmmss", DateTimeFormatInfo.InvariantInfo);
+            string mCurrentTime = DateTime.Now.ToString("yyyyMMddHHmmss", DateTimeFormatInfo.InvariantInfo);
 
             if (tmpDt.Rows.Count > 0)
             {
@@ -548,7 +548,7 @@ manager_key,modify_date) values(@users_key,@first_name,@last_name,@disaplay_name
                 mParameters.Add(dal.CreateParameter("@ldap", 255, Row["ldap"].ToString()));
                 mParameters.Add(dal.CreateParameter("@manager", 255, Row["manager"].ToString()));
                 mParameters.Add(dal.CreateParameter("@technician_checked", 255, Row["technician_checked"].ToString()));
-                mParameters.Add(dal.CreateParameter("@login_password", 255, BelbeTraSystem.Security.Cryptography.Hash(Row["login_password"].ToString().Replace("'", "''")))); //@login_password
+                mParameters.Add(dal.CreateParameter("@login_password", 255, BelbeTraSystem.Security.Cryptography.Hash(Row["login_password"].ToString()))); //@login_password
                 mParameters.Add(dal.CreateParameter("@domain_name", 255, Row["domain_name"].ToString()));
                 mParameters.Add(dal.CreateParameter("@isdelete", DbType.Int32, 4, 0));
                 mParameters.Add(dal.CreateParameter("@belbetra_technician_checked", 255, Row["belbetra_technician_checked"].ToString()));
@@ -648,7 +648,7 @@ where users_key=@users_key;  ", ignorePassword ? string.Empty : ",login_password
 
                 if (!ignorePassword)
                 {
-                    mParameters.Add(dal.CreateParameter("@login_password", 255, BelbeTraSystem.Security.Cryptography.Hash(Row["login_password"].ToString().Replace("'", "''"))));
+                    mParameters.Add(dal.CreateParameter("@login_password", 255, BelbeTraSystem.Security.Cryptography.Hash(Row["login_password"].ToString())));
                 }
                 pList.Add(mParameters);
             }
