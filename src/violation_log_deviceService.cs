@@ -36,8 +36,10 @@ DELETE FROM violation_log_device
       WHERE violation_log_key IN ({0}); ", keys);
             try
             {
-                var cmd = base.conn.GetSqlStringCommond(vSql);
-                base.conn.ExecuteReader(cmd);
+                using (var cmd = base.conn.GetSqlStringCommond(vSql))
+                {
+                    base.conn.ExecuteReader(cmd).Close();
+                }
             }
             catch (Exception ex)
             {
@@ -65,8 +67,10 @@ DELETE FROM violation_log_device
       WHERE violation_log_key IN ({0}); ", keys);
             try
             {
-                var cmd = base.conn.GetSqlStringCommond(vSql);
-                base.conn.ExecuteReader(cmd);
+                using (var cmd = base.conn.GetSqlStringCommond(vSql))
+                {
+                    base.conn.ExecuteReader(cmd).Close();
+                }
             }
             catch (Exception ex)
             {
