@@ -37,7 +37,7 @@ DELETE FROM violation_log_device_history
             try
             {
                 var cmd = base.conn.GetSqlStringCommond(vSql);
-                base.conn.ExecuteReader(cmd);
+                base.conn.ExecuteReader(cmd).Close();
             }
             catch (Exception ex)
             {
