@@ -39,7 +39,10 @@ DELETE FROM violation_log_software
             {
                 DbCommand dc = conn.GetSqlStringCommond(strSql);
                 AddKeyParameters(dc, keyValues);
-                conn.ExecuteReader(dc);
+                using (DbDataReader dr = conn.ExecuteReader(dc))
+                {
+                    while (dr.NextResult()) { }
+                }
             }
             catch (Exception ex)
             {
@@ -102,7 +105,10 @@ DELETE FROM violation_log_software
                 AddKeyParameters(dc, keyValues);
                 // All four statements run as one command, and no transaction is opened here to tie
                 // them together.
-                conn.ExecuteReader(dc);
+                using (DbDataReader dr = conn.ExecuteReader(dc))
+                {
+                    while (dr.NextResult()) { }
+                }
             }
             catch (Exception ex)
             {
