@@ -38,11 +38,15 @@ DELETE FROM violation_log_software_history
 
             try
             {
-                DbCommand dc = conn.GetSqlStringCommond(strSql);
-                AddKeyParameters(dc, keyValues);
-                // The DELETE batch runs through ExecuteReader, and the returned reader is never
-                // read or closed here.
-                conn.ExecuteReader(dc);
+                using (DbCommand dc = conn.GetSqlStringCommond(strSql))
+                {
+                    AddKeyParameters(dc, keyValues);
+                    // The DELETE batch runs through ExecuteReader, and the returned reader is
+                    // closed right away without being read.
+                    using (conn.ExecuteReader(dc))
+                    {
+                    }
+                }
             }
             catch (Exception ex)
             {
@@ -227,21 +231,21 @@ INNER JOIN belbetra s ON s.serial = vlh.belbetra_serial
                 lock (mSRC)
                 {
                     // Any of the listed text fields containing the keyword, ignoring case, keeps
-                    // the row; a null field throws here.
-                    mSRC = source.Where(pv => pv.computer_name.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.loginid.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.ip.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.userid.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.organization_name.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.custodian.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.custodian_org.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.violation_date.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.violation_time.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.policy_name.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.software.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.title.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.description.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
-                                    || pv.path.Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)).ToList();
+                    // the row; a null field does not match.
+                    mSRC = source.Where(pv => (pv.computer_name ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.loginid ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.ip ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.userid ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.organization_name ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.custodian ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.custodian_org ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.violation_date ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.violation_time ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.policy_name ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.software ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.title ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.description ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)
+                                    || (pv.path ?? string.Empty).Contains(mKeyWord, StringComparison.InvariantCultureIgnoreCase)).ToList();
 
                 }
             }
