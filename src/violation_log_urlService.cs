@@ -103,9 +103,13 @@ DELETE FROM violation_log_url
             {
                 DbCommand dc = conn.GetSqlStringCommond(strSql);
                 AddKeyParameters(dc, keyValues);
-                // The batch runs as one command, and no transaction is opened here around the
-                // inserts and deletes.
-                conn.ExecuteReader(dc);
+                // The batch runs as one command inside a transaction, so a failed insert leaves
+                // the live rows in place.
+                using (BelbeTra.DAL.Trans tran = new BelbeTra.DAL.Trans())
+                {
+                    conn.ExecuteNonQuery(dc, tran);
+                    tran.Commit();
+                }
             }
             catch (Exception ex)
             {
