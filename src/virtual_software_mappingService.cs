@@ -95,28 +95,18 @@ namespace BelbeTra.BLL
         /// <returns></returns>
         public int updateVirtualSoftWare(string[] softwarelist, string softwarekey, Trans transact)
         {
-            string sql = "";
-            string sqlstr = "";
+            int count = 0;
             string key = (softwarekey ?? "").Replace("'", "''");
-            // Checks each name one at a time. An existing mapping is moved to this key, otherwise
-            // a new mapping is inserted. All statements are then run as one batch.
+            // Checks each name one at a time inside transact, so names changed earlier in it or
+            // earlier in this list are seen. An existing mapping is moved to this key, otherwise
+            // a new mapping is inserted.
             for (int i = 0; i < softwarelist.Length; i++)
             {
                 string name = (softwarelist[i] ?? "").Replace("'", "''");
-                sql = string.Format("select virtual_software_mapping.* from virtual_software_mapping where software_name = '{0}' ;", name);
-                // This check runs outside transact, so it does not see uncommitted changes made in
-                // that transaction.
-                if (conn.GetDataTable(sql).Rows.Count > 0)
-                {
-                    sqlstr += string.Format("update virtual_software_mapping set virtual_software_key=N'{0}' where software_name=N'{1}' ;", key, name);
-                }
-                else
-                {
-                    sqlstr += string.Format("insert into virtual_software_mapping(virtual_software_key,software_name) values(N'{0}',N'{1}') ;", key, name);
-                }
+                int updated = conn.ExecuteNonQuery(string.Format("update virtual_software_mapping set virtual_software_key=N'{0}' where software_name=N'{1}' ;", key, name), transact);
+                count += updated > 0 ? updated : conn.ExecuteNonQuery(string.Format("insert into virtual_software_mapping(virtual_software_key,software_name) values(N'{0}',N'{1}') ;", key, name), transact);
             }
-            // An empty softwarelist sends an empty batch.
-            return conn.ExecuteNonQuery(sqlstr, transact);
+            return count;
         }
         /// <summary>
         /// 先删除后插入
