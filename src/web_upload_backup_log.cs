@@ -288,7 +288,11 @@ DELETE FROM web_upload_backup_log WHERE serial IN ({0}); ", BindKeys(cmd, keys))
 
                 // The value is the count reported for the whole two-statement batch, not just the
                 // number of rows moved.
-                org = this.conn.ExecuteNonQuery(cmd);
+                using (Trans tran = new Trans())
+                {
+                    org = this.conn.ExecuteNonQuery(cmd, tran);
+                    tran.Commit();
+                }
             }
             catch (Exception ex)
             {
