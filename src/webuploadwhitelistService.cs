@@ -47,7 +47,7 @@ namespace BelbeTra.BLL
             @"
 DELETE 
   FROM web_upload_whitelist 
- WHERE serial IN ('{0}'); ", string.Join("','", new[] { keys }));
+ WHERE serial IN ('{0}'); ", string.Join("','", Array.ConvertAll((keys ?? string.Empty).Split(new[] { "','" }, StringSplitOptions.None), k => k.Replace("'", "''"))));
 
             //刪除指定的項目清單
             Result rs = dal.ExecuteNoneQuery(sql);
