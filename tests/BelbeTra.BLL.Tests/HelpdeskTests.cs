@@ -105,6 +105,7 @@ namespace BelbeTra.BLL.Tests
             Assert.Equal("CLOSE", hd.QueryCaseTitleHis(1, long.MaxValue, eng, sgo, lng).Single(t => t.hd_ticket_title_key == key).ts_name);
             Assert.Contains(Read(hd.QueryCaseTitleHis(eng, from, to)), r => r["hd_ticket_title_key"].ToString() == key.ToString());
             Assert.Equal(new[] { "Closed" }, Column(hd.QueryCaseTitle(key.ToString(), null, null, null, "1"), "casestatus"));
+            Assert.Equal(new[] { "Closed" }, Column(hd.QueryCaseTitle(key.ToString(), null, null, null, "2"), "casestatus"));
             var history = new List<hd_ticket_title>();
             hd.FilterDataHis("", new List<hd_ticket_title_history> { new hd_ticket_title_history { hd_ticket_title_history_key = key, tt_no = title.tt_no } }, ref history, true);
             Assert.Equal(key, history.Single().hd_ticket_title_key);
