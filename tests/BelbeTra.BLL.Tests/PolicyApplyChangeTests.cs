@@ -86,6 +86,12 @@ namespace BelbeTra.BLL.Tests
             Assert.Equal("kA", TranInheritPolicyOperation.instance.TranInheritPolicy(tree, "c", new Dictionary<string, PolicyApplyInfo>()));
             Assert.Equal("PA", tree[2].policy_name);
             Assert.Equal(string.Empty, TranInheritPolicyOperation.instance.TranInheritPolicy(tree, "nobody", new Dictionary<string, PolicyApplyInfo>()));
+
+            // Parent and grandparent are both being changed: the walk passes over both to A.
+            tree = new List<PolicyApply> { Node("A", 2, "", "kA", "PA"), Node("B", 2, "A", "kB", "PB"), Node("C", 2, "B", "kC", "PC"), Node("d", 0, "C") };
+            var changed = new Dictionary<string, PolicyApplyInfo> { { "B", new PolicyApplyInfo() }, { "C", new PolicyApplyInfo() } };
+            Assert.Equal("kA", TranInheritPolicyOperation.instance.TranInheritPolicy(tree, "d", changed));
+            Assert.Equal("PA", tree[3].policy_name);
         }
 
         [Fact]
