@@ -37,6 +37,7 @@ namespace BelbeTra.BLL.Tests
         {
             string key = PolicyTests.NewPolicy("Base " + Db.NewKey().Substring(0, 6));
             string computer = PolicyTests.ComputerSerial();
+            Db.Run(string.Format("update policy set deny_communicate_com='Y', deny_communicate_com_limited='N' where serial='{0}'", key));
             var block = Block(computer, key, policy_customize_block.SaveFrom.policy_apply, policy_customize_block.CustomizeBlockType.MonitorControl);
             block.pset.ModifyItems["enable_capture"] = "Y";
             var result = block.SaveCustomizeBlock();
@@ -47,6 +48,7 @@ namespace BelbeTra.BLL.Tests
             Assert.Equal("Y", own.is_customize_policy);
             Assert.Equal("Y", own.enable_capture);
             Assert.Equal("Y", own.enable_device_deny);
+            Assert.Equal("N", own.deny_communicate_com_limited);
         }
 
         [Fact]
