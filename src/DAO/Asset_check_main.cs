@@ -836,6 +836,7 @@ namespace BelbeTra.BLL.DAO
 
       if (count == 0)
       {
+        if (_asset_check_main_key == null || _asset_check_main_key == "") _asset_check_main_key = safeKey;
         return GetInsertSQL();
       }
 
