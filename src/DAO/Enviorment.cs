@@ -666,11 +666,12 @@ public string Condition = String.Empty;
 
 			if (count == 0)
 			{
+				this.serial = serial;
 				return this.GetInsertSQL();
 			}
 
 
-			this._serial = serial;
+			this.serial = serial;
 			return this.GetUpdateSQL();
 		}
 		
