@@ -479,6 +479,7 @@ namespace BelbeTra.BLL.DAO
 			}
 
 			if(cnt == 0){
+				_computername = safeName;
 				return GetInsertSQL();
 			}else{
 
