@@ -568,6 +568,7 @@ namespace BelbeTra.BLL.DAO
             }
             if (recordProperty == 0)
             {
+                _serial = serial;
                 return GetInsertSQL();
             }
             _serial = serial;
