@@ -736,6 +736,7 @@ namespace BelbeTra.BLL.DAO
 
                         if (0 == i)
                         {
+                                _serial=serial;
                                 return GetInsertSQL();
                         }
 
