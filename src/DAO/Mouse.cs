@@ -533,6 +533,7 @@ namespace BelbeTra.BLL.DAO
 				catch(System.Exception){}
 				if(count == 0)
 				{
+					this.serial = serial;
 					return GetInsertSQL();
 				}
 				else
