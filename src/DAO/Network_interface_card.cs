@@ -387,6 +387,7 @@ public class Network_interface_card : IData
 			}catch(Exception) {
 			}
 			if (_countlineField== 0 ){
+				_serial=serial;
 				return GetInsertSQL();
 			} else	{
 				_serial=serial;
