@@ -437,7 +437,7 @@ namespace BelbeTra.BLL.DAO
 			_result = new Result(); 
 			_result.Key = _org_key;
 
-			sql="insert into organization_group (org_key,up_org_key,org_name,org_desc,org_serial,company_name,department_name,company_address,company_tel,company_fax,serial_name,isdelete,org_pathkey) values (N'"+_org_key+"',N'"+_up_org_key+"',N'"+_org_name+"',N'"+_org_desc+"',N'"+_org_serial+"',N'"+_company_name+"',N'"+_department_name+"',N'"+_company_address+"',N'"+_company_tel+"',N'"+_company_fax+"',N'"+_serial_name+"',"+_isdelete.ToString()+",N'"+_org_pathkey+"');";
+			sql="insert into organization_group (org_key,up_org_key,org_name,org_desc,org_serial,company_name,department_name,company_address,company_tel,company_fax,serial_name,isdelete,org_pathkey) values (N'"+_org_key+"',N'"+_up_org_key+"',N'"+_org_name+"',N'"+_org_desc+"',N'"+_org_serial+"',N'"+_company_name+"',N'"+_department_name+"',N'"+_company_address+"',N'"+_company_tel+"',N'"+_company_fax+"',N'"+_serial_name+"',"+isdelete.ToString()+",N'"+_org_pathkey+"');";
 
 			return sql;
 		}
