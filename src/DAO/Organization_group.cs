@@ -1126,6 +1126,7 @@ namespace BelbeTra.BLL.DAO
 
 			if (iCount == 0)
 			{
+				_org_key = org_key.Replace("'", "''");
 				return Insert();
 			}
 			else
@@ -1166,6 +1167,7 @@ namespace BelbeTra.BLL.DAO
 
 			if (iCount == 0)
 			{
+				_org_key = org_key.Replace("'", "''");
 				return GetInsertSQL();
 			}
 			else
