@@ -645,10 +645,11 @@ namespace BelbeTra.BLL.DAO
 
 			if (iCount == 0)
 			{
+				this.patch_log_detail_key = patch_log_detail_key;
 				return GetInsertSQL();
 			}
 
-			_patch_log_detail_key = patch_log_detail_key;
+			this.patch_log_detail_key = patch_log_detail_key;
 
 			return GetUpdateSQL();
 
