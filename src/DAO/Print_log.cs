@@ -883,7 +883,7 @@ namespace BelbeTra.BLL.DAO
 				return (GetInsertSQL());		//做插入操作
 			else
 			{
-				this._print_log_key = print_log_key ;
+				this.print_log_key = print_log_key ;
 				return (GetUpdateSQL());		//做更新操作
 			}
 		}
