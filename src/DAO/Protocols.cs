@@ -431,6 +431,7 @@ namespace BelbeTra.BLL.DAO
             }
             if (i == 0)
             {
+                _serial = serial.Replace("'", "''");
                 return Insert();
             }
             else
@@ -464,6 +465,7 @@ namespace BelbeTra.BLL.DAO
             }
             if (i == 0)
             {
+                _serial = serial.Replace("'", "''");
                 return GetInsertSQL();
             }
             else
