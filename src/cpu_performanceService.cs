@@ -124,7 +124,7 @@ WHERE ISNULL(isdelete,0)=0 AND ISNULL(recorddisable,N'N')=N'N' AND cpu_processor
             result.Error = false;
             result.Value = string.Empty;
             var serial = $"'{o.serial}'";
-            string sql = string.Format(inst_sql, serial, EscapeSql(o.cpu_processor), o.weighted.HasValue ? o.weighted.ToString() : "NULL");
+            string sql = string.Format(inst_sql, serial, EscapeSql(o.cpu_processor), o.weighted.HasValue ? o.weighted.Value.ToString(CultureInfo.InvariantCulture) : "NULL");
             return dal.ExecuteNoneQuery(sql);
         }
         public BelbeTraSystem.Struct.Result Insert(List<Icpu_performance> lst)
