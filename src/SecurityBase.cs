@@ -256,7 +256,7 @@ AND (a.users_key = '{0}'))) limit 1", strUsersKey);
                 oring_sql_1 = "";
             }
 
-            string sql_not_in_org = isContainsNullOrg ? string.Format(@" OR {0} NOT IN (SELECT org_key FROM organization_group WHERE ISNULL(isdelete,0)=0)", organization_key_Str) : string.Empty;
+            string sql_not_in_org = isContainsNullOrg ? string.Format(@" OR {0} NOT IN (SELECT org_key FROM organization_group WHERE (isdelete IS NULL OR isdelete = 0))", organization_key_Str) : string.Empty;
             SQLCondition = SQLCondition + @" IN (SELECT DISTINCT organization_key FROM security_group_organization WHERE security_group_key IN " +
                            @" (SELECT a.security_group_key " +
                            @" FROM security_group_member a INNER JOIN security_groups b ON a.security_group_key = b.security_group_key " +
