@@ -109,6 +109,7 @@ namespace BelbeTra.BLL
             //排除的軟體
             sqlCmdStr += customCondition;
             sqlCmdStr += ") AS mDT1";
+            sqlCmdStr += string.Format(" ORDER BY {0}, serial", repObjCol);
 
             List<appusage> lst_data = new List<appusage>();
 
