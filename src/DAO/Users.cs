@@ -1509,7 +1509,7 @@ namespace BelbeTra.BLL.DAO
 
                       "N'" + _sunday_end_time + "'," +
 
-                      _isdelete + ");";
+                      isdelete + ");";
 
             return sql;
         }
