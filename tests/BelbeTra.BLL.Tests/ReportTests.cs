@@ -85,6 +85,7 @@ namespace BelbeTra.BLL.Tests
             Assert.Empty(now(Db.User("nobody", ""), "", AssignStatusType.報廢, "").Rows);
             Assert.Equal(new object[] { "Borrowers" }, Col(history("1, 5, 11, 15"), "org2"));
             Assert.Empty(history("5|1").Rows);
+            Assert.Empty(new Sylalix_Temple_ReportView(Db.Adapter()).getAssetHistoryData(Db.User("outsider", ""), "20240101", "20240201", number, AssignStatusType.庫存, "1, 5, 11, 15").Rows);
         }
 
         [Fact]
