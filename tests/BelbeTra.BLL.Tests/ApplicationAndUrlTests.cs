@@ -30,6 +30,7 @@ namespace BelbeTra.BLL.Tests
                 tran.Commit();
             }
             Assert.Equal(1, service.GetApplicationByProcess(exe));
+            Assert.Equal("it's", service.GetAppListByKey(key).Rows[0]["description"]);
             Assert.True(service.IsApplicationExist("Tool", exe, "", ""));
             Assert.False(service.IsApplicationExist("Tool", exe, "", key));
             Assert.Equal(1, service.UpdateAppList(new application { application_key = key, application_name = "Tool 2", execute_file_name = exe, window_title = "T", description = "d" }));
