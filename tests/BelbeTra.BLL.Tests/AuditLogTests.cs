@@ -421,6 +421,9 @@ namespace BelbeTra.BLL.Tests
             {
                 Assert.Equal(new[] { key }, Read((DbDataReader)Call(s, reader, user), r => r["custodian"].ToString() == tag, r => r[0]));
             }
+
+            // The files audit searches take a search condition, which narrows the rows.
+            if (service.StartsWith("files_audit_log")) Assert.Empty(Tagged((IList)Call(s, s.GetType().GetMethods().Single(m => m.Name == "Search" && m.ReturnType.IsGenericType), Admin, " AND custodian <> '" + tag + "'"), tag));
         }
     }
 }
