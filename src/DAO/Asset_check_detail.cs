@@ -1828,12 +1828,12 @@ namespace BelbeTra.BLL.DAO
 
                 if (sdt.Rows[i]["asset_check_detail_key"] != null)
 				{
-                    _asset_check_detail_key = sdt.Rows[i]["asset_check_detail_key"].ToString();
+                    _asset_check_detail_key = utt.ReplaceInputedString(sdt.Rows[i]["asset_check_detail_key"].ToString());
 				}
 
                 if (sdt.Rows[i]["asset_check_main_key"] != null)
 				{
-                    _asset_check_main_key = sdt.Rows[i]["asset_check_main_key"].ToString();
+                    _asset_check_main_key = utt.ReplaceInputedString(sdt.Rows[i]["asset_check_main_key"].ToString());
 				}
                 if (sdt.Rows[i]["purchase_type"] != null)
 				{
@@ -1849,7 +1849,7 @@ namespace BelbeTra.BLL.DAO
 
                 if (sdt.Rows[i]["item_key"] != null)
 				{
-                    _item_key = sdt.Rows[i]["item_key"].ToString();
+                    _item_key = utt.ReplaceInputedString(sdt.Rows[i]["item_key"].ToString());
 				}
                 if (sdt.Rows[i]["physical_type"] != null)
 				{
@@ -1865,161 +1865,161 @@ namespace BelbeTra.BLL.DAO
 
                 if (sdt.Rows[i]["physical_key"] != null)
 				{
-                    _physical_key = sdt.Rows[i]["physical_key"].ToString();
+                    _physical_key = utt.ReplaceInputedString(sdt.Rows[i]["physical_key"].ToString());
 				}
 
                 if (sdt.Rows[i]["product_type_name"] != null)
 				{
-                    _product_type_name = sdt.Rows[i]["product_type_name"].ToString();
+                    _product_type_name = utt.ReplaceInputedString(sdt.Rows[i]["product_type_name"].ToString());
 				}
 
                 if (sdt.Rows[i]["product_name"] != null)
 				{
-                    _product_name = sdt.Rows[i]["product_name"].ToString();
+                    _product_name = utt.ReplaceInputedString(sdt.Rows[i]["product_name"].ToString());
 				}
 
                 if (sdt.Rows[i]["asset_type_name"] != null)
 				{
-                    _asset_type_name = sdt.Rows[i]["asset_type_name"].ToString();
+                    _asset_type_name = utt.ReplaceInputedString(sdt.Rows[i]["asset_type_name"].ToString());
 				}
 
                 if (sdt.Rows[i]["asset_number"] != null)
 				{
-                    _asset_number = sdt.Rows[i]["asset_number"].ToString();
+                    _asset_number = utt.ReplaceInputedString(sdt.Rows[i]["asset_number"].ToString());
 				}
 
                 if (sdt.Rows[i]["organization_name"] != null)
 				{
-                    _organization_name = sdt.Rows[i]["organization_name"].ToString();
+                    _organization_name = utt.ReplaceInputedString(sdt.Rows[i]["organization_name"].ToString());
 				}
 
                 if (sdt.Rows[i]["org_key"] != null)
 				{
-                    _org_key = sdt.Rows[i]["org_key"].ToString();
+                    _org_key = utt.ReplaceInputedString(sdt.Rows[i]["org_key"].ToString());
 				}
 
                 if (sdt.Rows[i]["org_full_name"] != null)
 				{
-                    _org_full_name = sdt.Rows[i]["org_full_name"].ToString();
+                    _org_full_name = utt.ReplaceInputedString(sdt.Rows[i]["org_full_name"].ToString());
 				}
 
                 if (sdt.Rows[i]["userid"] != null)
 				{
-                    _userid = sdt.Rows[i]["userid"].ToString();
+                    _userid = utt.ReplaceInputedString(sdt.Rows[i]["userid"].ToString());
 				}
 
                 if (sdt.Rows[i]["instock_date"] != null)
 				{
-                    _instock_date = sdt.Rows[i]["instock_date"].ToString();
+                    _instock_date = utt.ReplaceInputedString(sdt.Rows[i]["instock_date"].ToString());
 				}
 
                 if (sdt.Rows[i]["check_user"] != null)
 				{
-                    _check_user = sdt.Rows[i]["check_user"].ToString();
+                    _check_user = utt.ReplaceInputedString(sdt.Rows[i]["check_user"].ToString());
 				}
 
                 if (sdt.Rows[i]["check_date"] != null)
 				{
-                    _check_date = sdt.Rows[i]["check_date"].ToString();
+                    _check_date = utt.ReplaceInputedString(sdt.Rows[i]["check_date"].ToString());
 				}
 
                 if (sdt.Rows[i]["memo"] != null)
 				{
-                    _memo = sdt.Rows[i]["memo"].ToString();
+                    _memo = utt.ReplaceInputedString(sdt.Rows[i]["memo"].ToString());
 				}
 
                 if (sdt.Rows[i]["isaudit"] != null)
 				{
-                    _isaudit = sdt.Rows[i]["isaudit"].ToString();
+                    _isaudit = utt.ReplaceInputedString(sdt.Rows[i]["isaudit"].ToString());
 				}
 
                 if (sdt.Rows[i]["audit_user"] != null)
 				{
-                    _audit_user = sdt.Rows[i]["audit_user"].ToString();
+                    _audit_user = utt.ReplaceInputedString(sdt.Rows[i]["audit_user"].ToString());
 				}
 
                 if (sdt.Rows[i]["audit_date"] != null)
 				{
-                    _audit_date = sdt.Rows[i]["audit_date"].ToString();
+                    _audit_date = utt.ReplaceInputedString(sdt.Rows[i]["audit_date"].ToString());
 				}
 
                 if (sdt.Rows[i]["audit_user_key"] != null)
 				{
-                    _audit_user_key = sdt.Rows[i]["audit_user_key"].ToString();
+                    _audit_user_key = utt.ReplaceInputedString(sdt.Rows[i]["audit_user_key"].ToString());
 				}
 
                 if (sdt.Rows[i]["product_model"] != null)
 				{
-                    _product_model = sdt.Rows[i]["product_model"].ToString();
+                    _product_model = utt.ReplaceInputedString(sdt.Rows[i]["product_model"].ToString());
 				}
 
                 if (sdt.Rows[i]["product_serial"] != null)
 				{
-                    _product_serial = sdt.Rows[i]["product_serial"].ToString();
+                    _product_serial = utt.ReplaceInputedString(sdt.Rows[i]["product_serial"].ToString());
 				}
 
                 if (sdt.Rows[i]["product_status"] != null)
 				{
-                    _product_status = sdt.Rows[i]["product_status"].ToString();
+                    _product_status = utt.ReplaceInputedString(sdt.Rows[i]["product_status"].ToString());
 				}
 
                 if (sdt.Rows[i]["ip_address"] != null)
 				{
-                    _ip_address = sdt.Rows[i]["ip_address"].ToString();
+                    _ip_address = utt.ReplaceInputedString(sdt.Rows[i]["ip_address"].ToString());
 				}
 
                 if (sdt.Rows[i]["location"] != null)
 				{
-                    _location = sdt.Rows[i]["location"].ToString();
+                    _location = utt.ReplaceInputedString(sdt.Rows[i]["location"].ToString());
 				}
 
                 if (sdt.Rows[i]["user_field1"] != null)
 				{
-                    _user_field1 = sdt.Rows[i]["user_field1"].ToString();
+                    _user_field1 = utt.ReplaceInputedString(sdt.Rows[i]["user_field1"].ToString());
 				}
 
                 if (sdt.Rows[i]["user_field2"] != null)
 				{
-                    _user_field2 = sdt.Rows[i]["user_field2"].ToString();
+                    _user_field2 = utt.ReplaceInputedString(sdt.Rows[i]["user_field2"].ToString());
 				}
 
                 if (sdt.Rows[i]["user_field3"] != null)
 				{
-                    _user_field3 = sdt.Rows[i]["user_field3"].ToString();
+                    _user_field3 = utt.ReplaceInputedString(sdt.Rows[i]["user_field3"].ToString());
 				}
 
                 if (sdt.Rows[i]["user_field4"] != null)
 				{
-                    _user_field4 = sdt.Rows[i]["user_field4"].ToString();
+                    _user_field4 = utt.ReplaceInputedString(sdt.Rows[i]["user_field4"].ToString());
 				}
 
                 if (sdt.Rows[i]["user_field5"] != null)
 				{
-                    _user_field5 = sdt.Rows[i]["user_field5"].ToString();
+                    _user_field5 = utt.ReplaceInputedString(sdt.Rows[i]["user_field5"].ToString());
 				}
 
                 if (sdt.Rows[i]["user_field6"] != null)
 				{
-                    _user_field6 = sdt.Rows[i]["user_field6"].ToString();
+                    _user_field6 = utt.ReplaceInputedString(sdt.Rows[i]["user_field6"].ToString());
 				}
 
                 if (sdt.Rows[i]["user_field7"] != null)
 				{
-                    _user_field7 = sdt.Rows[i]["user_field7"].ToString();
+                    _user_field7 = utt.ReplaceInputedString(sdt.Rows[i]["user_field7"].ToString());
 				}
 
                 if (sdt.Rows[i]["user_field8"] != null)
 				{
-                    _user_field8 = sdt.Rows[i]["user_field8"].ToString();
+                    _user_field8 = utt.ReplaceInputedString(sdt.Rows[i]["user_field8"].ToString());
 				}
 
                 if (sdt.Rows[i]["user_field9"] != null)
 				{
-                    _user_field9 = sdt.Rows[i]["user_field9"].ToString();
+                    _user_field9 = utt.ReplaceInputedString(sdt.Rows[i]["user_field9"].ToString());
 				}
                 if (sdt.Rows[i]["user_field10"] != null)
 				{
-                    _user_field10 = sdt.Rows[i]["user_field10"].ToString();
+                    _user_field10 = utt.ReplaceInputedString(sdt.Rows[i]["user_field10"].ToString());
 				}
 		}
 
