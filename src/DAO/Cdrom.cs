@@ -446,11 +446,11 @@ namespace BelbeTra.BLL.DAO
             ClearFields();
 
             if (sdt.Rows[i]["serial"] != null)
-                _serial = sdt.Rows[i]["serial"].ToString();
+                _serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
             if (sdt.Rows[i]["computer_guid"] != null)
-                _computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+                _computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
             if (sdt.Rows[i]["cdrom_name"] != null)
-                _cdrom_name = sdt.Rows[i]["cdrom_name"].ToString();
+                _cdrom_name = utt.ReplaceInputedString(sdt.Rows[i]["cdrom_name"].ToString());
         }
 	
 		 /// <summary>
