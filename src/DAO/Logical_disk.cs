@@ -410,16 +410,16 @@ namespace BelbeTra.BLL.DAO {
         public virtual void BindRow(int i) {
             ClearFields();
             if (sdt.Rows[i]["serial"] != null) {
-                _serial = sdt.Rows[i]["serial"].ToString();
+                _serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
             }
             if (sdt.Rows[i]["computer_guid"] != null) {
-                _computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+                _computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
             }
             if (sdt.Rows[i]["disk_type"] != null) {
-                _disk_type = sdt.Rows[i]["disk_type"].ToString();
+                _disk_type = utt.ReplaceInputedString(sdt.Rows[i]["disk_type"].ToString());
             }
             if (sdt.Rows[i]["mapping_drive"] != null) {
-                _mapping_drive = sdt.Rows[i]["mapping_drive"].ToString();
+                _mapping_drive = utt.ReplaceInputedString(sdt.Rows[i]["mapping_drive"].ToString());
             }
             if (sdt.Rows[i]["total_space"] != null) {
                 try {
@@ -438,7 +438,7 @@ namespace BelbeTra.BLL.DAO {
                 }
             }
             if (sdt.Rows[i]["file_system"] != null) {
-                _file_system = sdt.Rows[i]["file_system"].ToString();
+                _file_system = utt.ReplaceInputedString(sdt.Rows[i]["file_system"].ToString());
             }
         }
 
