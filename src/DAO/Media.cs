@@ -475,19 +475,19 @@ namespace BelbeTra.BLL.DAO
             ClearFields();
             if(sdt.Rows[i]["serial"] != null)
             {
-                _serial = sdt.Rows[i]["serial"].ToString();
+                _serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
             }
             if(sdt.Rows[i]["computer_guid"] != null)
             {
-                _computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+                _computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
             }
             if(sdt.Rows[i]["media_type"] != null)
             {
-                _media_type = sdt.Rows[i]["media_type"].ToString();
+                _media_type = utt.ReplaceInputedString(sdt.Rows[i]["media_type"].ToString());
             }
             if(sdt.Rows[i]["media_device"] != null)
             {
-                _media_device = sdt.Rows[i]["media_device"].ToString();
+                _media_device = utt.ReplaceInputedString(sdt.Rows[i]["media_device"].ToString());
             }
         }
     
