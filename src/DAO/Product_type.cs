@@ -630,15 +630,15 @@ namespace BelbeTra.BLL.DAO
 
             if (sdt.Rows[i]["product_type_key"] != null)
             {
-                _product_type_key = sdt.Rows[i]["product_type_key"].ToString();
+                _product_type_key = utt.ReplaceInputedString(sdt.Rows[i]["product_type_key"].ToString());
             }
             if (sdt.Rows[i]["product_type_name"] != null)
             {
-                _product_type_name = sdt.Rows[i]["product_type_name"].ToString();
+                _product_type_name = utt.ReplaceInputedString(sdt.Rows[i]["product_type_name"].ToString());
             }
             if (sdt.Rows[i]["description"] != null)
             {
-                _description = sdt.Rows[i]["description"].ToString();
+                _description = utt.ReplaceInputedString(sdt.Rows[i]["description"].ToString());
             }
             if (sdt.Rows[i]["isdelete"] != null)
             {
