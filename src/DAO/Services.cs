@@ -460,11 +460,11 @@ namespace BelbeTra.BLL.DAO
 		{		
 			ClearFields();										
 			if( sdt.Rows[i]["serial"] != null )
-				_serial = sdt.Rows[i]["serial"].ToString();
+				_serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 			if( sdt.Rows[i]["computer_guid"] != null )
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			if( sdt.Rows[i]["services_type"] != null )
-				_services_type = sdt.Rows[i]["services_type"].ToString();
+				_services_type = utt.ReplaceInputedString(sdt.Rows[i]["services_type"].ToString());
 		}
 		
 		
