@@ -693,31 +693,31 @@ namespace  BelbeTra.BLL.DAO
 			ClearFields();
 			if (sdt.Rows[i]["serial"] != null) 
 			{
-				_serial = sdt.Rows[i]["serial"].ToString();
+				_serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 			}
 			if (sdt.Rows[i]["computer_guid"] != null) 
 			{
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}
 			if (sdt.Rows[i]["nic"] != null) 
 			{
-				_nic = sdt.Rows[i]["nic"].ToString();
+				_nic = utt.ReplaceInputedString(sdt.Rows[i]["nic"].ToString());
 			}
 			if (sdt.Rows[i]["ip"] != null) 
 			{
-				_ip = sdt.Rows[i]["ip"].ToString();
+				_ip = utt.ReplaceInputedString(sdt.Rows[i]["ip"].ToString());
 			}
 			if (sdt.Rows[i]["mac"] != null) 
 			{
-				_mac = sdt.Rows[i]["mac"].ToString();
+				_mac = utt.ReplaceInputedString(sdt.Rows[i]["mac"].ToString());
 			}
 			if (sdt.Rows[i]["submask"] != null) 
 			{
-				_submask = sdt.Rows[i]["submask"].ToString();
+				_submask = utt.ReplaceInputedString(sdt.Rows[i]["submask"].ToString());
 			}
 			if (sdt.Rows[i]["gateway"] != null) 
 			{
-				_gateway = sdt.Rows[i]["gateway"].ToString();
+				_gateway = utt.ReplaceInputedString(sdt.Rows[i]["gateway"].ToString());
 			}
 		}
 
