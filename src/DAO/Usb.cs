@@ -542,15 +542,15 @@ namespace BelbeTra.BLL.DAO
 			
 			if (sdt.Rows[i]["serial"] !=	null)
 			{
-				_serial = sdt.Rows[i]["serial"].ToString();
+				_serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 			}
 			if (sdt.Rows[i]["computer_guid"] !=	null)
 			{
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}
 			if (sdt.Rows[i]["usb_name"] !=	null)
 			{
-				_usb_name = sdt.Rows[i]["usb_name"].ToString();
+				_usb_name = utt.ReplaceInputedString(sdt.Rows[i]["usb_name"].ToString());
 			}
 		}
 
