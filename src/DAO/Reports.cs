@@ -414,13 +414,13 @@ namespace BelbeTra.BLL.DAO
 		{
             ClearFields();
             if (sdt.Rows[i]["reports_key"] != null)
-                _reports_key = sdt.Rows[i]["reports_key"].ToString();
+                _reports_key = utt.ReplaceInputedString(sdt.Rows[i]["reports_key"].ToString());
             if (sdt.Rows[i]["reports_file"] != null)
-                _reports_file = sdt.Rows[i]["reports_file"].ToString();
+                _reports_file = utt.ReplaceInputedString(sdt.Rows[i]["reports_file"].ToString());
             if (sdt.Rows[i]["reports_category"] != null)
-                _reports_category = sdt.Rows[i]["reports_category"].ToString();
+                _reports_category = utt.ReplaceInputedString(sdt.Rows[i]["reports_category"].ToString());
             if (sdt.Rows[i]["reports_description"] != null)
-                _reports_description = sdt.Rows[i]["reports_description"].ToString();
+                _reports_description = utt.ReplaceInputedString(sdt.Rows[i]["reports_description"].ToString());
 		}
 
 		// Update or insert new Reports register with key
