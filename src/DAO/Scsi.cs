@@ -493,7 +493,7 @@ namespace BelbeTra.BLL.DAO
             
             if (sdt.Rows[i]["serial"] != null)
             {
-                _serial = sdt.Rows[i]["serial"].ToString();
+                _serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
             }
 
 
@@ -501,7 +501,7 @@ namespace BelbeTra.BLL.DAO
             
             if (sdt.Rows[i]["computer_guid"] != null)
             {
-                _computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+                _computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
             }
 
 
@@ -509,7 +509,7 @@ namespace BelbeTra.BLL.DAO
             
             if (sdt.Rows[i]["scsi_name"] != null)
             {
-                _scsi_name = sdt.Rows[i]["scsi_name"].ToString();
+                _scsi_name = utt.ReplaceInputedString(sdt.Rows[i]["scsi_name"].ToString());
             }
 
 
