@@ -1010,47 +1010,47 @@ namespace BelbeTra.BLL.DAO
             ClearFields();
 			if (sdt.Rows[i]["software_change_key"] != null)
             {
-                _software_change_key = sdt.Rows[i]["software_change_key"].ToString();
+                _software_change_key = utt.ReplaceInputedString(sdt.Rows[i]["software_change_key"].ToString());
 			}
 			if (sdt.Rows[i]["computer_guid"] != null)
             {
-                _computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+                _computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}
 			if (sdt.Rows[i]["userid"] != null)
             {
-                _userid = sdt.Rows[i]["userid"].ToString();
+                _userid = utt.ReplaceInputedString(sdt.Rows[i]["userid"].ToString());
 			}
 			if (sdt.Rows[i]["computer_name"] != null)
             {
-                _computer_name = sdt.Rows[i]["computer_name"].ToString();
+                _computer_name = utt.ReplaceInputedString(sdt.Rows[i]["computer_name"].ToString());
 			}
 			if (sdt.Rows[i]["loginid"] != null)
             {
-                _loginid = sdt.Rows[i]["loginid"].ToString();
+                _loginid = utt.ReplaceInputedString(sdt.Rows[i]["loginid"].ToString());
 			}
 			if (sdt.Rows[i]["organization_name"] != null)
             {
-                _organization_name = sdt.Rows[i]["organization_name"].ToString();
+                _organization_name = utt.ReplaceInputedString(sdt.Rows[i]["organization_name"].ToString());
 			}
 			if (sdt.Rows[i]["change_type"] != null)
             {
-                _change_type = sdt.Rows[i]["change_type"].ToString();
+                _change_type = utt.ReplaceInputedString(sdt.Rows[i]["change_type"].ToString());
 			}
 			if (sdt.Rows[i]["software_name"] != null)
             {
-                _software_name = sdt.Rows[i]["software_name"].ToString();
+                _software_name = utt.ReplaceInputedString(sdt.Rows[i]["software_name"].ToString());
 			}
 			if (sdt.Rows[i]["change_date"] != null)
             {
-                _change_date = sdt.Rows[i]["change_date"].ToString();
+                _change_date = utt.ReplaceInputedString(sdt.Rows[i]["change_date"].ToString());
 			}
 			if (sdt.Rows[i]["change_time"] != null)
             {
-                _change_time = sdt.Rows[i]["change_time"].ToString();
+                _change_time = utt.ReplaceInputedString(sdt.Rows[i]["change_time"].ToString());
 			}
 			if (sdt.Rows[i]["org_key"] != null)
             {
-                _org_key = sdt.Rows[i]["org_key"].ToString();
+                _org_key = utt.ReplaceInputedString(sdt.Rows[i]["org_key"].ToString());
 			}
 		}
 
