@@ -526,27 +526,27 @@ namespace BelbeTra.BLL.DAO
 			ClearFields();
 	        if(sdt.Rows[i]["serial"] != null)
 			{
-				_serial = sdt.Rows[i]["serial"].ToString();
+				_serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 			}
 
 	        if(sdt.Rows[i]["computer_guid"] != null)
 			{
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}
 
 	        if(sdt.Rows[i]["startup_type"] != null)
 			{
-				_startup_type = sdt.Rows[i]["startup_type"].ToString();
+				_startup_type = utt.ReplaceInputedString(sdt.Rows[i]["startup_type"].ToString());
 			}
 
 	        if(sdt.Rows[i]["startup_name"] != null)
 			{
-				_startup_name = sdt.Rows[i]["startup_name"].ToString();
+				_startup_name = utt.ReplaceInputedString(sdt.Rows[i]["startup_name"].ToString());
 			}
 
 	        if(sdt.Rows[i]["startup_command"] != null)
 			{
-				_startup_command = sdt.Rows[i]["startup_command"].ToString();
+				_startup_command = utt.ReplaceInputedString(sdt.Rows[i]["startup_command"].ToString());
 			}
 
 		}
