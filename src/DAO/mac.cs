@@ -474,17 +474,17 @@ namespace BelbeTra.BLL.DAO
 
 			if (sdt.Rows[i]["serial"] != null)
 			{
-				_serial = sdt.Rows[i]["serial"].ToString();
+				_serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 			}
 			
 			if (sdt.Rows[i]["computer_guid"] != null)
 			{
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}
 			
 			if (sdt.Rows[i]["mac_address"] != null)
 			{
-				_mac_address = sdt.Rows[i]["mac_address"].ToString();
+				_mac_address = utt.ReplaceInputedString(sdt.Rows[i]["mac_address"].ToString());
 			}
         }
 		
