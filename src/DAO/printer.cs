@@ -447,23 +447,23 @@ namespace BelbeTra.BLL.DAO
                 ClearFields();
 				
 				if (sdt.Rows[i]["serial"] != null ){
-					_serial = sdt.Rows[i]["serial"].ToString();
+					_serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 				}
 
 				if (sdt.Rows[i]["computer_guid"] != null ){
-					_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+					_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 				}
 
 				if (sdt.Rows[i]["printer_name"] != null ){
-					_printer_name = sdt.Rows[i]["printer_name"].ToString();
+					_printer_name = utt.ReplaceInputedString(sdt.Rows[i]["printer_name"].ToString());
 				}
 
 				if (sdt.Rows[i]["printer_port"] != null ){
-					_printer_port = sdt.Rows[i]["printer_port"].ToString();
+					_printer_port = utt.ReplaceInputedString(sdt.Rows[i]["printer_port"].ToString());
 				}
 
 				if (sdt.Rows[i]["default_printer"] != null ){
-					_default_printer = sdt.Rows[i]["default_printer"].ToString();
+					_default_printer = utt.ReplaceInputedString(sdt.Rows[i]["default_printer"].ToString());
 				}
 
 				
