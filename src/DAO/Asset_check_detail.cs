@@ -2053,13 +2053,13 @@ namespace BelbeTra.BLL.DAO
 			{
 			}
 
+			this._asset_check_detail_key = asset_check_detail_key.Replace("'", "''");
 			if (retValu == 0)
 			{
 				return this.Insert();
 			}
 			else
 			{
-				this._asset_check_detail_key = asset_check_detail_key;
 				return this.Update();
 			}
 		}
