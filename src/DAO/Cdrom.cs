@@ -484,10 +484,10 @@ namespace BelbeTra.BLL.DAO
 
             }
 
+            _serial = safeSerial;
             if (iResult == 0)
                 return Insert();
 
-            _serial = safeSerial;
             return Update();
         }
         /// <summary>
