@@ -357,10 +357,10 @@ namespace BelbeTra.BLL.DAO
             {
             }
 
+            this._deny_setting_key = utt.ReplaceInputedString(deny_setting_key);
             if (cnt == 0)
                 return Insert();
 
-            this._deny_setting_key = utt.ReplaceInputedString(deny_setting_key);
             return Update();
         }
 
