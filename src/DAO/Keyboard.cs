@@ -406,10 +406,10 @@ namespace BelbeTra.BLL.DAO
             }
             catch (Exception) { }
 
+            this._serial = serial;
             if (i == 0)
                 return this.Insert();
 
-            this._serial = serial;
             return this.Update();
         }
         public virtual string GetInsertUpdateSql(string serial)
