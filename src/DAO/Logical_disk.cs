@@ -459,10 +459,10 @@ namespace BelbeTra.BLL.DAO {
                 iRecords = Convert.ToInt32(DB.ExecuteScalar(sql));
             }
             catch (Exception) { };
+            _serial = serial.Replace("'", "''");
             if (iRecords == 0)
                 return Insert();
             else {
-                _serial = serial.Replace("'", "''");
                 return Update();
             }
         }
