@@ -516,13 +516,13 @@ namespace BelbeTra.BLL.DAO
                 catch (System.Exception)
                 {
                 }
+            _serial = serial;
             if (iCount == 0)
             {
                 return Insert();
             }
             else
             {
-                _serial = serial; 
                 return Update();
             }  
         }        
