@@ -368,13 +368,13 @@ namespace BelbeTra.BLL.DAO
 			{
 				
 			}
+ 			_serial = serial.Replace("'", "''");
  			if(iFlag == 0)
 			{
 				return this.Insert();
 			}
 			else
 			{
-				_serial = serial;
 				return this.Update();
 			}
 		}
