@@ -689,6 +689,7 @@ namespace BelbeTra.BLL.DAO
 
             // perform actions
 
+            _serial = utt.ReplaceInputedString(serial);
             if (i == 0)
             {
                 return Insert();
@@ -696,7 +697,6 @@ namespace BelbeTra.BLL.DAO
             else
             {
                 // assign input key to  this primay key value
-                _serial = utt.ReplaceInputedString(serial);
 
                 return Update();
             }
