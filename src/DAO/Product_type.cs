@@ -708,12 +708,12 @@ namespace BelbeTra.BLL.DAO
 
                 ipi = 0;
             }
+            _product_type_key = key;
             if (ipi == 0)
             {
                 return Insert();
             }
 
-            _product_type_key = key;
             return Update();
         }
 
