@@ -490,8 +490,8 @@ namespace BelbeTra.BLL.DAO
 			catch(Exception)
 			{				
 			}
+			_serial = serial;
 			if(flag==0) return Insert();			
-			_serial = serial;						
 			return Update();
 		}
 		
