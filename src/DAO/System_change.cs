@@ -1166,6 +1166,7 @@ namespace BelbeTra.BLL.DAO
 				{
 				}
 
+				_system_change_key = safeKey;
 				if (count == 0)
 				{
 					return Insert();
@@ -1173,7 +1174,6 @@ namespace BelbeTra.BLL.DAO
 				else
 				{
 					// set the key value
-					_system_change_key = system_change_key;
 					
 					return Update();
 				}
