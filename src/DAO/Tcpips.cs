@@ -753,13 +753,13 @@ namespace  BelbeTra.BLL.DAO
 			{
 
 			}
+			this._serial = serial.Replace("'", "''");
 			if (count ==0)
 			{
 				return this.Insert();
 			}
 			else 
 			{
-			 	this._serial = serial;
 				return this.Update();
 			}
 		}
