@@ -587,13 +587,13 @@ namespace BelbeTra.BLL.DAO
 			{
 			}
 
+			_serial = safeSerial;
 			if (recordCount == 0)
 			{
 				return Insert();
 			}
 			else
 			{
-				_serial = safeSerial;
 				return Update();
 			}
 		}
