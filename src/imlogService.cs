@@ -589,6 +589,7 @@ namespace BelbeTra.BLL
             strSQL += ") AS tb1";
             strSQL += " GROUP BY ";
             strSQL += string.Format(" {0}, tb1.organization_name, tb1.custodian_org ", string.Join(",", mDataColumn1));
+            strSQL += string.Format(" ORDER BY MAX(tb1.starttime) DESC, {0}, tb1.organization_name, tb1.custodian_org ", string.Join(",", mDataColumn1));
 
             #endregion
 
