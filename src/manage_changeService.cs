@@ -510,6 +510,7 @@ where 1=1
             strSQL += string.Format(" WHERE ({0} <> '' AND {0} IS NOT NULL) AND {0} BETWEEN '{1}' AND '{2}'", findTimeFieldName, BDateTime.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture), EDateTime.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
             strSQL += bindWhere;
             strSQL += ") AS mDT1";
+            strSQL += string.Format(" ORDER BY {0}, manage_change_time, {1}_key", findTimeFieldName, itemTableName);
 
             var mPage = new List<manage_change>();
 
