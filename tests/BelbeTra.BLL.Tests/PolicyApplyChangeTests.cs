@@ -103,14 +103,14 @@ namespace BelbeTra.BLL.Tests
             };
             Assert.Equal(new List<string> { "C", "A" }, policy_apply_changeService.create().GetOrgKeyNoPolicyBlowCurrentOrg(tree, "A"));
 
-            // Only items whose own policy is empty and equal to the key count, so a real key reaches none.
+            // Items without a policy of their own in an organization the policy is applied to inherit it.
             string org = Db.Org("Inherit org"), key = PolicyTests.NewPolicy("Inherit " + Db.NewKey().Substring(0, 6));
             string computer = PolicyTests.ComputerSerial();
             Db.Run(string.Format("update belbetra set organization_key='{0}' where serial='{1}'", org, computer));
             Execute(policy_applyService.create().GetInsertPPS(org, key, "2", "N"));
             var change = policy_apply_changeService.create();
             change.mLng = new BelbeTraLibrary.Languages();
-            Assert.Empty(change.GetOrgInheritComputerGuid(key, "N", DenySettingType.Computer));
+            Assert.Equal(new List<string> { computer }, change.GetOrgInheritComputerGuid(key, "N", DenySettingType.Computer));
         }
 
         [Fact]
