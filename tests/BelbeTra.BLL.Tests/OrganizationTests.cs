@@ -65,6 +65,10 @@ namespace BelbeTra.BLL.Tests
             Db.Grant(user, seen);
             Assert.Equal(new[] { seen }, service.GetOrgList(user).Select(o => o.org_key).Intersect(new[] { seen, hidden }));
             Assert.Contains(hidden, Column(service.GetAllOrganizationGroup(), "org_key"));
+            // A department with a NULL delete flag is hidden as well.
+            string unflagged = Db.Org("ListUnflagged");
+            Db.Run(string.Format("update organization_group set isdelete=NULL where org_key='{0}'", unflagged));
+            Assert.DoesNotContain(unflagged, service.GetOrgList(user).Select(o => o.org_key));
 
             string group = Db.NewKey();
             Db.Run(string.Format("insert into security_group_organization(security_group_key,organization_key) values('{0}','{1}'),('{0}','')", group, seen));
