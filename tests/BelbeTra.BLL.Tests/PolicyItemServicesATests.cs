@@ -100,6 +100,7 @@ namespace BelbeTra.BLL.Tests
                 Assert.Equal(2, service.Insert(p.serial, copy, tran));
                 tran.Commit();
             }
+            Assert.Equal(new[] { "YN", "NY" }, service.GetPloicyItemsBySerialForEntity(copy).OrderByDescending(i => i.scan_path).Select(i => i.audit_action_read1 + i.enable_data_backup));
             foreach (DataRow row in table.Rows)
             {
                 row["serial"] = DBNull.Value;
