@@ -437,6 +437,7 @@ namespace BelbeTra.BLL
             strSQL += string.Format(" AND {0} ", KeyWord);
             strSQL += mStrSecurityJoin;
             strSQL += ") AS mDT1";
+            strSQL += string.Format(" ORDER BY {0}, serial", DT_Field);
 
             #endregion
 
