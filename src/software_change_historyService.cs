@@ -268,6 +268,10 @@ namespace BelbeTra.BLL
             {
                 SortingColumnNoAlias = string.Format("(CONCAT({0}, {1}))", "change_date", "change_time");
             }
+            else
+            {
+                SortingColumnNoAlias = string.Format("({0} + {1})", "change_date", "change_time");
+            }
             //權限條件
             var mSQLCondition1 = SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, mTableName, "org_key", sgo);
             //cmd.ExecuteNonQuery()之前
