@@ -180,6 +180,10 @@ namespace BelbeTra.BLL
             {
                 dttxt = string.Format("(CONCAT({0}, {1}))", "audit_date", "audit_time");
             }
+            else
+            {
+                dttxt = string.Format("({0} + {1})", "audit_date", "audit_time");
+            }
             string OrderAuth = SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, tableName, "org_key", sgo);
             DateTime dtStart = DateTime.Now;
 
