@@ -199,6 +199,10 @@ namespace BelbeTra.BLL
             {
                 whereColumnDateTime = string.Format("(CONCAT({0}, {1}))", "audit_date", "audit_time");
             }
+            else
+            {
+                whereColumnDateTime = string.Format("({0} + {1})", "audit_date", "audit_time");
+            }
 
             string mBindOrgSQL = SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, tableName, "org_key", sgo);
 
