@@ -211,6 +211,7 @@ namespace BelbeTra.BLL
                                         EDateTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
             mSQLString += mSQLCondition1;
             mSQLString += ") AS mDT1";
+            mSQLString += string.Format(" ORDER BY change_date, change_time, {0}_key", mTableName);
             List<software_change> mList = new List<software_change>();
             using (var cmd = conn.GetSqlStringCommond(mSQLString))
             {
