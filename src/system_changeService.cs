@@ -141,6 +141,7 @@ namespace BelbeTra.BLL
             // This condition is appended after the change_type filter, so it must start with AND.
             sql += mBindOrgSQL;
             sql += string.Format(") AS mDT1");
+            sql += string.Format(" ORDER BY audit_date, audit_time, {0}_key", tableName);
 
             List<system_change> list = new List<system_change>();
             using (DbCommand cmd = this.conn.GetSqlStringCommond(sql))
