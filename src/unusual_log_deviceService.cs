@@ -37,7 +37,7 @@ DELETE FROM unusual_log_device
             try
             {
                 var oCmd = conn.GetSqlStringCommond(strSQL);
-                conn.ExecuteReader(oCmd);
+                conn.ExecuteReader(oCmd).Close();
             }
             catch (Exception ex)
             {
@@ -62,7 +62,11 @@ DELETE FROM unusual_log_device
             try
             {
                 var oCmd = conn.GetSqlStringCommond(strSQL);
-                conn.ExecuteReader(oCmd);
+                using (BelbeTra.DAL.Trans tran = new BelbeTra.DAL.Trans())
+                {
+                    conn.ExecuteNonQuery(oCmd, tran);
+                    tran.Commit();
+                }
             }
             catch (Exception ex)
             {
