@@ -76,7 +76,11 @@ DELETE FROM unusual_log_watermark
                 using (var cmd = conn.GetSqlStringCommond(sql))
                 {
                     AddKeyParameters(cmd, keyValues);
-                    conn.ExecuteReader(cmd).Close();
+                    using (BelbeTra.DAL.Trans tran = new BelbeTra.DAL.Trans())
+                    {
+                        conn.ExecuteNonQuery(cmd, tran);
+                        tran.Commit();
+                    }
                 }
             }
             catch (Exception ex)
