@@ -21,6 +21,11 @@ namespace BelbeTra.BLL
 
         }
 
+        private static bool IsKeyList(string keys)
+        {
+            return keys != null && System.Text.RegularExpressions.Regex.IsMatch(keys, @"^\s*('[\w\-]*'|-?[0-9]+)\s*(,\s*('[\w\-]*'|-?[0-9]+)\s*)*\z");
+        }
+
         /// <summary>
         /// 批量刪除稽核資訊
         /// </summary>
@@ -29,6 +34,7 @@ namespace BelbeTra.BLL
         public void DeleteLog(string keys, out string errMsg)
         {
             errMsg = String.Empty;
+            if (!IsKeyList(keys)) { errMsg = "Invalid key list."; return; }
             var vSql = string.Format(@"
 DELETE FROM violation_log 
       WHERE violation_log_key IN ({0}); 
@@ -55,6 +61,7 @@ DELETE FROM violation_log_device
         public void TransferLog(string keys, out string errMsg)
         {
             errMsg = String.Empty;
+            if (!IsKeyList(keys)) { errMsg = "Invalid key list."; return; }
             var vSql = string.Format(@"
 INSERT INTO violation_log_history 
             SELECT violation_log.* FROM violation_log WHERE violation_log_key IN ({0}); 
@@ -69,7 +76,11 @@ DELETE FROM violation_log_device
             {
                 using (var cmd = base.conn.GetSqlStringCommond(vSql))
                 {
-                    base.conn.ExecuteReader(cmd).Close();
+                    using (BelbeTra.DAL.Trans tran = new BelbeTra.DAL.Trans())
+                    {
+                        base.conn.ExecuteNonQuery(cmd, tran);
+                        tran.Commit();
+                    }
                 }
             }
             catch (Exception ex)
