@@ -21,6 +21,11 @@ namespace BelbeTra.BLL
 
         }
 
+        private static bool IsKeyList(string keys)
+        {
+            return keys != null && System.Text.RegularExpressions.Regex.IsMatch(keys, @"^\s*('[\w\-]*'|-?[0-9]+)\s*(,\s*('[\w\-]*'|-?[0-9]+)\s*)*\z");
+        }
+
         /// <summary>
         /// 批量刪除稽核資訊
         /// </summary>
@@ -29,6 +34,7 @@ namespace BelbeTra.BLL
         public void DeleteLog(string keys, out string errMsg)
         {
             errMsg = String.Empty;
+            if (!IsKeyList(keys)) { errMsg = "Invalid key list."; return; }
             var vSql = string.Format(@"
 DELETE FROM violation_log_history 
       WHERE violation_log_key IN ({0}); 
