@@ -103,11 +103,12 @@ DELETE FROM violation_log_software
             {
                 DbCommand dc = conn.GetSqlStringCommond(strSql);
                 AddKeyParameters(dc, keyValues);
-                // All four statements run as one command, and no transaction is opened here to tie
-                // them together.
-                using (DbDataReader dr = conn.ExecuteReader(dc))
+                // All four statements run as one command inside a transaction, so a failed insert
+                // leaves the live rows in place.
+                using (BelbeTra.DAL.Trans tran = new BelbeTra.DAL.Trans())
                 {
-                    while (dr.NextResult()) { }
+                    conn.ExecuteNonQuery(dc, tran);
+                    tran.Commit();
                 }
             }
             catch (Exception ex)
