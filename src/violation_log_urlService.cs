@@ -40,7 +40,7 @@ DELETE FROM violation_log_url
             {
                 DbCommand dc = conn.GetSqlStringCommond(strSql);
                 AddKeyParameters(dc, keyValues);
-                conn.ExecuteReader(dc);
+                conn.ExecuteReader(dc).Close();
             }
             catch (Exception ex)
             {
