@@ -51,7 +51,7 @@ DELETE FROM violation_log_url_history
                     vParam.Value = vValues[i];
                     cmd.Parameters.Add(vParam);
                 }
-                base.conn.ExecuteReader(cmd);
+                base.conn.ExecuteReader(cmd).Close();
             }
             catch (Exception ex)
             {
