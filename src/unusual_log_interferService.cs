@@ -18,18 +18,24 @@ namespace BelbeTra.BLL
         {
 
         }
+        private static bool IsKeyList(string keys)
+        {
+            return keys != null && System.Text.RegularExpressions.Regex.IsMatch(keys, @"^\s*('[\w\-]*'|-?[0-9]+)\s*(,\s*('[\w\-]*'|-?[0-9]+)\s*)*\z");
+        }
+
         public void DeleteLog(string keys, out string errMsg)
         {
             errMsg = string.Empty;
+            if (!IsKeyList(keys)) { errMsg = "Invalid key list."; return; }
             string strSQL = string.Format(@"
 DELETE FROM unusual_log 
       WHERE unusual_log_key IN ({0}); 
 DELETE FROM unusual_log_interfer
-      WHERE unusual_log_key IN ({0}); ", keys);
+      WHERE {1} IN ({0}); ", keys, GetDAL().isMySQL ? "BIN_TO_UUID(unusual_log_key)" : "unusual_log_key");
             try
             {
                 var oCmd = conn.GetSqlStringCommond(strSQL);
-                conn.ExecuteReader(oCmd);
+                conn.ExecuteReader(oCmd).Close();
             }
             catch (Exception ex)
             {
@@ -40,6 +46,7 @@ DELETE FROM unusual_log_interfer
         public void TransferLog(string keys, out string errMsg)
         {
             errMsg = string.Empty;
+            if (!IsKeyList(keys)) { errMsg = "Invalid key list."; return; }
             string strSQL = string.Format(@"
 INSERT INTO unusual_log_history 
             SELECT unusual_log.* FROM unusual_log WHERE unusual_log_key IN ({0}); 
@@ -47,13 +54,17 @@ DELETE FROM unusual_log
       WHERE unusual_log_key IN ({0});
 
 INSERT INTO unusual_log_interfer_history 
-            SELECT unusual_log_interfer.* FROM unusual_log_interfer WHERE unusual_log_key IN ({0}); 
+            SELECT unusual_log_interfer.* FROM unusual_log_interfer WHERE {1} IN ({0}); 
 DELETE FROM unusual_log_interfer 
-      WHERE unusual_log_key IN ({0}); ", keys);
+      WHERE {1} IN ({0}); ", keys, GetDAL().isMySQL ? "BIN_TO_UUID(unusual_log_key)" : "unusual_log_key");
             try
             {
                 var oCmd = conn.GetSqlStringCommond(strSQL);
-                conn.ExecuteReader(oCmd);
+                using (BelbeTra.DAL.Trans tran = new BelbeTra.DAL.Trans())
+                {
+                    conn.ExecuteNonQuery(oCmd, tran);
+                    tran.Commit();
+                }
             }
             catch (Exception ex)
             {
