@@ -18,9 +18,15 @@ namespace BelbeTra.BLL
         {
 
         }
+        private static bool IsKeyList(string keys)
+        {
+            return keys != null && System.Text.RegularExpressions.Regex.IsMatch(keys, @"^\s*('[\w\-]*'|-?[0-9]+)\s*(,\s*('[\w\-]*'|-?[0-9]+)\s*)*\z");
+        }
+
         public void DeleteLog(string keys, out string errMsg)
         {
             errMsg = string.Empty;
+            if (!IsKeyList(keys)) { errMsg = "Invalid key list."; return; }
             string strSQL = string.Format(@"
 DELETE FROM unusual_log_history 
       WHERE unusual_log_key IN ({0}); 
@@ -29,7 +35,7 @@ DELETE FROM unusual_log_device_history
             try
             {
                 var oCmd = conn.GetSqlStringCommond(strSQL);
-                conn.ExecuteReader(oCmd);
+                conn.ExecuteReader(oCmd).Close();
             }
             catch (Exception ex)
             {
