@@ -113,6 +113,7 @@ namespace BelbeTra.BLL.Tests
             Assert.Equal(new[] { "", org }, Column(service.GetDisOrganizationKey(user), "organization_key"));
             Assert.Single(service.GetOrganizationKey(user).Rows);
             Assert.Equal("", service.GetSecurityGroupOrganization(user).Rows[0]["organization_key"]);
+            Assert.Empty(service.GetSecurityGroupOrganization(Db.User("nogroup", org)).Rows);
             using (Trans tran = new Trans())
             {
                 Assert.Equal(2, service.Delete_security_groups(group, tran));
