@@ -104,7 +104,13 @@ namespace BelbeTra.BLL.Tests
                     break;
                 case "violation_log_url":
                     { var l = new violation_log_urlService(); var h = new violation_log_urlhistoryService();
-                      Flow<violation_log_url, violation_log_url_history>("violation", kind, "browser_version", (b, e, s, n) => l.Search(b, e, s, n, Admin, Lng), l.FilterData, l.TransferLog, l.DeleteLog, (b, e, s, n) => h.Search(b, e, s, n, Admin, sgo, Lng), h.FilterData, h.DeleteLog); }
+                      Flow<violation_log_url, violation_log_url_history>("violation", kind, "browser_version", (b, e, s, n) => l.Search(b, e, s, n, Admin, Lng), l.FilterData, l.TransferLog, l.DeleteLog, (b, e, s, n) => h.Search(b, e, s, n, Admin, sgo, Lng), h.FilterData, h.DeleteLog);
+                      // A row already in a history table fails the move, and the live rows stay.
+                      string key = Event("violation", Serial(Db.Computer("cpu", "os", "sp", 0)), "", Day, kind, ("url_address", "u")), error;
+                      Db.Insert("violation_log_url_history", ("violation_log_key", key), ("url_address", "u"));
+                      l.TransferLog("'" + key + "'", out error);
+                      Assert.NotEqual(string.Empty, error);
+                      Assert.Contains(key, l.Search(Day, Day.AddDays(1), 1, 100000, Admin, Lng).Select(v => v.violation_log_key)); }
                     break;
                 case "unusual_log_device":
                     { var l = new unusual_log_deviceService(); var h = new unusual_log_devicehistoryService();
