@@ -73,6 +73,9 @@ namespace BelbeTra.BLL.Tests
             Assert.Equal(0, service.GetUserAccountStatus(login, "pw-" + login));
             Assert.False(service.UpdateUser(users, false).Error);
             Assert.Equal(0, service.GetUserAccountStatus(login, "changed"));
+            users.Rows[0]["login_password"] = "it's mine";
+            Assert.False(service.UpdateUser(users, false).Error);
+            Assert.Equal(0, service.GetUserAccountStatus(login, "it's mine"));
 
             Delete("'" + key + "'");
             Assert.Equal(1, service.getUsersData(key).Rows[0]["isdelete"]);
