@@ -352,7 +352,7 @@ namespace BelbeTra.BLL.DAO
         /// </summary>
         public virtual string GetInsertSQL()
 		{
-			if (this._asset_check_detail_key == null)
+			if (this._asset_check_detail_key == null || this._asset_check_detail_key == "")
 			{
 				this._asset_check_detail_key = System.Guid.NewGuid().ToString();
 			}
@@ -1509,6 +1509,8 @@ namespace BelbeTra.BLL.DAO
                 Cons = getWhereString(Cons);
                 sql += " where " + Cons + ";";
             }
+			else
+				sql = string.Empty;
             return sql;
 		}
 
@@ -2090,6 +2092,7 @@ namespace BelbeTra.BLL.DAO
 			{
 			}
 
+			this._asset_check_detail_key = asset_check_detail_key.Replace("'", "''");
 			if (retValu == 0)
 			{
                 string sql = this.GetInsertSQL();
@@ -2097,7 +2100,6 @@ namespace BelbeTra.BLL.DAO
 			}
 			else
 			{
-				this._asset_check_detail_key = asset_check_detail_key;
 				string sql = this.GetUpdateSQL ();
 				return sql;
 			}
@@ -2146,7 +2148,7 @@ namespace BelbeTra.BLL.DAO
 
         public virtual void setKey(string key)
         {
-            this._asset_check_detail_key = key;
+            this._asset_check_detail_key = (key == null) ? null : utt.ReplaceInputedString(key);
         }
 
 		/// <summary>
