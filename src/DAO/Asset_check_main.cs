@@ -252,7 +252,7 @@ namespace BelbeTra.BLL.DAO
 			_asset_check_quantity.ToString()+",N'" +
 			_asset_finish_date+"',N'" +
 			_asset_checked+"'," +
-			_isdelete.ToString()+");";
+			isdelete.ToString()+");";
 			
 			try
 			{				
@@ -279,7 +279,7 @@ namespace BelbeTra.BLL.DAO
 		/// <returns></returns>
 		public virtual string GetInsertSQL()
 		{
-			if (_asset_check_main_key == null)
+			if (_asset_check_main_key == null || _asset_check_main_key == "")
         _asset_check_main_key = Guid.NewGuid().ToString();
 
       _result = new Result();
@@ -292,7 +292,7 @@ namespace BelbeTra.BLL.DAO
 			_asset_check_quantity.ToString()+",N'" +
 			_asset_finish_date+"',N'" +
 			_asset_checked+"'," +
-			_isdelete.ToString()+");";
+			isdelete.ToString()+");";
 
 			return sql;
 		}
@@ -718,17 +718,17 @@ namespace BelbeTra.BLL.DAO
 
 			if (sdt.Rows[i]["asset_check_main_key"] != null)
 			{
-				_asset_check_main_key = sdt.Rows[i]["asset_check_main_key"].ToString();
+				_asset_check_main_key = utt.ReplaceInputedString(sdt.Rows[i]["asset_check_main_key"].ToString());
 			}
 
 			if (sdt.Rows[i]["asset_check_name"] != null)
 			{
-				_asset_check_name = sdt.Rows[i]["asset_check_name"].ToString();
+				_asset_check_name = utt.ReplaceInputedString(sdt.Rows[i]["asset_check_name"].ToString());
 			}
 
 			if (sdt.Rows[i]["asset_check_date"] != null)
 			{
-				_asset_check_date = sdt.Rows[i]["asset_check_date"].ToString();
+				_asset_check_date = utt.ReplaceInputedString(sdt.Rows[i]["asset_check_date"].ToString());
 			}
 
 			if (sdt.Rows[i]["asset_total_quantity"] != null)
@@ -757,12 +757,12 @@ namespace BelbeTra.BLL.DAO
 
 			if (sdt.Rows[i]["asset_finish_date"] != null)
 			{
-				_asset_finish_date = sdt.Rows[i]["asset_finish_date"].ToString();
+				_asset_finish_date = utt.ReplaceInputedString(sdt.Rows[i]["asset_finish_date"].ToString());
 			}
 
 			if (sdt.Rows[i]["asset_checked"] != null)
 			{
-				_asset_checked = sdt.Rows[i]["asset_checked"].ToString();
+				_asset_checked = utt.ReplaceInputedString(sdt.Rows[i]["asset_checked"].ToString());
 			}
 
 			if (sdt.Rows[i]["isdelete"] != null)
@@ -803,7 +803,7 @@ namespace BelbeTra.BLL.DAO
 			
 			if (count == 0)
 			{
-				if (_asset_check_main_key == null || _asset_check_main_key == "") _asset_check_main_key = safeKey;
+				_asset_check_main_key = safeKey;
 				return Insert();
 			}
 			
@@ -836,7 +836,7 @@ namespace BelbeTra.BLL.DAO
 
       if (count == 0)
       {
-        if (_asset_check_main_key == null || _asset_check_main_key == "") _asset_check_main_key = safeKey;
+        _asset_check_main_key = safeKey;
         return GetInsertSQL();
       }
 
@@ -860,7 +860,7 @@ namespace BelbeTra.BLL.DAO
 
     public virtual void setKey(string key)
     {
-      _asset_check_main_key = key;
+      _asset_check_main_key = (key == null) ? null : utt.ReplaceInputedString(key);
 		}
 		
 		//Bind all fields of the object to the first row that match the values of columnName
