@@ -592,6 +592,8 @@ namespace BelbeTra.BLL.DAO
                 _conditon = getWhereString(_conditon);
                 sql = sql + " where " + _conditon + ";";
             }
+            else
+                sql = string.Empty;
             return sql;
 
         }
