@@ -483,7 +483,7 @@ namespace BelbeTra.BLL.DAO
 			// Any count above zero updates. A guid matching several rows still takes the update
 			// path.
 			if (DBRecordCount == 0) {
-				_computer_guid = computer_guid;
+				_computer_guid = computer_guid.Replace("'", "''");
 				return Insert();
 			} else {
 				// The key is set from the argument so the update targets the row that was found,
@@ -517,7 +517,7 @@ namespace BelbeTra.BLL.DAO
 			}
 
 			if (DBRecordCount == 0) {
-				_computer_guid = computer_guid;
+				_computer_guid = computer_guid.Replace("'", "''");
 				return GetInsertSQL();
 			} else {
 				// The key is set before the SQL is built, so the update text uses this guid.
