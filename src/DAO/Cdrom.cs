@@ -175,7 +175,7 @@ namespace BelbeTra.BLL.DAO
         /// </summary>
         public virtual string GetInsertSQL()
         {
-            if (_serial == null)
+            if (_serial == null || _serial == "")
                 _serial = Guid.NewGuid().ToString();
 
             _result = new Result();
@@ -369,6 +369,8 @@ namespace BelbeTra.BLL.DAO
                 Where = getWhereString(Where);
                     sql = sql + " where " + Where + ";";
             }
+            else
+                sql = string.Empty;
             return sql;
         }
 
@@ -521,10 +523,10 @@ namespace BelbeTra.BLL.DAO
 
             }
 
+            _serial = safeSerial;
             if (iResult == 0)
                 return GetInsertSQL();
 
-            _serial = safeSerial;
             return GetUpdateSQL();
         }
 
@@ -543,7 +545,7 @@ namespace BelbeTra.BLL.DAO
         /// </summary>
         public virtual void setKey(string key)
         {
-            _serial = key;
+            _serial = (key == null) ? null : utt.ReplaceInputedString(key);
         }
 	
 	    /// <summary>
