@@ -63,7 +63,7 @@ namespace BelbeTra.BLL.DAO
 		
 		public virtual string GetInsertSQL()
 		{
-			if (_deny_setting_key == null)
+			if (_deny_setting_key == null || _deny_setting_key == "")
 				_deny_setting_key = Guid.NewGuid().ToString();
 			_result = new Result();
 			_result.Key = _deny_setting_key;
@@ -240,6 +240,8 @@ namespace BelbeTra.BLL.DAO
                 Where = getWhereString(Where);
                 sql = sql + " where " + Where + ";";
             }
+            else
+                sql = string.Empty;
 
             return sql;
         }
@@ -301,7 +303,7 @@ namespace BelbeTra.BLL.DAO
 		{
 			ClearFields();
 
-            if (sdt.Rows[i]["deny_setting_key"] != null) _deny_setting_key = sdt.Rows[i]["deny_setting_key"].ToString();
+            if (sdt.Rows[i]["deny_setting_key"] != null) _deny_setting_key = utt.ReplaceInputedString(sdt.Rows[i]["deny_setting_key"].ToString());
 			
 			if (sdt.Rows[i]["deny_setting_type"] != null) 
 			{
@@ -386,10 +388,10 @@ namespace BelbeTra.BLL.DAO
             {
             }
 
+            this._deny_setting_key = utt.ReplaceInputedString(deny_setting_key);
             if (cnt == 0)
                 return GetInsertSQL();
 
-            this._deny_setting_key = utt.ReplaceInputedString(deny_setting_key);
             return GetUpdateSQL();
         }
 		
