@@ -244,7 +244,7 @@ public string Condition = String.Empty;
 		{
 
 
-			if (_serial == null)
+			if (_serial == null || _serial == "")
 			{
 				_serial = Guid.NewGuid().ToString();
 			}
@@ -477,6 +477,8 @@ public string Condition = String.Empty;
 				Where = this.getWhereString(Where);
 				sql = sql + " where " + Where + ";";
 			}
+			else
+				sql = string.Empty;
 				
 
 			return sql;
@@ -577,19 +579,19 @@ public string Condition = String.Empty;
 			this.ClearFields();
 			if(sdt.Rows[i]["serial"]!= null)
 			{
-				_serial = (string)sdt.Rows[i]["serial"].ToString();
+				_serial = utt.ReplaceInputedString((string)sdt.Rows[i]["serial"].ToString());
 			}
 			if(sdt.Rows[i]["computer_guid"]!= null)
 			{
-				_computer_guid = (string)sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString((string)sdt.Rows[i]["computer_guid"].ToString());
 			}
 			if(sdt.Rows[i]["enviorment_name"]!= null)
 			{
-				_enviorment_name = (string)sdt.Rows[i]["enviorment_name"].ToString();
+				_enviorment_name = utt.ReplaceInputedString((string)sdt.Rows[i]["enviorment_name"].ToString());
 			}
 			if(sdt.Rows[i]["enviorment_value"]!= null)
 			{
-				_enviorment_value = (string)sdt.Rows[i]["enviorment_value"].ToString();
+				_enviorment_value = utt.ReplaceInputedString((string)sdt.Rows[i]["enviorment_value"].ToString());
 			}
 		}
 	
