@@ -175,7 +175,7 @@ namespace BelbeTra.BLL.DAO
 		/// </summary>
 		/// <returns></returns>
 		public virtual string GetInsertSQL(){
-			if(_computername == null){
+			if(_computername == null || _computername == "" ){
 				_computername = System.Guid.NewGuid().ToString() ;
 			}
 
@@ -333,6 +333,8 @@ namespace BelbeTra.BLL.DAO
 				Where = getWhereString(Where);
 
 				sql = sql + " where "+Where + ";";
+			}else{
+				sql = string.Empty;
 			}
 
 			return sql ;
@@ -403,11 +405,11 @@ namespace BelbeTra.BLL.DAO
 
             if (sdt.Rows[i]["computername"] != null)
             {
-                _computername = sdt.Rows[i]["computername"].ToString();
+                _computername = utt.ReplaceInputedString(sdt.Rows[i]["computername"].ToString());
             }
             if (sdt.Rows[i]["ignore_memo"] != null)
             {
-                _ignore_memo = sdt.Rows[i]["ignore_memo"].ToString();
+                _ignore_memo = utt.ReplaceInputedString(sdt.Rows[i]["ignore_memo"].ToString());
             }
 		}
 
@@ -502,7 +504,7 @@ namespace BelbeTra.BLL.DAO
 		/// </summary>
 		/// <param name="key">key</param>
 		public virtual void setKey( string key ){
-			_computername = key;
+			_computername = (key == null) ? null : utt.ReplaceInputedString(key);
 		}
 
 		/// <summary>
