@@ -217,7 +217,7 @@ namespace BelbeTra.BLL.DAO
 		/// Get Ip Insert Sql String
 		/// </summary>
 		public virtual string GetInsertSQL(){						
-			if(_serial == null){
+			if(_serial == null|| _serial == ""){
 				_serial = System.Guid.NewGuid().ToString();
 			}
 			_result = new Result();
@@ -404,6 +404,8 @@ namespace BelbeTra.BLL.DAO
                 sqlWhere = getWhereString(sqlWhere);
 				sql = sql+" where "+sqlWhere+";";
 			}
+			else
+				sql = string.Empty;
 			
 			return sql;
 		}
@@ -528,11 +530,10 @@ namespace BelbeTra.BLL.DAO
             catch (Exception) 
             {
             }
+            _serial = serial.Replace("'", "''");
             if(recordProperty == 0){
-                _serial = serial;
                 return Insert();
             }
-            _serial = serial;
             return Update();
         }
         
@@ -566,12 +567,11 @@ namespace BelbeTra.BLL.DAO
             catch (Exception)
             {
             }
+            _serial = serial.Replace("'", "''");
             if (recordProperty == 0)
             {
-                _serial = serial;
                 return GetInsertSQL();
             }
-            _serial = serial;
             return GetUpdateSQL();
         }
 		
@@ -598,7 +598,7 @@ namespace BelbeTra.BLL.DAO
 
         # region KeySet
 		public virtual void setKey(string key){
-			_serial=key;
+			_serial=(key == null) ? null : utt.ReplaceInputedString(key);
 		}
 		#endregion
 		
