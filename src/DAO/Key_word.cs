@@ -127,7 +127,7 @@ namespace BelbeTra.BLL.DAO
     
         public virtual string GetInsertSQL()
         {
-            if (this._autono == null)
+            if ((this._autono == null) || (this._autono == ""))
                 this._autono = System.Guid.NewGuid().ToString();
 	
             this._result = new Result();
@@ -276,6 +276,8 @@ namespace BelbeTra.BLL.DAO
                 sWhere = this.getWhereString(sWhere);
 				this.sql =this.sql + " where " + sWhere + ";";
             }
+			else
+				this.sql = string.Empty;
 			return this.sql;
 		}
 
@@ -335,9 +337,9 @@ namespace BelbeTra.BLL.DAO
         {
 			this.ClearFields();
             if (this.sdt.Rows[i]["autono"] != null)
-                this._autono = this.sdt.Rows[i]["autono"].ToString();
+                this._autono = utt.ReplaceInputedString(this.sdt.Rows[i]["autono"].ToString());
             if (this.sdt.Rows[i]["key_word"] != null)
-                this._key_word = this.sdt.Rows[i]["key_word"].ToString();
+                this._key_word = utt.ReplaceInputedString(this.sdt.Rows[i]["key_word"].ToString());
         }
         public virtual int InsertUpdate(string autono)
         {
@@ -395,7 +397,7 @@ namespace BelbeTra.BLL.DAO
         }
         public virtual void setKey(string key)
         {
-            this._autono = key;
+            this._autono = (key == null) ? null : utt.ReplaceInputedString(key);
         }
         public virtual int BindRow(string columnName, string value)
         {
