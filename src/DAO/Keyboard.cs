@@ -145,7 +145,7 @@ namespace BelbeTra.BLL.DAO
     
         public virtual string GetInsertSQL()
         {
-            if (this._serial == null)
+            if ((this._serial == null) || (this._serial == ""))
                 this._serial = System.Guid.NewGuid().ToString();
 	
             this._result = new Result();
@@ -318,6 +318,8 @@ namespace BelbeTra.BLL.DAO
                 sWhere = this.getWhereString(sWhere);
 				this.sql =this.sql + " where " + sWhere + ";";
             }
+			else
+				this.sql = string.Empty;
 			return this.sql;
 		}
 
@@ -383,11 +385,11 @@ namespace BelbeTra.BLL.DAO
         {
 			this.ClearFields();
             if (this.sdt.Rows[i]["serial"] != null)
-                this._serial = this.sdt.Rows[i]["serial"].ToString();
+                this._serial = utt.ReplaceInputedString(this.sdt.Rows[i]["serial"].ToString());
             if (this.sdt.Rows[i]["computer_guid"] != null)
-                this._computer_guid = this.sdt.Rows[i]["computer_guid"].ToString();
+                this._computer_guid = utt.ReplaceInputedString(this.sdt.Rows[i]["computer_guid"].ToString());
             if (this.sdt.Rows[i]["keyboard_name"] != null)
-                this._keyboard_name = this.sdt.Rows[i]["keyboard_name"].ToString();
+                this._keyboard_name = utt.ReplaceInputedString(this.sdt.Rows[i]["keyboard_name"].ToString());
         }
         public virtual int InsertUpdate(string serial)
         {
@@ -428,10 +430,10 @@ namespace BelbeTra.BLL.DAO
                 i = Convert.ToInt32(this.DB.ExecuteScalar(sql));
             }
             catch (Exception) { }
+            this._serial = serial;
             if (i == 0)
                 return this.GetInsertSQL();
 
-            this._serial = serial;
             return this.GetUpdateSQL();
 
         }
@@ -444,7 +446,7 @@ namespace BelbeTra.BLL.DAO
         }
         public virtual void setKey(string key)
         {
-            this._serial = key;
+            this._serial = (key == null) ? null : utt.ReplaceInputedString(key);
         }
         public virtual int BindRow(string columnName, string value)
         {
