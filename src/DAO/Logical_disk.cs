@@ -183,7 +183,7 @@ namespace BelbeTra.BLL.DAO {
         /// </summary>
         public virtual string GetInsertSQL() {
             //主键赋值
-            if (_serial == null)
+            if (_serial == null || _serial == "")
                 _serial = System.Guid.NewGuid().ToString();
 
             //保存ID等主键
@@ -354,6 +354,8 @@ namespace BelbeTra.BLL.DAO {
                 sWhere = getWhereString(sWhere);
                 sql = sql + " where " + sWhere + ";";
             }
+            else
+                sql = string.Empty;
             return sql;
         }
 
@@ -483,10 +485,10 @@ namespace BelbeTra.BLL.DAO {
                 iRecords = Convert.ToInt32(DB.ExecuteScalar(sql));
             }
             catch (Exception) { };
+            _serial = serial.Replace("'", "''");
             if (iRecords == 0)
                 return GetInsertSQL();
             else {
-                _serial = serial.Replace("'", "''");
                 return GetUpdateSQL();
             }
         }
@@ -505,7 +507,7 @@ namespace BelbeTra.BLL.DAO {
         }
 
         public virtual void setKey(string key) {
-            _serial = key;
+            _serial = (key == null) ? null : utt.ReplaceInputedString(key);
         }
 
         public virtual int BindRow(string columnName, string value) {
