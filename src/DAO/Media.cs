@@ -201,7 +201,7 @@ namespace BelbeTra.BLL.DAO
         
         public virtual string GetInsertSQL()
         {
-            if (_serial == null)
+            if (_serial == null || _serial == "")
             {
                 _serial = System.Guid.NewGuid().ToString();
             } 
@@ -399,6 +399,8 @@ namespace BelbeTra.BLL.DAO
                 strWhere = getWhereString(strWhere);
                 sql = sql + " where " + strWhere + ";";
              }
+            else
+                sql = string.Empty;
             
             return sql;
         }
@@ -552,13 +554,13 @@ namespace BelbeTra.BLL.DAO
                 catch (System.Exception)
                 {
                 }
+            _serial = serial;
             if (iCount == 0)
             {
                 return GetInsertSQL();
             }
             else
             {
-                _serial = serial; 
                 return GetUpdateSQL();
             }  
         }          
