@@ -286,7 +286,7 @@ namespace BelbeTra.BLL.DAO
         /// </summary>
         public virtual string GetInsertSQL()
         {
-            if (_serial == null)
+            if (_serial == null || _serial == "")
             {
                 _serial = System.Guid.NewGuid().ToString();
             }
@@ -543,6 +543,8 @@ namespace BelbeTra.BLL.DAO
                         Conditions = getWhereString(Conditions);
                         sql = sql + " where " + Conditions + ";";
                     }
+                    else
+                        sql = string.Empty;
                     return sql;
                 }
 
@@ -638,27 +640,27 @@ namespace BelbeTra.BLL.DAO
                         ClearFields();
                         if(sdt.Rows[i]["serial"]!=null)
                         {
-                                _serial=sdt.Rows[i]["serial"].ToString();
+                                _serial=utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
                         }
                         if(sdt.Rows[i]["computer_guid"]!=null)
                         {
-                                _computer_guid=sdt.Rows[i]["computer_guid"].ToString();
+                                _computer_guid=utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
                         }
                         if(sdt.Rows[i]["memory_bank"]!=null)
                         {
-                                _memory_bank=sdt.Rows[i]["memory_bank"].ToString();
+                                _memory_bank=utt.ReplaceInputedString(sdt.Rows[i]["memory_bank"].ToString());
                         }
                         if(sdt.Rows[i]["memory_type"]!=null)
                         {
-                                _memory_type=sdt.Rows[i]["memory_type"].ToString();
+                                _memory_type=utt.ReplaceInputedString(sdt.Rows[i]["memory_type"].ToString());
                         }
                         if(sdt.Rows[i]["memory_size"]!=null)
                         {
-                                _memory_size=sdt.Rows[i]["memory_size"].ToString();
+                                _memory_size=utt.ReplaceInputedString(sdt.Rows[i]["memory_size"].ToString());
                         }
                         if(sdt.Rows[i]["memory_speed"]!=null)
                         {
-                                _memory_speed=sdt.Rows[i]["memory_speed"].ToString();
+                                _memory_speed=utt.ReplaceInputedString(sdt.Rows[i]["memory_speed"].ToString());
                         }
                  }
                 /// <summary>
@@ -761,7 +763,7 @@ namespace BelbeTra.BLL.DAO
                 /// </summary>	
                 public virtual void setKey(string key)
                 {
-                      this._serial = key;
+                      this._serial = (key == null) ? null : utt.ReplaceInputedString(key);
                 }
                 /// <summary>
                 /// 绑定数据行
