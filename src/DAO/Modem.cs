@@ -101,7 +101,7 @@ namespace BelbeTra.BLL.DAO
 		}
 		public virtual string GetInsertSQL()
 		{
-			if(_serial == null)
+			if(_serial == null || _serial == "")
 				_serial = Guid.NewGuid().ToString();
 			_result = new Result();
 			_result.Key = _serial;
@@ -272,6 +272,8 @@ namespace BelbeTra.BLL.DAO
 				strWhere = getWhereString(strWhere);
 				sql = sql + " where " + strWhere + ";";
 			}
+			else
+				sql = string.Empty;
 			return sql;
 		}
 		#endregion
@@ -340,11 +342,11 @@ namespace BelbeTra.BLL.DAO
 		{
 			this.ClearFields();
 			if(sdt.Rows[i]["serial"] != null)
-				_serial= sdt.Rows[i]["serial"].ToString();
+				_serial= utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 			if(sdt.Rows[i]["computer_guid"] != null)
-				_computer_guid= sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid= utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			if(sdt.Rows[i]["modem_name"] != null)
-				_modem_name= sdt.Rows[i]["modem_name"].ToString();
+				_modem_name= utt.ReplaceInputedString(sdt.Rows[i]["modem_name"].ToString());
 		}
 		#endregion
 		#region InsertUpdate Methods
@@ -398,13 +400,13 @@ namespace BelbeTra.BLL.DAO
 			{
 				
 			}
+ 			_serial = serial.Replace("'", "''");
  			if(iFlag == 0)
 			{
 				return this.GetInsertSQL();
 			}
 			else
 			{
-				_serial = serial;
 				return this.GetUpdateSQL();
 			}
 		}
@@ -418,7 +420,7 @@ namespace BelbeTra.BLL.DAO
 		}
 		public virtual void setKey(string key)
 		{
-			 _serial = key;
+			 _serial = (key == null) ? null : utt.ReplaceInputedString(key);
 		}
 		public virtual int BindRow(string columnName,string value)
 		{
