@@ -96,7 +96,7 @@ new BelbeTraSystem.ExecuteSQLCommandException(" Insert Monitor failed ").LogText
 
 		public virtual string GetInsertSQL()
 		{
-			if (_serial ==null ) _serial = Guid.NewGuid().ToString();
+			if (_serial ==null || _serial =="" ) _serial = Guid.NewGuid().ToString();
 			_result = new Result();
 			_result.Key = _serial;
 			sql="insert into monitor (serial,computer_guid,monitor_name) values (N'"+_serial+"',N'"+_computer_guid+"',N'"+_monitor_name+"');";
@@ -260,6 +260,8 @@ new BelbeTraSystem.ExecuteSQLCommandException(" Insert Monitor failed ").LogText
 				w_cmd=getWhereString(w_cmd);				
 				sql+=" where "+w_cmd+";";
 			}
+			else
+				sql = string.Empty;
 			return sql;
 		}	
 	
@@ -327,15 +329,15 @@ new BelbeTraSystem.ExecuteSQLCommandException(" Insert Monitor failed ").LogText
 			this.ClearFields();
 			if(sdt.Rows[i]["serial"] !=null) 
 			{
-				_serial = sdt.Rows[i]["serial"].ToString();
+				_serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
 			}
 			if(sdt.Rows[i]["computer_guid"] !=null) 
 			{
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}
 			if(sdt.Rows[i]["monitor_name"] !=null) 
 			{
-				_monitor_name = sdt.Rows[i]["monitor_name"].ToString();
+				_monitor_name = utt.ReplaceInputedString(sdt.Rows[i]["monitor_name"].ToString());
 			}
 		}
 
@@ -398,7 +400,7 @@ new BelbeTraSystem.ExecuteSQLCommandException(" Insert Monitor failed ").LogText
 
 		public virtual void setKey(string key)
 		{
-			_serial = key;
+			_serial = (key == null) ? null : utt.ReplaceInputedString(key);
 		}
 
 	    public virtual int BindRow(string columnName,string value)
