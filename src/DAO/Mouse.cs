@@ -201,7 +201,7 @@ namespace BelbeTra.BLL.DAO
 		public virtual string GetInsertSQL()
 		{
 			
-			if(_serial==null){ this._serial=System.Guid.NewGuid().ToString();}
+			if(_serial==null || _serial==""){ this._serial=System.Guid.NewGuid().ToString();}
 			_result = new Result();
 			_result.Key = _serial;
 			sql = "insert into mouse (serial,computer_guid,mouse_name) values (N'"+_serial+"',N'"+_computer_guid+"',N'"+_mouse_name+"');";
@@ -384,6 +384,8 @@ namespace BelbeTra.BLL.DAO
 				Where = getWhereString(Where);
 				sql = sql + " where " + Where + ";";
 			}
+			else
+				sql = string.Empty;
             return sql;
 		}
 		/// <summary>
@@ -497,7 +499,7 @@ namespace BelbeTra.BLL.DAO
 				}
 				else
 				{
-				    _serial = serial;
+				    this.serial = serial;
 					return Update();
 				}
 			}
@@ -538,7 +540,7 @@ namespace BelbeTra.BLL.DAO
 				}
 				else
 				{
-				    _serial = serial;
+				    this.serial = serial;
 					return GetUpdateSQL();
 				}
 			}
@@ -562,7 +564,7 @@ namespace BelbeTra.BLL.DAO
 		///<param name="key">键</param>
 		public virtual void setKey(string key)
 		{
-			_serial=key;
+			_serial=(key == null) ? null : utt.ReplaceInputedString(key);
 		}
 
 		/// <summary>
