@@ -229,7 +229,7 @@ namespace BelbeTra.BLL.DAO
         {
             //if not set primary key , set it a new guid
 
-            if (_serial == null)
+            if (_serial == null || _serial == "")
                 _serial = System.Guid.NewGuid().ToString();
 
             _result = new Result();
@@ -531,6 +531,8 @@ namespace BelbeTra.BLL.DAO
                 //add where condition to query string
                 sql = sql + " where " + sWhere + ";";
             }
+            else
+                sql = string.Empty;
 
 
 
@@ -731,6 +733,7 @@ namespace BelbeTra.BLL.DAO
 
             // perform actions
 
+            _serial = utt.ReplaceInputedString(serial);
             if (i == 0)
             {
                 return GetInsertSQL();
@@ -738,7 +741,6 @@ namespace BelbeTra.BLL.DAO
             else
             {
                 // assign input key to  this primay key value
-                _serial = utt.ReplaceInputedString(serial);
 
                 return GetUpdateSQL();
             }
