@@ -136,7 +136,7 @@ public class Network_interface_card : IData
 		
 		}
 		public virtual string GetInsertSQL() {
-			 if (_serial==null) {
+			 if (_serial==null ||_serial=="") {
 				_serial= Guid.NewGuid().ToString() ; //GUID
 			}
 
@@ -284,6 +284,8 @@ public class Network_interface_card : IData
 			if (_columnCount>=1) {
 				LastWhereString= getWhereString( LastWhereString);
 				sql = sql +" where "+LastWhereString+";";
+			} else {
+				sql = string.Empty;
 			}
 				return sql ;
 		
@@ -401,7 +403,7 @@ public class Network_interface_card : IData
 			 _network_interface_card_name=null ;
 		}
 		public virtual void setKey(string key){
- 			 _serial=key ;
+ 			 _serial=(key==null) ? null : utt.ReplaceInputedString(key) ;
 		}
 		public virtual int BindRow(string columnName, string value){
 			this.ClearFields();
