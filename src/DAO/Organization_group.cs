@@ -431,7 +431,7 @@ namespace BelbeTra.BLL.DAO
 		/// <returns>Insert SQL字串</returns>
 		public virtual string GetInsertSQL()
 		{
-			if(_org_key== null)
+			if(_org_key== null || _org_key == "" )
 				_org_key= Guid.NewGuid().ToString();
 		 			
 			_result = new Result(); 
@@ -902,6 +902,8 @@ namespace BelbeTra.BLL.DAO
 				Where = getWhereString(Where);
 				sql +=  " where " + Where + ";";
 			}
+			else
+				sql = string.Empty;
 			return sql;
 		}
 
@@ -1045,37 +1047,37 @@ namespace BelbeTra.BLL.DAO
 		{
 			ClearFields();			
 			if (sdt.Rows[i]["org_key"] != null)
-					_org_key = sdt.Rows[i]["org_key"].ToString() ;
+					_org_key = utt.ReplaceInputedString(sdt.Rows[i]["org_key"].ToString()) ;
 
 			if (sdt.Rows[i]["up_org_key"] != null)
-					_up_org_key = sdt.Rows[i]["up_org_key"].ToString() ;
+					_up_org_key = utt.ReplaceInputedString(sdt.Rows[i]["up_org_key"].ToString()) ;
 
 			if (sdt.Rows[i]["org_name"] != null)
-					_org_name = sdt.Rows[i]["org_name"].ToString() ;
+					_org_name = utt.ReplaceInputedString(sdt.Rows[i]["org_name"].ToString()) ;
 
 			if (sdt.Rows[i]["org_desc"] != null)
-					_org_desc = sdt.Rows[i]["org_desc"].ToString() ;
+					_org_desc = utt.ReplaceInputedString(sdt.Rows[i]["org_desc"].ToString()) ;
 
 			if (sdt.Rows[i]["org_serial"] != null)
-					_org_serial = sdt.Rows[i]["org_serial"].ToString() ;
+					_org_serial = utt.ReplaceInputedString(sdt.Rows[i]["org_serial"].ToString()) ;
 
 			if (sdt.Rows[i]["company_name"] != null)
-					_company_name = sdt.Rows[i]["company_name"].ToString() ;
+					_company_name = utt.ReplaceInputedString(sdt.Rows[i]["company_name"].ToString()) ;
 
 			if (sdt.Rows[i]["department_name"] != null)
-					_department_name = sdt.Rows[i]["department_name"].ToString() ;
+					_department_name = utt.ReplaceInputedString(sdt.Rows[i]["department_name"].ToString()) ;
 
 			if (sdt.Rows[i]["company_address"] != null)
-					_company_address = sdt.Rows[i]["company_address"].ToString() ;
+					_company_address = utt.ReplaceInputedString(sdt.Rows[i]["company_address"].ToString()) ;
 
 			if (sdt.Rows[i]["company_tel"] != null)
-					_company_tel = sdt.Rows[i]["company_tel"].ToString() ;
+					_company_tel = utt.ReplaceInputedString(sdt.Rows[i]["company_tel"].ToString()) ;
 
 			if (sdt.Rows[i]["company_fax"] != null)
-					_company_fax = sdt.Rows[i]["company_fax"].ToString() ;
+					_company_fax = utt.ReplaceInputedString(sdt.Rows[i]["company_fax"].ToString()) ;
 
 			if (sdt.Rows[i]["serial_name"] != null)
-					_serial_name = sdt.Rows[i]["serial_name"].ToString() ;
+					_serial_name = utt.ReplaceInputedString(sdt.Rows[i]["serial_name"].ToString()) ;
 
 			if (sdt.Rows[i]["isdelete"] != null)
 			{
@@ -1090,7 +1092,7 @@ namespace BelbeTra.BLL.DAO
 			}
 
 			if (sdt.Rows[i]["org_pathkey"] != null)
-					_org_pathkey = sdt.Rows[i]["org_pathkey"].ToString() ;
+					_org_pathkey = utt.ReplaceInputedString(sdt.Rows[i]["org_pathkey"].ToString()) ;
 
 		} //End of BindRow;
 
