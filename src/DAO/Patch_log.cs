@@ -254,7 +254,7 @@ namespace BelbeTra.BLL.DAO
 
 		public virtual string GetInsertSQL()
 		{
-			if(_patch_log_key==null)
+			if(_patch_log_key==null||_patch_log_key=="")
 				_patch_log_key=System.Guid.NewGuid().ToString();
 			_result=new Result();
 			_result.Key=_patch_log_key;
@@ -582,6 +582,8 @@ namespace BelbeTra.BLL.DAO
 				strCondition=this.getWhereString(strCondition);
 				sql=sql+" where "+strCondition+";";
 			}
+			else
+				sql=string.Empty;
 			return sql;
 		}
 
@@ -691,9 +693,9 @@ namespace BelbeTra.BLL.DAO
 		{
 			this.ClearFields();
 			if(sdt.Rows[i]["patch_log_key"]!=null)
-				_patch_log_key=sdt.Rows[i]["patch_log_key"].ToString();
+				_patch_log_key=utt.ReplaceInputedString(sdt.Rows[i]["patch_log_key"].ToString());
 			if(sdt.Rows[i]["computer_guid"]!=null)
-				_computer_guid=sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid=utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			if(sdt.Rows[i]["os_type"]!=null)
 				try
 				{_os_type=Convert.ToInt32(sdt.Rows[i]["os_type"].ToString().Replace(".00",""));}
@@ -702,9 +704,9 @@ namespace BelbeTra.BLL.DAO
 					_os_type=0;
 				}
 			if(sdt.Rows[i]["organization"]!=null)
-				_organization=sdt.Rows[i]["organization"].ToString();
+				_organization=utt.ReplaceInputedString(sdt.Rows[i]["organization"].ToString());
 			if(sdt.Rows[i]["user_name"]!=null)
-				_user_name=sdt.Rows[i]["user_name"].ToString();
+				_user_name=utt.ReplaceInputedString(sdt.Rows[i]["user_name"].ToString());
 			if(sdt.Rows[i]["unpatch_qty"]!=null)
 				try
 				{_unpatch_qty=Convert.ToInt32(sdt.Rows[i]["unpatch_qty"].ToString().Replace(".00",""));}
@@ -713,13 +715,13 @@ namespace BelbeTra.BLL.DAO
 					_unpatch_qty=0;
 				}
 			if(sdt.Rows[i]["audit_date"]!=null)
-				_audit_date=sdt.Rows[i]["audit_date"].ToString();
+				_audit_date=utt.ReplaceInputedString(sdt.Rows[i]["audit_date"].ToString());
 			if(sdt.Rows[i]["audit_time"]!=null)
-				_audit_time=sdt.Rows[i]["audit_time"].ToString();
+				_audit_time=utt.ReplaceInputedString(sdt.Rows[i]["audit_time"].ToString());
 			if(sdt.Rows[i]["org_key"]!=null)
-				_org_key=sdt.Rows[i]["org_key"].ToString();
+				_org_key=utt.ReplaceInputedString(sdt.Rows[i]["org_key"].ToString());
 			if(sdt.Rows[i]["computername"]!=null)
-				_computername=sdt.Rows[i]["computername"].ToString();
+				_computername=utt.ReplaceInputedString(sdt.Rows[i]["computername"].ToString());
 		}
 
 		///<summary>
