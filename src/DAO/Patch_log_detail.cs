@@ -250,7 +250,7 @@ namespace BelbeTra.BLL.DAO
 		} //Insert
 		
 		public virtual string GetInsertSQL(){
-			if(_patch_log_detail_key == null){
+			if(_patch_log_detail_key == null || _patch_log_detail_key == ""){
 				_patch_log_detail_key = Guid.NewGuid().ToString();
 			}
 			_result = new Result();
@@ -493,6 +493,8 @@ namespace BelbeTra.BLL.DAO
 				tsWhere = this.getWhereString(tsWhere);
 				sql = sql +" where "+ tsWhere + ";";
 			}
+			else
+				sql = string.Empty;
 			return sql;
 		} //GetDeleteSQL
 		
@@ -570,22 +572,22 @@ namespace BelbeTra.BLL.DAO
 		public virtual void BindRow(int i){
 			ClearFields();
 		    if(sdt.Rows[i]["patch_log_detail_key"] != null){
-				_patch_log_detail_key = sdt.Rows[i]["patch_log_detail_key"].ToString();
+				_patch_log_detail_key = utt.ReplaceInputedString(sdt.Rows[i]["patch_log_detail_key"].ToString());
 			}
 		    if(sdt.Rows[i]["patch_log_key"] != null){
-				_patch_log_key = sdt.Rows[i]["patch_log_key"].ToString();
+				_patch_log_key = utt.ReplaceInputedString(sdt.Rows[i]["patch_log_key"].ToString());
 			}
 		    if(sdt.Rows[i]["patch_name"] != null){
-				_patch_name = sdt.Rows[i]["patch_name"].ToString();
+				_patch_name = utt.ReplaceInputedString(sdt.Rows[i]["patch_name"].ToString());
 			}
 		    if(sdt.Rows[i]["patch_title"] != null){
-				_patch_title = sdt.Rows[i]["patch_title"].ToString();
+				_patch_title = utt.ReplaceInputedString(sdt.Rows[i]["patch_title"].ToString());
 			}
 		    if(sdt.Rows[i]["patch_information"] != null){
-				_patch_information = sdt.Rows[i]["patch_information"].ToString();
+				_patch_information = utt.ReplaceInputedString(sdt.Rows[i]["patch_information"].ToString());
 			}
 		    if(sdt.Rows[i]["patch_download_address"] != null){
-				_patch_download_address = sdt.Rows[i]["patch_download_address"].ToString();
+				_patch_download_address = utt.ReplaceInputedString(sdt.Rows[i]["patch_download_address"].ToString());
 			}
 		}
 
@@ -668,7 +670,7 @@ namespace BelbeTra.BLL.DAO
 			
 		public virtual void setKey(string key)
 		{
-			_patch_log_detail_key = key;
+			_patch_log_detail_key = (key == null) ? null : utt.ReplaceInputedString(key);
 		}
 
 		public virtual int BindRow(string columnName, string value){
