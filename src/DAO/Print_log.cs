@@ -261,7 +261,7 @@ namespace BelbeTra.BLL.DAO
 		//获得插入sql语句
 		public virtual String GetInsertSQL()
 		{
-			if(_print_log_key == null)
+			if(_print_log_key == null || _print_log_key == "")
 			{
                 _print_log_key = Guid.NewGuid().ToString();
 			}
@@ -672,6 +672,8 @@ namespace BelbeTra.BLL.DAO
 				Where = getWhereString(Where);
 				this.sql = this.sql + " where " + Where + ";";
 			}
+			else
+				this.sql = String.Empty;
 
 			return (this.sql);	
 		}	//end GetDeleteSQL
@@ -787,32 +789,32 @@ namespace BelbeTra.BLL.DAO
 			this.ClearFields();
 			if(sdt.Rows[i]["print_log_key"] != null)
 			{
-				_print_log_key = sdt.Rows[i]["print_log_key"].ToString();
+				_print_log_key = utt.ReplaceInputedString(sdt.Rows[i]["print_log_key"].ToString());
 			}
 
 			if(sdt.Rows[i]["computer_guid"] != null)
 			{
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}
 
 			if(sdt.Rows[i]["computer_name"] != null)
 			{
-				_computer_name = sdt.Rows[i]["computer_name"].ToString();
+				_computer_name = utt.ReplaceInputedString(sdt.Rows[i]["computer_name"].ToString());
 			}
 
 			if(sdt.Rows[i]["printer_name"] != null)
 			{
-				_printer_name = sdt.Rows[i]["printer_name"].ToString();
+				_printer_name = utt.ReplaceInputedString(sdt.Rows[i]["printer_name"].ToString());
 			}
 
 			if(sdt.Rows[i]["owner"] != null)
 			{
-				_owner = sdt.Rows[i]["owner"].ToString();
+				_owner = utt.ReplaceInputedString(sdt.Rows[i]["owner"].ToString());
 			}
 
 			if(sdt.Rows[i]["doc_title"] != null)
 			{
-				_doc_title = sdt.Rows[i]["doc_title"].ToString();
+				_doc_title = utt.ReplaceInputedString(sdt.Rows[i]["doc_title"].ToString());
 			}
 
 			if(sdt.Rows[i]["total_pages"] != null)
@@ -824,17 +826,17 @@ namespace BelbeTra.BLL.DAO
 
 			if(sdt.Rows[i]["print_time"] != null)
 			{
-				_print_time = sdt.Rows[i]["print_time"].ToString();
+				_print_time = utt.ReplaceInputedString(sdt.Rows[i]["print_time"].ToString());
 			}
 
 			if(sdt.Rows[i]["org_key"] != null)
 			{
-				_org_key = sdt.Rows[i]["org_key"].ToString();
+				_org_key = utt.ReplaceInputedString(sdt.Rows[i]["org_key"].ToString());
 			}
 
 			if(sdt.Rows[i]["organization_name"] != null)
 			{
-				_organization_name = sdt.Rows[i]["organization_name"].ToString();
+				_organization_name = utt.ReplaceInputedString(sdt.Rows[i]["organization_name"].ToString());
 			}
 		}	//end BindData
 
@@ -907,7 +909,7 @@ namespace BelbeTra.BLL.DAO
 		//set main key
 		public virtual void setKey(String key)
 		{
-			this._print_log_key = key;
+			this._print_log_key = (key == null) ? null : utt.ReplaceInputedString(key);
 		}
 		
 		
