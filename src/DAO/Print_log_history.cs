@@ -346,7 +346,7 @@ namespace BelbeTra.BLL.DAO
 		}
 		public virtual string GetInsertSQL()
 		{
-			if (_print_log_history_key == null)
+			if (_print_log_history_key == null || _print_log_history_key == "")
 			{
 				_print_log_history_key = Guid.NewGuid().ToString(); ;
 			}
@@ -688,6 +688,8 @@ namespace BelbeTra.BLL.DAO
 
 				sql = sql + " where " + _strWhere + ";";
 			}
+			else
+				sql = string.Empty;
 			return sql;
 		}
 
@@ -800,32 +802,32 @@ namespace BelbeTra.BLL.DAO
 			ClearFields();
 			if ((sdt.Rows[i]["print_log_history_key"] != null) )
 			{
-				_print_log_history_key = sdt.Rows[i]["print_log_history_key"].ToString();
+				_print_log_history_key = utt.ReplaceInputedString(sdt.Rows[i]["print_log_history_key"].ToString());
 			}
 
 			if ((sdt.Rows[i]["computer_guid"] != null) )
 			{
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}
 
 			if ((sdt.Rows[i]["computer_name"] != null) )
 			{
-				_computer_name = sdt.Rows[i]["computer_name"].ToString();
+				_computer_name = utt.ReplaceInputedString(sdt.Rows[i]["computer_name"].ToString());
 			}
 
 			if ((sdt.Rows[i]["printer_name"] != null) )
 			{
-				_printer_name = sdt.Rows[i]["printer_name"].ToString();
+				_printer_name = utt.ReplaceInputedString(sdt.Rows[i]["printer_name"].ToString());
 			}
 
 			if ((sdt.Rows[i]["owner"] != null) )
 			{
-				_owner = sdt.Rows[i]["owner"].ToString();
+				_owner = utt.ReplaceInputedString(sdt.Rows[i]["owner"].ToString());
 			}
 
 			if ((sdt.Rows[i]["doc_title"] != null) )
 			{
-				_doc_title = sdt.Rows[i]["doc_title"].ToString();
+				_doc_title = utt.ReplaceInputedString(sdt.Rows[i]["doc_title"].ToString());
 			}
 
 			if ((sdt.Rows[i]["total_pages"] != null) )
@@ -842,17 +844,17 @@ namespace BelbeTra.BLL.DAO
 
 			if ((sdt.Rows[i]["print_time"] != null) )
 			{
-				_print_time = sdt.Rows[i]["print_time"].ToString();
+				_print_time = utt.ReplaceInputedString(sdt.Rows[i]["print_time"].ToString());
 			}
 
 			if ((sdt.Rows[i]["org_key"] != null) )
 			{
-				_org_key = sdt.Rows[i]["org_key"].ToString();
+				_org_key = utt.ReplaceInputedString(sdt.Rows[i]["org_key"].ToString());
 			}
 
 			if ((sdt.Rows[i]["organization_name"] != null) )
 			{
-				_organization_name = sdt.Rows[i]["organization_name"].ToString();
+				_organization_name = utt.ReplaceInputedString(sdt.Rows[i]["organization_name"].ToString());
 			}
 		}
 
@@ -938,7 +940,7 @@ namespace BelbeTra.BLL.DAO
 
 		public virtual void setKey(string key)
 		{
-			_print_log_history_key = key;
+			_print_log_history_key = (key == null) ? null : key.Replace("'", "''");
 		}
 		public virtual int BindRow(string columnName, string value)
 		{
