@@ -218,7 +218,7 @@ namespace BelbeTra.BLL.DAO
                sql += "N'"+_product_type_key+"',";
                  sql += "N'" + _product_type_name + "',";
                  sql += "N'" + _description + "',";
-                sql+=  _isdelete.ToString() + "," + _private_impact_assessment.ToString() + "," + _risk_assessment.ToString() + "";
+                sql+=  isdelete.ToString() + "," + _private_impact_assessment.ToString() + "," + _risk_assessment.ToString() + "";
             sql += ");";
 
             try
@@ -242,7 +242,7 @@ namespace BelbeTra.BLL.DAO
 
         public virtual string GetInsertSQL()
         {
-            if (_product_type_key == null)
+            if (_product_type_key == null || _product_type_key == "")
             {
                 _product_type_key = System.Guid.NewGuid().ToString();
             }
@@ -256,7 +256,7 @@ namespace BelbeTra.BLL.DAO
                sql += "N'"+_product_type_key+"',";
                  sql += "N'" + _product_type_name + "',";
                  sql += "N'" + _description + "',";
-                sql+=  _isdelete.ToString() + "," + _private_impact_assessment.ToString() + "," + _risk_assessment.ToString() + "";
+                sql+=  isdelete.ToString() + "," + _private_impact_assessment.ToString() + "," + _risk_assessment.ToString() + "";
             sql += ");";
 
             return sql;
@@ -526,6 +526,8 @@ namespace BelbeTra.BLL.DAO
                 addString = getWhereString(addString);
                 sql = sql + " where " + addString + ";";
             }
+            else
+                sql = string.Empty;
             return sql;
 
         }
@@ -745,12 +747,12 @@ namespace BelbeTra.BLL.DAO
 
                 ipi = 0;
             }
+            _product_type_key = key;
             if (ipi == 0)
             {
                 return GetInsertSQL();
             }
 
-            _product_type_key = key;
             return GetUpdateSQL();
         }
 
