@@ -143,7 +143,7 @@ namespace BelbeTra.BLL.DAO
         /// </summary> 
         public virtual string GetInsertSQL()
         {
-             if(_serial==null)
+             if(_serial==null || _serial=="")
                 _serial=System.Guid.NewGuid().ToString();
             _result = new Result();
 
@@ -333,6 +333,8 @@ namespace BelbeTra.BLL.DAO
                 lsSql = getWhereString(lsSql);
                 sql = sql + " where " + lsSql + ";";
             }         
+            else
+                sql = string.Empty;
             return sql;
         }
         /// <summary> 
@@ -399,11 +401,11 @@ namespace BelbeTra.BLL.DAO
         {
             ClearFields();
             if (sdt.Rows[i]["serial"] != null)
-                _serial = sdt.Rows[i]["serial"].ToString();
+                _serial = utt.ReplaceInputedString(sdt.Rows[i]["serial"].ToString());
             if (sdt.Rows[i]["computer_guid"] != null)
-                _computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+                _computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
             if (sdt.Rows[i]["protocols_type"] != null)
-                _protocols_type = sdt.Rows[i]["protocols_type"].ToString();
+                _protocols_type = utt.ReplaceInputedString(sdt.Rows[i]["protocols_type"].ToString());
 
         }
         public virtual int InsertUpdate(string serial)
@@ -489,7 +491,7 @@ namespace BelbeTra.BLL.DAO
         /// <param name="key">关键字</param>
         public virtual void setKey(String key)
         {
-               _serial = key;
+               _serial = (key == null) ? null : key.Replace("'", "''");
         }
         /// <summary>
         /// 绑定columnName列值等于value的第一行到属性
