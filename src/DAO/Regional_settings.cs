@@ -221,7 +221,7 @@ namespace BelbeTra.BLL.DAO{
 		/// </summary>
 		public virtual String GetInsertSQL()
 		{
-			if(_computer_guid == null)
+			if(_computer_guid == null || _computer_guid=="")
 			{
 				_computer_guid = System.Guid.NewGuid().ToString();
 			}
@@ -697,6 +697,8 @@ namespace BelbeTra.BLL.DAO{
 				temp = this.getWhereString(temp);
 				sql = sql + " where " + temp + ";";
 			}
+			else
+				sql = String.Empty;
 			return sql;
 		}
 
@@ -837,35 +839,35 @@ namespace BelbeTra.BLL.DAO{
 		{
 			this.ClearFields();
 						if(sdt.Rows[i]["computer_guid"]!=null)
-				_computer_guid = sdt.Rows[i]["computer_guid"].ToString();
+				_computer_guid = utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 						if(sdt.Rows[i]["abbreviate_country_code"]!=null)
-				_abbreviate_country_code = sdt.Rows[i]["abbreviate_country_code"].ToString();
+				_abbreviate_country_code = utt.ReplaceInputedString(sdt.Rows[i]["abbreviate_country_code"].ToString());
 						if(sdt.Rows[i]["abbreviate_language_code"]!=null)
-				_abbreviate_language_code = sdt.Rows[i]["abbreviate_language_code"].ToString();
+				_abbreviate_language_code = utt.ReplaceInputedString(sdt.Rows[i]["abbreviate_language_code"].ToString());
 						if(sdt.Rows[i]["currency_decimal_digits"]!=null)
-				_currency_decimal_digits = sdt.Rows[i]["currency_decimal_digits"].ToString();
+				_currency_decimal_digits = utt.ReplaceInputedString(sdt.Rows[i]["currency_decimal_digits"].ToString());
 						if(sdt.Rows[i]["full_localize_language_name"]!=null)
-				_full_localize_language_name = sdt.Rows[i]["full_localize_language_name"].ToString();
+				_full_localize_language_name = utt.ReplaceInputedString(sdt.Rows[i]["full_localize_language_name"].ToString());
 						if(sdt.Rows[i]["intl_monetary_symbol"]!=null)
-				_intl_monetary_symbol = sdt.Rows[i]["intl_monetary_symbol"].ToString();
+				_intl_monetary_symbol = utt.ReplaceInputedString(sdt.Rows[i]["intl_monetary_symbol"].ToString());
 						if(sdt.Rows[i]["local_monetary_symbol"]!=null)
-				_local_monetary_symbol = sdt.Rows[i]["local_monetary_symbol"].ToString();
+				_local_monetary_symbol = utt.ReplaceInputedString(sdt.Rows[i]["local_monetary_symbol"].ToString());
 						if(sdt.Rows[i]["negative_currency_mode"]!=null)
-				_negative_currency_mode = sdt.Rows[i]["negative_currency_mode"].ToString();
+				_negative_currency_mode = utt.ReplaceInputedString(sdt.Rows[i]["negative_currency_mode"].ToString());
 						if(sdt.Rows[i]["currency_decimal_separator"]!=null)
-				_currency_decimal_separator = sdt.Rows[i]["currency_decimal_separator"].ToString();
+				_currency_decimal_separator = utt.ReplaceInputedString(sdt.Rows[i]["currency_decimal_separator"].ToString());
 						if(sdt.Rows[i]["currency_thousand_separator"]!=null)
-				_currency_thousand_separator = sdt.Rows[i]["currency_thousand_separator"].ToString();
+				_currency_thousand_separator = utt.ReplaceInputedString(sdt.Rows[i]["currency_thousand_separator"].ToString());
 						if(sdt.Rows[i]["decimal_separator"]!=null)
-				_decimal_separator = sdt.Rows[i]["decimal_separator"].ToString();
+				_decimal_separator = utt.ReplaceInputedString(sdt.Rows[i]["decimal_separator"].ToString());
 						if(sdt.Rows[i]["list_separator"]!=null)
-				_list_separator = sdt.Rows[i]["list_separator"].ToString();
+				_list_separator = utt.ReplaceInputedString(sdt.Rows[i]["list_separator"].ToString());
 						if(sdt.Rows[i]["date_separator"]!=null)
-				_date_separator = sdt.Rows[i]["date_separator"].ToString();
+				_date_separator = utt.ReplaceInputedString(sdt.Rows[i]["date_separator"].ToString());
 						if(sdt.Rows[i]["short_date_format"]!=null)
-				_short_date_format = sdt.Rows[i]["short_date_format"].ToString();
+				_short_date_format = utt.ReplaceInputedString(sdt.Rows[i]["short_date_format"].ToString());
 						if(sdt.Rows[i]["time_format"]!=null)
-				_time_format = sdt.Rows[i]["time_format"].ToString();
+				_time_format = utt.ReplaceInputedString(sdt.Rows[i]["time_format"].ToString());
 					}
 
 		/// <summary>
@@ -894,7 +896,7 @@ namespace BelbeTra.BLL.DAO{
 
         public virtual void setKey(String key)
         {
-            _computer_guid = key;
+            _computer_guid = (key == null) ? null : utt.ReplaceInputedString(key);
         }
         #endregion
         #region BindRow by column value
