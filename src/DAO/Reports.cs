@@ -148,7 +148,7 @@ namespace BelbeTra.BLL.DAO
 		
 		 public virtual string GetInsertSQL()
         {
-            if (_reports_key == null)
+            if (_reports_key == null || _reports_key == "")
             {
                 _reports_key = Guid.NewGuid().ToString();
             }
@@ -338,6 +338,8 @@ namespace BelbeTra.BLL.DAO
 				strWheres = this.getWhereString(strWheres);
 				sql = sql + " where " + strWheres + ";";
 			}
+            else
+                sql = string.Empty;
 
             return sql;
         }
@@ -489,11 +491,13 @@ namespace BelbeTra.BLL.DAO
 
             if (iCount == 0)
             {
+                if (_reports_key == null || _reports_key == "")
+                    _reports_key = safeKey;
                 return GetInsertSQL();
             }
             // if database already have reports_key not equal reports_key call inserted
             // for updating, added for 'specialkey'
-            _reports_key = reports_key;
+            _reports_key = safeKey;
 			return GetUpdateSQL();
 		}
         // clearing all properties
@@ -508,7 +512,7 @@ namespace BelbeTra.BLL.DAO
 		// set values for specialkey use
         public virtual void setKey(string key)
         {
-            _reports_key = key;
+            _reports_key = (key == null) ? null : key.Replace("'", "''");
         }
 
         public virtual int BindRow(string columnName, string value)
