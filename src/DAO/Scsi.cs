@@ -167,7 +167,7 @@ namespace BelbeTra.BLL.DAO
 
         public virtual String GetInsertSQL()
         {
-            if (_serial == null)
+            if (_serial == null || _serial == "")
                 _serial = Guid.NewGuid().ToString();
             _result = new Result();
             _result.Key = _serial;
@@ -408,6 +408,8 @@ namespace BelbeTra.BLL.DAO
                 Where = getWhereString(Where);
                 sql = sql + " where " + Where + ";";
             }
+            else
+                sql = String.Empty;
 
             return sql;
         }
@@ -584,7 +586,7 @@ namespace BelbeTra.BLL.DAO
 
         public virtual void setKey(String key)
         {
-            this._serial = key;
+            this._serial = (key == null) ? null : key.Replace("'", "''");
         }
 
         // Bind to data row by column name and value
