@@ -171,7 +171,7 @@ namespace BelbeTra.BLL.DAO
 		/// <returns></returns>
 		public virtual string GetInsertSQL()
 		{
-			if( _serial == null )
+			if( _serial == null || _serial == "" )
 			{
 				_serial = Guid.NewGuid().ToString();
 			}		
@@ -380,6 +380,8 @@ namespace BelbeTra.BLL.DAO
 				sWHERE = getWhereString(sWHERE);					
 				sql = sql + " where " + sWHERE + ";";														
 			}
+			else
+				sql = string.Empty;
 			
 			return sql;
 		}
@@ -517,8 +519,8 @@ namespace BelbeTra.BLL.DAO
 			catch(Exception)
 			{				
 			}
-			if(flag==0) return GetInsertSQL();			
 			_serial = serial;						
+			if(flag==0) return GetInsertSQL();			
 			return GetUpdateSQL();
 		}
 
