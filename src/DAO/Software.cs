@@ -172,7 +172,7 @@ namespace BelbeTra.BLL.DAO
         }
         public virtual string GetInsertSQL()
         {
-            if (this._serial == null) this._serial = System.Guid.NewGuid().ToString();
+            if (this._serial == null || this._serial == "") this._serial = System.Guid.NewGuid().ToString();
             _result = new Result();
             _result.Key = this._serial;
 
@@ -619,6 +619,8 @@ namespace BelbeTra.BLL.DAO
                 Where = this.getWhereString(Where);
                 sql = sql + " where " + Where + ";";
             }
+            else
+                sql = string.Empty;
             return sql;
         }
 
@@ -800,13 +802,13 @@ namespace BelbeTra.BLL.DAO
             {
             }
 
+            this._serial = serial;
             if (i == 0)
             {
                 return this.Insert();
             }
             else
             {
-                this._serial = serial;
                 return this.Update();
             }
         }
@@ -835,13 +837,13 @@ namespace BelbeTra.BLL.DAO
             {
             }
 
+            this._serial = serial;
             if (i == 0)
             {
                 return this.GetInsertSQL();
             }
             else
             {
-                this._serial = serial;
                 return this.GetUpdateSQL();
             }
         }
@@ -865,7 +867,7 @@ namespace BelbeTra.BLL.DAO
         }
         public virtual void setKey(string key)
         {
-            this._serial = key;
+            this._serial = (key == null) ? null : key.Replace("'", "''");
         }
 
         /// <summary>
