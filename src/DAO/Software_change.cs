@@ -446,7 +446,7 @@ namespace BelbeTra.BLL.DAO
 
         public virtual string GetInsertSQL()
         {
-            if (_software_change_key == null)
+            if (_software_change_key == null || _software_change_key == "")
             {
                 _software_change_key = System.Guid.NewGuid().ToString();
             }
@@ -876,6 +876,8 @@ namespace BelbeTra.BLL.DAO
                 sqlTemp = getWhereString(sqlTemp);
                 sql += " where " + sqlTemp + ";";
             }
+            else
+                sql = string.Empty;
             return sql;
 
         }
@@ -1114,11 +1116,11 @@ namespace BelbeTra.BLL.DAO
             {
             }
 
+            _software_change_key = software_change_key.Replace("'", "''");
             if (_nMark == 0)
                 return GetInsertSQL();
             else
             {
-                _software_change_key = software_change_key;
                 return  GetUpdateSQL();
 
 
@@ -1149,7 +1151,7 @@ namespace BelbeTra.BLL.DAO
         public virtual  void setKey(string key)
         {
 
- 			_software_change_key = key;
+ 			_software_change_key = (key == null) ? null : key.Replace("'", "''");
 		}
 
         /// <summary>
