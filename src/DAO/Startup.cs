@@ -212,7 +212,7 @@ namespace BelbeTra.BLL.DAO
 		/// </summary>
 		public virtual string GetInsertSQL()
 		{
-			if(_serial ==null)
+			if(_serial ==null || _serial == "")
 				_serial = System.Guid.NewGuid().ToString();
             _result = new Result();
 			_result.Key = _serial;
@@ -445,6 +445,8 @@ namespace BelbeTra.BLL.DAO
 				WhereClause=getWhereString(WhereClause);
                 sql = sql + " where " + WhereClause + ";";
 			}
+			else
+				sql = string.Empty;
             return sql;
 
 		}
@@ -575,13 +577,13 @@ namespace BelbeTra.BLL.DAO
             catch(System.Exception)
             {};
 			
+			_serial =serial.Replace("'", "''");
             if(RecordCount == 0)
             {
             	return Insert();
             }
 			else
 			{
-				_serial =serial.Replace("'", "''");
 				return Update();
 			
 			}
@@ -610,13 +612,13 @@ namespace BelbeTra.BLL.DAO
             catch(System.Exception)
             {};
 			
+			_serial =serial.Replace("'", "''");
             if(RecordCount == 0)
             {
             	return GetInsertSQL();
             }
 			else
 			{
-				_serial =serial;
 				return GetUpdateSQL();
             }
         }
