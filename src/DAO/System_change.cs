@@ -427,7 +427,7 @@ namespace BelbeTra.BLL.DAO
 		
 		public virtual string GetInsertSQL()
 		{
-			if (_system_change_key == null )
+			if (_system_change_key == null || _system_change_key == "")
 				_system_change_key = System.Guid.NewGuid().ToString();
 
 			_result = new Result();
@@ -922,6 +922,8 @@ namespace BelbeTra.BLL.DAO
 
 				sql = sql + " where " + whereClause + ";";
 			}
+			else
+				sql = string.Empty;
 
 			return sql;
 		}
@@ -1071,67 +1073,67 @@ namespace BelbeTra.BLL.DAO
 			
 			if (sdt.Rows[i]["system_change_key"] != null)
 			{
-				 _system_change_key	= sdt.Rows[i]["system_change_key"].ToString();
+				 _system_change_key	= utt.ReplaceInputedString(sdt.Rows[i]["system_change_key"].ToString());
 			}				
 
 			if (sdt.Rows[i]["computer_guid"] != null)
 			{
-				 _computer_guid	= sdt.Rows[i]["computer_guid"].ToString();
+				 _computer_guid	= utt.ReplaceInputedString(sdt.Rows[i]["computer_guid"].ToString());
 			}				
 
 			if (sdt.Rows[i]["userid"] != null)
 			{
-				 _userid	= sdt.Rows[i]["userid"].ToString();
+				 _userid	= utt.ReplaceInputedString(sdt.Rows[i]["userid"].ToString());
 			}				
 
 			if (sdt.Rows[i]["computer_name"] != null)
 			{
-				 _computer_name	= sdt.Rows[i]["computer_name"].ToString();
+				 _computer_name	= utt.ReplaceInputedString(sdt.Rows[i]["computer_name"].ToString());
 			}				
 
 			if (sdt.Rows[i]["loginid"] != null)
 			{
-				 _loginid	= sdt.Rows[i]["loginid"].ToString();
+				 _loginid	= utt.ReplaceInputedString(sdt.Rows[i]["loginid"].ToString());
 			}				
 
 			if (sdt.Rows[i]["organization_name"] != null)
 			{
-				 _organization_name	= sdt.Rows[i]["organization_name"].ToString();
+				 _organization_name	= utt.ReplaceInputedString(sdt.Rows[i]["organization_name"].ToString());
 			}				
 
 			if (sdt.Rows[i]["change_type"] != null)
 			{
-				 _change_type	= sdt.Rows[i]["change_type"].ToString();
+				 _change_type	= utt.ReplaceInputedString(sdt.Rows[i]["change_type"].ToString());
 			}				
 
 			if (sdt.Rows[i]["old_resource"] != null)
 			{
-				 _old_resource	= sdt.Rows[i]["old_resource"].ToString();
+				 _old_resource	= utt.ReplaceInputedString(sdt.Rows[i]["old_resource"].ToString());
 			}				
 
 			if (sdt.Rows[i]["new_resource"] != null)
 			{
-				 _new_resource	= sdt.Rows[i]["new_resource"].ToString();
+				 _new_resource	= utt.ReplaceInputedString(sdt.Rows[i]["new_resource"].ToString());
 			}				
 
 			if (sdt.Rows[i]["audit_date"] != null)
 			{
-				 _audit_date	= sdt.Rows[i]["audit_date"].ToString();
+				 _audit_date	= utt.ReplaceInputedString(sdt.Rows[i]["audit_date"].ToString());
 			}				
 
 			if (sdt.Rows[i]["audit_time"] != null)
 			{
-				 _audit_time	= sdt.Rows[i]["audit_time"].ToString();
+				 _audit_time	= utt.ReplaceInputedString(sdt.Rows[i]["audit_time"].ToString());
 			}				
 
 			if (sdt.Rows[i]["is_sent"] != null)
 			{
-				 _is_sent	= sdt.Rows[i]["is_sent"].ToString();
+				 _is_sent	= utt.ReplaceInputedString(sdt.Rows[i]["is_sent"].ToString());
 			}				
 
 			if (sdt.Rows[i]["org_key"] != null)
 			{
-				 _org_key	= sdt.Rows[i]["org_key"].ToString();
+				 _org_key	= utt.ReplaceInputedString(sdt.Rows[i]["org_key"].ToString());
 			}				
 
 		}
@@ -1210,6 +1212,7 @@ namespace BelbeTra.BLL.DAO
 				{
 				}
 
+				_system_change_key = safeKey;
 				if (count == 0)
 				{
 					return GetInsertSQL();
@@ -1217,7 +1220,6 @@ namespace BelbeTra.BLL.DAO
 				else
 				{
 					// set the key value
-					_system_change_key = system_change_key;
 					
 					return GetUpdateSQL();
 				}
@@ -1244,7 +1246,7 @@ namespace BelbeTra.BLL.DAO
 
 		public virtual void setKey(string key)
 		{
-			this._system_change_key = key;
+			this._system_change_key = (key == null) ? null : key.Replace("'", "''");
 		}
 
 		public virtual int BindRow(string columnName, string value)
