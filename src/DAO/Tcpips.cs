@@ -245,7 +245,7 @@ namespace  BelbeTra.BLL.DAO
 		/// </summary>
 		public virtual string GetInsertSQL()
 		{
-			if (this._serial == null) 
+			if (this._serial == null || this._serial == "") 
 			{
 				this._serial = Guid.NewGuid().ToString();
 			}
@@ -582,6 +582,8 @@ namespace  BelbeTra.BLL.DAO
 				Where = getWhereString(Where);
 				sql += " where " + Where +";";
 			}
+			else
+				sql = string.Empty;
 			return sql;
 		}	    
 
@@ -795,13 +797,13 @@ namespace  BelbeTra.BLL.DAO
 			{
 
 			}
+			this._serial = serial.Replace("'", "''");
 			if (count ==0)
 			{
 				return this.GetInsertSQL();
 			}
 			else
 			{
-			 	this._serial = serial;
 				return this.GetUpdateSQL();
 			}
 		}
@@ -827,7 +829,7 @@ namespace  BelbeTra.BLL.DAO
 		/// </summary>
 		public virtual void setKey(string key)
 	    {
-	    	this._serial = key;	
+	    	this._serial = (key == null) ? null : key.Replace("'", "''");	
 	    }
 	    /// <summary>
 		/// 依照 DataTable,key,value 綁定 DataTable屬性值 到 Tcpips
