@@ -227,7 +227,7 @@ namespace BelbeTra.BLL.DAO
 		/// </returns>
 		public virtual string GetInsertSQL() 
 		{
-			if (_serial == null)  
+			if (_serial == null || _serial == "")  
 			{
 				_serial = System.Guid.NewGuid().ToString();;
 			}
@@ -455,6 +455,8 @@ namespace BelbeTra.BLL.DAO
 				pWhere = getWhereString(pWhere);
 				sql = sql + " where " + pWhere + ";";
 			}
+			else
+				sql = string.Empty;
 			return sql;
 
 		}
@@ -630,13 +632,13 @@ namespace BelbeTra.BLL.DAO
 			{
 			}
 
+			_serial = safeSerial;
 			if (recordCount == 0)
 			{
 				return GetInsertSQL();
 			}
 			else
 			{
-				_serial = safeSerial;
 				return GetUpdateSQL();
 			}
 		}
@@ -656,7 +658,7 @@ namespace BelbeTra.BLL.DAO
 		/// </summary>
 		public virtual void setKey(string key) 
 		{
-			_serial = key;
+			_serial = (key == null) ? null : key.Replace("'", "''");
 		}
 
 		/// <summary>
