@@ -1337,7 +1337,7 @@ namespace BelbeTra.BLL.DAO
 
         public virtual String GetInsertSQL()
         {
-            if (_users_key == null)
+            if (_users_key == null || _users_key == "")
             {
                 _users_key = Guid.NewGuid().ToString();
             }
@@ -3256,6 +3256,8 @@ namespace BelbeTra.BLL.DAO
                 where = getWhereString(where);
                 sql += " where " + where + ";";
             }
+            else
+                sql = String.Empty;
             return sql;
         }
 
@@ -4097,6 +4099,7 @@ namespace BelbeTra.BLL.DAO
             }
             if (ret == 0)
             {
+                _users_key = utt.ReplaceInputedString(users_key);
                 return GetInsertSQL();
             }
             else
