@@ -197,7 +197,7 @@ namespace BelbeTra.BLL.DAO
 		virtual public string GetInsertSQL()
 		{
 			//Set primaryKey to new string if it is null;
-			if (_serial == null)
+			if (_serial == null || _serial == "")
 				_serial = Guid.NewGuid().ToString();
 			//Initialize _result
 			_result = new Result();
@@ -394,6 +394,8 @@ namespace BelbeTra.BLL.DAO
 				tempWhere = getWhereString(tempWhere);
 				sql = sql + " where " + tempWhere +";";
 			}
+			else
+				sql = string.Empty;
 			return sql;
 		}
 		
@@ -565,6 +567,7 @@ namespace BelbeTra.BLL.DAO
 			}
 			if (i == 0)
 			{
+				_serial = serial;
 				return GetInsertSQL();
 			}
 			else
