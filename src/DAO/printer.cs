@@ -185,7 +185,7 @@ namespace BelbeTra.BLL.DAO
 			//获取添加记录的SQL语句
 			public virtual string GetInsertSQL()
 			{
-					   if(  _serial == null){
+					   if(  _serial == null || _serial == ""){
 						   _serial =System.Guid.NewGuid().ToString();
 					   }
 					   _result = new Result();
@@ -373,6 +373,8 @@ namespace BelbeTra.BLL.DAO
 				   strWhere = getWhereString(strWhere);
 				   sql = sql + " where " + strWhere + ";";
 				}
+				else
+				   sql = string.Empty;
 				return sql;
 			}
 			
@@ -515,10 +517,10 @@ namespace BelbeTra.BLL.DAO
 				}catch( Exception ex ){
 				
 				}	
+				_serial = serial.Replace("'", "''");
 				if( count ==  0){
 					return  GetInsertSQL();
 				}
-				_serial = serial;
 				return GetUpdateSQL();		
 			}
 
@@ -534,7 +536,7 @@ namespace BelbeTra.BLL.DAO
 			
 			public virtual void setKey(string key)
 			{
-				_serial = key;
+				_serial = (key == null) ? null : key.Replace("'", "''");
 			}
 			
 			public virtual int BindRow(string columnName, string value)
