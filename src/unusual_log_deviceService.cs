@@ -9,7 +9,6 @@ using System.Data.Common;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 
 namespace BelbeTra.BLL
 {
@@ -18,11 +17,6 @@ namespace BelbeTra.BLL
         public unusual_log_deviceService()
         {
 
-        }
-
-        private static bool IsKeyList(string keys)
-        {
-            return keys != null && Regex.IsMatch(keys, @"^\s*('[\w\-]*'|-?[0-9]+)\s*(,\s*('[\w\-]*'|-?[0-9]+)\s*)*\z");
         }
 
         public void DeleteLog(string keys, out string errMsg)

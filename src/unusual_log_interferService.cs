@@ -18,11 +18,6 @@ namespace BelbeTra.BLL
         {
 
         }
-        private static bool IsKeyList(string keys)
-        {
-            return keys != null && System.Text.RegularExpressions.Regex.IsMatch(keys, @"^\s*('[\w\-]*'|-?[0-9]+)\s*(,\s*('[\w\-]*'|-?[0-9]+)\s*)*\z");
-        }
-
         public void DeleteLog(string keys, out string errMsg)
         {
             errMsg = string.Empty;

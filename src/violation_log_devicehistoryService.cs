@@ -21,11 +21,6 @@ namespace BelbeTra.BLL
 
         }
 
-        private static bool IsKeyList(string keys)
-        {
-            return keys != null && System.Text.RegularExpressions.Regex.IsMatch(keys, @"^\s*('[\w\-]*'|-?[0-9]+)\s*(,\s*('[\w\-]*'|-?[0-9]+)\s*)*\z");
-        }
-
         /// <summary>
         /// 批量刪除稽核資訊
         /// </summary>

@@ -29,28 +29,15 @@ namespace BelbeTra.BLL
         public void DeleteLog(string keys, out string errMsg)
         {
             errMsg = String.Empty;
-            var vNames = new List<string>();
-            var vValues = new List<string>();
-            foreach (var vKey in (keys ?? String.Empty).Split(','))
-            {
-                vValues.Add(vKey.Trim().Trim('\''));
-                vNames.Add("@key" + vNames.Count);
-            }
+            if (!IsKeyList(keys)) { errMsg = "Invalid key list."; return; }
             var vSql = string.Format(@"
 DELETE FROM violation_log_history 
       WHERE violation_log_key IN ({0}); 
 DELETE FROM violation_log_url_history
-      WHERE violation_log_key IN ({0}); ", string.Join(",", vNames));
+      WHERE violation_log_key IN ({0}); ", keys);
             try
             {
                 var cmd = base.conn.GetSqlStringCommond(vSql);
-                for (int i = 0; i < vNames.Count; i++)
-                {
-                    var vParam = cmd.CreateParameter();
-                    vParam.ParameterName = vNames[i];
-                    vParam.Value = vValues[i];
-                    cmd.Parameters.Add(vParam);
-                }
                 base.conn.ExecuteReader(cmd).Close();
             }
             catch (Exception ex)
