@@ -247,10 +247,10 @@ SELECT computername
         public BelbeTraSystem.Struct.Result DeleteStatus(string keys)
         {
             DataAccessLayer dal = SQL.getDAL();
-            string sql = string.Format(@"DELETE FROM product_status
-        WHERE status_key IN ('{0}'); ", String.Join("','", keys));
+            string sql = @"DELETE FROM product_status
+        WHERE status_key IN (@keys); ";
 
-            return dal.ExecuteNoneQuery(sql, true, true);
+            return dal.ExecuteNoneQuery(new List<DataAccessLayer.ParameterPrepareSql> { new DataAccessLayer.ParameterPrepareSql { sql = sql, ParametersWithAll = new List<List<System.Data.Common.DbParameter>> { new List<System.Data.Common.DbParameter> { dal.CreateParameter("@keys", keys) } } } }, true, true);
         }
 
         /// <summary>刪除前先檢查關聯
@@ -261,10 +261,10 @@ SELECT computername
             List<string> usedKeys = new List<string>();
 
             DataAccessLayer dal = SQL.getDAL();
-            string sql = string.Format(@"SELECT DISTINCT asset_id
+            string sql = @"SELECT DISTINCT asset_id
     FROM assets
-   WHERE status_key IN ('{0}'); ", String.Join("','", keys));
-            DataTable dt = dal.getTable(sql);
+   WHERE status_key IN (@keys); ";
+            DataTable dt = dal.getTable(sql, dal.CreateParameter("@keys", keys));
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 if (dt.Rows[i]["asset_id"].ToString() != null)

@@ -193,6 +193,18 @@ namespace BelbeTra.BLL.Tests
         }
 
         [Fact]
+        public void Status_key_with_a_quote_is_checked_and_deleted()
+        {
+            var service = new LifecycleMainService();
+            string k = K(), status = "it's " + k;
+            Db.Insert("product_status", ("status_key", status), ("descript", "Quoted " + k));
+            Asset("Q" + k, "", Type("T" + k), status);
+            Assert.Equal(new List<string> { "ID-Q" + k }, service.isStatusBindAssets(status));
+            Assert.False(service.DeleteStatus(status).Error);
+            Assert.False(Has(service.GetProductStatus(), "status_key", status));
+        }
+
+        [Fact]
         public void Computers_are_mapped_to_users_by_domain_login_once()
         {
             string k = K(), org = Db.Org("Org " + k), user = Db.User("u" + k, org), other = Db.User("o" + k, org);
