@@ -2567,6 +2567,7 @@ CREATE TABLE recentlylog_history (
   serial VARCHAR(50) NOT NULL PRIMARY KEY,
   belbetra_serial VARCHAR(50),
   computer_guid VARCHAR(50),
+  org_key VARCHAR(50),
   custodian VARCHAR(255),
   custodian_org VARCHAR(255),
   loginid VARCHAR(255),

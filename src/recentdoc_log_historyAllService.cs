@@ -39,7 +39,7 @@ namespace BelbeTra.BLL
             string strWhereCondition = "filetime";
 
 
-            SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, "rdl", "org_key", sgo);
+            string orgCondition = SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, "rdl", "org_key", sgo);
 
             #region MyRegion
             string sql1 = string.Empty;
@@ -66,6 +66,7 @@ namespace BelbeTra.BLL
                                      , strWhereCondition
                                      , BDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)
                                      , EDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
+            sql1 += orgCondition;
             sql1 += ") AS mDT1";
             #endregion
 
@@ -149,7 +150,7 @@ namespace BelbeTra.BLL
             string strWhereCondition = "filetime";
 
 
-            SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, "rdl", "org_key", sgo);
+            string orgCondition = SecurityBase.getBindOrganizationSQLCondition1(mUserKey, false, "rdl", "org_key", sgo);
 
             #region MyRegion
             string sql1 = string.Empty;
@@ -177,6 +178,7 @@ namespace BelbeTra.BLL
                                      , strWhereCondition
                                      , BDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)
                                      , EDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
+            sql1 += orgCondition;
             sql1 += ") AS mDT1";
             sql1 += string.Format(" WHERE mDT1.RowNum BETWEEN {0} AND {1}", starRowNum, endRowNum);
             #endregion

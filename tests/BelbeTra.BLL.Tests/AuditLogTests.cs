@@ -362,8 +362,11 @@ namespace BelbeTra.BLL.Tests
             string tag = NewTag(), key = Db.NewKey(), error;
             var dal = BelbeTraSystem.Data.SQL.getDAL();
             DataRow computer = dal.getTable("select serial, computername from belbetra where computer_guid = @k", dal.CreateParameter("@k", Db.Computer("cpu", "Windows 10", "", 0))).Rows[0];
-            Db.Insert("recentlylog_history", ("serial", key), ("belbetra_serial", computer["serial"].ToString()), ("custodian", tag), ("filename", "plan.docx"), ("filetime", Day + "120000"));
+            string other = Db.Org("Other"), stranger = Db.User("docs", other);
+            Db.Grant(stranger, other);
+            Db.Insert("recentlylog_history", ("serial", key), ("belbetra_serial", computer["serial"].ToString()), ("org_key", Db.Org("Docs")), ("custodian", tag), ("filename", "plan.docx"), ("filetime", Day + "120000"));
             var service = new recentdoc_log_historyAllService();
+            Assert.Empty(service.FilterData(tag, service.Search(From, To, 1, 100000, stranger, Sgo, Lng), null));
             List<recentdoc_log_history_All> found = service.Search(From, To, 1, 100000, Admin, Sgo, Lng);
             recentdoc_log_history_All doc = Assert.Single(service.FilterData(tag, found, null));
             Assert.Equal(new[] { key, computer["computername"].ToString(), "未歸屬組織" }, new[] { doc.recentdoc_log_history_key, doc.computername, doc.organization_name });
