@@ -348,7 +348,8 @@ WHERE table_schema = '{0}' AND table_name = '{1}' AND column_name = '{2}'
                             // As with inserts, null integers are written as 0.
                             strUpdate.AppendFormat("{0}={1}", dc.ColumnName, dr.IsNull(dc.ColumnName) ? 0 : dr[dc.ColumnName]);
                             break;
-                        default: break;
+                        // Other types are left out of the statement, with no comma of their own.
+                        default: continue;
                     }
 
                     if (dc.Ordinal != (dr.Table.Columns.Count - 1))
@@ -357,7 +358,7 @@ WHERE table_schema = '{0}' AND table_name = '{1}' AND column_name = '{2}'
                     }
                 }
 
-                strAll.AppendFormat("update {0} set {1} {2};", dr.Table.TableName, strUpdate, where);
+                strAll.AppendFormat("update {0} set {1} {2};", dr.Table.TableName, strUpdate.ToString().TrimEnd(','), where);
                 sql = strAll.ToString();
             }
 

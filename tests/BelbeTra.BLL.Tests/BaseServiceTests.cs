@@ -63,6 +63,7 @@ namespace BelbeTra.BLL.Tests
             table.Rows.Add(row);
             Db.Run(BaseService.GetInsertSql(row));
             row["ssid"] = "renamed";
+            table.Columns.Add("seen", typeof(DateTime)).SetOrdinal(1);
             Db.Run(BaseService.GetUpdateSql(row, "where serial='" + key + "'"));
             Assert.Contains(ssidService.create().GetAllList(), s => s.Serial == key && s.SSID == "renamed" && s.MAC == "");
             Assert.Equal(string.Empty, BaseService.GetInsertSql(null));
