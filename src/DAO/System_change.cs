@@ -1230,6 +1230,7 @@ namespace BelbeTra.BLL.DAO
 		{
 			_system_change_key = null;
 			_computer_guid = null;
+			_belbetra_serial = null;
 			_userid = null;
 			_computer_name = null;
 			_loginid = null;

@@ -104,5 +104,16 @@ namespace BelbeTra.BLL.Tests
             Assert.False(result.Error, result.Value);
             Assert.Equal("changed", SQL.getDAL().GetRecord(string.Format("select cdrom_name from cdrom where serial='{0}'", key)).Single());
         }
+
+        [Fact]
+        public void System_change_search_forgets_the_computer_of_the_last_search()
+        {
+            string tag = Guid.NewGuid().ToString();
+            Assert.Equal(1, new System_change(Db.Adapter()) { belbetra_serial = "a-" + tag, change_type = tag }.Insert());
+            var change = new System_change(Db.Adapter()) { belbetra_serial = "b-" + tag };
+            Assert.Empty(change.Search().Rows);
+            change.change_type = tag;
+            Assert.Single(change.Search().Rows);
+        }
     }
 }
