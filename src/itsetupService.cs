@@ -370,7 +370,8 @@ ORDER BY filename; ");
  left join (select agent_itsetup_key, finfo from agent_itsetup_fileinfo where module = 'A07'   ) tb14 ON tb14.agent_itsetup_key = ai.serial
      WHERE (auditdate <> '' AND auditdate IS NOT NULL) 
        AND auditdate BETWEEN '{0}' AND '{1}'
-       AND fileinfo is null; ",
+       AND fileinfo is null
+  ORDER BY ai.auditdate, ai.serial; ",
             BDateTime.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture),
             EDateTime.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture));
 
@@ -438,9 +439,8 @@ ORDER BY filename; ");
 
                         // index has already been advanced past the row just added, so the loop
                         // stops right after the row whose position equals endRowNum. A starRowNum
-                        // of 1 or less keeps every row from the first, and the query has no ORDER
-                        // BY, so which rows make up a given page depends on the order the server
-                        // returns them in.
+                        // of 1 or less keeps every row from the first; the rows come ordered by
+                        // audit date and key, so successive pages neither overlap nor skip.
                         if (index > endRowNum) break;
                     }
                 }

@@ -380,7 +380,8 @@ ORDER BY filename; ");
  left join (select agent_itsetup_key, finfo from agent_itsetup_fileinfo_history where module = 'A07'   ) tb14 ON tb14.agent_itsetup_key = aih.serial
      WHERE (auditdate <> '' AND auditdate IS NOT NULL) 
        AND auditdate BETWEEN @BDateTime AND @EDateTime
-       AND fileinfo is null; ");
+       AND fileinfo is null
+  ORDER BY aih.auditdate, aih.serial; ");
 
 
             using (DbCommand cmd = conn.GetSqlStringCommond(SQLString))

@@ -329,6 +329,12 @@ namespace BelbeTra.BLL.Tests
                 IList setups = (IList)Call(service, service.GetType().GetMethod("SearchWithFileColumns"), Admin);
                 object found = Assert.Single((IList)call("FilterData", new object[] { "agent " + tag.ToLower(), setups, null }));
                 Assert.Equal(new[] { setup, "setup.exe", "" }, new[] { "serial", "module_a04_01", "f1001" }.Select(p => found.GetType().GetProperty(p).GetValue(found)));
+                // Pages follow the audit time: the earlier row comes first, whatever its key.
+                DateTime at = new DateTime(2001, 1, 1).AddSeconds(new Random().Next(300000000));
+                Db.Insert("agent_itsetup" + suffix, ("serial", "z" + setup), ("computername", tag), ("auditdate", at.ToString("yyyyMMddHHmmss")));
+                Db.Insert("agent_itsetup" + suffix, ("serial", "a" + setup), ("computername", tag), ("auditdate", at.AddSeconds(1).ToString("yyyyMMddHHmmss")));
+                IList first = (IList)service.GetType().GetMethod("SearchWithFileColumns").Invoke(service, new object[] { at, at.AddSeconds(1), 1L, 1L, Admin, "", Sgo, Lng });
+                Assert.Equal("z" + setup, first[0].GetType().GetProperty("serial").GetValue(first[0]));
             }
         }
 
