@@ -271,10 +271,7 @@ WHERE table_schema = '{0}' AND table_name = '{1}' AND column_name = '{2}'
                 foreach (DataColumn dc in dr.Table.Columns)
                 {
                     
-                    // Every column is listed, but only Guid, String, Int32 and Int64 get values;
-                    // any other type leaves a blank value and the generated statement is invalid.
-                    strFields.AppendFormat("{0}", dc.ColumnName);
-
+                    // Only Guid, String, Int32 and Int64 columns are listed with their values.
                     switch (dc.DataType.ToString())
                     { 
                         case "System.Guid":
@@ -295,11 +292,13 @@ WHERE table_schema = '{0}' AND table_name = '{1}' AND column_name = '{2}'
                             // Null integers are written as 0, not NULL.
                             strValues.AppendFormat("{0}", dr.IsNull(dc.ColumnName) ? 0 : dr[dc.ColumnName]);
                             break;
-                        default: break;
+                        // Other types are left out of the statement, with no comma of their own.
+                        default: continue;
                     }
+                    strFields.AppendFormat("{0}", dc.ColumnName);
 
-                    // The comma is decided by ordinal, so the last column never gets a trailing
-                    // comma.
+                    // The comma is decided by ordinal; one left before skipped last columns is
+                    // trimmed below.
                     if (dc.Ordinal != (dr.Table.Columns.Count - 1))
                     {
                         strFields.Append(",");
@@ -307,7 +306,7 @@ WHERE table_schema = '{0}' AND table_name = '{1}' AND column_name = '{2}'
                     }
                 }
 
-                strAll.AppendFormat("Insert into {0}({1}) values({2});", dr.Table.TableName, strFields, strValues);
+                strAll.AppendFormat("Insert into {0}({1}) values({2});", dr.Table.TableName, strFields.ToString().TrimEnd(','), strValues.ToString().TrimEnd(','));
                 sql = strAll.ToString();
             }
 

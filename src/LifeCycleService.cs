@@ -390,7 +390,7 @@ ORDER BY descript;";
 
                         joinCondition += @" AND LOWER(tempTable.domain_login_id) = LOWER(belbetra.userid)";
                         if (win2kMode)
-                            joinCondition += @" AND LOWER(tempTable.domain_name) LIKE LOWER(belbetra.nt_domain) + '%'";
+                            joinCondition += @" AND LOWER(tempTable.domain_name) LIKE CONCAT(LOWER(belbetra.nt_domain), '%')";
                         else
                             joinCondition += @" AND LOWER(tempTable.domain_name) = LOWER(belbetra.nt_domain)";
                     }

@@ -67,8 +67,8 @@ namespace BelbeTra.BLL
             return value.Replace("'", "''");
         }
         /// <summary>
-        /// Fills only rows whose version is still null with the highest service pack found on
-        /// active records. The row limit is spelled TOP on SQL Server and LIMIT on MySQL, so one of
+        /// Fills only OS rows whose version is still null with the highest service pack found on
+        /// active records of that OS. The row limit is spelled TOP on SQL Server and LIMIT on MySQL, so one of
         /// the two markers is always empty.
         /// </summary>
         public Result ServicePackAutoSet() {
@@ -76,9 +76,9 @@ namespace BelbeTra.BLL
 			string isSQLMarks = " top 1";
 			string isMySQLMarks = " limit 1";
 			string sql = $@"UPDATE software_version_control
-SET version = (SELECT DISTINCT {(isMySQL? string.Empty : isSQLMarks )} os_servicepack FROM belbetra WHERE ISNULL(isdelete,0)=0 AND ISNULL(recorddisable,N'N')=N'N'
+SET version = (SELECT DISTINCT {(isMySQL? string.Empty : isSQLMarks )} os_servicepack FROM belbetra WHERE ISNULL(isdelete,0)=0 AND ISNULL(recorddisable,N'N')=N'N' AND os = software_version_control.item
 ORDER BY os_servicepack desc {(isMySQL? isMySQLMarks: string.Empty) })
-WHERE version IS NULL
+WHERE version IS NULL AND type='0'
 ";				
 			return Result.ResultCopy(dal.ExecuteNoneQuery(sql));
 		}

@@ -964,8 +964,12 @@ namespace BelbeTra.BLL.DAO
 				whereClause.AppendFormat(" AND belbetra_serial=N'{0}'" , _belbetra_serial);
 				columnsUpdate ++;
 			}
-			
 
+			if (_computer_guid != null)
+			{
+				whereClause.AppendFormat(" AND computer_guid=N'{0}'", _computer_guid);
+				columnsUpdate ++;
+			}
 
 			if (_userid != null)
 			{

@@ -55,6 +55,7 @@ namespace BelbeTra.BLL.Tests
             table.Columns.Add("serial", typeof(Guid));
             table.Columns.Add("ssid", typeof(string));
             table.Columns.Add("mac", typeof(string));
+            table.Columns.Add("seen", typeof(DateTime));
             DataRow row = table.NewRow();
             Guid key = Guid.NewGuid();
             row["serial"] = key;
@@ -63,7 +64,7 @@ namespace BelbeTra.BLL.Tests
             table.Rows.Add(row);
             Db.Run(BaseService.GetInsertSql(row));
             row["ssid"] = "renamed";
-            table.Columns.Add("seen", typeof(DateTime)).SetOrdinal(1);
+            table.Columns["seen"].SetOrdinal(1);
             Db.Run(BaseService.GetUpdateSql(row, "where serial='" + key + "'"));
             Assert.Contains(ssidService.create().GetAllList(), s => s.Serial == key && s.SSID == "renamed" && s.MAC == "");
             Assert.Equal(string.Empty, BaseService.GetInsertSql(null));

@@ -148,6 +148,7 @@ namespace BelbeTra.BLL.Tests
             Isoftware_version_control service = software_version_control.create();
             string os = "Windows " + Guid.NewGuid().ToString("N").Substring(0, 6);
             Db.Computer("Intel Core i3", os, "SP1", 0);
+            Db.Computer("Intel Core i3", os + " B", "SP9", 0);
             string av = "Antivirus " + Guid.NewGuid().ToString("N").Substring(0, 6);
             Db.Insert("software", ("serial", Db.NewKey()), ("software", av), ("version", "9.1"), ("is_antivirus", "Y"));
 
@@ -159,7 +160,8 @@ namespace BelbeTra.BLL.Tests
             Assert.Contains(service.GetAllList("1"), s => s.item == av);
 
             Assert.False(service.ServicePackAutoSet().Error);
-            Assert.NotNull(service.GetAllList("0").Single(s => s.item == os).version);
+            Assert.Equal("SP1", service.GetAllList("0").Single(s => s.item == os).version);
+            Assert.Null(service.GetAllList("1").Single(s => s.item == av).version);
 
             osRow.version = "SP2";
             Assert.False(service.Update(osRow).Error);

@@ -114,6 +114,7 @@ namespace BelbeTra.BLL.Tests
             Assert.Empty(change.Search().Rows);
             change.change_type = tag;
             Assert.Single(change.Search().Rows);
+            Assert.Empty(new System_change(Db.Adapter()) { computer_guid = "b-" + tag }.Search().Rows);
         }
     }
 }
