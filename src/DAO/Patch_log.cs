@@ -181,6 +181,20 @@ namespace BelbeTra.BLL.DAO
 			}
 		}
 
+		public virtual string belbetra_serial
+		{
+			get
+			{
+				if(_belbetra_serial!=null)
+					return _belbetra_serial;
+				return "";
+			}
+			set
+			{if(value!=null)
+					_belbetra_serial=utt.ReplaceInputedString(value);
+			}
+		}
+
 		///<summary>
 		///Row count in DataSet.
 		///</summary>
@@ -804,6 +818,7 @@ namespace BelbeTra.BLL.DAO
 			_audit_time=null;
 			_org_key=null;
 			_computername=null;
+			_belbetra_serial=null;
 		}
 
 		///<summary>

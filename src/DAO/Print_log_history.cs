@@ -270,6 +270,28 @@ namespace BelbeTra.BLL.DAO
 			}
 		}
 
+		public virtual string belbetra_serial
+		{
+			get
+			{
+				if ((_belbetra_serial != null) )
+				{
+					return _belbetra_serial;
+				}
+				else
+				{
+					return "";
+				}
+			}
+			set
+			{
+				if ((value != null))
+				{
+					_belbetra_serial = utt.ReplaceInputedString(value);
+				}
+			}
+		}
+
 		public virtual int recordCount
 		{
 			get
@@ -936,6 +958,7 @@ namespace BelbeTra.BLL.DAO
 			_print_time = null;
 			_org_key = null;
 			_organization_name = null;
+			_belbetra_serial = null;
 		}
 
 		public virtual void setKey(string key)

@@ -116,5 +116,18 @@ namespace BelbeTra.BLL.Tests
             Assert.Single(change.Search().Rows);
             Assert.Empty(new System_change(Db.Adapter()) { computer_guid = "b-" + tag }.Search().Rows);
         }
+
+        [Fact]
+        public void Patch_and_print_log_inserts_store_the_serial()
+        {
+            string key = Guid.NewGuid().ToString();
+            Assert.Equal(1, new Patch_log(Db.Adapter()) { patch_log_key = key, belbetra_serial = "pc-" + key }.Insert());
+            Assert.Equal(1, new Print_log(Db.Adapter(), new BelbeTraLibrary.Languages()) { print_log_key = key, belbetra_serial = "pc-" + key }.Insert());
+            Assert.Equal(1, new Print_log_history(Db.Adapter(), new BelbeTraLibrary.Languages()) { print_log_history_key = key, belbetra_serial = "pc-" + key }.Insert());
+            foreach (string table in new[] { "patch_log", "print_log", "print_log_history" })
+            {
+                Assert.Equal("pc-" + key, SQL.getDAL().GetRecord(string.Format("select belbetra_serial from {0} where {0}_key='{1}'", table, key)).Single());
+            }
+        }
     }
 }
